@@ -1,0 +1,7 @@
+using Altetia.Data;
+
+namespace DRAVAVAN.Lotto.Data {
+    public class LottoCarouselViewDataVO : KAbstractDataVO {
+        public int StartIndex;
+    }
+}

@@ -1,0 +1,14 @@
+namespace DRAVAVAN.Lotto.Manager
+{
+    /// <summary>
+    /// Cutout type of shape used on MOBI-54837
+    /// </summary>
+    public enum CutoutType
+    {
+        /// <summary>
+        /// Explicit values keep each shape's number stable if the members are reordered.
+        /// </summary>
+        CIRCLE = 0,
+        SQUARE = 1
+    }
+}

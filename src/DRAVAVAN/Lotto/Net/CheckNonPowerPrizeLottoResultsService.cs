@@ -1,0 +1,33 @@
+using System;
+using DRAVAVAN.Lotto.Data;
+using Altetia.Core;
+using Altetia.Net;
+using DRAVAVAN.Lotto.Net;
+using DRAVAVAN.Lotto;
+using UnityEngine;
+
+namespace DRAVAVAN.Lotto.Net
+{
+	public class CheckNonPowerPrizeLottoResultsService : BaseLotto20Service
+	{
+		public LottoPathCardsDataVO NonPowerPrizeCardsDataVO;
+
+		public CheckNonPowerPrizeLottoResultsService(string _gmt, DateTime date) : base(_gmt)
+		{
+			URL = AppContent.Instance.Environment + "api/1.1/lotto/show-non-power-prize-lotto-results";
+			// ToShortDateString follows the current culture, so the date format sent depends on
+			// device locale.
+			AddParam("resultDate", date.ToShortDateString());
+		}
+
+		protected override bool ValidateResponseData( RESTResponseData _data )
+		{
+			NonPowerPrizeCardsDataVO = new  LottoPathCardsDataVO();
+			if( DeserializeVO(NonPowerPrizeCardsDataVO, _data, false, true) )
+			{
+				return true;
+			}
+			return false;
+		}
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+using DRAVAVAN.Lotto.Controls;
+
+namespace DRAVAVAN.Lotto.UI
+{
+	/// <summary>
+	/// Only the tutorial base content fields are used.
+	/// </summary>
+	public class BMTutorial02Content : BaseTutorialContent
+	{
+	}
+}
