@@ -65,11 +65,13 @@ namespace UnityEngine
         {
             string frames = string.Empty;
             StackTrace trace = new StackTrace(_exception, false);
-            for (int i = 0; i < trace.FrameCount && i < 4; i++)
+            int shown = 0;
+            for (int i = 0; i < trace.FrameCount && shown < 4; i++)
             {
                 System.Reflection.MethodBase method = trace.GetFrame(i).GetMethod();
-                if (method != null)
+                if (method != null && method.DeclaringType != null && !method.DeclaringType.FullName.StartsWith("System.Reflection"))
                 {
+                    shown++;
                     frames += (frames.Length == 0 ? " (at " : " <- ") + method.DeclaringType + "." + method.Name;
                 }
             }
