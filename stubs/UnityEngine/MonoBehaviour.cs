@@ -99,13 +99,13 @@ namespace UnityEngine
     /// <summary>Finds and calls script message methods (any access level, declared on the script's own classes).</summary>
     internal static class Messages
     {
-        private static readonly Dictionary<string, MethodInfo> sz_Cache = new Dictionary<string, MethodInfo>();
+        private static readonly Dictionary<(Type, string, int), MethodInfo> sz_Cache = new Dictionary<(Type, string, int), MethodInfo>();
 
         /// <summary>The most derived method of that name taking _argCount parameters (a one-parameter
         /// search falls back to a parameterless method).</summary>
         internal static MethodInfo Find(Type _type, string _name, int _argCount)
         {
-            string key = _type.AssemblyQualifiedName + "|" + _name + "|" + _argCount;
+            (Type, string, int) key = (_type, _name, _argCount);
             MethodInfo found;
             lock (sz_Cache)
             {

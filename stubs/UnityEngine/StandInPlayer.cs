@@ -106,12 +106,22 @@ namespace UnityEngine
         /// <summary>Destroys every scene object at once and drops all scheduled work, for a clean start.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in SceneObjects())
+            for (int pass = 0; pass < 4; pass++)
             {
-                if (!go.m_Destroyed && go.m_Transform.m_Parent == null)
+                GameObject[] roots = Array.FindAll(SceneObjects(), go => go.m_Transform.m_Parent == null);
+                if (roots.Length == 0)
+                {
+                    break;
+                }
+                foreach (GameObject go in roots)
                 {
                     DestroyNow(go);
                 }
+            }
+            foreach (GameObject go in sz_SceneObjects)
+            {
+                go.m_Destroyed = true;
+                go.m_Components.ForEach(c => c.m_Destroyed = true);
             }
             sz_SceneObjects.Clear();
             sz_Behaviours.Clear();
