@@ -81,7 +81,8 @@ namespace DG.Tweening
 
 		/// <summary>
 		/// Moves the tween to _time seconds after its start (delay excluded) and applies it. The
-		/// first call starts it up; OnComplete runs when the end is first reached.
+		/// first call starts it up; OnComplete runs when the end is first reached. A tween killed
+		/// by its own callbacks goes no further.
 		/// </summary>
 		internal bool Goto(float _time)
 		{
@@ -121,6 +122,10 @@ namespace DG.Tweening
 			}
 			ApplyAt(local);
 			m_OnUpdate?.Invoke();
+			if (!m_IsActive)
+			{
+				return true;
+			}
 			if (complete && !m_Completed)
 			{
 				m_Completed = true;
