@@ -1,0 +1,81 @@
+// Stand-in for the Leanplum SDK's Leanplum class: calls are accepted and logged, Start succeeds.
+using System.Collections.Generic;
+using System.Text;
+using UnityEngine;
+
+namespace LeanplumSDK
+{
+	/// <summary>
+	/// Start raises Started with success and then VariablesChanged (there are no remote
+	/// variables to wait for).
+	/// </summary>
+	public static class Leanplum
+	{
+		public delegate void StartHandler(bool success);
+		public delegate void VariablesChangedHandler();
+
+		public static event StartHandler Started;
+		public static event VariablesChangedHandler VariablesChanged;
+
+		public static void SetAppVersion(string _version)
+		{
+			Debug.Log("[Leanplum] SetAppVersion " + _version);
+		}
+
+		public static void SetAppIdForProductionMode(string _appID, string _accessKey)
+		{
+			Debug.Log("[Leanplum] SetAppIdForProductionMode " + _appID);
+		}
+
+		public static void SetDeviceId(string _deviceID)
+		{
+			Debug.Log("[Leanplum] SetDeviceId " + _deviceID);
+		}
+
+		public static void SetGcmSenderId(string _senderID)
+		{
+			Debug.Log("[Leanplum] SetGcmSenderId " + _senderID);
+		}
+
+		public static void Start()
+		{
+			Debug.Log("[Leanplum] Start with " + LeanplumFactory.SDK);
+			if (Started != null)
+			{
+				Started(true);
+			}
+			if (VariablesChanged != null)
+			{
+				VariablesChanged();
+			}
+		}
+
+		public static void Track(string _event, IDictionary<string, object> _parameters)
+		{
+			Debug.Log("[Leanplum] Track " + _event + Describe(_parameters));
+		}
+
+		public static void SetUserAttributes(IDictionary<string, object> _attributes)
+		{
+			Debug.Log("[Leanplum] SetUserAttributes" + Describe(_attributes));
+		}
+
+		public static void SetUserId(string _userID)
+		{
+			Debug.Log("[Leanplum] SetUserId " + _userID);
+		}
+
+		private static string Describe(IDictionary<string, object> _values)
+		{
+			StringBuilder text = new StringBuilder();
+			if (_values != null)
+			{
+				foreach (KeyValuePair<string, object> pair in _values)
+				{
+					text.Append(" " + pair.Key + "=" + pair.Value);
+				}
+			}
+			return text.ToString();
+		}
+	}
+}
