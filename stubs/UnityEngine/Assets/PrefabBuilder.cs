@@ -60,7 +60,7 @@ namespace UnityEngine
             {
                 foreach (JProperty child in children.Properties())
                 {
-                    Apply(GetOrCreateChild(_gameObject, child.Name, false), (JObject)child.Value, _depth + 1);
+                    Apply(GetOrCreateChild(_gameObject, child.Name, _gameObject.transform is RectTransform), (JObject)child.Value, _depth + 1);
                 }
             }
 

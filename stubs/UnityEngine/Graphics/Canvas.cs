@@ -1,6 +1,7 @@
 // Stand-in for Unity's Canvas and CanvasGroup: settings kept, nothing laid out or drawn.
 namespace UnityEngine
 {
+    [RequireComponent(typeof(RectTransform))]
     public sealed class Canvas : Behaviour
     {
         public Camera worldCamera { get; set; }
