@@ -14,7 +14,7 @@ namespace UnityEngine
     /// </summary>
     public sealed class AssetBundle : Object
     {
-        private static readonly HashSet<string> s_OpenFiles = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+        private static readonly HashSet<string> sz_OpenFiles = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 
         private readonly Dictionary<string, byte[]> m_Entries;
         private readonly Dictionary<string, Object> m_Loaded = new Dictionary<string, Object>();
@@ -30,7 +30,7 @@ namespace UnityEngine
         public static AssetBundle LoadFromFile(string _path)
         {
             string fullPath = Path.GetFullPath(_path);
-            if (s_OpenFiles.Contains(fullPath))
+            if (sz_OpenFiles.Contains(fullPath))
             {
                 Debug.LogError("The AssetBundle '" + _path + "' can't be loaded because another AssetBundle with the same files is already loaded.");
                 return null;
@@ -44,7 +44,7 @@ namespace UnityEngine
             if (bundle != null)
             {
                 bundle.m_FilePath = fullPath;
-                s_OpenFiles.Add(fullPath);
+                sz_OpenFiles.Add(fullPath);
             }
             return bundle;
         }
@@ -98,7 +98,7 @@ namespace UnityEngine
             m_IsUnloaded = true;
             if (m_FilePath != null)
             {
-                s_OpenFiles.Remove(m_FilePath);
+                sz_OpenFiles.Remove(m_FilePath);
             }
         }
 

@@ -31,7 +31,7 @@ namespace UnityEngine
         private const BindingFlags FIELD_FLAGS = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         private const BindingFlags MEMBER_FLAGS = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.IgnoreCase;
 
-        private static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
+        private static readonly Dictionary<string, Type> sz_Types = new Dictionary<string, Type>();
 
         internal static GameObject Build(string _name, string _json)
         {
@@ -270,14 +270,14 @@ namespace UnityEngine
         private static Type FindType(string _fullName)
         {
             Type type;
-            if (!s_Types.TryGetValue(_fullName, out type))
+            if (!sz_Types.TryGetValue(_fullName, out type))
             {
                 type = AppDomain.CurrentDomain.GetAssemblies()
                     .Select(_assembly => _assembly.GetType(_fullName, false))
                     .FirstOrDefault(_t => _t != null);
                 if (type != null)
                 {
-                    s_Types[_fullName] = type;
+                    sz_Types[_fullName] = type;
                 }
             }
             return type;

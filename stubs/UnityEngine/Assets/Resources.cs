@@ -16,7 +16,7 @@ namespace UnityEngine
     {
         private const string FOLDER = "Resources";
 
-        private static readonly Dictionary<string, Object> s_Loaded = new Dictionary<string, Object>();
+        private static readonly Dictionary<string, Object> sz_Loaded = new Dictionary<string, Object>();
 
         public static T Load<T>(string _path) where T : Object
         {
@@ -26,7 +26,7 @@ namespace UnityEngine
         public static Object Load(string _path, Type _systemTypeInstance)
         {
             string file = AssetFiles.Pick(FindFiles(_path), _systemTypeInstance);
-            return file == null ? null : AssetFiles.Load(s_Loaded, file, () => File.ReadAllBytes(file), _systemTypeInstance);
+            return file == null ? null : AssetFiles.Load(sz_Loaded, file, () => File.ReadAllBytes(file), _systemTypeInstance);
         }
 
         public static ResourceRequest LoadAsync<T>(string _path) where T : Object
@@ -39,7 +39,7 @@ namespace UnityEngine
         /// </summary>
         public static AsyncOperation UnloadUnusedAssets()
         {
-            s_Loaded.Clear();
+            sz_Loaded.Clear();
             return new AsyncOperation { m_IsDone = true };
         }
 

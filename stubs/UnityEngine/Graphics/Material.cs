@@ -5,7 +5,7 @@ namespace UnityEngine
 {
     public sealed class Shader : Object
     {
-        private static readonly Dictionary<string, Shader> s_Shaders = new Dictionary<string, Shader>();
+        private static readonly Dictionary<string, Shader> sz_Shaders = new Dictionary<string, Shader>();
 
         private Shader()
         {
@@ -18,10 +18,10 @@ namespace UnityEngine
         public static Shader Find(string _name)
         {
             Shader shader;
-            if (!s_Shaders.TryGetValue(_name, out shader) || shader == null)
+            if (!sz_Shaders.TryGetValue(_name, out shader) || shader == null)
             {
                 shader = new Shader { name = _name };
-                s_Shaders[_name] = shader;
+                sz_Shaders[_name] = shader;
             }
             return shader;
         }

@@ -60,7 +60,7 @@ namespace UnityEngine.UI
     [RequireComponent(typeof(RectTransform))]
     public abstract class Graphic : UIBehaviour, ICanvasElement
     {
-        private static Material s_DefaultMaterial;
+        private static Material sz_DefaultMaterial;
 
         private Color m_Color = Color.white;
         private Material m_Material;
@@ -82,11 +82,11 @@ namespace UnityEngine.UI
         {
             get
             {
-                if (s_DefaultMaterial == null)
+                if (sz_DefaultMaterial == null)
                 {
-                    s_DefaultMaterial = new Material(Shader.Find("UI/Default"));
+                    sz_DefaultMaterial = new Material(Shader.Find("UI/Default"));
                 }
-                return s_DefaultMaterial;
+                return sz_DefaultMaterial;
             }
         }
 

@@ -18,7 +18,7 @@ namespace UnityEngine
     /// </summary>
     public class WWW : CustomYieldInstruction, IDisposable
     {
-        private static readonly HttpClient s_Client = new HttpClient { Timeout = System.Threading.Timeout.InfiniteTimeSpan };
+        private static readonly HttpClient sz_Client = new HttpClient { Timeout = System.Threading.Timeout.InfiniteTimeSpan };
 
         private readonly string m_Url;
         private readonly CancellationTokenSource m_Cancel = new CancellationTokenSource();
@@ -206,7 +206,7 @@ namespace UnityEngine
         {
             try
             {
-                using (HttpResponseMessage response = await s_Client.SendAsync(_request, HttpCompletionOption.ResponseHeadersRead, m_Cancel.Token).ConfigureAwait(false))
+                using (HttpResponseMessage response = await sz_Client.SendAsync(_request, HttpCompletionOption.ResponseHeadersRead, m_Cancel.Token).ConfigureAwait(false))
                 {
                     m_IsUploaded = true;
                     var headers = new Dictionary<string, string>();
