@@ -31,7 +31,7 @@ namespace UnityEngine
         private const BindingFlags FIELD_FLAGS = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         private const BindingFlags MEMBER_FLAGS = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.IgnoreCase;
 
-        private static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
+        private static readonly Dictionary<string, Type> sz_Types = new Dictionary<string, Type>();
 
         internal static GameObject Build(string _name, string _json)
         {
@@ -60,7 +60,7 @@ namespace UnityEngine
             {
                 foreach (JProperty child in children.Properties())
                 {
-                    Apply(GetOrCreateChild(_gameObject, child.Name, false), (JObject)child.Value, _depth + 1);
+                    Apply(GetOrCreateChild(_gameObject, child.Name, _gameObject.transform is RectTransform), (JObject)child.Value, _depth + 1);
                 }
             }
 
@@ -270,14 +270,14 @@ namespace UnityEngine
         private static Type FindType(string _fullName)
         {
             Type type;
-            if (!s_Types.TryGetValue(_fullName, out type))
+            if (!sz_Types.TryGetValue(_fullName, out type))
             {
                 type = AppDomain.CurrentDomain.GetAssemblies()
                     .Select(_assembly => _assembly.GetType(_fullName, false))
                     .FirstOrDefault(_t => _t != null);
                 if (type != null)
                 {
-                    s_Types[_fullName] = type;
+                    sz_Types[_fullName] = type;
                 }
             }
             return type;
