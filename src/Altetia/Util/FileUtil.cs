@@ -1,6 +1,5 @@
 using System.IO;
 
-using Altetia.Util.Logging;
 
 namespace Altetia.Util
 {

@@ -1,6 +1,5 @@
 using System;
 
-using Altetia.Util.Logging;
 
 namespace Altetia.Util
 {
