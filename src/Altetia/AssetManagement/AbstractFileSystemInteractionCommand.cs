@@ -10,7 +10,7 @@ namespace Altetia.AssetManagement
 	/// Base for commands that run file work on a thread-pool delegate and poll it each frame on the
 	/// main thread, so completion runs on the main thread.
 	/// </summary>
-	public class AbstractFileSystemInteractionCommand : AbstractCommand
+	public abstract class AbstractFileSystemInteractionCommand : AbstractCommand
 	{
 		public bool WasSuccessful;
 		public Exception Exception;

@@ -4,7 +4,6 @@ namespace Altetia.AssetManagement
 
 	using Altetia.Command;
 	using Altetia.Net;
-	using Altetia.Serialization;
 
 	/// <summary>
 	/// Wraps a single REST download; results stay readable until the command is disposed.
