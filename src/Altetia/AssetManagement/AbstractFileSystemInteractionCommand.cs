@@ -40,7 +40,10 @@ namespace Altetia.AssetManagement
 
 			if (m_AssetManager != null)
 			{
-				m_AssetManager.UpdateHandle.OnUpdate -= HandleFileInteractionUpdate;
+				if (m_AssetManager.UpdateHandle != null)
+				{
+					m_AssetManager.UpdateHandle.OnUpdate -= HandleFileInteractionUpdate;
+				}
 				m_AssetManager = null;
 			}
 
