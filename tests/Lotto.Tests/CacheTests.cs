@@ -54,16 +54,16 @@ namespace Lotto.Tests
         [Fact]
         public void IndexOutlivesTheManagerAndExpiredItemsAreDeleted()
         {
-            AssetManager.Instance.CacheManager.InitCacheGroup("CG_Expiring", CachingConstants.MAX_BYTES_UNLIMITED, TimeSpan.FromSeconds(1.5), false);
+            AssetManager.Instance.CacheManager.InitCacheGroup("CG_Expiring", CachingConstants.MAX_BYTES_UNLIMITED, TimeSpan.FromSeconds(2), false);
             Assert.True(Save(AssetManager.Instance.CacheManager, "CG_Expiring", "item", new byte[] { 1, 2, 3 }));
             AssetManager.Instance.Dispose();
 
             CacheManager cache = AssetManager.Instance.CacheManager;
-            cache.InitCacheGroup("CG_Expiring", CachingConstants.MAX_BYTES_UNLIMITED, TimeSpan.FromSeconds(1.5), false);
+            cache.InitCacheGroup("CG_Expiring", CachingConstants.MAX_BYTES_UNLIMITED, TimeSpan.FromSeconds(2), false);
             Assert.True(cache.IsFileInCache("CG_Expiring", "item"));
             string path = cache.GetAbsolutePathToFileInCache("CG_Expiring", "item");
 
-            StandInPlayer.RunFor(1.6f);
+            StandInPlayer.RunFor(2.1f);
             Assert.True(File.Exists(path));
             cache.ValidateCacheGroup("CG_Expiring");
             Assert.True(StandInPlayer.RunUntil(() => !File.Exists(path), 5f));

@@ -65,12 +65,12 @@ namespace Lotto.Tests
             {
                 if (_n == 1)
                 {
-                    Thread.Sleep(3000);
+                    Thread.Sleep(5000);
                 }
                 TestHttpServer.Reply(_c, 200, Encoding.UTF8.GetBytes("late"));
             }))
             {
-                var service = new RESTService { URL = server.BaseURL + "slow", TimeoutSeconds = 0.3f, RetryTimeoutSeconds = 0.1f };
+                var service = new RESTService { URL = server.BaseURL + "slow", TimeoutSeconds = 1f, RetryTimeoutSeconds = 0.1f };
 
                 Assert.True(CallAndWait(service, _s => { }));
                 Assert.Equal(2, server.RequestCount);
