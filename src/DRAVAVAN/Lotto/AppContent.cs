@@ -1,0 +1,636 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Altetia.Audio;
+using Altetia.Content;
+using Altetia.Core;
+using Altetia.DelayedExecution;
+using Altetia.Locale;
+using DRAVAVAN.Common.AdNetworks;
+using DRAVAVAN.Common.Promo;
+using DRAVAVAN.Common.SDK;
+using DRAVAVAN.Common.Tracking;
+using DRAVAVAN.Common.TRUSTe;
+using DRAVAVAN.Lotto.AppMenu;
+using DRAVAVAN.Lotto.Audio;
+using DRAVAVAN.Lotto.Data;
+using DRAVAVAN.Lotto.Manager;
+using DRAVAVAN.Lotto.Net;
+using DRAVAVAN.Lotto.SDK;
+using DRAVAVAN.Lotto.UI;
+using UnityEngine;
+
+namespace DRAVAVAN.Lotto
+{
+	/// <summary>
+	/// The app's root: holds the managers, the server and user data, the cameras and the shared
+	/// screens (loader, blocker, host, HUD, disclaimer bars, app menu, errors), and shows them.
+	/// </summary>
+	public class AppContent : KApplication
+	{
+		private const string USER_DATA_FILE = "/UserData.dat";
+		private const string ENVIRONMENT_FILE = "/Environment.dat";
+		private const string PARTIAL_WIN_FILE = "/PartialWins.dat";
+		private const string WINNERS_DATA_FILE = "/WinnersData.dat";
+		private const string APPS_FLYER_FILE = "/AppsFlyerData.dat";
+
+		/// <summary>
+		/// Seconds an ad network is given to report a watched ad to the server before the
+		/// heartbeat asks for the credited chips.
+		/// </summary>
+		private const float AD_NETWORK_HEARTBEAT_DELAY = 5f;
+
+		private static AppContent sz_Instance;
+
+		#region Scene references
+		[SerializeField]
+		public tk2dCamera Camera2DTK2D;
+
+		[SerializeField]
+		public Camera Camera2DUGUI;
+
+		/// <summary>
+		/// The server base URL the build starts with; the saved environment may override it.
+		/// </summary>
+		[SerializeField]
+		public string Environment;
+
+		[SerializeField]
+		public string BuildNumber;
+		#endregion
+
+		#region Events
+		/// <summary>
+		/// Raised when UserData is replaced by another user object.
+		/// </summary>
+		public event EventHandler OnUserChanged;
+		#endregion
+
+		private UserDataVO m_UserData;
+		private ViewAppMenuController m_AppMenuController;
+		private UniWebViewManager m_WebViewManager;
+		private UpdateHandle m_UpdateHandle;
+		private uint m_HeartbeatCallID;
+		private bool m_IsShowingFatalError;
+
+		/// <summary>
+		/// The one AppContent of the scene.
+		/// </summary>
+		public static AppContent Instance
+		{
+			get
+			{
+				if (sz_Instance == null)
+				{
+					sz_Instance = FindObjectOfType<AppContent>();
+				}
+				return sz_Instance;
+			}
+		}
+
+		#region Managers
+		public ContentManager ContentManager { get; set; }
+		public AudioManager AudioManager { get; set; }
+		public MusicPlayer MusicPlayer { get; set; }
+		public LocaleManager LocaleManager { get; set; }
+		public TrackingManager TrackingManager { get; set; }
+		public TutorialManager TutorialManager { get; set; }
+		public PlacementManager PlacementManager { get; set; }
+		public AdNetworkManager AdNetworkManager { get; set; }
+		public LeanplumManager LeanplumManager { get; set; }
+		public LottoPathManager LottoPathManager { get; set; }
+		public AppsFlyerManager AppsFlyerManager { get; set; }
+		public PushNotificationManager PushNotificationManager { get; set; }
+		public GoogleAnalyticsSDKManager GoogleAnalyticsManager { get; set; }
+		public GrowMobileSDKManager GrowMobileManager { get; set; }
+		public GoogleConversionTrackingManager GoogleConversionTrackingManager { get; set; }
+		public TRUSTeSDK TRUSTeSDK { get; set; }
+		#endregion
+
+		#region Data
+		public AppDataVO AppData { get; set; }
+
+		/// <summary>
+		/// The signed-in user as the server knows it.
+		/// </summary>
+		public UserDataVO UserData
+		{
+			get { return m_UserData; }
+			set
+			{
+				if (value == m_UserData)
+				{
+					return;
+				}
+				m_UserData = value;
+				OnUserChanged.Dispatch(this);
+			}
+		}
+
+		/// <summary>
+		/// The user saved on the device, which the login flows sign in with.
+		/// </summary>
+		public LocalUserVO PendingLocalLoadUserData { get; set; }
+
+		public DailyRewardBonusVO DailyRewardMainMenu { get; set; }
+		public DailyRewardBonusVO DailyRewardBlastMode { get; set; }
+		public StoredAppsFlyerConversionDataVO StoredAppsFlyerConversionData { get; set; }
+		public PartialWinStorageVO LastPartialWinStorage { get; set; }
+
+		/// <summary>
+		/// The load balancer cookie the server set, sent back with each request.
+		/// </summary>
+		public string SetCookieResponseHeader { get; set; }
+
+		/// <summary>
+		/// App and device details, hex encoded, for the web pages.
+		/// </summary>
+		public string AppStatsHex { get; set; }
+
+		public RulesAndFactsLocationEnum RulesAndFactsLocation { get; set; }
+		public float LastOutOfChipsTime { get; set; }
+		public Texture2D IWECashImage { get; set; }
+		public Texture2D NonWinningCashImage { get; set; }
+		#endregion
+
+		#region State
+		public bool IsFirstLaunch { get; set; }
+		public bool IsAppStartUpComplete { get; set; }
+		public bool IsTutorialPresent { get; set; }
+		public bool IsLoggingIn { get; set; }
+
+		/// <summary>
+		/// Set while the player is outside the game's screens, in a web view or an ad.
+		/// </summary>
+		public bool IsOutOfExperience { get; set; }
+
+		public bool ShouldOnlyShowVideoIncentiveCell { get; set; }
+
+		/// <summary>
+		/// Set when a launch payload names a DRAVAVAN account, which then signs in instead of
+		/// Facebook.
+		/// </summary>
+		public bool ShouldBypassFacebook { get; set; }
+
+		/// <summary>
+		/// Cheats the game service sends with the next play.
+		/// </summary>
+		public bool CHEAT_TRIGGER_FIVE_MATCH { get; set; }
+		public bool CHEAT_TRIGGER_BLAST_MODE { get; set; }
+		public bool CHEAT_TRIGGER_TREASURE_MATCH { get; set; }
+		public int CHEAT_BLAST_MODE_AMOUNT { get; set; }
+		#endregion
+
+		#region Shared screens
+		public GenericLoaderController GenericLoader { get; set; }
+		public GenericBlockerController GenericBlocker { get; set; }
+		public ProgressBarHUDController ProgressBarHUDController { get; set; }
+		public HostControllerElement HostController { get; set; }
+		public DisclaimerControllerElement DisclaimerController { get; set; }
+
+		/// <summary>
+		/// World positions of the HUD's chip and token icons, where won chips and tokens fly to.
+		/// </summary>
+		public Vector3 HUDChipIconWorldPosition { get; set; }
+		public Vector3 HUDTokenIconWorldPosition { get; set; }
+		public float HUDViewSpecificButtonZDepth { get; set; }
+
+		/// <summary>
+		/// The entries of the app menu, read when it is first shown.
+		/// </summary>
+		public List<AppMenuItemVO> AppMenuItems { get; set; }
+		#endregion
+
+		#region Start-up
+		/// <summary>
+		/// Runs once the persistent libraries are in memory, and again on a restart.
+		/// </summary>
+		protected override void Init()
+		{
+			base.Init();
+			sz_Instance = this;
+			m_IsShowingFatalError = false;
+		}
+
+		/// <summary>
+		/// Starts the app over: the screens, managers and server data go, then Init runs again.
+		/// The user saved on the device and the environment stay.
+		/// </summary>
+		public void HandleRestart()
+		{
+			Debug.Log("[APP STARTUP] - Restart");
+			ReleaseRuntime();
+			Init();
+		}
+
+		private void ReleaseRuntime()
+		{
+			m_UpdateHandle = Release(m_UpdateHandle);
+			m_HeartbeatCallID = 0;
+
+			m_WebViewManager = Release(m_WebViewManager);
+			m_AppMenuController = null;
+			GenericLoader = null;
+			GenericBlocker = null;
+			ProgressBarHUDController = null;
+			ContentManager = Release(ContentManager);
+
+			MusicPlayer = Release(MusicPlayer);
+			AudioManager = Release(AudioManager);
+			TrackingManager = Release(TrackingManager);
+			TutorialManager = Release(TutorialManager);
+			PlacementManager = Release(PlacementManager);
+			AdNetworkManager = Release(AdNetworkManager);
+			LeanplumManager = Release(LeanplumManager);
+			LottoPathManager = Release(LottoPathManager);
+			AppsFlyerManager = Release(AppsFlyerManager);
+			PushNotificationManager = Release(PushNotificationManager);
+			GoogleAnalyticsManager = Release(GoogleAnalyticsManager);
+			GrowMobileManager = Release(GrowMobileManager);
+			GoogleConversionTrackingManager = Release(GoogleConversionTrackingManager);
+			TRUSTeSDK = Release(TRUSTeSDK);
+			LocaleManager = Release(LocaleManager);
+
+			AppData = null;
+			m_UserData = null;
+			DailyRewardMainMenu = null;
+			DailyRewardBlastMode = null;
+			IsAppStartUpComplete = false;
+			IsTutorialPresent = false;
+			IsLoggingIn = false;
+			IsOutOfExperience = false;
+		}
+
+		/// <summary>
+		/// Disposes _item if it can be disposed; returns null for the field it came from.
+		/// </summary>
+		private static T Release<T>(T _item) where T : class
+		{
+			IDisposable disposable = _item as IDisposable;
+			if (disposable != null)
+			{
+				disposable.Dispose();
+			}
+			return null;
+		}
+
+		protected override void DisposeSelf()
+		{
+			ReleaseRuntime();
+			OnUserChanged = null;
+			if (sz_Instance == this)
+			{
+				sz_Instance = null;
+			}
+			base.DisposeSelf();
+		}
+		#endregion
+
+		#region Local files
+		public string GetLocalUserDataFilePath()
+		{
+			return Application.persistentDataPath + USER_DATA_FILE;
+		}
+
+		public string GetLocalEnvironmentFilePath()
+		{
+			return Application.persistentDataPath + ENVIRONMENT_FILE;
+		}
+
+		public string GetLocalPartialWinFilePath()
+		{
+			return Application.persistentDataPath + PARTIAL_WIN_FILE;
+		}
+
+		public string GetLocalWinnersDataFilePath()
+		{
+			return Application.persistentDataPath + WINNERS_DATA_FILE;
+		}
+
+		public string GetLocalAppsFlyerFilePath()
+		{
+			return Application.persistentDataPath + APPS_FLYER_FILE;
+		}
+
+		/// <summary>
+		/// Forgets the user on the device: the saved user, partial wins, winners and attribution
+		/// files are deleted and the pending user is blank. The environment override stays.
+		/// </summary>
+		public void WipeLocalData()
+		{
+			string[] paths = { GetLocalUserDataFilePath(), GetLocalPartialWinFilePath(), GetLocalWinnersDataFilePath(), GetLocalAppsFlyerFilePath() };
+			foreach (string path in paths)
+			{
+				if (File.Exists(path))
+				{
+					File.Delete(path);
+				}
+			}
+
+			PendingLocalLoadUserData = new LocalUserVO();
+			LastPartialWinStorage = null;
+			StoredAppsFlyerConversionData = null;
+		}
+		#endregion
+
+		#region Errors
+		/// <summary>
+		/// Shows an error box in its group, "UGUI ERROR" unless _overrideGroup names another.
+		/// </summary>
+		public GenericErrorController ShowGenericError(GenericErrorDataVO _data, string _overrideGroup = null)
+		{
+			return ContentManager.Show(new GenericErrorController(_data, _overrideGroup));
+		}
+
+		/// <summary>
+		/// Shows a won reward (chips, tokens or cash) in its group, "UGUI ERROR" unless
+		/// _overrideGroup names another.
+		/// </summary>
+		public RewardErrorController ShowRewardError(RewardErrorDataVO _data, string _overrideGroup = null)
+		{
+			return ContentManager.Show(new RewardErrorController(_data, _overrideGroup));
+		}
+
+		/// <summary>
+		/// Shows an error the app cannot go on from, with a restart button unless _canRestart is
+		/// off and a close button when _canClose is on. It replaces any error showing; while it
+		/// shows, later fatal errors are only logged. The debug log, URL and reason go to the log
+		/// and the tracking.
+		/// </summary>
+		public void ShowFatalError(GenericErrorDataVO _data, string _debugLog = null, string _url = null, string _reason = null, bool _canRestart = true, bool _canClose = false)
+		{
+			Debug.LogError("[FATAL ERROR] - " + _reason + " " + _url + "\n" + _debugLog);
+
+			if (TrackingManager != null)
+			{
+				Dictionary<string, object> trackingParams = new Dictionary<string, object>();
+				trackingParams.Add("Reason", _reason);
+				trackingParams.Add("URL", _url);
+				TrackingManager.TrackEvent("FatalError", trackingParams, TrackingConstants.SDK_LOTTO_SET);
+			}
+
+			if (m_IsShowingFatalError)
+			{
+				return;
+			}
+			m_IsShowingFatalError = true;
+
+			if (_canRestart)
+			{
+				_data.AddButton("RESTART", HandleRestart);
+			}
+			if (_canClose)
+			{
+				_data.AddCloseButton(HandleFatalErrorClosed);
+			}
+			ContentManager.Show(new GenericErrorController(_data), true);
+		}
+
+		private void HandleFatalErrorClosed()
+		{
+			m_IsShowingFatalError = false;
+		}
+		#endregion
+
+		#region App menu
+		public void ShowAppMenu()
+		{
+			if (m_AppMenuController == null || m_AppMenuController.IsDisposed)
+			{
+				ViewAppMenuInitData initData = new ViewAppMenuInitData();
+				initData.Username = PendingLocalLoadUserData != null ? PendingLocalLoadUserData.FirstName : null;
+				initData.MenuItems = AppMenuItems;
+				m_AppMenuController = ContentManager.Show(new ViewAppMenuController(initData));
+			}
+			m_AppMenuController.Show();
+		}
+
+		public void HideAppMenu()
+		{
+			if (m_AppMenuController != null)
+			{
+				m_AppMenuController.Hide();
+			}
+		}
+
+		public bool IsAppMenuShowing()
+		{
+			return m_AppMenuController != null && !m_AppMenuController.IsDisposed && m_AppMenuController.IsShowing;
+		}
+		#endregion
+
+		#region Modes and disclaimers
+		/// <summary>
+		/// Leaves the UGUI screens for the blast mode: its HUD, host and main menu, which calls
+		/// _onInitialized once it is ready.
+		/// </summary>
+		public void SwitchToTK2DMode(Action _onInitialized)
+		{
+			ContentManager.Clear("UGUI VIEW");
+			ContentManager.Clear("UGUI HUD");
+			HideDisclaimerBarUGUI();
+
+			ContentManager.Show(new MainHUDController());
+			ContentManager.Show(new HostHUDController());
+			ContentManager.Show(new ViewBlastMainMenuController(_onInitialized));
+		}
+
+		/// <summary>
+		/// Leaves the blast mode for the lotto HUD and main menu.
+		/// </summary>
+		public void SwitchToUGUIMode()
+		{
+			ContentManager.Clear("TK2D VIEW");
+			ContentManager.Clear("TK2D HUD");
+			ContentManager.Clear("TK2D HOST");
+			HideDisclaimerBarTK2D();
+
+			ContentManager.Show(new LottoHUDController());
+			ContentManager.Show(new ViewMainMenuController());
+		}
+
+		public void ShowDisclaimerBarUGUI()
+		{
+			ContentManager.Show(new DisclaimerBarUGUIController());
+		}
+
+		public void HideDisclaimerBarUGUI()
+		{
+			ContentManager.Clear("UGUI DISCLAIMER");
+		}
+
+		public void ShowDisclaimerBarTK2D()
+		{
+			ContentManager.Show(new DisclaimerBarTK2DController());
+		}
+
+		public void HideDisclaimerBarTK2D()
+		{
+			ContentManager.Clear("TK2D DISCLAIMER");
+		}
+		#endregion
+
+		#region Web view
+		/// <summary>
+		/// Opens _url in the in-app web view. The web view always has its own back control, so
+		/// _showControls changes nothing.
+		/// </summary>
+		public void ShowPrime31Webview(string _url, bool _showControls = false)
+		{
+			if (m_WebViewManager == null)
+			{
+				m_WebViewManager = new UniWebViewManager();
+				m_WebViewManager.OnUniWebViewCancelled += HandleWebViewClosing;
+				m_WebViewManager.OnUniWebViewFailed += HandleWebViewClosing;
+			}
+			m_WebViewManager.LaunchWebView(_url);
+		}
+
+		private void HandleWebViewClosing(object _sender, EventArgs _e)
+		{
+			m_WebViewManager.CloseWebView();
+		}
+
+		public void RecoverForgottenPassword()
+		{
+			ShowPrime31Webview(Environment + ServerConstants.URL_DRAVAVAN_SPECTRUM_FORGOT_PASSWORD, true);
+		}
+		#endregion
+
+		#region Login payloads
+		/// <summary>
+		/// A payload that names a DRAVAVAN account (its GMT and e-mail) signs that account in, not
+		/// Facebook.
+		/// </summary>
+		public void CheckIfShouldBypassFacebook(string _payload)
+		{
+			if (string.IsNullOrEmpty(_payload))
+			{
+				return;
+			}
+			string gmt;
+			string email;
+			PromoUtil.GetGMTandEmailFromPayload(_payload, out gmt, out email);
+			if (!string.IsNullOrEmpty(gmt) && !string.IsNullOrEmpty(email))
+			{
+				ShouldBypassFacebook = true;
+			}
+		}
+
+		/// <summary>
+		/// A GMT and e-mail pair from _source (a push message, a link, attribution) becomes the
+		/// user to sign in with, unless it is that user already. Each pair is used once.
+		/// </summary>
+		public void HandleGMTEmail(string _gmt, string _email, string _source)
+		{
+			if (string.IsNullOrEmpty(_gmt) || string.IsNullOrEmpty(_email))
+			{
+				return;
+			}
+			PromoUtil.MarkGMTandEmailAsHandled(_gmt, _email);
+
+			if (PendingLocalLoadUserData != null && PendingLocalLoadUserData.UUID == _gmt)
+			{
+				return;
+			}
+			LocalUserVO user = new LocalUserVO();
+			user.UUID = _gmt;
+			user.EmailAddress = _email;
+			user.Source = _source;
+			PendingLocalLoadUserData = user;
+		}
+
+		/// <summary>
+		/// Opens the full screen dialog a Leanplum message asks for.
+		/// </summary>
+		public void HandleLeanplumCustomMessageReceived(object _sender, LeanplumCustomMessageEventArgs _e)
+		{
+			if (_e.ContextName == FullscreenLPDialogController.LP_ACTION_NAME)
+			{
+				ContentManager.Show(new FullscreenLPDialogController());
+			}
+		}
+		#endregion
+
+		#region Ad networks
+		/// <summary>
+		/// Every ad network failed to show an ad.
+		/// </summary>
+		public void HandleAdNetworkGlobalFailure(object _sender, EventArgs _e)
+		{
+			ShowGenericError(GenericErrorDataVO.Create()
+				.AddHeader("NO VIDEOS")
+				.AddMessage("There are no videos available right now. Please try again later.")
+				.AddButton("OK"));
+		}
+
+		/// <summary>
+		/// A Fyber ad was watched; the server is asked for what it credited.
+		/// </summary>
+		public void HandleFyberCallbackPreOnSuccess(AdNetworkContextVO _context)
+		{
+			QueueAdNetworkHeartbeat();
+		}
+
+		/// <summary>
+		/// A Tapjoy ad was watched; the server is asked for what it credited.
+		/// </summary>
+		public void HandleTapjoyCallbackPreOnSuccess(AdNetworkContextVO _context)
+		{
+			QueueAdNetworkHeartbeat();
+		}
+
+		/// <summary>
+		/// Asks the server, after _delaySeconds, for the chips the ad networks credited, and adds
+		/// them to the user. A newer call replaces a waiting one.
+		/// </summary>
+		public void QueueAdNetworkHeartbeat(float _delaySeconds = AD_NETWORK_HEARTBEAT_DELAY)
+		{
+			if (m_UpdateHandle == null)
+			{
+				m_UpdateHandle = UpdateHandle.Create("App Content");
+			}
+			if (m_HeartbeatCallID != 0)
+			{
+				m_UpdateHandle.CancelCall(m_HeartbeatCallID);
+			}
+			m_HeartbeatCallID = m_UpdateHandle.CallLaterSeconds(_delaySeconds, CallAdNetworkHeartbeat);
+		}
+
+		private void CallAdNetworkHeartbeat()
+		{
+			m_HeartbeatCallID = 0;
+			if (UserData == null || PendingLocalLoadUserData == null)
+			{
+				return;
+			}
+			new AdNetworkHeartbeatService(UserData.UUID, PendingLocalLoadUserData.EmailAddress).Call(HandleAdNetworkHeartbeatSuccess);
+		}
+
+		private void HandleAdNetworkHeartbeatSuccess(object _sender, Altetia.Net.RESTServiceEventArgs _e)
+		{
+			AdNetworkHeartbeatService service = (AdNetworkHeartbeatService)_e.Service;
+			int chips = SumChips(service.TapjoyTransactions) + SumChips(service.AdColonyTransactions)
+				+ SumChips(service.VungleTransactions) + SumChips(service.AppLovinTransactions)
+				+ SumChips(service.FyberTransactions);
+			if (chips > 0 && UserData != null)
+			{
+				UserData.ChangeChips(chips);
+			}
+		}
+
+		private static int SumChips(List<AdTransactionVO> _transactions)
+		{
+			int chips = 0;
+			if (_transactions != null)
+			{
+				foreach (AdTransactionVO transaction in _transactions)
+				{
+					chips += transaction.Chips;
+				}
+			}
+			return chips;
+		}
+		#endregion
+	}
+}
