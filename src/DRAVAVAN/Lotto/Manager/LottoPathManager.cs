@@ -1,0 +1,330 @@
+using System;
+using Altetia.Content;
+using Altetia.Net;
+using DRAVAVAN.Lotto.Data;
+using DRAVAVAN.Lotto.Game.LottoCards;
+using DRAVAVAN.Lotto.Game.PrizeWheel;
+using DRAVAVAN.Lotto.Game.ScratchCard;
+using DRAVAVAN.Lotto.Net;
+using DRAVAVAN.Lotto.UI;
+using DRAVAVAN.LottoBlast.Net;
+using UnityEngine;
+
+namespace DRAVAVAN.Lotto.Manager
+{
+	/// <summary>
+	/// Keeps the state of the daily lotto path (whether cards can be played, day or night, the
+	/// power prize, the progress bar) and runs its games: each step the server hands out is shown
+	/// as its game screen, and once it is played the progress is reloaded and the player returns to
+	/// the main menu.
+	/// </summary>
+	public class LottoPathManager : Altetia.Core.KAbstractDisposable
+	{
+		/// <summary>
+		/// Path step types as the server names them in the element's "type".
+		/// </summary>
+		public const string GAME_TYPE_LOTTO_CARD = "LottoCard";
+		public const string GAME_TYPE_SCRATCH_CARD = "ScratchCard";
+		public const string GAME_TYPE_PRIZE_WHEEL = "PrizeWheel";
+		public const string GAME_TYPE_MESSAGE = "Message";
+
+		private const string TIME_OF_DAY_DAYTIME = "Daytime";
+		/// <summary>
+		/// Wait before checking again when the path is closed and the server gives no later play
+		/// time, so the main menu countdown does not ask the server every frame.
+		/// </summary>
+		private const float RECHECK_SECONDS = 60f;
+
+		#region Events
+		public event EventHandler OnAvailabilityChange;
+		public event EventHandler OnPathProgressUpdated;
+		#endregion
+
+		#region Members
+		private long m_NextPlayTime;
+		private bool m_IsChecking;
+		private bool m_IsBonusPlayAllowed;
+		#endregion
+
+		public LottoPathManager()
+		{
+		}
+
+		#region Properties
+		public bool IsPathActive { get; private set; }
+
+		public bool IsDaytime { get; private set; }
+
+		public double PowerPrizeAmount { get; private set; }
+
+		/// <summary>
+		/// The schedule of the step being played; positive only for a step asked for by schedule
+		/// (a deeplink or promo), which has no progress bar of its own.
+		/// </summary>
+		public int PathGameScheduleId { get; private set; }
+
+		public ProgressBarVO ProgressBar { get; private set; }
+
+		/// <summary>
+		/// Seconds until the next card can be played, 0 when it can be played now.
+		/// </summary>
+		public float SecondsUntilCanPlay
+		{
+			get
+			{
+				long ticks = m_NextPlayTime - DateTime.UtcNow.Ticks;
+				return ticks > 0 ? (float)ticks / TimeSpan.TicksPerSecond : 0f;
+			}
+		}
+		#endregion
+
+		#region Availability
+		/// <summary>
+		/// Asks the server whether the path is open. OnAvailabilityChange is raised once the answer
+		/// (or a failure) arrives; a check already running answers for this call too.
+		/// </summary>
+		public void CheckLottoPath()
+		{
+			if (m_IsChecking)
+			{
+				return;
+			}
+
+			m_IsChecking = true;
+			CheckLottoPathService service = new CheckLottoPathService(AppContent.Instance.UserData.UUID);
+			service.Call(HandleCheckLottoPathSuccess, HandleCheckLottoPathFailure);
+		}
+
+		private void HandleCheckLottoPathSuccess(object _sender, RESTServiceEventArgs _e)
+		{
+			CheckLottoPathSRVO vo = _e.CastService<CheckLottoPathService>().CheckLottoPathVO;
+
+			IsPathActive = vo.IsLottoPathActive;
+			IsDaytime = vo.TimeOfDay == TIME_OF_DAY_DAYTIME;
+			PowerPrizeAmount = vo.PowerPrizeValue;
+			m_NextPlayTime = vo.NextPlayTime;
+
+			FinishCheck();
+		}
+
+		private void HandleCheckLottoPathFailure(object _sender, RESTServiceEventArgs _e)
+		{
+			FinishCheck();
+		}
+
+		private void FinishCheck()
+		{
+			m_IsChecking = false;
+
+			if (!IsPathActive && m_NextPlayTime <= DateTime.UtcNow.Ticks)
+			{
+				m_NextPlayTime = DateTime.UtcNow.AddSeconds(RECHECK_SECONDS).Ticks;
+			}
+
+			OnAvailabilityChange.Dispatch(this);
+		}
+		#endregion
+
+		#region Path Games
+		/// <summary>
+		/// Loads and shows a path step: the next one when both ids are 0, else the given set item
+		/// or schedule.
+		/// </summary>
+		public void ShowLottoPath(int _pathGameSetItemId, int _pathGameScheduleId)
+		{
+			AppContent.Instance.GenericLoader.ShowLoader("LOADING", () =>
+			{
+				LoadLottoPathService service = new LoadLottoPathService(AppContent.Instance.UserData.UUID,
+					AppContent.Instance.PendingLocalLoadUserData.EmailAddress, _pathGameSetItemId, _pathGameScheduleId);
+				service.Call((_sender, _e) => HandleLoadLottoPathSuccess(_e, _pathGameScheduleId), HandleLoadLottoPathFailure);
+			});
+		}
+
+		/// <summary>
+		/// Plays the bonus scratch card of the main menu, which unlocks again after the configured
+		/// reset time.
+		/// </summary>
+		public void ShowBonusScratchCard()
+		{
+			AppContent.Instance.GenericLoader.ShowLoader("LOADING", () =>
+			{
+				LoadBonusScratchGameService service = new LoadBonusScratchGameService(AppContent.Instance.UserData.UUID,
+					AppContent.Instance.PendingLocalLoadUserData.EmailAddress, m_IsBonusPlayAllowed);
+				service.Call(HandleLoadBonusScratchGameSuccess, HandleLoadLottoPathFailure);
+			});
+		}
+
+		private void HandleLoadLottoPathSuccess(RESTServiceEventArgs _e, int _pathGameScheduleId)
+		{
+			LoadLottoPathSRVO data = _e.CastService<LoadLottoPathService>().LoadLottoPathData;
+			PathGameScheduleId = _pathGameScheduleId;
+			UpdateProgress(data);
+
+			if (data.HadIWEError)
+			{
+				ShowPathError("This game is not available right now. Please try again later.");
+			}
+			else if (data.Element == null)
+			{
+				// Nothing left to play today: the menu shows the countdown to the next cards.
+				IsPathActive = false;
+				AppContent.Instance.GenericLoader.HideLoader(null, true);
+				ShowMainMenu();
+				CheckLottoPath();
+			}
+			else
+			{
+				ShowPathGame(data.Element);
+			}
+		}
+
+		private void HandleLoadBonusScratchGameSuccess(object _sender, RESTServiceEventArgs _e)
+		{
+			LoadLottoPathSRVO data = _e.CastService<LoadBonusScratchGameService>().LoadLottoPathData;
+			PathGameScheduleId = 0;
+
+			if (data.HadIWEError || data.Element == null)
+			{
+				ShowPathError("The bonus scratch card is not available right now. Please try again later.");
+				return;
+			}
+
+			AppContent.Instance.UserData.LastPlayedScratchCardsAt = DateTime.UtcNow.Ticks;
+			ShowScratchCard(data.Element);
+		}
+
+		private void HandleLoadLottoPathFailure(object _sender, RESTServiceEventArgs _e)
+		{
+			ShowPathError("Unable to load the game. Please check your connection and try again.");
+		}
+
+		private void ShowPathGame(LottoPathElementDataVO _element)
+		{
+			Debug.Log("[Lotto Path Manager] - Showing path step " + _element.Type + " (" + _element.Name + ")");
+
+			switch (_element.Type)
+			{
+				case GAME_TYPE_LOTTO_CARD:
+					ViewLottoCardsController cards = AppContent.Instance.ContentManager.Show(new ViewLottoCardsController(_element), false);
+					cards.OnComplete += HandlePathGameComplete;
+					cards.OnPlayOutComplete += HandlePathGamePlayOutComplete;
+					break;
+
+				case GAME_TYPE_SCRATCH_CARD:
+					ShowScratchCard(_element);
+					break;
+
+				case GAME_TYPE_PRIZE_WHEEL:
+					AppContent.Instance.ContentManager.Show(new ViewPrizeWheelController(new ViewPrizeWheelInitData { LottoPathData = _element }), false);
+					break;
+
+				case GAME_TYPE_MESSAGE:
+					ShowPathMessage(_element);
+					break;
+
+				default:
+					ShowPathError("This game is not available right now. Please try again later.");
+					break;
+			}
+		}
+
+		private void ShowScratchCard(LottoPathElementDataVO _element)
+		{
+			ViewScratchCardController scratchCard = ViewScratchCardController.ShowGame(new ViewScratchCardInitData { LottoPathData = _element });
+			scratchCard.OnComplete += HandlePathGameComplete;
+			scratchCard.OnPlayOutComplete += HandlePathGamePlayOutComplete;
+		}
+
+		/// <summary>
+		/// A message step shows its copy; its reward, if any, is claimed with the button.
+		/// </summary>
+		private void ShowPathMessage(LottoPathElementDataVO _element)
+		{
+			AppContent.Instance.GenericLoader.HideLoader(null, true);
+			AppContent.Instance.ShowGenericError(GenericErrorDataVO.Create()
+				.AddHeader(_element.MessageHeader)
+				.AddMessage(_element.MessageBody)
+				.AddButton(string.IsNullOrEmpty(_element.MessageButton) ? "OK" : _element.MessageButton, () => ClaimPathMessage(_element)), null);
+		}
+
+		private void ClaimPathMessage(LottoPathElementDataVO _element)
+		{
+			PlayLottoPathBonusGameService service = new PlayLottoPathBonusGameService(AppContent.Instance.UserData.UUID,
+				AppContent.Instance.PendingLocalLoadUserData.EmailAddress, _element.SetItemID);
+			service.Call((_sender, _e) =>
+			{
+				if (_element.MessageRewardType == RewardTypeConstants.REWARD_TYPE_TOKENS)
+				{
+					AppContent.Instance.UserData.Tokens += _element.MessageRewardQuantity;
+				}
+				else if (_element.MessageRewardType == RewardTypeConstants.REWARD_TYPE_CHIPS)
+				{
+					AppContent.Instance.UserData.ChangeChips(_element.MessageRewardQuantity);
+				}
+				RefreshPathProgress();
+				ShowMainMenu();
+			}, HandleLoadLottoPathFailure);
+		}
+
+		private void HandlePathGameComplete(object _sender, EventArgs _e)
+		{
+			RefreshPathProgress();
+		}
+
+		private void HandlePathGamePlayOutComplete(object _sender, EventArgs _e)
+		{
+			((AbstractContentController)_sender).OnPlayOutComplete -= HandlePathGamePlayOutComplete;
+			ShowMainMenu();
+		}
+
+		/// <summary>
+		/// Reloads the path after a step was played, so the progress bar and the availability
+		/// follow the server.
+		/// </summary>
+		private void RefreshPathProgress()
+		{
+			LoadLottoPathService service = new LoadLottoPathService(AppContent.Instance.UserData.UUID, AppContent.Instance.PendingLocalLoadUserData.EmailAddress);
+			service.Call((_sender, _e) =>
+			{
+				LoadLottoPathSRVO data = _e.CastService<LoadLottoPathService>().LoadLottoPathData;
+				PathGameScheduleId = 0;
+				IsPathActive = data.Element != null;
+				UpdateProgress(data);
+			}, null);
+		}
+
+		private void UpdateProgress(LoadLottoPathSRVO _data)
+		{
+			m_IsBonusPlayAllowed = _data.BonusPlayAllowed;
+			if (_data.Progress != null)
+			{
+				ProgressBar = _data.Progress;
+			}
+
+			OnPathProgressUpdated.Dispatch(this);
+		}
+
+		private void ShowPathError(string _message)
+		{
+			AppContent.Instance.GenericLoader.HideLoader(null, true);
+			AppContent.Instance.ShowGenericError(GenericErrorDataVO.Create()
+				.AddHeader("LOTTO CARDS")
+				.AddMessage(_message)
+				.AddButton("OK", ShowMainMenu), null);
+		}
+
+		private static void ShowMainMenu()
+		{
+			AppContent.Instance.ContentManager.Show(new ViewMainMenuController(), false);
+		}
+		#endregion
+
+		protected override void DisposeSelf()
+		{
+			OnAvailabilityChange = null;
+			OnPathProgressUpdated = null;
+
+			base.DisposeSelf();
+		}
+	}
+}
