@@ -79,12 +79,12 @@ namespace DRAVAVAN.Lotto.UI
             {
                 // Moves the host to the overlay's depth. PlayOutComplete always undoes this with
                 // RestoreHostPosAndDepth.
-                AppContent.Instance.HostController.SetHostPosAndDepth(AppHostController.PositionCase.FULL,
+                AppContent.Instance.HostController.SetHostPosAndDepth(DRAVAVAN.Lotto.Data.HostPositionConstants.HOST_POSITION_FULL,
                                                                       m_Content.transform.position.z);
             }
             else
             {
-                AppContent.Instance.HostController.SetHostPosAndDepth(AppHostController.PositionCase.MOVED_BELOW_TITLEBAR,
+                AppContent.Instance.HostController.SetHostPosAndDepth(DRAVAVAN.Lotto.Data.HostPositionConstants.HOST_POSITION_HALF,
                                                                       m_Content.transform.position.z);
             }
 
