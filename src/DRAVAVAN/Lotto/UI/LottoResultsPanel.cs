@@ -41,7 +41,12 @@ namespace DRAVAVAN.Lotto.UI
 
 		public event EventHandler<LottoResultEventArgs> OnResultsComplete;
 
-		private PlayLottoGameService m_Result;
+		private List<int> m_WinningNumbers;
+		private List<bool> m_WinningBonuses;
+		private int m_CollectionIndex;
+		private int m_XPGained;
+		private bool m_IsBigHit;
+		private CurtainPrizeVO m_CurtainPrize;
 		private LottoTicketElement[] m_Tickets;
 		private int m_PendingAnimations;
 		private UpdateHandle m_UpdateHandle;
@@ -79,7 +84,12 @@ namespace DRAVAVAN.Lotto.UI
 		/// </summary>
 		public void ShowResults(PlayLottoGameService _result, LottoTicketElement[] _tickets)
 		{
-			m_Result = _result;
+			m_WinningNumbers = _result.WinningNumbers;
+			m_WinningBonuses = _result.WinningBonuses;
+			m_CollectionIndex = _result.CollectionIndex;
+			m_XPGained = _result.XPGained;
+			m_IsBigHit = _result.IsBigHit;
+			m_CurtainPrize = _result.CurtainPrize;
 			m_Tickets = _tickets;
 
 			m_PendingAnimations = NumberResults.Length;
@@ -221,7 +231,7 @@ namespace DRAVAVAN.Lotto.UI
 
 		private void ShowLetters()
 		{
-			List<bool> letters = m_Result.WinningBonuses;
+			List<bool> letters = m_WinningBonuses;
 			for (int i = 0; i < BonusResults.Length && letters != null && i < letters.Count; i++)
 			{
 				if (letters[i])
@@ -255,22 +265,21 @@ namespace DRAVAVAN.Lotto.UI
 			}
 
 			int letters = 0;
-			if (m_Result.WinningBonuses != null)
+			if (m_WinningBonuses != null)
 			{
-				for (int i = 0; i < m_Result.WinningBonuses.Count; i++)
+				for (int i = 0; i < m_WinningBonuses.Count; i++)
 				{
-					if (m_Result.WinningBonuses[i])
+					if (m_WinningBonuses[i])
 					{
 						letters++;
 					}
 				}
 			}
 
-			int collectionNumber = m_Result.CollectionIndex >= 0 && m_Result.CollectionIndex < m_Result.WinningNumbers.Count ? m_Result.WinningNumbers[m_Result.CollectionIndex] : -1;
+			int collectionNumber = m_CollectionIndex >= 0 && m_CollectionIndex < m_WinningNumbers.Count ? m_WinningNumbers[m_CollectionIndex] : -1;
 
-			LottoResultEventArgs args = new LottoResultEventArgs(letters >= LETTERS_FOR_MINIGAME, isCollectionWin, payout, m_Result.XPGained,
-				letters, m_Result.WinningBonuses, collectionSpawn, collectionSpawn, collectionNumber, m_Result.CurtainPrize, m_Result.IsBigHit, tokenPayout);
-			m_Result = null;
+			LottoResultEventArgs args = new LottoResultEventArgs(letters >= LETTERS_FOR_MINIGAME, isCollectionWin, payout, m_XPGained,
+				letters, m_WinningBonuses, collectionSpawn, collectionSpawn, collectionNumber, m_CurtainPrize, m_IsBigHit, tokenPayout);
 
 			OnResultsComplete.Dispatch(this, args);
 		}
