@@ -6,7 +6,7 @@ namespace DRAVAVAN.Lotto.Game.ScratchCard
     using UnityEngine;
 
     /// <summary>
-    /// The larger scratch card: fifteen cells, seven of which hold the same number and the prize.
+    /// The larger scratch card: fifteen cells, seven of which hold the same number with the prize.
     /// Its view has the same parts as the 3 of 6 card (a grid filled from a number template), so it
     /// uses that content.
     /// </summary>
@@ -81,8 +81,8 @@ namespace DRAVAVAN.Lotto.Game.ScratchCard
         }
 
         /// <summary>
-        /// Seven cells share one number and split the prize between them; the eight others are
-        /// fillers that never repeat a number.
+        /// Seven cells share one number and show the prize; the eight others are fillers that never
+        /// repeat a number.
         /// </summary>
         private void InitCard()
         {
@@ -101,10 +101,9 @@ namespace DRAVAVAN.Lotto.Game.ScratchCard
             }
 
             int number = m_FakeNumbers.RemoveAtRandom();
-            List<int> shares = new List<int>(DivideTokens(prize, MATCHING_NUMBERS_COUNT, 50f));
             for (int i = 0; i < MATCHING_NUMBERS_COUNT; i++)
             {
-                ScratchCardNumberVO data = GetWinnerVO(number, i < shares.Count ? shares[i] : shares[shares.Count - 1]);
+                ScratchCardNumberVO data = GetWinnerVO(number, prize);
                 ScratchCardNumber cell = cells.RemoveAtRandom();
                 cell.Data = data;
                 m_NumbersLookup.Add(data, cell);
