@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using Altetia.Debugging;
 using Altetia.Core;
 using Altetia.Data;
 

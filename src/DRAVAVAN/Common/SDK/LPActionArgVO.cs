@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using Altetia.Util;
-using Altetia.Debugging;
 using Altetia.Data;
 
 namespace DRAVAVAN.Common.SDK

@@ -1,5 +1,4 @@
 using Altetia.Data;
-using Altetia.Static;
 using System.Collections.Generic;
 
 /// <summary>

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using Altetia.Core;
-using Altetia.Debugging;
 using Altetia.DelayedExecution;
 
 using LeanplumSDK;

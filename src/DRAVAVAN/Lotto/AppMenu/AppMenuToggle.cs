@@ -2,7 +2,6 @@ using Altetia.Core;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Events;
 
 namespace DRAVAVAN.Lotto.AppMenu
 {

@@ -1,7 +1,6 @@
 using Altetia.Core;
 using Altetia.Data;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using TMPro;

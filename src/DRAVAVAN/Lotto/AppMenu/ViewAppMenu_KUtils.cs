@@ -1,16 +1,12 @@
 using System.Collections.Generic;
 using UnityEngine;
 using DRAVAVAN.Lotto.UI;
-using DRAVAVAN.Lotto.Interface;
 using Altetia.AssetManagement;
-using Altetia.Localization;
 using Altetia.Audio;
 using DG.Tweening;
 using DRAVAVAN.Lotto.Util;
 using Altetia.UGUI.Controls;
-using GameSparks.RT;
 using Altetia.Util;
-using DRAVAVAN.Lotto.Environment;
 using System;
 using Altetia.Data;
 

@@ -2,13 +2,10 @@ using UnityEngine;
 using System;
 using Altetia.Command;
 using Altetia.Core;
-using Altetia.ContentManagement;
-using Altetia.Utils.Time;
 using Altetia.Plugins;
 using DRAVAVAN.Lotto.Net;
 using DRAVAVAN.Lotto.UI;
 using DRAVAVAN.Lotto.Data;
-using DRAVAVAN.Lotto.Plugins;
 
 namespace DRAVAVAN.Lotto.Command
 {

@@ -3,7 +3,6 @@ using UnityEngine;
 using Altetia.Command;
 using DRAVAVAN.Lotto.Util;
 using DRAVAVAN.Lotto.Data;
-using Altetia.EventManager.Event;
 using DRAVAVAN.Lotto.UI;
 
 namespace DRAVAVAN.Lotto.Command

@@ -1,24 +1,12 @@
 using Altetia.AssetManagement;
-using Altetia.Scene;
 using Altetia.Util;
 using DRAVAVAN.Common;
 using DRAVAVAN.Common.Promo;
-using DRAVAVAN.Lotto.Audio.Externals;
 using DRAVAVAN.Lotto.Data;
-using DRAVAVAN.Lotto.Data.Global;
-using DRAVAVAN.Lotto.Data.L22;
-using DRAVAVAN.Lotto.UI.External;
-using DRAVAVAN.Lotto.View.AppMenu;
 using System.Collections.Generic;
-using DRAVAVAN.Lotto.Service.Networking;
 using UnityEngine;
-using DRAVAVAN.Lotto.Setting;
 using Altetia.Command;
-using Altetia.Load;
 using DRAVAVAN.Lotto.Net;
-using DRAVAVAN.Lotto.Asset;
-using Altetia.Event;
-using Altetia.Interface;
 
 namespace DRAVAVAN.Lotto.Command
 {

@@ -3,9 +3,7 @@ using System;
 using Altetia.Command;
 using DRAVAVAN.Lotto.UI;
 using Altetia.AssetManagement;
-using Altetia.ContentManagement;
 using Altetia.Core;
-using Altetia.Utils.Time;
 
 namespace DRAVAVAN.Lotto.Command
 {

@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using Altetia.AssetManagement;
 using Altetia.Command;
-using Altetia.Utils.Time;
-using DRAVAVAN.Lotto.Plugins;
 using DRAVAVAN.Lotto.Data;
 using DRAVAVAN.Lotto.UI;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Altetia.Command;
 using Altetia.AssetManagement;
-using Altetia.Utils.Time;
 using Altetia.UGUI.AssetManagement;
 
 namespace DRAVAVAN.Lotto.Command

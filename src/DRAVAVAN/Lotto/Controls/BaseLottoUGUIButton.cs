@@ -1,7 +1,5 @@
-using Altetia.Event;
 using Altetia.UGUI.Controls;
 using UnityEngine;
-using UnityEngine.Rendering;
 using UnityEngine.UI;
 
 namespace DRAVAVAN.Lotto.Controls

@@ -206,7 +206,8 @@ namespace DRAVAVAN.Lotto.Data
 
     /// <summary>
     /// Blast mode tables: the ball total it inherits, levels, themes with their collections,
-    /// payouts, balloon rules, incentive packs and Facebook gifts. The lookups are keyed by ID.
+    /// payouts, balloon rules, incentive packs, prize wheel prizes and Facebook gifts. The lookups
+    /// are keyed by ID.
     /// </summary>
     public class BlastModeGamePlayVO : ServerDataVO
     {
@@ -217,6 +218,10 @@ namespace DRAVAVAN.Lotto.Data
         /// </summary>
         public List<BalloonGameRulesVO> BalloonGameRules;
         public List<IncentivePackVO> IncentivePacks;
+        /// <summary>
+        /// The prizes on the arcade prize wheel, one per segment.
+        /// </summary>
+        public List<RewardVO> PrizeWheelRewards;
         public List<GiftDataVO> FacebookGiftDataVOs;
         public Dictionary<string, ThemeVO> ThemeLookupByID;
         public Dictionary<string, CollectionSetVO> CollectionSetLookupByID;
@@ -230,6 +235,7 @@ namespace DRAVAVAN.Lotto.Data
             PaytableOdd = Serialization.DeserializeElementVO<PaytableVO>("paytableOdd");
             BalloonGameRules = Serialization.DeserializeListVO<BalloonGameRulesVO>("balloonGameRules");
             IncentivePacks = Serialization.DeserializeListVO<IncentivePackVO>("incentivePacks");
+            PrizeWheelRewards = Serialization.DeserializeListVO<RewardVO>("prizeWheelRewards");
             FacebookGiftDataVOs = Serialization.DeserializeListVO<GiftDataVO>("facebookGifts");
 
             // Each theme carries its collection set, and each set its items, so the lookups are

@@ -1,4 +1,3 @@
-using DRAVAVAN.Lotto.DataVO;
 using Altetia.Data;
 using System.Collections.Generic;
 using Altetia.Util;

@@ -1,5 +1,4 @@
 using Altetia.Data;
-using Altetia.Data.Serializer;
 using Altetia.Util;
 using System;
 using System.Collections.Generic;

@@ -3,11 +3,9 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Facebook.Unity;
-using Altetia.Play;
 using Altetia.Core;
 using Altetia.DelayedExecution;
 using Altetia.Data;
-using Altetia.State;
 
 namespace DRAVAVAN.Lotto.Facebook
 {

@@ -1,5 +1,4 @@
 using Altetia.Core;
-using Altetia.Utility;
 using System.Collections.Generic;
 using DRAVAVAN.Lotto.Data;
 

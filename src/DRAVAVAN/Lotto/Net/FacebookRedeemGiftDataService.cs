@@ -1,5 +1,4 @@
 using Altetia.Core;
-using Altetia.Utility;
 using DRAVAVAN.Lotto.Data;
 
 namespace DRAVAVAN.Lotto.Net

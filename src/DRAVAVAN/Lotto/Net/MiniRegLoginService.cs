@@ -3,7 +3,6 @@ using UnityEngine;
 
 using Altetia.Net;
 
-using DRAVAVAN.Lotto.SaveState;
 using DRAVAVAN.Lotto.Data;
 using DRAVAVAN.Lotto.UI;
 

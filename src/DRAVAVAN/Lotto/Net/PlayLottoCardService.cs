@@ -5,7 +5,6 @@ using Altetia.Core;
 using Altetia.Net;
 using DRAVAVAN.Lotto.Net;
 using DRAVAVAN.Lotto;
-using Altetia.Net.Serialization;
 
 namespace DRAVAVAN.Lotto.Net
 {

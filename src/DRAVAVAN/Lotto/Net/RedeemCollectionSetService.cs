@@ -1,5 +1,4 @@
 using Altetia.Core;
-using Altetia.Utility;
 
 namespace DRAVAVAN.Lotto.Net
 {

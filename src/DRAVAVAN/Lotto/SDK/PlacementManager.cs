@@ -3,14 +3,10 @@ using System.Collections.Generic;
 using Altetia.AssetManagement;
 using Altetia.Core;
 using Altetia.Content;
-using Altetia.Loader;
 using System;
 using DRAVAVAN.Lotto.UI;
-using DRAVAVAN.Lotto.SaveState;
 using DRAVAVAN.Lotto.Net;
 using DRAVAVAN.Lotto.Data;
-using Nightmare.Notifications;
-using DRAVAVAN.LottoV2.Data;
 using DRAVAVAN.Common.AdNetworks;
 using Altetia.DelayedExecution;
 

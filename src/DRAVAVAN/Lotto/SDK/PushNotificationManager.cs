@@ -4,10 +4,8 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Altetia.Content;
-using Altetia.Loader;
 using DRAVAVAN.Lotto.UI;
 using DRAVAVAN.Common.AdNetworks;
-using Nightmare.Notifications;
 
 
 namespace DRAVAVAN.Lotto.SDK

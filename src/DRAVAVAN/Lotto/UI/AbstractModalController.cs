@@ -4,10 +4,8 @@ using Altetia.DelayedExecution;
 using Altetia.Command;
 using Altetia.Util;
 using DRAVAVAN.Lotto.Util;
-using DRAVAVAN.Lotto.UGUI;
 using DRAVAVAN.Lotto.Controls;
 using DRAVAVAN.Lotto.Command;
-using DRAVAVAN.Lotto.State;
 using DRAVAVAN.Lotto.Data;
 using DG.Tweening;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Altetia.UGUI.Controls;
-using DRAVAVAN.Lotto.UGUI;
 using DRAVAVAN.Lotto.Controls;
 
 namespace DRAVAVAN.Lotto.UI

@@ -6,10 +6,8 @@ using Altetia.Command;
 using Altetia.AssetManagement;
 using Altetia.Util;
 using DRAVAVAN.Lotto.Util;
-using DRAVAVAN.Lotto.UGUI;
 using DRAVAVAN.Lotto.Controls;
 using DRAVAVAN.Lotto.Command;
-using DRAVAVAN.Lotto.State;
 using DRAVAVAN.Lotto.Data;
 using DG.Tweening;
 

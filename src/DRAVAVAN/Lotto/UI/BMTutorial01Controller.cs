@@ -2,7 +2,6 @@ using UnityEngine;
 using Altetia.UGUI.Controls;
 using Altetia.AssetManagement;
 using DRAVAVAN.Lotto.Data;
-using DRAVAVAN.Lotto.Casino;
 using DRAVAVAN.Lotto.Game;
 
 

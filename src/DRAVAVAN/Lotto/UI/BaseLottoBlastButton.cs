@@ -1,4 +1,3 @@
-using Altetia.Event;
 using Altetia.TK2D.UIControl;
 
 namespace DRAVAVAN.Lotto.UI

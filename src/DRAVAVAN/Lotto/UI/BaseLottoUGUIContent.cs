@@ -1,5 +1,4 @@
 using UnityEngine.UI;
-using Altetia.Interface.UGUI.ResolutionScale;
 using Altetia.Content;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Altetia.Content;
 using System;
-using Altetia.Interface.UGUI;
 
 namespace DRAVAVAN.Lotto.UI
 {

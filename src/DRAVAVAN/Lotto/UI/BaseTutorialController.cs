@@ -1,8 +1,4 @@
 using DG.Tweening;
-using DRAVAVAN.Lotto.OOC.Presentation;
-using DRAVAVAN.Lotto.UI.CollectionView;
-using DRAVAVAN.Lotto.UI.HUDView;
-using DRAVAVAN.Lotto.UI.PlayerInfoView;
 using TMPro;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Altetia.TK2D.Interaction;
-using DRAVAVAN.Lotto.UGUI;
 using DRAVAVAN.Lotto.Controls;
 
 namespace DRAVAVAN.Lotto.UI

@@ -6,9 +6,8 @@ using Altetia.Util;
 using Altetia.AssetManagement;
 using Altetia.DelayedExecution;
 using DRAVAVAN.Lotto.Util;
-using DRAVAVAN.Lotto.TK2D;
 using DRAVAVAN.Lotto.Data;
-using DRAVAVAN.Lotto.UGUI;
+using DRAVAVAN.Lotto.Command;
 using DG.Tweening;
 
 namespace DRAVAVAN.Lotto.UI
@@ -196,7 +195,7 @@ namespace DRAVAVAN.Lotto.UI
 			// The modal counts as played in only once the item has finished growing, so
 			// tap-to-close and tracking start here.
 			PlayInComplete();
-			AppContent.Instance.TutorialManager.ShowTutorial ("TCTutorial01");
+			AppContent.Instance.TutorialManager.ShowTutorial ("TCTutorial01", null, null);
 		}
 
 		protected override void InitAfterPlayInComplete()

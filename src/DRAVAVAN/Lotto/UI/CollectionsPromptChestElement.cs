@@ -4,7 +4,6 @@ using UnityEngine;
 using DG.Tweening;
 using Altetia.Util;
 using Altetia.AssetManagement;
-using Altetia.TK2D.Event;
 using DRAVAVAN.Lotto.Data;
 
 namespace DRAVAVAN.Lotto.UI

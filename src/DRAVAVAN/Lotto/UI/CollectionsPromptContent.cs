@@ -1,7 +1,6 @@
 namespace DRAVAVAN.Lotto.UI
 {
   using UnityEngine;
-  using Altetia.TK2D.UI;
   using Altetia.TK2D.Interaction;
 
   /// <summary>

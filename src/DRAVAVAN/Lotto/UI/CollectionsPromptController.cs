@@ -6,10 +6,8 @@ namespace DRAVAVAN.Lotto.UI
   using Data;
   using Altetia.AssetManagement;
   using Altetia.Command;
-  using Altetia.Interactivity;
   using Altetia.Net;
   using Altetia.TK2D.Interaction;
-  using Altetia.TK2D.UI;
   using Altetia.Util;
   using DG.Tweening;
   using DRAVAVAN.Lotto.Net;

@@ -4,13 +4,10 @@ using UnityEngine;
 using DG.Tweening;
 using Altetia.Util;
 using Altetia.AssetManagement;
-using Altetia.TK2D.Event;
 using DRAVAVAN.Lotto.Data;
-using DRAVAVAN.Lotto.SaveState;
 using DRAVAVAN.Lotto.Net;
 using UnityEngine.UI;
 using Newtonsoft.Json.Linq;
-using DRAVAVAN.Lotto.Animator;
 using DRAVAVAN.Lotto.Facebook;
 
 namespace DRAVAVAN.Lotto.UI

@@ -1,6 +1,5 @@
 using DG.Tweening;
 using Altetia.Core;
-using Altetia.Core.Attributes;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

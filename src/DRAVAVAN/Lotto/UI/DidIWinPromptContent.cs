@@ -1,4 +1,3 @@
-using Altetia.Logging;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;

@@ -229,7 +229,7 @@ namespace DRAVAVAN.Lotto.UI
 					{
 						String numberText = dayTimeDataVO.Cards[0].WinningNumbers[i].ToString();
 
-						LottoCardNumberElement numberObject = Instantiate(m_Content.PowerPrizeNumberElement);
+						LottoCardNumberElement numberObject = GameObject.Instantiate(m_Content.PowerPrizeNumberElement);
 						numberObject.gameObject.SetActive(true);
 						numberObject.Init(numberText, m_Content.PowerPrizeNumbersContainer);
 						m_PowerPrizeDrawingNumbers.Add(numberObject);
@@ -249,7 +249,7 @@ namespace DRAVAVAN.Lotto.UI
 			{
 				for(int j = 0; j < dayTimeDataVO.Cards.Count; j++)
 				{
-					LottoCardPowerPrizeElement cardObjectPP = Instantiate(copyElement) as LottoCardPowerPrizeElement;
+					LottoCardPowerPrizeElement cardObjectPP = GameObject.Instantiate(copyElement) as LottoCardPowerPrizeElement;
 					cardObjectPP.gameObject.SetActive(true);
 					// Each day-time card is paired with the night-time card at the same index, so
 					// the night-time list needs at least as many cards as the day-time list.
@@ -265,7 +265,7 @@ namespace DRAVAVAN.Lotto.UI
 				{
 					for(int j = 0; j < dayTimeDataVO.Cards.Count; j++)
 					{
-						LottoCardElement cardObject = Instantiate(copyElement) as LottoCardElement;
+						LottoCardElement cardObject = GameObject.Instantiate(copyElement) as LottoCardElement;
 						cardObject.gameObject.SetActive(true);
 						cardObject.Init(dayTimeDataVO.Cards[j], cardContainer.transform, true);
 						elementList.Add(cardObject);
@@ -277,7 +277,7 @@ namespace DRAVAVAN.Lotto.UI
 				{
 					for(int j = 0; j < nightTimeDataVO.Cards.Count; j++)
 					{
-						LottoCardElement cardObject = Instantiate(copyElement) as LottoCardElement;
+						LottoCardElement cardObject = GameObject.Instantiate(copyElement) as LottoCardElement;
 						cardObject.gameObject.SetActive(true);
 						cardObject.Init(nightTimeDataVO.Cards[j], cardContainer.transform, false);
 						elementList.Add(cardObject);
@@ -302,7 +302,7 @@ namespace DRAVAVAN.Lotto.UI
 			// drop the references right away.
 			for(int i = elementList.Count - 1; i >= 0; i--)
 			{
-				Destroy(elementList[i].gameObject);
+				GameObject.Destroy(elementList[i].gameObject);
 			}
 			elementList.Clear();
 		}
@@ -311,7 +311,7 @@ namespace DRAVAVAN.Lotto.UI
 		{
 			for(int i = elementList.Count - 1; i >= 0; i--)
 			{
-				Destroy(elementList[i].gameObject);
+				GameObject.Destroy(elementList[i].gameObject);
 			}
 			elementList.Clear();
 		}
@@ -388,7 +388,7 @@ namespace DRAVAVAN.Lotto.UI
 			m_CheckLottoResultsCommand.OnComplete += HandleNewCardDataOnComplete;
 			m_CheckLottoResultsCommand.Execute();
 			// The loader is hidden again in HandleNewCardDataOnComplete.
-			AppContent.Instance.GenericLoader.ShowLoader("LOADING");
+			AppContent.Instance.GenericLoader.ShowLoader("LOADING", null);
 		}
 
 		public void UpdatePowerPrizeSelectedDate(DateTime date)
@@ -397,7 +397,7 @@ namespace DRAVAVAN.Lotto.UI
 			m_CheckLottoResultsCommand = new CheckLottoResultsCommand(m_SelectedNonPowerPrizeDay, m_SelectedPowerPrizeDay);
 			m_CheckLottoResultsCommand.OnComplete += HandleNewCardDataOnComplete;
 			m_CheckLottoResultsCommand.Execute();
-			AppContent.Instance.GenericLoader.ShowLoader("LOADING");
+			AppContent.Instance.GenericLoader.ShowLoader("LOADING", null);
 		}
 
 		public void ShowHowItWorksPrompt(Boolean shouldShow)
@@ -437,7 +437,7 @@ namespace DRAVAVAN.Lotto.UI
 
 		private void InitMatchKeyColumn(List<Int32> tokenList, List<Int32> cashList, String tokenHeader, String cashHeader, Boolean isFinalColumn = false)
 		{
-			MatchKeyColumnLayout matchKeyColumn = Instantiate(m_Content.MatchKeyColumnElement);
+			MatchKeyColumnLayout matchKeyColumn = GameObject.Instantiate(m_Content.MatchKeyColumnElement);
 			matchKeyColumn.gameObject.SetActive(true);
 			matchKeyColumn.Init(tokenList, cashList, m_Content.MatchKeyColumnsParent, tokenHeader, cashHeader, isFinalColumn);
 		}

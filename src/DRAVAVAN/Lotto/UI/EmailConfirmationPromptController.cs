@@ -5,7 +5,6 @@ using Altetia.UGUI.Controls;
 using DRAVAVAN.Lotto.Controls;
 using DRAVAVAN.Lotto.Util;
 using UnityEngine;
-using Altetia.Logging;
 using System.Text.RegularExpressions;
 
 namespace DRAVAVAN.Lotto.UI

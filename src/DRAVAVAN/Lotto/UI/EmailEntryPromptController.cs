@@ -4,12 +4,8 @@ using UnityEngine;
 
 using DG.Tweening;
 
-using Altetia.App;
 using Altetia.Command;
 using Altetia.AssetManagement;
-using Altetia.Controller;
-using Altetia.CoroutineManagement;
-using Altetia.PubSub;
 using Altetia.UGUI.Controls;
 
 using DRAVAVAN.Lotto.Command;

@@ -33,8 +33,8 @@ namespace DRAVAVAN.Lotto.UI
 		{
 			base.HandleGoBtnPressed(sender, e);
 
-			AppContent.Instance.TrackingManager.TrackEvent("FreeChips_FBConnect",
-														   setName:TrackingConstants.SDK_LOTTO_SET);
+			AppContent.Instance.TrackingManager.TrackEvent("FreeChips_FBConnect", null,
+														   TrackingConstants.SDK_LOTTO_SET);
 
 			// Runs after the base handler and the tracking event.
 			LottoBlastUserLoginUtil.AfterLoginConnectToFacebook();

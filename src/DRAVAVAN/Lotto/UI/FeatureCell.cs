@@ -2,6 +2,7 @@ using UnityEngine;
 using Altetia.Core;
 using TMPro;
 using Altetia.Net;
+using DRAVAVAN.Lotto.Data;
 using DRAVAVAN.Lotto.Net;
 namespace DRAVAVAN.Lotto.UI
 {

@@ -1,8 +1,6 @@
 using Altetia.AssetManagement;
 using Altetia.Command;
-using Altetia.Reporting;
 using Altetia.TK2D.Interaction;
-using Altetia.TK2D.Animation;
 using DG.Tweening;
 using DRAVAVAN.Lotto.Command;
 using DRAVAVAN.Lotto.Data;

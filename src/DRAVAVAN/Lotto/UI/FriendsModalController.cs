@@ -292,7 +292,7 @@ namespace DRAVAVAN.Lotto.UI
             // With nothing selected no loader is shown, because no refresh callback would arrive
             // to hide it.
             if (acceptCount > 0)
-                AppContent.Instance.GenericLoader.ShowLoader("LOADING");
+                AppContent.Instance.GenericLoader.ShowLoader("LOADING", null);
             
             AppContent.Instance.AudioManager.PlayUnique("LBBTN2.wav");
             AppContent.Instance.AudioManager.PlayUnique ("LBBUY2.wav");

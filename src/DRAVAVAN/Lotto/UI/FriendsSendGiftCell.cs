@@ -121,7 +121,7 @@ namespace DRAVAVAN.Lotto.UI
             this.transform.gameObject.SetActive(false);
 
            // Dispatch event to refresh cells
-            OnRefreshGiftCells.Dispatch(this);
+            OnRefreshGiftCells.Dispatch(this, EventArgs.Empty);
         }
 
         /// <summary>

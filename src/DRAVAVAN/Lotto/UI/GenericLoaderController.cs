@@ -1,6 +1,5 @@
 namespace DRAVAVAN.Lotto.UI
 {
-    using Core.DataModel;
     using DG.Tweening;
     using System;
     using System.Collections.Generic;

@@ -36,8 +36,8 @@ namespace DRAVAVAN.Lotto.UI
 		{
 			base.HandleGoBtnPressed(sender, e);
 
-			AppContent.Instance.TrackingManager.TrackEvent("FreeChips_WatchVideo",
-														   setName:TrackingConstants.SDK_LOTTO_SET);
+			AppContent.Instance.TrackingManager.TrackEvent("FreeChips_WatchVideo", null,
+														   TrackingConstants.SDK_LOTTO_SET);
 
 			// With no children, pressing the button only tracks the event and no ad is shown.
 			if (m_IncentivePackVO.Children != null)
@@ -60,7 +60,7 @@ namespace DRAVAVAN.Lotto.UI
 
 				AppContent.Instance.AdNetworkManager.ShowAd(adNetworks, null, AppContent.Instance.HandleAdNetworkGlobalFailure);
 				// This notice is sent only when an ad was requested.
-				Subscriber.Instance.Issue<string>("watch_video_pressed");
+				Subscriber.Instance.Issue("watch_video_pressed");
 			}
 		}
 	}

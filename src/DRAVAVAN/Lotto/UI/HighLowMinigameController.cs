@@ -104,7 +104,7 @@ namespace DRAVAVAN.Lotto.UI
         {
             // Listeners are added only after play-in, so choices cannot be made during the opening
             // animation.
-            AppContent.Instance.TrackingManager.TrackEvent("DoubleUp_Open");
+            AppContent.Instance.TrackingManager.TrackEvent("DoubleUp_Open", null, TrackingConstants.SDK_LOTTO_SET);
 
             AddListeners();
         }
@@ -151,37 +151,37 @@ namespace DRAVAVAN.Lotto.UI
                 m_ActiveBtn = _btn;
                 if (m_ActiveBtn == m_Content.RedBtn)
                 {
-                    AppContent.Instance.TrackingManager.TrackEvent("DoubleUp_Red");
+                    AppContent.Instance.TrackingManager.TrackEvent("DoubleUp_Red", null, TrackingConstants.SDK_LOTTO_SET);
                     m_IsDouble = true;
                     m_Index = 0;
                 }
                 else if (m_ActiveBtn == m_Content.BlackBtn)
                 {
-                    AppContent.Instance.TrackingManager.TrackEvent("DoubleUp_Black");
+                    AppContent.Instance.TrackingManager.TrackEvent("DoubleUp_Black", null, TrackingConstants.SDK_LOTTO_SET);
                     m_IsDouble = true;
                     m_Index = 1;
                 }
                 else if (m_ActiveBtn == m_Content.DiamondBtn)
                 {
-                    AppContent.Instance.TrackingManager.TrackEvent("DoubleUp_Diamond");
+                    AppContent.Instance.TrackingManager.TrackEvent("DoubleUp_Diamond", null, TrackingConstants.SDK_LOTTO_SET);
                     m_IsDouble = false;
                     m_Index = 0;
                 }
                 else if (m_ActiveBtn == m_Content.SpadeBtn)
                 {
-                    AppContent.Instance.TrackingManager.TrackEvent("DoubleUp_Spade");
+                    AppContent.Instance.TrackingManager.TrackEvent("DoubleUp_Spade", null, TrackingConstants.SDK_LOTTO_SET);
                     m_IsDouble = false;
                     m_Index = 1;
                 }
                 else if (m_ActiveBtn == m_Content.HeartBtn)
                 {
-                    AppContent.Instance.TrackingManager.TrackEvent("DoubleUp_Heart");
+                    AppContent.Instance.TrackingManager.TrackEvent("DoubleUp_Heart", null, TrackingConstants.SDK_LOTTO_SET);
                     m_IsDouble = false;
                     m_Index = 2;
                 }
                 else if (m_ActiveBtn == m_Content.ClubBtn)
                 {
-                    AppContent.Instance.TrackingManager.TrackEvent("DoubleUp_Club");
+                    AppContent.Instance.TrackingManager.TrackEvent("DoubleUp_Club", null, TrackingConstants.SDK_LOTTO_SET);
                     m_IsDouble = false;
                     m_Index = 3;
                 }
@@ -332,7 +332,7 @@ namespace DRAVAVAN.Lotto.UI
                 AppContent.Instance.AudioManager.Play("LBCROWD4.wav", -1, 0, 0, null);
             });
 
-            AppContent.Instance.TrackingManager.TrackEvent("DoubleUp_Result_Fail");
+            AppContent.Instance.TrackingManager.TrackEvent("DoubleUp_Result_Fail", null, TrackingConstants.SDK_LOTTO_SET);
 
             AppContent.Instance.HostController.PlayAnimation("After_Pulled_4.anim", false, true);
 

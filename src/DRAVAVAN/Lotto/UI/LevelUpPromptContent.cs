@@ -1,6 +1,5 @@
 using Altetia.AssetManagement;
 using Altetia.TK2D.Interaction;
-using Altetia.TK2D.Controls;
 using TMPro;
 using UnityEngine;
 

@@ -1,10 +1,7 @@
 using DG.Tweening;
 using UnityEngine;
-using Altetia.App;
-using Altetia.PubSub;
 using Altetia.TK2D.Interaction;
 using Altetia.Util;
-using Altetia.Util.Extension;
 using Altetia.AssetManagement;
 using Altetia.Command;
 using DRAVAVAN.Lotto.Command;

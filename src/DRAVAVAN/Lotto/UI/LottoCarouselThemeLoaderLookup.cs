@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Altetia.AssetManagement;
 using DRAVAVAN.Lotto.Data;
-using Altetia.TK2D.Audio;
 
 namespace DRAVAVAN.Lotto.UI
 {

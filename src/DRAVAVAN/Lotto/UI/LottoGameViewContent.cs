@@ -3,8 +3,6 @@ using Altetia.AssetManagement;
 using Altetia.Data;
 using Altetia.TK2D.Interaction;
 using DRAVAVAN.Lotto.Data;
-using DRAVAVAN.Lotto.Data.Constants;
-using DRAVAVAN.Lotto.GameElement;
 
 namespace DRAVAVAN.Lotto.UI
 {

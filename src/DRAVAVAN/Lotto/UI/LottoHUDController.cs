@@ -6,7 +6,6 @@ using Altetia.DelayedExecution;
 using DRAVAVAN.Lotto.Controls;
 using DRAVAVAN.Lotto.Data;
 using DRAVAVAN.Lotto.Util;
-using DRAVAVAN.Lotto.Screens;
 using Altetia.UGUI.Controls;
 using TMPro;
 

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using Altetia.Audio;
 using Altetia.Core;
-using DRAVAVAN.Lotto.Entities;
 using System;
 using TMPro;
 using UnityEngine;

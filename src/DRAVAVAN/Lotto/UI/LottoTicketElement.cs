@@ -4,7 +4,6 @@ using Altetia.Core;
 using Altetia.TK2D.UIControl;
 using Altetia.TK2D.Interaction;
 using Altetia.Audio;
-using Altetia.Core.Log;
 
 namespace DRAVAVAN.Lotto.UI
 {

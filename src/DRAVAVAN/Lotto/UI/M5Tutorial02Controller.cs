@@ -1,7 +1,4 @@
 using Altetia.Util;
-using DRAVAVAN.Lotto.UI.GameView;
-using DRAVAVAN.Lotto.UI.HUDView;
-using DRAVAVAN.Lotto.UI.PopupView;
 using UnityEngine;
 
 namespace DRAVAVAN.Lotto.UI

@@ -1,6 +1,3 @@
-using DRAVAVAN.Lotto.UI.GameView;
-using DRAVAVAN.Lotto.UI.HUDView;
-using DRAVAVAN.Lotto.UI.PopupView;
 using UnityEngine;
 
 namespace DRAVAVAN.Lotto.UI

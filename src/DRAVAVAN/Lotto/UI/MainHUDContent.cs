@@ -1,5 +1,4 @@
 using Altetia.TK2D;
-using Altetia.TK2D.Controls;
 using Altetia.TK2D.Interaction;
 using TMPro;
 using UnityEngine;

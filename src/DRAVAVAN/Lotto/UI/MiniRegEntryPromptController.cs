@@ -7,8 +7,6 @@ using Altetia.UGUI.Controls;
 using DRAVAVAN.Lotto.Command;
 using DRAVAVAN.Lotto.Util;
 using TMPro;
-using UnityEngine.Events;
-using Altetia.AssetManagement.Utils;
 using UnityEngine.UI;
 using System.Text.RegularExpressions;
 

@@ -2,8 +2,6 @@ using UnityEngine;
 using Altetia.Util;
 using Altetia.UGUI;
 using DRAVAVAN.Lotto.Data;
-using Altetia.Util.Context;
-using Altetia.TK2D.Scrolling;
 using Altetia.TK2D.Interaction;
 using Altetia.AssetManagement;
 

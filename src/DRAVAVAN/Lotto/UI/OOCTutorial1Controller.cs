@@ -1,4 +1,3 @@
-using DRAVAVAN.Lotto.UI.PlayerInfoView;
 using UnityEngine;
 
 namespace DRAVAVAN.Lotto.UI

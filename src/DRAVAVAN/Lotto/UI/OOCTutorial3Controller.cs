@@ -3,7 +3,6 @@ using UnityEngine;
 
 using Altetia.Util;
 
-using DRAVAVAN.Data;
 
 namespace DRAVAVAN.Lotto.UI
 {

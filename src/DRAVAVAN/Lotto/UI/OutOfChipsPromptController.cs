@@ -4,7 +4,6 @@ using DG.Tweening;
 using UnityEngine;
 using Altetia.Util;
 using DRAVAVAN.Lotto.Data;
-using Altetia.Util.Context;
 using Altetia.Command;
 using Altetia.TK2D.Interaction;
 using Altetia.AssetManagement;

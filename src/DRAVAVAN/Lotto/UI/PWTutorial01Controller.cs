@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 
-using DRAVAVAN.Data;
 
 namespace DRAVAVAN.Lotto.UI
 {

@@ -1,4 +1,3 @@
-using Coffee.UIEffects;
 using Altetia.Core;
 using UnityEngine;
 using UnityEngine.UI;

@@ -6,13 +6,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using Altetia.Util;
 using DRAVAVAN.Lotto.Data;
-using Altetia.Util.Context;
 using Altetia.Command;
 using Altetia.TK2D.Interaction;
 using Altetia.UGUI.Controls;
 using Altetia.AssetManagement;
 using DRAVAVAN.Lotto.Command;
-using Altetia.Debugging;
 using DRAVAVAN.Lotto.Util;
 
 namespace DRAVAVAN.Lotto.UI

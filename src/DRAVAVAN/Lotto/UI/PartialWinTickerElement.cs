@@ -1,5 +1,4 @@
 using Altetia.Core;
-using Altetia.DOTween.Util;
 using DG.Tweening;
 using DG.Tweening.Core;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using Coffee.UIEffects;
 using Altetia.AssetManagement;
 using Altetia.Core;
 using DRAVAVAN.Lotto.Data;

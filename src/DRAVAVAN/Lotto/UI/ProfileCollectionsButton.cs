@@ -1,7 +1,5 @@
 using Altetia.DelayedExecution;
-using DRAVAVAN.Lotto.Controller;
 using DRAVAVAN.Lotto.Data;
-using DRAVAVAN.Lotto.Helper;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Coffee.UIEffects;
 using DG.Tweening;
 using Altetia.AssetManagement;
 using Altetia.Core;
-using Altetia.DOTween.Util;
-using Altetia.UI;
 using UnityEngine;
 using UnityEngine.UI;
 

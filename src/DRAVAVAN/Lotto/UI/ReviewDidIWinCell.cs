@@ -1,8 +1,6 @@
 using Altetia.TK2D.Interaction;
 using Altetia.TK2D.UIControl;
-using DRAVAVAN.Lotto.Controller;
 using DRAVAVAN.Lotto.Data;
-using DRAVAVAN.Lotto.Helper;
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;

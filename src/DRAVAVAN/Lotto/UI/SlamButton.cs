@@ -1,5 +1,4 @@
 using UnityEngine;
-using Altetia.Core.Log;
 
 namespace DRAVAVAN.Lotto.UI
 {

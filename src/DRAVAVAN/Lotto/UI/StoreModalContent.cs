@@ -1,7 +1,5 @@
 using DRAVAVAN.Lotto.Data;
-using DRAVAVAN.Lotto.Managers;
 using Altetia.AssetManagement;
-using Altetia.Library;
 using Altetia.Command;
 using Altetia.TK2D.UIControl;
 using Altetia.TK2D.Interaction;

@@ -3,9 +3,7 @@ using Altetia.Command;
 using Altetia.TK2D.UIControl;
 using Altetia.TK2D.Interaction;
 using DRAVAVAN.Lotto.Command;
-using DRAVAVAN.Lotto.Managers;
 using DRAVAVAN.Lotto.Data;
-using DRAVAVAN.Lotto.Model;
 using DG.Tweening;
 using UnityEngine;
 

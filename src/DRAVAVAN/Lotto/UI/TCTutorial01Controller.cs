@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using DRAVAVAN.Data;
 
 namespace DRAVAVAN.Lotto.UI
 {

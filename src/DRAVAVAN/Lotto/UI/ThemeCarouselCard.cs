@@ -2,7 +2,6 @@ using System;
 using Altetia.AssetManagement;
 using Altetia.Core;
 using DRAVAVAN.Lotto.Data;
-using DRAVAVAN.Data;
 using DRAVAVAN.Lotto.AssetManagement;
 using UnityEngine;
 

@@ -3,7 +3,6 @@ using UnityEngine;
 using DG.Tweening;
 using TMPro;
 using Altetia.Core;
-using Altetia.Core.Log;
 
 namespace DRAVAVAN.Lotto.UI
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Altetia.Core;
 using Altetia.TK2D.UIControl;
 using DRAVAVAN.Lotto.Data;
-using DRAVAVAN.Data;
 using DRAVAVAN.Lotto.AssetManagement;
 using UnityEngine;
 

@@ -5,7 +5,6 @@ using Altetia.Data;
 using Altetia.TK2D.Interaction;
 using DRAVAVAN.Lotto.Command;
 using DRAVAVAN.Lotto.Data;
-using DRAVAVAN.Lotto.Data.Constants;
 using DRAVAVAN.Lotto.Facebook;
 using System;
 using System.Collections.Generic;

@@ -7,11 +7,8 @@ using Altetia.Command;
 using Altetia.Util;
 using DRAVAVAN.Lotto.Data;
 using DRAVAVAN.Lotto.Command;
-using DRAVAVAN.Lotto.Data.Constants;
-using DRAVAVAN.Lotto.Data.Connect;
 using DRAVAVAN.Lotto.Facebook;
 using DRAVAVAN.Lotto.Util;
-using Altetia.UI;
 using Altetia.UGUI.Controls;
 
 namespace DRAVAVAN.Lotto.UI

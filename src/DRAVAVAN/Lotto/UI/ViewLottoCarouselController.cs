@@ -4,9 +4,9 @@ using Altetia.Util;
 using Altetia.Command;
 using Altetia.AssetManagement;
 using System.Collections.Generic;
-using Altetia.TK2D.Audio;
 using DRAVAVAN.Lotto.Data;
 using DRAVAVAN.Lotto.Command;
+using DG.Tweening;
 using Altetia.TK2D.Interaction;
 
 namespace DRAVAVAN.Lotto.UI

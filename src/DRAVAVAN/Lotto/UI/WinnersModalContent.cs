@@ -1,6 +1,5 @@
 using DRAVAVAN.Lotto.Data;
 using Altetia.AssetManagement;
-using Altetia.Library;
 using Altetia.TK2D.Interaction;
 using Altetia.TK2D.UIControl;
 using TMPro;

@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
 using DRAVAVAN.Lotto.Data;
-using DRAVAVAN.Lotto.Model;
 using DRAVAVAN.Lotto.Command;
-using DRAVAVAN.Lotto.Managers;
 using Altetia.AssetManagement;
 using Altetia.TK2D.UIControl;
 using Altetia.Command;
 using Altetia.TK2D.Interaction;
-using Altetia.Letterbox;
 using TMPro;
 using DG.Tweening;
 using UnityEngine;

@@ -3,7 +3,6 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Altetia.UGUI.Controls;
-using Altetia.UGUI.Managers;
 using Altetia.Audio;
 
 namespace DRAVAVAN.Lotto.Game.LottoCards

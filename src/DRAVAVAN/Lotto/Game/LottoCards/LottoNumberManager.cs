@@ -1,11 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
 using Altetia.DelayedExecution;
-using Altetia.ObjectPool;
 using Altetia.UGUI;
-using Altetia.UGUI.Animations;
 using Altetia.UGUI.Controls;
-using Altetia.UGUI.Layouts;
 
 namespace DRAVAVAN.Lotto.Game.LottoCards
 {

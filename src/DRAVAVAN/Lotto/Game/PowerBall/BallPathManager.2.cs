@@ -4,8 +4,6 @@ namespace DRAVAVAN.Lotto.Game.PowerBall
 {
 	public partial class BallPathManager
 	{
-		private readonly List<BallPathVO> Paths;
-
 		public BallPathVO GetPathForCupIndex(int cupIndex)
 		{
 			// Returns the first matching path, or null when no cup matches.

@@ -2,7 +2,6 @@ using Altetia.AssetManagement;
 using Altetia.Command;
 using Altetia.UGUI;
 using Altetia.UGUI.Controls;
-using Altetia.UGUI.Transition;
 
 using DRAVAVAN.Lotto.Controls;
 using DRAVAVAN.Lotto.Command;
@@ -128,7 +127,7 @@ namespace DRAVAVAN.Lotto.Game.PrizeWheel
 
         void HandleOnRequestProgressBarHide(object sender, EventArgs e)
         {
-            AppContent.Instance.ProgressBarHUDController.HideProgressBar();
+            AppContent.Instance.ProgressBarHUDController.HideProgressBar(null);
         }
 
         protected override void DisposeSelf()

@@ -2,7 +2,6 @@ namespace DRAVAVAN.Lotto.Game.PrizeWheel
 {
     using System;
     using System.Diagnostics.CodeAnalysis;
-    using Modal;
     using DG.Tweening;
     using Data;
     using Util;
