@@ -127,16 +127,43 @@ namespace Lotto.Tests
             Assert.True(pressed);
             Assert.True(StandInPlayer.RunUntil(() => error.IsDisposed, 5f));
         }
+
+        [Fact]
+        public void FatalErrorShowsOnlyOnceAndItsRestartRunsInitAgain()
+        {
+            ContentManager contentManager = m_App.ContentManager = new ContentManager();
+            ContentGroup group = contentManager.CreateNewContentGroup(ContentGroupDataVO.Create("UGUI ERROR"));
+
+            m_App.ShowFatalError(GenericErrorDataVO.Create().AddHeader("ERROR"), null, null, "first");
+            m_App.ShowFatalError(GenericErrorDataVO.Create().AddHeader("LATER"), null, null, "second");
+            Assert.True(StandInPlayer.RunUntil(() => group.GetComponentInChildren<GenericErrorContent>() != null, 5f));
+            StandInPlayer.RunFor(1f);
+
+            GenericErrorContent content = group.GetComponentInChildren<GenericErrorContent>();
+            Assert.Equal("ERROR", content.HeaderLabel.text);
+            Assert.Equal("RESTART", content.ActionButtonOneLabel.text);
+
+            StandInPlayer.Tap(content.ActionButtonOne.gameObject);
+            Assert.Equal(1, m_App.InitCount);
+            Assert.True(StandInPlayer.RunUntil(() => m_App.InitCount == 2, 5f));
+            Assert.True(contentManager.IsDisposed);
+            Assert.Null(m_App.ContentManager);
+        }
     }
 
     public class TestAppContent : AppContent
     {
-        public bool IsInitialised;
+        public int InitCount;
+
+        public bool IsInitialised
+        {
+            get { return InitCount > 0; }
+        }
 
         protected override void Init()
         {
             base.Init();
-            IsInitialised = true;
+            InitCount++;
         }
     }
 }

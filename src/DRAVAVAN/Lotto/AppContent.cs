@@ -213,10 +213,19 @@ namespace DRAVAVAN.Lotto
 		}
 
 		/// <summary>
-		/// Starts the app over: the screens, managers and server data go, then Init runs again.
-		/// The user saved on the device and the environment stay.
+		/// Starts the app over on the next frame, as a scene reload would, so the screen or command
+		/// asking for it finishes first: the screens, managers and server data go, then Init runs
+		/// again. The user saved on the device and the environment stay.
 		/// </summary>
 		public void HandleRestart()
+		{
+			if (!IsInvoking("Restart"))
+			{
+				Invoke("Restart", 0f);
+			}
+		}
+
+		private void Restart()
 		{
 			Debug.Log("[APP STARTUP] - Restart");
 			ReleaseRuntime();
@@ -276,6 +285,7 @@ namespace DRAVAVAN.Lotto
 
 		protected override void DisposeSelf()
 		{
+			CancelInvoke();
 			ReleaseRuntime();
 			OnUserChanged = null;
 			if (sz_Instance == this)
@@ -354,8 +364,8 @@ namespace DRAVAVAN.Lotto
 		/// <summary>
 		/// Shows an error the app cannot go on from, with a restart button unless _canRestart is
 		/// off and a close button when _canClose is on. It replaces any error showing; while it
-		/// shows, later fatal errors are only logged. The debug log, URL and reason go to the log
-		/// and the tracking.
+		/// shows, or before there are screens, later fatal errors are only logged. The debug log,
+		/// URL and reason go to the log and the tracking.
 		/// </summary>
 		public void ShowFatalError(GenericErrorDataVO _data, string _debugLog = null, string _url = null, string _reason = null, bool _canRestart = true, bool _canClose = false)
 		{
@@ -369,7 +379,7 @@ namespace DRAVAVAN.Lotto
 				TrackingManager.TrackEvent("FatalError", trackingParams, TrackingConstants.SDK_LOTTO_SET);
 			}
 
-			if (m_IsShowingFatalError)
+			if (m_IsShowingFatalError || ContentManager == null)
 			{
 				return;
 			}
@@ -377,7 +387,8 @@ namespace DRAVAVAN.Lotto
 
 			if (_canRestart)
 			{
-				_data.AddButton("RESTART", HandleRestart);
+				// The restart takes the error screen down with the rest.
+				_data.AddButton("RESTART", HandleRestart, false, false);
 			}
 			if (_canClose)
 			{
