@@ -117,20 +117,22 @@ namespace DRAVAVAN.Lotto.Util
 		/// Takes a signed-in user (guest, Facebook or not fully registered) to a DRAVAVAN account.
 		/// The options are ELottoBlastUserLoginStepOption flags: SHOW_REGISTRATION and
 		/// REQUIRE_FULL_REGISTRATION start with the registration prompt instead of the sign-in
-		/// prompt (a DRAVAVAN account that only lacks full registration is sent to its account page),
-		/// SHOW_MAIN reports success through OnLoginFlowMainViewRefresh.
+		/// prompt, and send a DRAVAVAN account that only lacks full registration to its account page
+		/// (the flow then fails, as nothing changed yet); SHOW_MAIN reports success through
+		/// OnLoginFlowMainViewRefresh.
 		/// </summary>
 		public static void AfterLoginViaDRAVAVAN(uint _stepOptions = 0)
 		{
 			BeginFlow(_stepOptions);
 
+			bool isRegistration = HasOption(ELottoBlastUserLoginStepOption.SHOW_REGISTRATION) || HasOption(ELottoBlastUserLoginStepOption.REQUIRE_FULL_REGISTRATION);
 			bool isDRAVAVANAccount = IsDRAVAVANAccount(AppContent.Instance.UserData.UserType);
-			if (HasOption(ELottoBlastUserLoginStepOption.REQUIRE_FULL_REGISTRATION) && isDRAVAVANAccount && !AppContent.Instance.UserData.IsFullRegistered)
+			if (isRegistration && isDRAVAVANAccount && !AppContent.Instance.UserData.IsFullRegistered)
 			{
 				AppContent.Instance.ShowPrime31Webview(AppContent.Instance.Environment + ServerConstants.URL_DRAVAVAN_MY_ACCOUNT + "?em=" + AppContent.Instance.PendingLocalLoadUserData.EmailAddress + "&gmt=" + AppContent.Instance.UserData.UUID, true);
 				FailFlow();
 			}
-			else if (HasOption(ELottoBlastUserLoginStepOption.SHOW_REGISTRATION) || HasOption(ELottoBlastUserLoginStepOption.REQUIRE_FULL_REGISTRATION))
+			else if (isRegistration)
 			{
 				ShowMiniRegEntryPrompt();
 			}
