@@ -74,7 +74,7 @@ namespace DG.Tweening
 
 		internal static void KillTween(Tween _tween, bool _complete)
 		{
-			if (!_tween.m_IsActive)
+			if (_tween == null || !_tween.m_IsActive)
 			{
 				return;
 			}
