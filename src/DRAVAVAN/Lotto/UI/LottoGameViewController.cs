@@ -40,6 +40,8 @@ namespace DRAVAVAN.Lotto.UI
 		private int m_FreeSpins;
 		private LottoResultEventArgs m_PendingResults;
 		private ServerMessageVO m_PendingMessages;
+		private SaveLocalUserDataCommand m_SaveCommand;
+		private bool m_IsSaveQueued;
 		#endregion
 
 		public LottoGameViewController(LottoGameViewDataVO _data)
@@ -274,9 +276,28 @@ namespace DRAVAVAN.Lotto.UI
 			local.LastThemeIDPlayed = m_ThemeInstance.ThemeID;
 			local.LastPlayingBetLevel = m_JackpotIndex;
 
-			SaveLocalUserDataCommand save = new SaveLocalUserDataCommand();
-			save.OnComplete += (_sender, _e) => save.Dispose();
-			save.Execute();
+			// One save at a time writes the file; changes made meanwhile are saved right after it.
+			if (m_SaveCommand != null)
+			{
+				m_IsSaveQueued = true;
+				return;
+			}
+
+			m_SaveCommand = new SaveLocalUserDataCommand();
+			m_SaveCommand.OnComplete += HandleSaveLocalUserDataComplete;
+			m_SaveCommand.Execute();
+		}
+
+		private void HandleSaveLocalUserDataComplete(object _sender, EventArgs _e)
+		{
+			m_SaveCommand.Dispose();
+			m_SaveCommand = null;
+
+			if (m_IsSaveQueued && !IsDisposed)
+			{
+				m_IsSaveQueued = false;
+				SaveRoomTickets();
+			}
 		}
 		#endregion
 
