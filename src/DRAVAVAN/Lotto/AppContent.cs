@@ -242,6 +242,8 @@ namespace DRAVAVAN.Lotto
 			GenericLoader = null;
 			GenericBlocker = null;
 			ProgressBarHUDController = null;
+			HostController = null;
+			DisclaimerController = null;
 			ContentManager = Release(ContentManager);
 
 			MusicPlayer = Release(MusicPlayer);
