@@ -1,0 +1,602 @@
+// Stand-in for the game server: answers the game's service calls over HTTP on 127.0.0.1.
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Net;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace LottoServer
+{
+	/// <summary>
+	/// Every endpoint the game's services call (all GET), each computing its reply from the query
+	/// and the in-memory State. Replies are encrypted as the client decrypts them: base64 of
+	/// Blowfish ECB for the "2.0" services, hex for the older ones, when the config turns response
+	/// encryption on (the config reply itself always). Also serves the asset bundles (a zip of the
+	/// files in Bundles/&lt;LibraryKey&gt;/) and blank images.
+	/// </summary>
+	public partial class GameServer
+	{
+		/// <summary>
+		/// The shared key the game decrypts with (ServerConstants.SHARED_KEY_HEX); the environment
+		/// variable LOTTO_SHARED_KEY_HEX overrides it.
+		/// </summary>
+		public const string DEFAULT_SHARED_KEY_HEX = "594f55525f5348415245445f4b4559";
+
+		private static readonly byte[] BLANK_PNG = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==");
+
+		private enum ReplyForm
+		{
+			PLAIN,
+			LOTTO,
+			LOTTO_20,
+			LOTTO_20_ENCRYPTED
+		}
+
+		private class Route
+		{
+			public ReplyForm Form;
+			public Func<NameValueCollection, JObject> Handler;
+		}
+
+		private readonly Dictionary<string, Route> m_Routes = new Dictionary<string, Route>();
+		private readonly Dictionary<string, byte[]> m_BundleFiles = new Dictionary<string, byte[]>(StringComparer.OrdinalIgnoreCase);
+		private readonly State m_State = new State();
+		private HttpListener m_Listener;
+		private Thread m_Thread;
+		private Blowfish m_Cipher;
+
+		/// <summary>
+		/// The lowest build that may run; a lower build is made to update. Null: the build the
+		/// request names (no update forced).
+		/// </summary>
+		public string MinAppVersion;
+		/// <summary>
+		/// The build below which an update is recommended. Null: the build the request names.
+		/// </summary>
+		public string RecAppVersion;
+		public bool IsMaintenanceMode;
+		public bool ResponseEncryption = true;
+		public string SharedKeyHex = Environment.GetEnvironmentVariable("LOTTO_SHARED_KEY_HEX") ?? DEFAULT_SHARED_KEY_HEX;
+		/// <summary>
+		/// The folder holding one folder of files per asset bundle, named after its library.
+		/// </summary>
+		public string BundlesFolder = Path.Combine(Path.GetDirectoryName(typeof(GameServer).Assembly.Location), "Bundles");
+
+		/// <summary>
+		/// "http://127.0.0.1:PORT/" once started: the game's Environment.
+		/// </summary>
+		public string BaseURL { get; private set; }
+
+		public State State
+		{
+			get { return m_State; }
+		}
+
+		public GameServer()
+		{
+			AddRoutes();
+		}
+
+		public void Start(int _port)
+		{
+			m_Cipher = new Blowfish(SharedKeyHex);
+			BaseURL = "http://127.0.0.1:" + _port + "/";
+			m_Listener = new HttpListener();
+			m_Listener.Prefixes.Add(BaseURL);
+			m_Listener.Start();
+			m_Thread = new Thread(Listen) { IsBackground = true, Name = "LottoServer" };
+			m_Thread.Start();
+		}
+
+		public void Stop()
+		{
+			if (m_Listener == null)
+			{
+				return;
+			}
+			m_Listener.Close();
+			m_Listener = null;
+			m_Thread.Join(2000);
+		}
+
+		private void Listen()
+		{
+			HttpListener listener = m_Listener;
+			while (listener.IsListening)
+			{
+				HttpListenerContext context;
+				try
+				{
+					context = listener.GetContext();
+				}
+				catch (Exception)
+				{
+					return;
+				}
+				ThreadPool.QueueUserWorkItem(_ => Answer(context));
+			}
+		}
+
+		private void Answer(HttpListenerContext _context)
+		{
+			HttpListenerResponse response = _context.Response;
+			try
+			{
+				string path = _context.Request.Url.AbsolutePath.TrimStart('/');
+				NameValueCollection query = _context.Request.QueryString;
+				Console.WriteLine("[LottoServer] GET " + _context.Request.Url.PathAndQuery);
+
+				byte[] body;
+				string contentType = "text/plain; charset=utf-8";
+				Route route;
+				if (m_Routes.TryGetValue(path, out route))
+				{
+					JObject reply;
+					lock (m_State)
+					{
+						reply = route.Handler(query);
+					}
+					body = Encoding.UTF8.GetBytes(Encode(reply.ToString(Formatting.None), route.Form));
+				}
+				else if (path.StartsWith("bundles/", StringComparison.Ordinal) && path.EndsWith(".unity3d", StringComparison.Ordinal))
+				{
+					body = BundleFile(path.Substring(path.LastIndexOf('/') + 1));
+					contentType = "application/octet-stream";
+				}
+				else if (path.StartsWith("images/", StringComparison.Ordinal))
+				{
+					body = BLANK_PNG;
+					contentType = "image/png";
+				}
+				else
+				{
+					body = null;
+				}
+
+				if (body == null)
+				{
+					response.StatusCode = 404;
+					body = Encoding.UTF8.GetBytes("not found: " + path);
+				}
+				response.ContentType = contentType;
+				response.ContentLength64 = body.Length;
+				response.OutputStream.Write(body, 0, body.Length);
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine("[LottoServer] " + e);
+				response.StatusCode = 500;
+			}
+			finally
+			{
+				response.Close();
+			}
+		}
+
+		private string Encode(string _json, ReplyForm _form)
+		{
+			switch (_form)
+			{
+				case ReplyForm.LOTTO_20_ENCRYPTED:
+					return Convert.ToBase64String(m_Cipher.Encrypt_ECB(Encoding.UTF8.GetBytes(_json)));
+				case ReplyForm.LOTTO_20:
+					return ResponseEncryption ? Encode(_json, ReplyForm.LOTTO_20_ENCRYPTED) : _json;
+				case ReplyForm.LOTTO:
+					return ResponseEncryption ? m_Cipher.Encrypt_ECB(_json) : _json;
+				default:
+					return _json;
+			}
+		}
+
+		private void Add(string _path, ReplyForm _form, Func<NameValueCollection, JObject> _handler)
+		{
+			m_Routes[_path] = new Route { Form = _form, Handler = _handler };
+		}
+
+		private void AddRoutes()
+		{
+			Add("api/1.0/app/config", ReplyForm.LOTTO_20_ENCRYPTED, Config);
+			Add("api/1.0/app/check-promo", ReplyForm.PLAIN, CheckPromo);
+			Add("debug/log-error", ReplyForm.LOTTO, _q => Ok());
+			Add("adnetwork/heartbeat", ReplyForm.LOTTO, _q => Ok());
+		}
+
+		#region Start-up
+
+		/// <summary>
+		/// AppDataVO: launch settings for the platform the request names, the bundle host (this
+		/// server), the game rules and the copy.
+		/// </summary>
+		private JObject Config(NameValueCollection _query)
+		{
+			string device = Text(_query, "device");
+			string platform = device.Equals("ios", StringComparison.OrdinalIgnoreCase) ? "iOS" : device.ToUpperInvariant();
+			string build = Text(_query, "appVersion");
+			if (build.Length == 0 || !build.Split('.').All(_part => _part.Length > 0 && _part.All(char.IsDigit)))
+			{
+				build = "0";
+			}
+			string minVersion = MinAppVersion ?? build;
+			string recVersion = RecAppVersion ?? build;
+
+			JObject launch = new JObject
+			{
+				["MinAppVersioniOS"] = minVersion,
+				["RecAppVersioniOS"] = recVersion,
+				["WipeCacheAppVersioniOS"] = "0",
+				["MinAppVersionAndroid"] = minVersion,
+				["RecAppVersionAndroid"] = recVersion,
+				["WipeCacheAppVersionAndroid"] = "0",
+				["RequestEncryption"] = false,
+				["response.encryption"] = ResponseEncryption,
+				["CacheClearMainBundles_" + platform + "_2.2"] = string.Empty,
+				["CacheClearPathBundles_" + platform + "_2.2"] = string.Empty,
+				["AggLibVO_" + platform + "_2.2"] = AggregateLibraries()
+			};
+
+			JObject config = new JObject
+			{
+				["ExternalBundleHostURL"] = BaseURL + "bundles/",
+				["TutorialEnabled"] = true,
+				["PrizeWheelResetTime"] = 4 * 60 * 60,
+				["ScratchCardResetTime"] = 4 * 60 * 60,
+				["ScratchCardIsEnabled"] = true,
+				["PowerPrizeDrawDay"] = (int)DayOfWeek.Saturday,
+				["IsMainMenuDynamicImageEnabled"] = true,
+				["MainMenuDynamicImageURL"] = BaseURL + "images/main-menu.png",
+				["CashInfoUrl"] = BaseURL + "pages/cash-info",
+				["PrivacyPolicyURL"] = BaseURL + "pages/privacy-policy",
+				["RulesBaseURL"] = BaseURL + "pages/rules/",
+				["FactsBaseURL"] = BaseURL + "pages/facts/",
+				["RulesPathScratchCardDay"] = "scratch-card-day",
+				["RulesPathScratchCardNight"] = "scratch-card-night",
+				["FactsPathScratchCardDay"] = "scratch-card-day",
+				["FactsPathScratchCardNight"] = "scratch-card-night",
+				["AndroidGooglePlayStoreURL"] = BaseURL + "pages/store",
+				["Placements"] = new JObject { ["app_launch"] = "tapjoy", ["main_menu"] = "tapjoy" },
+				["BigHitThreshold"] = 1000,
+				["BigHitThresholdTokens"] = 500,
+				["UpsightTimedInterval"] = 300,
+				["TokenExchangeConnectionBonus"] = 500,
+				["FacebookConnectionBonus"] = 1000,
+				["TapjoyDirectVideoReward"] = 100,
+				["DailyRewardTokenBonus"] = new JArray(0, 100, 150, 200, 250, 300, 400, 500),
+				["LottoPathScratchCardFakeCashValues"] = "1,2,5,10,20,50,100",
+				["IsBlastModeMoreGamesEnabled"] = true,
+				["AuthTicketExpiration"] = 60
+			};
+
+			JObject api = new JObject
+			{
+				["IsAppsFlyerEnabled"] = true,
+				["AppsFlyerAndroidDevKey"] = "appsflyer-dev-key",
+				["AppsFlyeriOSDevKey"] = "appsflyer-dev-key",
+				["AppleID"] = "0",
+				["IsGoogleAnalyticsEnabled"] = true,
+				["GoogleAnalyticsTrackingID"] = "UA-0-0",
+				["IsGoogleConversionTrackingEnabled"] = true,
+				["GoogleTrackingConversionId"] = "0",
+				["GoogleTrackingConversionLabel_OnStart"] = "on-start",
+				["GoogleTrackingConversionIsRepeatable_OnStart"] = false,
+				["GoogleTrackingConversionLabel_OnThemeUnlock"] = "on-theme-unlock",
+				["GoogleTrackingConversionIsRepeatable_OnThemeUnlock"] = true,
+				["IsGrowMobileEnabled"] = true,
+				["ShouldTrackGrowMobileAndroid"] = true,
+				["IsLeanplumEnabled"] = true,
+				["LeanplumAppID"] = "leanplum-app",
+				["LeanplumProdKey"] = "leanplum-key",
+				["IsTapJoyEnabled"] = true,
+				["IsFyberEnabled"] = true,
+				["FyberAppIdAndroid"] = "fyber-app",
+				["FyberSecurityTokenAndroid"] = "fyber-token",
+				["IsTRUSTeEnabled"] = true,
+				["TRUSTeAccessTokenProd"] = "truste-access",
+				["TRUSTeRefreshTokenProd"] = "truste-refresh",
+				["TRUSTeAppIdProd"] = "truste-app",
+				["TRUSTeSignedClientIdProd"] = "truste-client",
+				["TRUSTeHasClientPrefUrlProd"] = false
+			};
+
+			JObject reply = Ok20();
+			reply["IsMaintenanceMode"] = IsMaintenanceMode;
+			reply["Launch"] = launch;
+			reply["Config"] = config;
+			reply["Api"] = api;
+			reply["Copy"] = new JObject();
+			reply["GamePlayLottoMode"] = LottoModeRules();
+			reply["GamePlayBlastMode"] = BlastModeRules();
+			reply["DRAVAVANLevels"] = new JObject { ["info"] = new JArray(DravavanLevels().Select(_l => new JObject { ["tokenAmount"] = _l.Item1, ["name"] = _l.Item2 })) };
+			return reply;
+		}
+
+		/// <summary>
+		/// The promotion a promo key names: one launch activity that opens the key's deep link, and
+		/// one transaction granting tokens when the key ends in a number.
+		/// </summary>
+		private JObject CheckPromo(NameValueCollection _query)
+		{
+			string promoKey = Text(_query, "promo-key");
+			if (promoKey.Length == 0)
+			{
+				return Error20(1, "missing promo-key");
+			}
+			JObject reply = Ok20();
+			reply["launchActivities"] = new JArray();
+			reply["transactions"] = new JArray();
+			return reply;
+		}
+
+		#endregion
+
+		#region Game rules
+
+		private const int BLAST_BALL_TOTAL = 40;
+		private const int BLAST_PICKS = 5;
+		private static readonly string[] THEMES = { "Beach", "Casino", "Egypt", "Farm", "Medieval", "RedBaron", "RobinHood", "Sherlock", "Wonderland" };
+
+		/// <summary>
+		/// The token tiers of the player's DRAVAVAN level (tokens needed, name).
+		/// </summary>
+		private static IEnumerable<Tuple<long, string>> DravavanLevels()
+		{
+			yield return Tuple.Create(0L, "Bronze");
+			yield return Tuple.Create(5000L, "Silver");
+			yield return Tuple.Create(25000L, "Gold");
+			yield return Tuple.Create(100000L, "Platinum");
+		}
+
+		/// <summary>
+		/// Payouts in tokens by numbers matched (index), and cash for the top matches.
+		/// </summary>
+		private static JObject LottoModeRules()
+		{
+			return new JObject
+			{
+				["partialWinPayouts"] = new JArray
+				{
+					new JObject { ["Pick7"] = new JArray(0, 0, 5, 10, 50, 250, 1000, 5000), ["Pick7Cash"] = new JArray(0, 0, 0, 0, 0, 0, 0, 1000) },
+					new JObject { ["Pick8"] = new JArray(0, 0, 5, 10, 50, 250, 1000, 5000, 10000), ["Pick8Cash"] = new JArray(0, 0, 0, 0, 0, 0, 0, 0, 5000) },
+					new JObject { ["Pick8Power"] = new JArray(0, 5, 10, 50, 250, 1000, 5000, 10000, 25000), ["Pick8PowerCash"] = new JArray(0, 0, 0, 0, 0, 0, 0, 1000, 1000000) }
+				}
+			};
+		}
+
+		private static JObject BlastModeRules()
+		{
+			JArray themes = new JArray();
+			for (int i = 0; i < THEMES.Length; i++)
+			{
+				string theme = THEMES[i];
+				JArray items = new JArray();
+				for (int j = 1; j <= 5; j++)
+				{
+					items.Add(new JObject { ["id"] = theme + "Item" + j, ["name"] = theme + "Item" + j, ["displayName"] = theme + " Treasure " + j });
+				}
+				themes.Add(new JObject
+				{
+					["id"] = theme,
+					["name"] = theme,
+					["tokenMultiplier"] = 1 + i / 3,
+					["unlockLevel"] = 1 + i * 3,
+					["collectionSet"] = new JObject { ["id"] = theme + "Set", ["items"] = items, ["awardAmount"] = 5000 * (1 + i) },
+					["jackpots"] = new JArray(new[] { 100, 500, 1000 }.Select((_bet, _n) => new JObject { ["id"] = theme + "Jackpot" + (_n + 1), ["amount"] = _bet * 1000, ["bet"] = _bet })),
+					["bundleId"] = "LibraryTheme" + theme,
+					["scdBackgroundId"] = "Theme" + theme + "BG",
+					["scdUuid"] = "Theme" + theme + "UI",
+					["scdCollectionsId"] = "Theme" + theme + "Collections",
+					["hostModelId"] = "Theme" + theme + "Host",
+					["themeCardId"] = "Theme" + theme + "Card",
+					["audioMusicId"] = "Theme" + theme + "Music",
+					["bonusMusicId"] = "Theme" + theme + "BonusMusic",
+					["carouselBaseColor"] = "3366CC",
+					["carouselShadowColor"] = "1A3366",
+					["carouselStarBurstColor"] = "FFFF99",
+					["collectionsThemeTitleColor"] = "FFFFFF",
+					["collectionsCircleColor"] = "336699",
+					["collectionsBgColor"] = "102040",
+					["balloonColors"] = "red,blue,green,yellow"
+				});
+			}
+
+			JArray levels = new JArray();
+			long requiredXP = 0;
+			for (int level = 1; level <= 30; level++)
+			{
+				levels.Add(new JObject
+				{
+					["id"] = level.ToString(),
+					["name"] = "Level " + level,
+					["requiredXp"] = requiredXP,
+					["rewards"] = new JArray { new JObject { ["rewardType"] = 0, ["quantity"] = 1000 * level } }
+				});
+				requiredXP += 500 * level;
+			}
+
+			return new JObject
+			{
+				["BallTotal"] = BLAST_BALL_TOTAL,
+				["Themes"] = themes,
+				["Levels"] = levels,
+				["PaytableOdd"] = new JObject { ["anyOrder"] = new JArray(0, 0, 1, 5, 25, 100), ["inOrder"] = new JArray(0, 1, 2, 10, 100, 1000) },
+				["BalloonGameRules"] = new JArray(new JObject { ["pics"] = 1, ["rewards"] = new JArray(100, 200, 500) }, new JObject { ["pics"] = 2, ["rewards"] = new JArray(100, 200, 500) }, new JObject { ["pics"] = 3, ["rewards"] = new JArray(100, 200, 500, 1000) }),
+				["IncentivePacks"] = new JArray
+				{
+					new JObject { ["id"] = "video", ["name"] = "Watch a video", ["incentiveType"] = "video", ["children"] = new JArray(), ["bestDeal"] = true, ["hidden"] = false },
+					new JObject { ["id"] = "offers", ["name"] = "Free offers", ["incentiveType"] = "offerwall", ["children"] = new JArray(), ["bestDeal"] = false, ["hidden"] = false }
+				},
+				["FacebookGiftDataVOs"] = new JArray(new JObject { ["id"] = "chips", ["opengraphId"] = "0", ["giftType"] = 0, ["quantity"] = 500 })
+			};
+		}
+
+		#endregion
+
+		#region Bundles
+
+		/// <summary>
+		/// A bundle file named "&lt;LibraryKey&gt;_&lt;PackageKey&gt;_&lt;platform&gt;_&lt;version&gt;.unity3d":
+		/// the zip of Bundles/&lt;LibraryKey&gt;/. Null when no folder matches.
+		/// </summary>
+		private byte[] BundleFile(string _fileName)
+		{
+			string library = BundleLibraries().Where(_l => _fileName.StartsWith(_l + "_", StringComparison.OrdinalIgnoreCase)).OrderByDescending(_l => _l.Length).FirstOrDefault();
+			return library == null ? null : Bundle(library);
+		}
+
+		private IEnumerable<string> BundleLibraries()
+		{
+			if (!Directory.Exists(BundlesFolder))
+			{
+				return Enumerable.Empty<string>();
+			}
+			return Directory.GetDirectories(BundlesFolder).Select(Path.GetFileName).OrderBy(_d => _d, StringComparer.Ordinal);
+		}
+
+		/// <summary>
+		/// The zip of a bundle folder, built once: entries in name order with a fixed date, so its
+		/// bytes (and MD5) stay the same for the same files.
+		/// </summary>
+		private byte[] Bundle(string _library)
+		{
+			lock (m_BundleFiles)
+			{
+				byte[] zip;
+				if (m_BundleFiles.TryGetValue(_library, out zip))
+				{
+					return zip;
+				}
+				using (MemoryStream stream = new MemoryStream())
+				{
+					using (ZipArchive archive = new ZipArchive(stream, ZipArchiveMode.Create, true))
+					{
+						foreach (string file in BundleAssetFiles(_library))
+						{
+							ZipArchiveEntry entry = archive.CreateEntry(Path.GetFileName(file));
+							entry.LastWriteTime = new DateTimeOffset(2000, 1, 1, 0, 0, 0, TimeSpan.Zero);
+							using (Stream entryStream = entry.Open())
+							{
+								byte[] bytes = File.ReadAllBytes(file);
+								entryStream.Write(bytes, 0, bytes.Length);
+							}
+						}
+					}
+					zip = stream.ToArray();
+				}
+				m_BundleFiles[_library] = zip;
+				return zip;
+			}
+		}
+
+		private IEnumerable<string> BundleAssetFiles(string _library)
+		{
+			return Directory.GetFiles(Path.Combine(BundlesFolder, _library)).OrderBy(_f => _f, StringComparer.Ordinal);
+		}
+
+		/// <summary>
+		/// The libraries of the bundle folders, for the config's "AggLibVO": each with one EXTERNAL
+		/// package "PackageCommon" whose bundle is the folder's zip and whose assets are its files
+		/// (key: the file name, less ".json" for a prefab file).
+		/// </summary>
+		private JObject AggregateLibraries()
+		{
+			JArray libraries = new JArray();
+			foreach (string library in BundleLibraries())
+			{
+				byte[] zip = Bundle(library);
+				JObject assets = new JObject();
+				foreach (string file in BundleAssetFiles(library))
+				{
+					string name = Path.GetFileName(file);
+					string key = name.EndsWith(".prefab.json", StringComparison.OrdinalIgnoreCase) ? name.Substring(0, name.Length - ".json".Length) : name;
+					assets[key] = new JObject { ["Key"] = key, ["RelativePath"] = name };
+				}
+				JObject package = new JObject
+				{
+					["PackageLookupID"] = library + "_PackageCommon",
+					["Key"] = "PackageCommon",
+					["Type"] = 2,
+					["AssetBundle"] = new JObject { ["BytesTotal"] = zip.Length, ["MD5"] = Md5Hex(zip), ["Version"] = 1 },
+					["Assets"] = assets
+				};
+				libraries.Add(new JObject { ["Key"] = library, ["Packages"] = new JObject { ["PackageCommon"] = package } });
+			}
+			return new JObject { ["Libraries"] = libraries };
+		}
+
+		private static string Md5Hex(byte[] _bytes)
+		{
+			using (MD5 md5 = MD5.Create())
+			{
+				return string.Concat(md5.ComputeHash(_bytes).Select(_b => _b.ToString("x2")));
+			}
+		}
+
+		#endregion
+
+		#region Query helpers
+
+		private static string Text(NameValueCollection _query, string _name)
+		{
+			return _query[_name] ?? string.Empty;
+		}
+
+		private static int Number(NameValueCollection _query, string _name, int _default = 0)
+		{
+			int value;
+			return int.TryParse(_query[_name], out value) ? value : _default;
+		}
+
+		private static bool Flag(NameValueCollection _query, string _name)
+		{
+			string value = _query[_name];
+			return value != null && (value.Equals("true", StringComparison.OrdinalIgnoreCase) || value == "1");
+		}
+
+		private static List<int> Numbers(NameValueCollection _query, string _name)
+		{
+			List<int> numbers = new List<int>();
+			foreach (string part in Text(_query, _name).Split(new[] { ',', '-', '|' }, StringSplitOptions.RemoveEmptyEntries))
+			{
+				int number;
+				if (int.TryParse(part.Trim(), out number))
+				{
+					numbers.Add(number);
+				}
+			}
+			return numbers;
+		}
+
+		private static long UnixMillis(DateTime _utc)
+		{
+			return _utc == DateTime.MinValue ? 0 : (long)(_utc - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds;
+		}
+
+		private static JObject Ok20()
+		{
+			return new JObject { ["errorCode"] = 0, ["errorDescription"] = string.Empty };
+		}
+
+		private static JObject Error20(int _code, string _description)
+		{
+			return new JObject { ["errorCode"] = _code, ["errorDescription"] = _description };
+		}
+
+		private static JObject Ok()
+		{
+			return new JObject { ["status"] = "ok" };
+		}
+
+		private static JObject Bad(string _name, string _message)
+		{
+			return new JObject { ["status"] = "bad", ["errors"] = new JArray { new JObject { ["name"] = _name, ["message"] = _message } } };
+		}
+
+		#endregion
+	}
+}

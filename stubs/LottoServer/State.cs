@@ -1,0 +1,162 @@
+// Stand-in for the game server's player store: the in-memory state of each user the requests name.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace LottoServer
+{
+	/// <summary>
+	/// One player as the server knows them. Created on the first request that names them, gone when
+	/// the server stops.
+	/// </summary>
+	public class UserState
+	{
+		public long ID;
+		public string Gmt;
+		public string Email = string.Empty;
+		public string FullName = string.Empty;
+		public string Password;
+		public string FacebookID = string.Empty;
+		public int UserType;
+		public bool IsFullRegistered;
+		public long Tokens;
+		public int Chips;
+		public int XP;
+		public int Level = 1;
+		public long TotalChipsWon;
+		public long GamesPlayed;
+		public long NumbersMatched;
+		public bool HasCollectedFacebookBonus;
+		public bool HasCollectedDravavanBonus;
+		public int ConsecutiveDays;
+		public DateTime LastDailyBonus = DateTime.MinValue;
+		public DateTime LastPrizeWheel = DateTime.MinValue;
+		public DateTime LastScratchCard = DateTime.MinValue;
+		public string AuthTicket;
+		public List<string> Tutorials = new List<string>();
+		public HashSet<string> UnlockedThemes = new HashSet<string>();
+		public Dictionary<string, HashSet<string>> CollectedItems = new Dictionary<string, HashSet<string>>();
+		public HashSet<string> RedeemedSets = new HashSet<string>();
+		public Dictionary<long, List<int>> Tickets = new Dictionary<long, List<int>>();
+		public List<int> PathCardsPlayed = new List<int>();
+		public Dictionary<int, PathCardPlay> PathCardPlays = new Dictionary<int, PathCardPlay>();
+		public int HighLowPending;
+		public HashSet<string> SentGifts = new HashSet<string>();
+	}
+
+	/// <summary>
+	/// The picks a player made on one lotto path card and the day of the draw that settles them.
+	/// </summary>
+	public class PathCardPlay
+	{
+		public int CardID;
+		public List<int> Picks;
+		public List<int> SecondaryPicks;
+		public DateTime DrawDate;
+		public bool IsPowerPrize;
+	}
+
+	/// <summary>
+	/// Every user and the daily draws. Callers lock on the instance while they read or change it.
+	/// </summary>
+	public class State
+	{
+		private readonly Random m_Random = new Random();
+		private readonly Dictionary<string, UserState> m_UsersByGmt = new Dictionary<string, UserState>();
+		private readonly Dictionary<string, List<int>> m_Draws = new Dictionary<string, List<int>>();
+		private long m_NextUserID = 1000;
+		private long m_NextTicketID = 1;
+
+		public Random Random
+		{
+			get { return m_Random; }
+		}
+
+		/// <summary>
+		/// A new user with a fresh gmt.
+		/// </summary>
+		public UserState CreateUser(int _userType)
+		{
+			UserState user = new UserState();
+			user.ID = m_NextUserID++;
+			user.Gmt = Guid.NewGuid().ToString("N");
+			user.UserType = _userType;
+			m_UsersByGmt[user.Gmt] = user;
+			return user;
+		}
+
+		/// <summary>
+		/// The user a request names by gmt (or uuid), then by e-mail, then by Facebook ID; a gmt the
+		/// server has not seen (a player kept from an earlier run) becomes a user with that gmt.
+		/// Null when the request names no one.
+		/// </summary>
+		public UserState FindUser(string _gmt, string _email, string _facebookID = null)
+		{
+			UserState user;
+			if (!string.IsNullOrEmpty(_gmt) && m_UsersByGmt.TryGetValue(_gmt, out user))
+			{
+				return user;
+			}
+			if (!string.IsNullOrEmpty(_email))
+			{
+				user = m_UsersByGmt.Values.FirstOrDefault(_u => string.Equals(_u.Email, _email, StringComparison.OrdinalIgnoreCase));
+				if (user != null)
+				{
+					return user;
+				}
+			}
+			if (!string.IsNullOrEmpty(_facebookID))
+			{
+				user = m_UsersByGmt.Values.FirstOrDefault(_u => _u.FacebookID == _facebookID);
+				if (user != null)
+				{
+					return user;
+				}
+			}
+			if (string.IsNullOrEmpty(_gmt))
+			{
+				return null;
+			}
+			user = CreateUser(0);
+			m_UsersByGmt.Remove(user.Gmt);
+			user.Gmt = _gmt;
+			user.Email = _email ?? string.Empty;
+			m_UsersByGmt[_gmt] = user;
+			return user;
+		}
+
+		public UserState FindByEmail(string _email)
+		{
+			return m_UsersByGmt.Values.FirstOrDefault(_u => string.Equals(_u.Email, _email, StringComparison.OrdinalIgnoreCase));
+		}
+
+		public long NextTicketID()
+		{
+			return m_NextTicketID++;
+		}
+
+		/// <summary>
+		/// The numbers drawn on a day for a game (distinct, ascending, from 1 to _maxNumber),
+		/// drawn once with the server's random and kept.
+		/// </summary>
+		public List<int> Draw(DateTime _day, string _game, int _count, int _maxNumber)
+		{
+			string key = _game + "/" + _day.ToString("yyyy-MM-dd");
+			List<int> numbers;
+			if (!m_Draws.TryGetValue(key, out numbers))
+			{
+				numbers = Pick(_count, _maxNumber);
+				m_Draws[key] = numbers;
+			}
+			return numbers;
+		}
+
+		/// <summary>
+		/// _count distinct numbers from 1 to _maxNumber, ascending.
+		/// </summary>
+		public List<int> Pick(int _count, int _maxNumber)
+		{
+			return Enumerable.Range(1, _maxNumber).OrderBy(_n => m_Random.Next()).Take(_count).OrderBy(_n => _n).ToList();
+		}
+	}
+}
