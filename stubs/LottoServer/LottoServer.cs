@@ -205,7 +205,20 @@ namespace LottoServer
 			Add("api/1.0/app/config", ReplyForm.LOTTO_20_ENCRYPTED, Config);
 			Add("api/1.0/app/check-promo", ReplyForm.PLAIN, CheckPromo);
 			Add("debug/log-error", ReplyForm.LOTTO, _q => Ok());
-			Add("adnetwork/heartbeat", ReplyForm.LOTTO, _q => Ok());
+			Add("adnetwork/heartbeat", ReplyForm.LOTTO, AdNetworkHeartbeat);
+
+			Add("api/1.0/auth/load-guest-user", ReplyForm.LOTTO_20, LoadGuestUser);
+			Add("api/1.0/auth/load-facebook-user", ReplyForm.LOTTO_20, LoadFacebookUser);
+			Add("api/1.0/auth/load-email-user", ReplyForm.LOTTO_20, LoadEmailUser);
+			Add("api/1.0/auth/facebook-connect", ReplyForm.LOTTO_20, ConnectFacebook);
+			Add("login", ReplyForm.LOTTO, Login);
+			Add("mini-register", ReplyForm.LOTTO, MiniRegister);
+			Add("validate-auth-ticket", ReplyForm.PLAIN, ValidateAuthTicket);
+			Add("loadusertokenbalance", ReplyForm.LOTTO_20, LoadUserTokenBalance);
+			Add("api/1.0/user/claim-daily-bonus", ReplyForm.LOTTO_20, ClaimDailyBonus);
+			Add("settutorialflag", ReplyForm.LOTTO, SetTutorialFlag);
+			Add("redeemFacebookBonus", ReplyForm.LOTTO, RedeemFacebookBonus);
+			Add("redeemDravavanBonus", ReplyForm.LOTTO, RedeemDravavanBonus);
 		}
 
 		#region Start-up
@@ -264,13 +277,13 @@ namespace LottoServer
 				["BigHitThreshold"] = 1000,
 				["BigHitThresholdTokens"] = 500,
 				["UpsightTimedInterval"] = 300,
-				["TokenExchangeConnectionBonus"] = 500,
-				["FacebookConnectionBonus"] = 1000,
+				["TokenExchangeConnectionBonus"] = TOKEN_EXCHANGE_CONNECTION_BONUS,
+				["FacebookConnectionBonus"] = FACEBOOK_CONNECTION_BONUS,
 				["TapjoyDirectVideoReward"] = 100,
-				["DailyRewardTokenBonus"] = new JArray(0, 100, 150, 200, 250, 300, 400, 500),
+				["DailyRewardTokenBonus"] = new JArray(DAILY_TOKEN_BONUS),
 				["LottoPathScratchCardFakeCashValues"] = "1,2,5,10,20,50,100",
 				["IsBlastModeMoreGamesEnabled"] = true,
-				["AuthTicketExpiration"] = 60
+				["AuthTicketExpiration"] = AUTH_TICKET_MINUTES
 			};
 
 			JObject api = new JObject
@@ -327,10 +340,434 @@ namespace LottoServer
 			{
 				return Error20(1, "missing promo-key");
 			}
+			UserState user = m_State.FindUser(Text(_query, "gmt"), null);
+			if (user != null && user.UserType == USER_TYPE_GUEST)
+			{
+				return Error20(206, "guest users must register to use a promotion");
+			}
+			if (user != null && user.UserType == USER_TYPE_MINIREG)
+			{
+				return Error20(207, "mini-registered users must complete their registration to use a promotion");
+			}
 			JObject reply = Ok20();
 			reply["launchActivities"] = new JArray();
 			reply["transactions"] = new JArray();
 			return reply;
+		}
+
+		private JObject AdNetworkHeartbeat(NameValueCollection _query)
+		{
+			JObject reply = Ok();
+			foreach (string network in new[] { "TapjoyTransactions", "AdColonyTransactions", "VungleTransactions", "ApplovinTransactions", "FyberTransactions" })
+			{
+				reply[network] = new JArray();
+			}
+			return reply;
+		}
+
+		#endregion
+
+		#region Users
+
+		private const int USER_TYPE_GUEST = 0;
+		private const int USER_TYPE_GOLD = 1;
+		private const int USER_TYPE_MINIREG = 3;
+		private const int USER_TYPE_FB_ONLY = 4;
+		private const int NEW_USER_CHIPS = 5000;
+		private const int NEW_USER_TOKENS = 100;
+		private const int TOKEN_EXCHANGE_CONNECTION_BONUS = 500;
+		private const int FACEBOOK_CONNECTION_BONUS = 1000;
+		private static readonly int[] DAILY_TOKEN_BONUS = { 0, 100, 150, 200, 250, 300, 400, 500 };
+
+		private UserState NewUser(int _userType)
+		{
+			UserState user = m_State.CreateUser(_userType);
+			user.Chips = NEW_USER_CHIPS;
+			user.Tokens = NEW_USER_TOKENS;
+			user.UnlockedThemes.Add(THEMES[0]);
+			return user;
+		}
+
+		/// <summary>
+		/// A guest: the one the gmt names, or a new one when the request has none.
+		/// </summary>
+		private JObject LoadGuestUser(NameValueCollection _query)
+		{
+			UserState user = m_State.FindUser(Text(_query, "gmt"), null) ?? NewUser(USER_TYPE_GUEST);
+			return UserData(user);
+		}
+
+		/// <summary>
+		/// The player of a Facebook account (by its business ID, then e-mail), made on the first
+		/// sign-in; a previous guest is merged in when asked.
+		/// </summary>
+		private JObject LoadFacebookUser(NameValueCollection _query)
+		{
+			string businessID = Text(_query, "fbBusinessId");
+			string email = Text(_query, "confirmedEmail");
+			if (email.Length == 0)
+			{
+				email = Text(_query, "email");
+			}
+			UserState user = m_State.FindUser(null, email, businessID);
+			if (user == null)
+			{
+				user = m_State.FindUser(Text(_query, "gmt"), null);
+				if (user == null || user.UserType != USER_TYPE_GUEST)
+				{
+					user = NewUser(USER_TYPE_FB_ONLY);
+				}
+				user.UserType = USER_TYPE_FB_ONLY;
+			}
+			if (businessID.Length > 0)
+			{
+				user.FacebookID = businessID;
+			}
+			if (email.Length > 0 && user.Email.Length == 0)
+			{
+				user.Email = email;
+			}
+			if (_query["fullName"] != null)
+			{
+				user.FullName = Text(_query, "fullName");
+			}
+			MergePrevious(user, _query);
+			return UserData(user);
+		}
+
+		/// <summary>
+		/// The player of an e-mail account the login or registration answered with.
+		/// </summary>
+		private JObject LoadEmailUser(NameValueCollection _query)
+		{
+			string email = Text(_query, "email");
+			UserState user = m_State.FindUser(Text(_query, "gmt"), email);
+			if (user == null)
+			{
+				return Error20(100, "email");
+			}
+			if (email.Length > 0)
+			{
+				user.Email = email;
+			}
+			if (_query["fullName"] != null)
+			{
+				user.FullName = Text(_query, "fullName");
+			}
+			if (Flag(_query, "fullRegistered"))
+			{
+				user.IsFullRegistered = true;
+				user.UserType = USER_TYPE_GOLD;
+			}
+			MergePrevious(user, _query);
+			return UserData(user);
+		}
+
+		/// <summary>
+		/// With mergeAccounts, the progress of the session the player came from (previousGmt /
+		/// previousEmail) moves into this account and that session ends.
+		/// </summary>
+		private void MergePrevious(UserState _user, NameValueCollection _query)
+		{
+			if (!Flag(_query, "mergeAccounts"))
+			{
+				return;
+			}
+			UserState previous = m_State.FindUser(Text(_query, "previousGmt"), Text(_query, "previousEmail"));
+			if (previous == null || previous == _user)
+			{
+				return;
+			}
+			_user.Chips += previous.Chips;
+			_user.Tokens += previous.Tokens;
+			_user.XP += previous.XP;
+			_user.Level = Math.Max(_user.Level, previous.Level);
+			_user.UnlockedThemes.UnionWith(previous.UnlockedThemes);
+			previous.Chips = 0;
+			previous.Tokens = 0;
+		}
+
+		/// <summary>
+		/// Links a Facebook account (or a DRAVAVAN auth ticket) to the player.
+		/// </summary>
+		private JObject ConnectFacebook(NameValueCollection _query)
+		{
+			UserState user = m_State.FindUser(Text(_query, "gmt"), Text(_query, "email"));
+			if (user == null)
+			{
+				return Error20(100, "unknown user");
+			}
+			string businessID = Text(_query, "fbBusinessId");
+			if (businessID.Length > 0)
+			{
+				UserState owner = m_State.FindUser(null, null, businessID);
+				if (owner != null && owner != user && !Flag(_query, "mergeAccounts"))
+				{
+					JObject reply = Error20(-8194, "facebook account belongs to another player");
+					reply["mergeData"] = new JArray
+					{
+						new JObject { ["email"] = user.Email, ["level"] = user.Level, ["tokenTotal"] = user.Tokens, ["type"] = "previous" },
+						new JObject { ["email"] = owner.Email, ["level"] = owner.Level, ["tokenTotal"] = owner.Tokens, ["type"] = "final" }
+					};
+					return reply;
+				}
+				if (owner != null && owner != user)
+				{
+					user.Chips += owner.Chips;
+					user.Tokens += owner.Tokens;
+					owner.FacebookID = string.Empty;
+				}
+				user.FacebookID = businessID;
+			}
+			string authTicket = Text(_query, "authTicket");
+			if (authTicket.Length > 0 && authTicket != user.AuthTicket)
+			{
+				return Error20(206, "authTicket");
+			}
+			return Ok20();
+		}
+
+		/// <summary>
+		/// E-mail and password of a registered player: their uuid and a new auth ticket.
+		/// </summary>
+		private JObject Login(NameValueCollection _query)
+		{
+			UserState user = m_State.FindByEmail(Text(_query, "email"));
+			if (user == null || user.Password == null)
+			{
+				return Bad("email", "No account uses this e-mail address.");
+			}
+			if (user.Password != Text(_query, "password"))
+			{
+				return Bad("password", "The password is not correct.");
+			}
+			return LoginReply(user);
+		}
+
+		/// <summary>
+		/// Registers an e-mail and password after checking them.
+		/// </summary>
+		private JObject MiniRegister(NameValueCollection _query)
+		{
+			string email = Text(_query, "email").Trim();
+			string password = Text(_query, "password");
+			int at = email.IndexOf('@');
+			if (at <= 0 || email.IndexOf('.', at) < 0)
+			{
+				return Bad("invalidEmail", "Please enter a valid e-mail address.");
+			}
+			if (!string.Equals(email, Text(_query, "confirmEmail").Trim(), StringComparison.OrdinalIgnoreCase))
+			{
+				return Bad("email", "The e-mail addresses do not match.");
+			}
+			if (password.Length < 6 || password != Text(_query, "confirmPassword"))
+			{
+				return Bad("userPassword", "The password must have at least 6 characters and match its confirmation.");
+			}
+			UserState user = m_State.FindByEmail(email);
+			if (user != null && user.Password != null)
+			{
+				return Bad("emailAccountExists", "An account already uses this e-mail address.");
+			}
+			user = user ?? NewUser(USER_TYPE_MINIREG);
+			user.UserType = USER_TYPE_MINIREG;
+			user.Email = email;
+			user.Password = password;
+			return LoginReply(user);
+		}
+
+		private JObject LoginReply(UserState _user)
+		{
+			_user.AuthTicket = Guid.NewGuid().ToString("N");
+			_user.AuthTicketIssued = DateTime.UtcNow;
+			JObject reply = Ok();
+			reply["uuid"] = _user.Gmt;
+			reply["email"] = _user.Email;
+			reply["fullName"] = _user.FullName;
+			reply["fullRegister"] = _user.IsFullRegistered;
+			reply["authTicket"] = _user.AuthTicket;
+			reply["validateAuth"] = true;
+			return reply;
+		}
+
+		/// <summary>
+		/// An auth ticket is good for an hour (the config's AuthTicketExpiration) after the login
+		/// that issued it.
+		/// </summary>
+		private JObject ValidateAuthTicket(NameValueCollection _query)
+		{
+			string ticket = Text(_query, "authTicket");
+			UserState user = ticket.Length == 0 ? null : m_State.FindByAuthTicket(ticket);
+			if (user == null || DateTime.UtcNow - user.AuthTicketIssued > TimeSpan.FromMinutes(AUTH_TICKET_MINUTES))
+			{
+				return Bad("authTicket", "The sign-in has expired. Please sign in again.");
+			}
+			return Ok();
+		}
+
+		private JObject LoadUserTokenBalance(NameValueCollection _query)
+		{
+			UserState user = m_State.FindUser(Text(_query, "uuid"), Text(_query, "email"));
+			if (user == null)
+			{
+				return Error20(100, "unknown user");
+			}
+			JObject reply = Ok20();
+			reply["Tokens"] = user.Tokens;
+			return reply;
+		}
+
+		/// <summary>
+		/// The main menu's daily token bonus: once a calendar day (UTC), growing with each day in a
+		/// row up to the seventh.
+		/// </summary>
+		private JObject ClaimDailyBonus(NameValueCollection _query)
+		{
+			UserState user = m_State.FindUser(Text(_query, "gmt"), Text(_query, "email"));
+			if (user == null)
+			{
+				return Error20(100, "unknown user");
+			}
+			JObject reply = Ok20();
+			if (user.LastDailyBonus.Date == DateTime.UtcNow.Date)
+			{
+				reply["bonusClaimed"] = false;
+				return reply;
+			}
+			user.ConsecutiveDays = ConsecutiveDays(user);
+			user.LastDailyBonus = DateTime.UtcNow;
+			user.Tokens += DAILY_TOKEN_BONUS[user.ConsecutiveDays];
+			reply["bonusClaimed"] = true;
+			return reply;
+		}
+
+		/// <summary>
+		/// The day of the run a bonus claimed today would be: one more than the last claim's when
+		/// that was yesterday, else 1; after the seventh day it starts again.
+		/// </summary>
+		private static int ConsecutiveDays(UserState _user)
+		{
+			if (_user.LastDailyBonus.Date == DateTime.UtcNow.Date)
+			{
+				return _user.ConsecutiveDays;
+			}
+			if (_user.LastDailyBonus.Date == DateTime.UtcNow.Date.AddDays(-1) && _user.ConsecutiveDays < DAILY_TOKEN_BONUS.Length - 1)
+			{
+				return _user.ConsecutiveDays + 1;
+			}
+			return 1;
+		}
+
+		private JObject SetTutorialFlag(NameValueCollection _query)
+		{
+			UserState user = m_State.FindUser(Text(_query, "uuid"), Text(_query, "email"));
+			string step = Text(_query, "value");
+			if (user == null || step.Length == 0)
+			{
+				return Bad("uuid", "unknown user or tutorial step");
+			}
+			user.Tutorials.Remove(step);
+			if (Flag(_query, "flag"))
+			{
+				user.Tutorials.Add(step);
+			}
+			return Ok();
+		}
+
+		private JObject RedeemFacebookBonus(NameValueCollection _query)
+		{
+			UserState user = m_State.FindUser(Text(_query, "uuid"), Text(_query, "email"));
+			if (user == null || user.FacebookID.Length == 0)
+			{
+				return Bad("facebook", "Connect with Facebook to collect this bonus.");
+			}
+			if (user.HasCollectedFacebookBonus)
+			{
+				return Bad("alreadyRedeemed", "This bonus was already collected.");
+			}
+			user.HasCollectedFacebookBonus = true;
+			user.Chips += FACEBOOK_CONNECTION_BONUS;
+			return Ok();
+		}
+
+		private JObject RedeemDravavanBonus(NameValueCollection _query)
+		{
+			UserState user = m_State.FindUser(Text(_query, "uuid"), Text(_query, "email"));
+			if (user == null || user.Password == null)
+			{
+				return Bad("account", "Sign in with a DRAVAVAN account to collect this bonus.");
+			}
+			if (user.HasCollectedDravavanBonus)
+			{
+				return Bad("alreadyRedeemed", "This bonus was already collected.");
+			}
+			user.HasCollectedDravavanBonus = true;
+			user.Tokens += TOKEN_EXCHANGE_CONNECTION_BONUS;
+			return Ok();
+		}
+
+		/// <summary>
+		/// UserDataSRVO: the player, their progress, themes, collections and daily bonuses.
+		/// </summary>
+		private JObject UserData(UserState _user)
+		{
+			bool dailyAvailable = _user.LastDailyBonus.Date != DateTime.UtcNow.Date;
+			int days = ConsecutiveDays(_user);
+			JObject reply = Ok20();
+			reply["user"] = new JObject { ["id"] = _user.ID, ["gmt"] = _user.Gmt, ["userType"] = _user.UserType };
+			reply["userData"] = new JObject
+			{
+				["id"] = _user.ID,
+				["xp"] = _user.XP,
+				["chips"] = _user.Chips,
+				["tokens"] = _user.Tokens,
+				["level"] = _user.Level,
+				["totalChipsWon"] = _user.TotalChipsWon,
+				["gamesPlayed"] = _user.GamesPlayed,
+				["numbersMatched"] = _user.NumbersMatched,
+				["isSFXMuted"] = false,
+				["isMusicMuted"] = false,
+				["isTutorialModeEnabled"] = true,
+				["hasCollectedDravavanBonus"] = _user.HasCollectedDravavanBonus,
+				["hasCollectedFacebookBonus"] = _user.HasCollectedFacebookBonus,
+				["facebookLiked"] = false,
+				["facebookFriendCount"] = 0,
+				["facebookSuperFan"] = false,
+				["isFullRegistered"] = _user.IsFullRegistered,
+				["consecutiveDays"] = days,
+				["hasCollectedDailyBonus"] = !dailyAvailable,
+				["powerPrizePick"] = 0,
+				["facebookId"] = _user.FacebookID
+			};
+			reply["currentSegments"] = new JArray();
+			reply["redeemedSegmentPromos"] = new JArray();
+			reply["giftTotal"] = _user.Gifts.Count;
+			reply["lastPrizeWheelTransaction"] = UnixMillis(_user.LastPrizeWheel);
+			reply["lastScratchCardTransaction"] = UnixMillis(_user.LastScratchCard);
+			reply["tutorials"] = new JArray(_user.Tutorials.Select(_t => new JObject { ["value"] = _t }));
+			reply["themes"] = new JArray(THEMES.Select(_t => new JObject { ["id"] = _t, ["isUnlocked"] = _user.UnlockedThemes.Contains(_t) }));
+			reply["collectionSets"] = new JArray(THEMES.Select(_t => CollectionSet(_user, _t)));
+			reply["validateAuth"] = _user.AuthTicket != null;
+			reply["dailyBonuses"] = new JArray
+			{
+				new JObject { ["bonusName"] = "mainMenu", ["bonusAmountType"] = 1, ["bonusAmount"] = DAILY_TOKEN_BONUS[days], ["consecutiveDays"] = days, ["bonusAvailable"] = dailyAvailable },
+				new JObject { ["bonusName"] = "blastMode", ["bonusAmountType"] = 0, ["bonusAmount"] = 500 * days, ["consecutiveDays"] = days, ["bonusAvailable"] = dailyAvailable }
+			};
+			return reply;
+		}
+
+		private static JObject CollectionSet(UserState _user, string _theme)
+		{
+			HashSet<string> owned;
+			_user.CollectedItems.TryGetValue(_theme, out owned);
+			int ownedCount = owned == null ? 0 : owned.Count;
+			return new JObject
+			{
+				["id"] = _theme + "Set",
+				["items"] = new JArray(Enumerable.Range(1, COLLECTION_ITEMS).Select(_i => new JObject { ["id"] = _theme + "Item" + _i, ["isOwned"] = owned != null && owned.Contains(_theme + "Item" + _i) })),
+				["hasBeenCollected"] = ownedCount == COLLECTION_ITEMS,
+				["hasBeenRedeemed"] = _user.RedeemedSets.Contains(_theme)
+			};
 		}
 
 		#endregion
@@ -339,6 +776,8 @@ namespace LottoServer
 
 		private const int BLAST_BALL_TOTAL = 40;
 		private const int BLAST_PICKS = 5;
+		private const int COLLECTION_ITEMS = 5;
+		private const int AUTH_TICKET_MINUTES = 60;
 		private static readonly string[] THEMES = { "Beach", "Casino", "Egypt", "Farm", "Medieval", "RedBaron", "RobinHood", "Sherlock", "Wonderland" };
 
 		/// <summary>
@@ -375,7 +814,7 @@ namespace LottoServer
 			{
 				string theme = THEMES[i];
 				JArray items = new JArray();
-				for (int j = 1; j <= 5; j++)
+				for (int j = 1; j <= COLLECTION_ITEMS; j++)
 				{
 					items.Add(new JObject { ["id"] = theme + "Item" + j, ["name"] = theme + "Item" + j, ["displayName"] = theme + " Treasure " + j });
 				}

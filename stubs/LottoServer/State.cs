@@ -33,6 +33,7 @@ namespace LottoServer
 		public DateTime LastPrizeWheel = DateTime.MinValue;
 		public DateTime LastScratchCard = DateTime.MinValue;
 		public string AuthTicket;
+		public DateTime AuthTicketIssued;
 		public List<string> Tutorials = new List<string>();
 		public HashSet<string> UnlockedThemes = new HashSet<string>();
 		public Dictionary<string, HashSet<string>> CollectedItems = new Dictionary<string, HashSet<string>>();
@@ -41,7 +42,10 @@ namespace LottoServer
 		public List<int> PathCardsPlayed = new List<int>();
 		public Dictionary<int, PathCardPlay> PathCardPlays = new Dictionary<int, PathCardPlay>();
 		public int HighLowPending;
-		public HashSet<string> SentGifts = new HashSet<string>();
+		/// <summary>
+		/// Gifts sent to this player (by gift ID), true once redeemed.
+		/// </summary>
+		public Dictionary<string, bool> Gifts = new Dictionary<string, bool>();
 	}
 
 	/// <summary>
@@ -123,6 +127,11 @@ namespace LottoServer
 			user.Email = _email ?? string.Empty;
 			m_UsersByGmt[_gmt] = user;
 			return user;
+		}
+
+		public UserState FindByAuthTicket(string _ticket)
+		{
+			return m_UsersByGmt.Values.FirstOrDefault(_u => _u.AuthTicket == _ticket);
 		}
 
 		public UserState FindByEmail(string _email)
