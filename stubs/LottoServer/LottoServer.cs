@@ -219,6 +219,14 @@ namespace LottoServer
 			Add("settutorialflag", ReplyForm.LOTTO, SetTutorialFlag);
 			Add("redeemFacebookBonus", ReplyForm.LOTTO, RedeemFacebookBonus);
 			Add("redeemDravavanBonus", ReplyForm.LOTTO, RedeemDravavanBonus);
+
+			Add("api/1.0/lotto/check-lotto-path", ReplyForm.LOTTO_20, CheckLottoPath);
+			Add("api/1.1/lotto/load-lotto-path", ReplyForm.LOTTO_20, LoadLottoPath);
+			Add("api/1.0/lotto/play-lotto-card", ReplyForm.LOTTO_20, PlayLottoCard);
+			Add("api/1.0/lotto/play-bonus-game", ReplyForm.LOTTO_20, PlayBonusGame);
+			Add("api/1.0/user/play-bonus-scratch-card", ReplyForm.LOTTO_20, PlayBonusScratchCard);
+			Add("api/1.1/lotto/show-non-power-prize-lotto-results", ReplyForm.LOTTO_20, _q => LottoResults(_q, false));
+			Add("api/1.1/lotto/show-power-prize-lotto-results", ReplyForm.LOTTO_20, _q => LottoResults(_q, true));
 		}
 
 		#region Start-up
@@ -258,10 +266,10 @@ namespace LottoServer
 			{
 				["ExternalBundleHostURL"] = BaseURL + "bundles/",
 				["TutorialEnabled"] = true,
-				["PrizeWheelResetTime"] = 4 * 60 * 60,
-				["ScratchCardResetTime"] = 4 * 60 * 60,
+				["PrizeWheelResetTime"] = PRIZE_WHEEL_RESET_SECONDS,
+				["ScratchCardResetTime"] = SCRATCH_CARD_RESET_SECONDS,
 				["ScratchCardIsEnabled"] = true,
-				["PowerPrizeDrawDay"] = (int)DayOfWeek.Saturday,
+				["PowerPrizeDrawDay"] = (int)POWER_PRIZE_DRAW_DAY,
 				["IsMainMenuDynamicImageEnabled"] = true,
 				["MainMenuDynamicImageURL"] = BaseURL + "images/main-menu.png",
 				["CashInfoUrl"] = BaseURL + "pages/cash-info",
@@ -772,12 +780,460 @@ namespace LottoServer
 
 		#endregion
 
+		#region Lotto path
+
+		private const string STEP_LOTTO_CARD = "LottoCard";
+		private const string STEP_SCRATCH_CARD = "ScratchCard";
+		private const string STEP_PRIZE_WHEEL = "PrizeWheel";
+		private const string STEP_MESSAGE = "Message";
+		private const int DAYTIME_PICKS = 7;
+		private const int DAYTIME_NUMBERS = 35;
+		private const int POWER_PICKS = 8;
+		private const int POWER_NUMBERS = 40;
+		private const int POWER_BALL_NUMBERS = 10;
+		private const int POWER_PRIZE_DOLLARS = 1000000;
+		private const DayOfWeek POWER_PRIZE_DRAW_DAY = DayOfWeek.Saturday;
+		private const int MESSAGE_REWARD_TOKENS = 250;
+		private const int SCRATCH_CASH_ODDS = 50;
+		private const int SCRATCH_CASH_DOLLARS = 10;
+		private static readonly int[] PICK_7 = { 0, 0, 5, 10, 50, 250, 1000, 5000 };
+		private static readonly int[] PICK_7_CASH = { 0, 0, 0, 0, 0, 0, 0, 1000 };
+		private static readonly int[] PICK_8 = { 0, 0, 5, 10, 50, 250, 1000, 5000, 10000 };
+		private static readonly int[] PICK_8_CASH = { 0, 0, 0, 0, 0, 0, 0, 0, 5000 };
+		private static readonly int[] PICK_8_POWER = { 0, 5, 10, 50, 250, 1000, 5000, 10000, 25000 };
+		private static readonly int[] PICK_8_POWER_CASH = { 0, 0, 0, 0, 0, 0, 0, 1000, POWER_PRIZE_DOLLARS };
+
+		/// <summary>
+		/// The day's path, in order: (set item ID, step type, name, progress bar type).
+		/// </summary>
+		private static readonly Tuple<int, string, string, string>[] PATH_STEPS =
+		{
+			Tuple.Create(1, STEP_LOTTO_CARD, "Daytime Lotto Card", "Card"),
+			Tuple.Create(2, STEP_SCRATCH_CARD, "Lucky Scratch Card", "Card"),
+			Tuple.Create(3, STEP_LOTTO_CARD, "Power Prize Lotto Card", "VIPCard"),
+			Tuple.Create(4, STEP_PRIZE_WHEEL, "Prize Wheel", "Prize"),
+			Tuple.Create(5, STEP_MESSAGE, "Daily Reward", "Prize")
+		};
+
+		private const int STEP_POWER_PRIZE_CARD = 3;
+
+		/// <summary>
+		/// The steps done today (a new day starts the path over).
+		/// </summary>
+		private static HashSet<int> StepsDone(UserState _user)
+		{
+			if (_user.PathDay != DateTime.UtcNow.Date)
+			{
+				_user.PathDay = DateTime.UtcNow.Date;
+				_user.PathStepsDone.Clear();
+			}
+			return _user.PathStepsDone;
+		}
+
+		private static bool IsDaytime()
+		{
+			int hour = DateTime.UtcNow.Hour;
+			return hour >= 6 && hour < 18;
+		}
+
+		/// <summary>
+		/// The power prize draw that settles a card played on a day: the next draw day (the config's
+		/// PowerPrizeDrawDay) from that day on.
+		/// </summary>
+		private static DateTime PowerPrizeDrawDay(DateTime _playDay)
+		{
+			DateTime day = _playDay.Date;
+			while (day.DayOfWeek != POWER_PRIZE_DRAW_DAY)
+			{
+				day = day.AddDays(1);
+			}
+			return day;
+		}
+
+		private JObject CheckLottoPath(NameValueCollection _query)
+		{
+			UserState user = m_State.FindUser(Text(_query, "gmt"), Text(_query, "email"));
+			if (user == null)
+			{
+				return Error20(100, "unknown user");
+			}
+			bool active = StepsDone(user).Count < PATH_STEPS.Length;
+			JObject reply = Ok20();
+			reply["lottoPathActive"] = active;
+			reply["timeOfDay"] = IsDaytime() ? "Daytime" : "Twilight";
+			reply["powerPrizeValue"] = POWER_PRIZE_DOLLARS;
+			reply["nextPlayTime"] = active ? 0 : UnixMillis(DateTime.UtcNow.Date.AddDays(1));
+			AddPartialWin(reply, user);
+			return reply;
+		}
+
+		/// <summary>
+		/// The next path step not done today, or the one the request names. A scratch card or prize
+		/// wheel is settled as it is handed out (the game only reveals it); a lotto card on its
+		/// play, a message on its claim.
+		/// </summary>
+		private JObject LoadLottoPath(NameValueCollection _query)
+		{
+			UserState user = m_State.FindUser(Text(_query, "gmt"), Text(_query, "email"));
+			if (user == null)
+			{
+				return Error20(100, "unknown user");
+			}
+			HashSet<int> done = StepsDone(user);
+			int setItemID = Number(_query, "pathGameSetItemId");
+			Tuple<int, string, string, string> step = setItemID > 0
+				? PATH_STEPS.FirstOrDefault(_s => _s.Item1 == setItemID && !done.Contains(_s.Item1))
+				: PATH_STEPS.FirstOrDefault(_s => !done.Contains(_s.Item1));
+
+			JObject reply = Ok20();
+			if (step != null)
+			{
+				reply["game"] = PathElement(user, step);
+			}
+			reply["progressBar"] = new JObject
+			{
+				["type"] = "Card",
+				["items"] = new JArray(PATH_STEPS.Select(_s => new JObject { ["completed"] = done.Contains(_s.Item1), ["type"] = _s.Item4, ["label"] = _s.Item3 }))
+			};
+			reply["bonusPlayAllowed"] = IsBonusScratchAllowed(user);
+			AddPartialWin(reply, user);
+			return reply;
+		}
+
+		private JObject PathElement(UserState _user, Tuple<int, string, string, string> _step)
+		{
+			JObject element = new JObject
+			{
+				["setItemId"] = _step.Item1,
+				["gameId"] = _step.Item1,
+				["name"] = _step.Item3,
+				["type"] = _step.Item2,
+				["trackingName"] = _step.Item3.Replace(" ", string.Empty),
+				["powerPrizeValue"] = POWER_PRIZE_DOLLARS,
+				["assetBundlePrefix"] = "path",
+				["autoClaim"] = false,
+				["isWinner"] = false
+			};
+			switch (_step.Item2)
+			{
+				case STEP_LOTTO_CARD:
+					bool isPowerPrize = _step.Item1 == STEP_POWER_PRIZE_CARD;
+					element["assetBundle"] = LibraryJson(isPowerPrize ? "LibraryLottoCardPowerPrize" : "LibraryLottoCardDaytime").ToString(Formatting.None);
+					element["configData"] = new JObject { ["IsPowerPrizeCard"] = isPowerPrize, ["IsPowerPrizeBonus"] = false, ["UseBallOutlineGraphics"] = false, ["BallColorNormal"] = "FFFFFFFF" }.ToString(Formatting.None);
+					element["numbersToPick"] = isPowerPrize ? POWER_PICKS : DAYTIME_PICKS;
+					element["numbersToPickFrom"] = isPowerPrize ? POWER_NUMBERS : DAYTIME_NUMBERS;
+					element["secondaryNumbersToPick"] = isPowerPrize ? 1 : 0;
+					element["secondaryNumbersToPickFrom"] = isPowerPrize ? POWER_BALL_NUMBERS : 0;
+					element["previousSecondaryPicks"] = new JArray(_user.CardPlays.Where(_p => _p.IsPowerPrize).SelectMany(_p => _p.SecondaryPicks).Distinct());
+					DateTime drawDay = isPowerPrize ? PowerPrizeDrawDay(DateTime.UtcNow) : DateTime.UtcNow.Date;
+					element["contestStartValue"] = 0;
+					element["contestEndValue"] = (float)(drawDay.AddDays(1) - DateTime.UtcNow).TotalSeconds;
+					break;
+				case STEP_SCRATCH_CARD:
+					element["assetBundle"] = LibraryJson("LibraryScratchCard3of6").ToString(Formatting.None);
+					element["configData"] = new JObject { ["Type"] = 0 }.ToString(Formatting.None);
+					AddScratchPrize(element, _user);
+					_user.PathStepsDone.Add(_step.Item1);
+					break;
+				case STEP_PRIZE_WHEEL:
+					element["assetBundle"] = LibraryJson("LibraryPrizeWheelPath").ToString(Formatting.None);
+					_user.PathStepsDone.Add(_step.Item1);
+					break;
+				case STEP_MESSAGE:
+					element["headerCopy"] = "DAILY REWARD";
+					element["messageCopy"] = "You finished today's lotto path! Collect your reward.";
+					element["buttonCopy"] = "COLLECT";
+					element["rewardType"] = 1;
+					element["rewardQuantity"] = MESSAGE_REWARD_TOKENS;
+					break;
+			}
+			return element;
+		}
+
+		/// <summary>
+		/// Draws a scratch card's prize and pays it: tokens, or rarely a cash prize to claim.
+		/// </summary>
+		private void AddScratchPrize(JObject _element, UserState _user)
+		{
+			Random random = m_State.Random;
+			if (random.Next(SCRATCH_CASH_ODDS) == 0)
+			{
+				string code = "CASH" + random.Next(100000, 999999);
+				_element["isWinner"] = true;
+				_element["prize"] = new JObject
+				{
+					["id"] = 2,
+					["name"] = "$" + SCRATCH_CASH_DOLLARS + " Cash",
+					["code"] = code,
+					["description"] = "A cash prize of $" + SCRATCH_CASH_DOLLARS,
+					["prizeValue"] = SCRATCH_CASH_DOLLARS,
+					["dollarValue"] = SCRATCH_CASH_DOLLARS,
+					["redeemUrl"] = BaseURL + "pages/claim/" + code,
+					["claimInformation"] = new JObject { ["claimUrl"] = BaseURL + "pages/claim/" + code },
+					["prizeType"] = new JObject { ["id"] = 2, ["name"] = "cash", ["description"] = "Cash", ["certificate"] = "Cash" }
+				};
+				return;
+			}
+			int tokens = 50 * random.Next(1, 11);
+			_user.Tokens += tokens;
+			_element["prize"] = new JObject
+			{
+				["prizeValue"] = tokens,
+				["prizeType"] = new JObject { ["id"] = 1, ["name"] = "tokens", ["description"] = "Tokens", ["certificate"] = "Tokens" }
+			};
+		}
+
+		private bool IsBonusScratchAllowed(UserState _user)
+		{
+			return (DateTime.UtcNow - _user.LastScratchCard).TotalSeconds >= SCRATCH_CARD_RESET_SECONDS;
+		}
+
+		/// <summary>
+		/// The main menu's bonus scratch card, once per reset time.
+		/// </summary>
+		private JObject PlayBonusScratchCard(NameValueCollection _query)
+		{
+			UserState user = m_State.FindUser(Text(_query, "gmt"), Text(_query, "email"));
+			if (user == null)
+			{
+				return Error20(100, "unknown user");
+			}
+			JObject reply = Ok20();
+			if (IsBonusScratchAllowed(user))
+			{
+				user.LastScratchCard = DateTime.UtcNow;
+				JObject element = new JObject
+				{
+					["setItemId"] = 0,
+					["gameId"] = 0,
+					["name"] = "Bonus Scratch Card",
+					["type"] = STEP_SCRATCH_CARD,
+					["trackingName"] = "BonusScratchCard",
+					["assetBundlePrefix"] = "path",
+					["assetBundle"] = LibraryJson("LibraryScratchCard3of6").ToString(Formatting.None),
+					["configData"] = new JObject { ["Type"] = 0 }.ToString(Formatting.None),
+					["isWinner"] = false
+				};
+				AddScratchPrize(element, user);
+				reply["game"] = element;
+			}
+			reply["bonusPlayAllowed"] = IsBonusScratchAllowed(user);
+			return reply;
+		}
+
+		/// <summary>
+		/// Enters a lotto card's picks (distinct, in range) in its draw.
+		/// </summary>
+		private JObject PlayLottoCard(NameValueCollection _query)
+		{
+			UserState user = m_State.FindUser(Text(_query, "gmt"), Text(_query, "email"));
+			if (user == null)
+			{
+				return Error20(100, "unknown user");
+			}
+			int setItemID = Number(_query, "pathGameSetItemId");
+			Tuple<int, string, string, string> step = PATH_STEPS.FirstOrDefault(_s => _s.Item1 == setItemID && _s.Item2 == STEP_LOTTO_CARD);
+			if (step == null)
+			{
+				return Error20(2, "pathGameSetItemId names no lotto card");
+			}
+			if (StepsDone(user).Contains(setItemID))
+			{
+				return Error20(3, "this card was already played today");
+			}
+			bool isPowerPrize = setItemID == STEP_POWER_PRIZE_CARD;
+			List<int> picks = Numbers(_query, "lottoCardPicks");
+			List<int> secondary = Numbers(_query, "secondaryPicks");
+			if (!ArePicks(picks, isPowerPrize ? POWER_PICKS : DAYTIME_PICKS, isPowerPrize ? POWER_NUMBERS : DAYTIME_NUMBERS)
+				|| !ArePicks(secondary, isPowerPrize ? 1 : 0, POWER_BALL_NUMBERS))
+			{
+				return Error20(4, "the picks do not fit the card");
+			}
+			DateTime today = DateTime.UtcNow.Date;
+			user.CardPlays.Add(new PathCardPlay
+			{
+				IsPowerPrize = isPowerPrize,
+				Picks = picks,
+				SecondaryPicks = secondary,
+				PlayDay = today,
+				DrawDay = isPowerPrize ? PowerPrizeDrawDay(today) : today
+			});
+			user.PathStepsDone.Add(setItemID);
+			JObject reply = Ok20();
+			reply["contestEntered"] = true;
+			reply["contestName"] = step.Item3;
+			return reply;
+		}
+
+		private static bool ArePicks(List<int> _picks, int _count, int _maxNumber)
+		{
+			return _picks.Count == _count && _picks.Distinct().Count() == _count && _picks.All(_n => _n >= 1 && _n <= _maxNumber);
+		}
+
+		/// <summary>
+		/// Claims a message step's reward.
+		/// </summary>
+		private JObject PlayBonusGame(NameValueCollection _query)
+		{
+			UserState user = m_State.FindUser(Text(_query, "gmt"), Text(_query, "email"));
+			if (user == null)
+			{
+				return Error20(100, "unknown user");
+			}
+			int setItemID = Number(_query, "pathGameSetItemId");
+			if (!PATH_STEPS.Any(_s => _s.Item1 == setItemID && _s.Item2 == STEP_MESSAGE))
+			{
+				return Error20(2, "pathGameSetItemId names no bonus game");
+			}
+			if (!StepsDone(user).Add(setItemID))
+			{
+				return Error20(3, "this reward was already collected today");
+			}
+			user.Tokens += MESSAGE_REWARD_TOKENS;
+			return Ok20();
+		}
+
+		/// <summary>
+		/// A player's cards for a draw date ("resultDate" in the client's short date form): the
+		/// daily cards played that day, or the power prize cards of that day's draw; with the
+		/// winning numbers once the draw day is over.
+		/// </summary>
+		private JObject LottoResults(NameValueCollection _query, bool _isPowerPrize)
+		{
+			UserState user = m_State.FindUser(Text(_query, "gmt"), null);
+			DateTime day;
+			if (user == null || !TryParseDay(Text(_query, "resultDate"), out day))
+			{
+				return Error20(2, "unknown user or result date");
+			}
+			List<PathCardPlay> plays = user.CardPlays.Where(_p => _p.IsPowerPrize == _isPowerPrize && (_isPowerPrize ? _p.DrawDay : _p.PlayDay) == day).ToList();
+			JObject group = new JObject
+			{
+				["name"] = _isPowerPrize ? "twilightPowerPrize" : "daytime",
+				["cards"] = plays.Count == 0 ? new JArray() : new JArray(ResultCard(user, day, plays, _isPowerPrize))
+			};
+			JObject reply = Ok20();
+			reply["data"] = new JArray(group);
+			return reply;
+		}
+
+		private JObject ResultCard(UserState _user, DateTime _drawDay, List<PathCardPlay> _plays, bool _isPowerPrize)
+		{
+			bool isDrawn = DateTime.UtcNow.Date > _drawDay;
+			List<int> winning = isDrawn ? Draw(_drawDay, _isPowerPrize) : new List<int>();
+			List<int> secondaryWinning = isDrawn && _isPowerPrize ? PowerBall(_drawDay) : new List<int>();
+			int reward = isDrawn ? _plays.Sum(_p => Winnings(_p).Item1) : 0;
+			return new JObject
+			{
+				["vanityName"] = _isPowerPrize ? "POWER PRIZE" : "DAYTIME",
+				["matchKey"] = _isPowerPrize ? "Pick8Power" : "Pick7",
+				["numbersToPick"] = _isPowerPrize ? POWER_PICKS : DAYTIME_PICKS,
+				["secondaryNumbersToPick"] = _isPowerPrize ? 1 : 0,
+				["drawingDate"] = UnixMillis(_drawDay.AddDays(1)),
+				["rewardValue"] = reward,
+				["winningNumbers"] = new JArray(winning),
+				["secondaryWinningNumbers"] = new JArray(secondaryWinning),
+				["status"] = isDrawn ? "drawn" : "pending",
+				["cardDate"] = UnixMillis(_plays[0].PlayDay),
+				["entries"] = new JArray(_plays.Select(_p => new JObject
+				{
+					["userNumbers"] = new JArray(_p.Picks),
+					["userSecondaryNumbers"] = new JArray(_p.SecondaryPicks),
+					["numberOfMatches"] = isDrawn ? _p.Picks.Intersect(winning).Count() : 0
+				}))
+			};
+		}
+
+		private List<int> Draw(DateTime _drawDay, bool _isPowerPrize)
+		{
+			return _isPowerPrize ? m_State.Draw(_drawDay, "power", POWER_PICKS, POWER_NUMBERS) : m_State.Draw(_drawDay, "daytime", DAYTIME_PICKS, DAYTIME_NUMBERS);
+		}
+
+		private List<int> PowerBall(DateTime _drawDay)
+		{
+			return m_State.Draw(_drawDay, "powerball", 1, POWER_BALL_NUMBERS);
+		}
+
+		/// <summary>
+		/// What a drawn card won (tokens, dollars) by the payout tables: a daily card by its
+		/// matches; a power prize card by its matches, the power ball doubling the tokens and
+		/// turning the cash table to the power prize one (all eight and the ball: the power prize).
+		/// </summary>
+		private Tuple<int, int> Winnings(PathCardPlay _play)
+		{
+			int matches = _play.Picks.Intersect(Draw(_play.DrawDay, _play.IsPowerPrize)).Count();
+			if (!_play.IsPowerPrize)
+			{
+				return Tuple.Create(PICK_7[matches], PICK_7_CASH[matches]);
+			}
+			bool powerBall = _play.SecondaryPicks.Intersect(PowerBall(_play.DrawDay)).Any();
+			return Tuple.Create(PICK_8_POWER[matches] * (powerBall ? 2 : 1), powerBall ? PICK_8_POWER_CASH[matches] : PICK_8_CASH[matches]);
+		}
+
+		/// <summary>
+		/// The winnings of the last finished draw day with cards of this player (daily cards of
+		/// yesterday and earlier, power prize cards of a past draw), paid once.
+		/// </summary>
+		private void AddPartialWin(JObject _reply, UserState _user)
+		{
+			DateTime today = DateTime.UtcNow.Date;
+			List<PathCardPlay> settled = _user.CardPlays.Where(_p => _p.DrawDay < today).ToList();
+			if (settled.Count == 0)
+			{
+				return;
+			}
+			DateTime lastDraw = settled.Max(_p => _p.DrawDay);
+			List<PathCardPlay> plays = settled.Where(_p => _p.DrawDay == lastDraw).ToList();
+			List<PathCardPlay> daily = plays.Where(_p => !_p.IsPowerPrize).ToList();
+			List<PathCardPlay> power = plays.Where(_p => _p.IsPowerPrize).ToList();
+			int dailyTokens = daily.Sum(_p => Winnings(_p).Item1);
+			int dailyCash = daily.Sum(_p => Winnings(_p).Item2);
+			int powerTokens = power.Sum(_p => Winnings(_p).Item1);
+			int powerCash = power.Sum(_p => Winnings(_p).Item2);
+			if (_user.PaidDraws.Add(lastDraw))
+			{
+				_user.Tokens += dailyTokens + powerTokens;
+			}
+			bool anyWin = dailyTokens + dailyCash + powerTokens + powerCash > 0;
+			_reply["partialWin"] = new JObject
+			{
+				["partialStatus"] = anyWin ? "awarded" : "noAwards",
+				["partialAwardAmount"] = dailyTokens + powerTokens,
+				["partialWinCards"] = daily.Count(_p => Winnings(_p).Item1 + Winnings(_p).Item2 > 0),
+				["partialWinTokens"] = dailyTokens,
+				["partialWinCash"] = dailyCash,
+				["powerPrizeCards"] = power.Count(_p => Winnings(_p).Item1 + Winnings(_p).Item2 > 0),
+				["powerPrizeTokens"] = powerTokens,
+				["powerPrizeCash"] = powerCash,
+				["partialDate"] = UnixMillis(lastDraw)
+			};
+		}
+
+		/// <summary>
+		/// A date as DateTime.ToShortDateString wrote it on the client (invariant or this machine's
+		/// culture).
+		/// </summary>
+		private static bool TryParseDay(string _text, out DateTime _day)
+		{
+			if (DateTime.TryParse(_text, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out _day)
+				|| DateTime.TryParse(_text, out _day))
+			{
+				_day = _day.Date;
+				return true;
+			}
+			return false;
+		}
+
+		#endregion
+
 		#region Game rules
 
 		private const int BLAST_BALL_TOTAL = 40;
 		private const int BLAST_PICKS = 5;
 		private const int COLLECTION_ITEMS = 5;
 		private const int AUTH_TICKET_MINUTES = 60;
+		private const int PRIZE_WHEEL_RESET_SECONDS = 4 * 60 * 60;
+		private const int SCRATCH_CARD_RESET_SECONDS = 4 * 60 * 60;
 		private static readonly string[] THEMES = { "Beach", "Casino", "Egypt", "Farm", "Medieval", "RedBaron", "RobinHood", "Sherlock", "Wonderland" };
 
 		/// <summary>
@@ -792,7 +1248,7 @@ namespace LottoServer
 		}
 
 		/// <summary>
-		/// Payouts in tokens by numbers matched (index), and cash for the top matches.
+		/// Payouts by numbers matched (index): tokens, and dollars for the top matches.
 		/// </summary>
 		private static JObject LottoModeRules()
 		{
@@ -800,9 +1256,9 @@ namespace LottoServer
 			{
 				["partialWinPayouts"] = new JArray
 				{
-					new JObject { ["Pick7"] = new JArray(0, 0, 5, 10, 50, 250, 1000, 5000), ["Pick7Cash"] = new JArray(0, 0, 0, 0, 0, 0, 0, 1000) },
-					new JObject { ["Pick8"] = new JArray(0, 0, 5, 10, 50, 250, 1000, 5000, 10000), ["Pick8Cash"] = new JArray(0, 0, 0, 0, 0, 0, 0, 0, 5000) },
-					new JObject { ["Pick8Power"] = new JArray(0, 5, 10, 50, 250, 1000, 5000, 10000, 25000), ["Pick8PowerCash"] = new JArray(0, 0, 0, 0, 0, 0, 0, 1000, 1000000) }
+					new JObject { ["Pick7"] = new JArray(PICK_7), ["Pick7Cash"] = new JArray(PICK_7_CASH) },
+					new JObject { ["Pick8"] = new JArray(PICK_8), ["Pick8Cash"] = new JArray(PICK_8_CASH) },
+					new JObject { ["Pick8Power"] = new JArray(PICK_8_POWER), ["Pick8PowerCash"] = new JArray(PICK_8_POWER_CASH) }
 				}
 			};
 		}
@@ -938,34 +1394,37 @@ namespace LottoServer
 		}
 
 		/// <summary>
-		/// The libraries of the bundle folders, for the config's "AggLibVO": each with one EXTERNAL
-		/// package "PackageCommon" whose bundle is the folder's zip and whose assets are its files
-		/// (key: the file name, less ".json" for a prefab file).
+		/// The libraries of the bundle folders, for the config's "AggLibVO".
 		/// </summary>
 		private JObject AggregateLibraries()
 		{
-			JArray libraries = new JArray();
-			foreach (string library in BundleLibraries())
+			return new JObject { ["Libraries"] = new JArray(BundleLibraries().Select(LibraryJson)) };
+		}
+
+		/// <summary>
+		/// The LibraryVO of a bundle folder: one EXTERNAL package "PackageCommon" whose bundle is the
+		/// folder's zip and whose assets are its files (key: the file name, less ".json" for a
+		/// prefab file).
+		/// </summary>
+		private JObject LibraryJson(string _library)
+		{
+			byte[] zip = Bundle(_library);
+			JObject assets = new JObject();
+			foreach (string file in BundleAssetFiles(_library))
 			{
-				byte[] zip = Bundle(library);
-				JObject assets = new JObject();
-				foreach (string file in BundleAssetFiles(library))
-				{
-					string name = Path.GetFileName(file);
-					string key = name.EndsWith(".prefab.json", StringComparison.OrdinalIgnoreCase) ? name.Substring(0, name.Length - ".json".Length) : name;
-					assets[key] = new JObject { ["Key"] = key, ["RelativePath"] = name };
-				}
-				JObject package = new JObject
-				{
-					["PackageLookupID"] = library + "_PackageCommon",
-					["Key"] = "PackageCommon",
-					["Type"] = 2,
-					["AssetBundle"] = new JObject { ["BytesTotal"] = zip.Length, ["MD5"] = Md5Hex(zip), ["Version"] = 1 },
-					["Assets"] = assets
-				};
-				libraries.Add(new JObject { ["Key"] = library, ["Packages"] = new JObject { ["PackageCommon"] = package } });
+				string name = Path.GetFileName(file);
+				string key = name.EndsWith(".prefab.json", StringComparison.OrdinalIgnoreCase) ? name.Substring(0, name.Length - ".json".Length) : name;
+				assets[key] = new JObject { ["Key"] = key, ["RelativePath"] = name };
 			}
-			return new JObject { ["Libraries"] = libraries };
+			JObject package = new JObject
+			{
+				["PackageLookupID"] = _library + "_PackageCommon",
+				["Key"] = "PackageCommon",
+				["Type"] = 2,
+				["AssetBundle"] = new JObject { ["BytesTotal"] = zip.Length, ["MD5"] = Md5Hex(zip), ["Version"] = 1 },
+				["Assets"] = assets
+			};
+			return new JObject { ["Key"] = _library, ["Packages"] = new JObject { ["PackageCommon"] = package } };
 		}
 
 		private static string Md5Hex(byte[] _bytes)

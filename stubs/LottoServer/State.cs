@@ -39,9 +39,16 @@ namespace LottoServer
 		public Dictionary<string, HashSet<string>> CollectedItems = new Dictionary<string, HashSet<string>>();
 		public HashSet<string> RedeemedSets = new HashSet<string>();
 		public Dictionary<long, List<int>> Tickets = new Dictionary<long, List<int>>();
-		public List<int> PathCardsPlayed = new List<int>();
-		public Dictionary<int, PathCardPlay> PathCardPlays = new Dictionary<int, PathCardPlay>();
-		public int HighLowPending;
+		/// <summary>
+		/// The day (UTC) of the lotto path steps done, which start over each day.
+		/// </summary>
+		public DateTime PathDay;
+		public HashSet<int> PathStepsDone = new HashSet<int>();
+		public List<PathCardPlay> CardPlays = new List<PathCardPlay>();
+		/// <summary>
+		/// The draw days whose winnings were already paid to this player.
+		/// </summary>
+		public HashSet<DateTime> PaidDraws = new HashSet<DateTime>();
 		/// <summary>
 		/// Gifts sent to this player (by gift ID), true once redeemed.
 		/// </summary>
@@ -49,15 +56,16 @@ namespace LottoServer
 	}
 
 	/// <summary>
-	/// The picks a player made on one lotto path card and the day of the draw that settles them.
+	/// The picks a player made on one lotto path card, the day played and the day of the draw that
+	/// settles them.
 	/// </summary>
 	public class PathCardPlay
 	{
-		public int CardID;
+		public bool IsPowerPrize;
 		public List<int> Picks;
 		public List<int> SecondaryPicks;
-		public DateTime DrawDate;
-		public bool IsPowerPrize;
+		public DateTime PlayDay;
+		public DateTime DrawDay;
 	}
 
 	/// <summary>
