@@ -227,6 +227,18 @@ namespace LottoServer
 			Add("api/1.0/user/play-bonus-scratch-card", ReplyForm.LOTTO_20, PlayBonusScratchCard);
 			Add("api/1.1/lotto/show-non-power-prize-lotto-results", ReplyForm.LOTTO_20, _q => LottoResults(_q, false));
 			Add("api/1.1/lotto/show-power-prize-lotto-results", ReplyForm.LOTTO_20, _q => LottoResults(_q, true));
+
+			Add("getlottoticketnumbers", ReplyForm.LOTTO, GetTickets);
+			Add("createlottoticketnumber", ReplyForm.LOTTO, CreateTicket);
+			Add("playlottogame", ReplyForm.LOTTO, PlayLottoGame);
+			Add("playprizewheelminigameservice", ReplyForm.LOTTO, PlayPrizeWheel);
+			Add("playhighlowminigame", ReplyForm.LOTTO, PlayHighLow);
+			Add("balloonGamePick", ReplyForm.LOTTO, PlayBalloons);
+			Add("redeemcollection", ReplyForm.LOTTO, RedeemCollection);
+			Add("winners", ReplyForm.LOTTO, Winners);
+			Add("checkgiftstatus", ReplyForm.LOTTO, CheckGiftStatus);
+			Add("sendgift", ReplyForm.LOTTO, SendGift);
+			Add("redeemgift", ReplyForm.LOTTO, RedeemGift);
 		}
 
 		#region Start-up
@@ -282,7 +294,7 @@ namespace LottoServer
 				["FactsPathScratchCardNight"] = "scratch-card-night",
 				["AndroidGooglePlayStoreURL"] = BaseURL + "pages/store",
 				["Placements"] = new JObject { ["app_launch"] = "tapjoy", ["main_menu"] = "tapjoy" },
-				["BigHitThreshold"] = 1000,
+				["BigHitThreshold"] = BIG_HIT_CHIPS,
 				["BigHitThresholdTokens"] = 500,
 				["UpsightTimedInterval"] = 300,
 				["TokenExchangeConnectionBonus"] = TOKEN_EXCHANGE_CONNECTION_BONUS,
@@ -392,7 +404,7 @@ namespace LottoServer
 			UserState user = m_State.CreateUser(_userType);
 			user.Chips = NEW_USER_CHIPS;
 			user.Tokens = NEW_USER_TOKENS;
-			user.UnlockedThemes.Add(THEMES[0]);
+			user.UnlockedThemes.Add(ThemeID(0));
 			return user;
 		}
 
@@ -753,8 +765,8 @@ namespace LottoServer
 			reply["lastPrizeWheelTransaction"] = UnixMillis(_user.LastPrizeWheel);
 			reply["lastScratchCardTransaction"] = UnixMillis(_user.LastScratchCard);
 			reply["tutorials"] = new JArray(_user.Tutorials.Select(_t => new JObject { ["value"] = _t }));
-			reply["themes"] = new JArray(THEMES.Select(_t => new JObject { ["id"] = _t, ["isUnlocked"] = _user.UnlockedThemes.Contains(_t) }));
-			reply["collectionSets"] = new JArray(THEMES.Select(_t => CollectionSet(_user, _t)));
+			reply["themes"] = new JArray(THEMES.Select((_t, _i) => new JObject { ["id"] = ThemeID(_i), ["isUnlocked"] = _user.UnlockedThemes.Contains(ThemeID(_i)) }));
+			reply["collectionSets"] = new JArray(THEMES.Select((_t, _i) => CollectionSet(_user, ThemeID(_i))));
 			reply["validateAuth"] = _user.AuthTicket != null;
 			reply["dailyBonuses"] = new JArray
 			{
@@ -764,18 +776,27 @@ namespace LottoServer
 			return reply;
 		}
 
-		private static JObject CollectionSet(UserState _user, string _theme)
+		private static JObject CollectionSet(UserState _user, string _themeID)
 		{
-			HashSet<string> owned;
-			_user.CollectedItems.TryGetValue(_theme, out owned);
-			int ownedCount = owned == null ? 0 : owned.Count;
+			HashSet<string> owned = Owned(_user, _themeID);
 			return new JObject
 			{
-				["id"] = _theme + "Set",
-				["items"] = new JArray(Enumerable.Range(1, COLLECTION_ITEMS).Select(_i => new JObject { ["id"] = _theme + "Item" + _i, ["isOwned"] = owned != null && owned.Contains(_theme + "Item" + _i) })),
-				["hasBeenCollected"] = ownedCount == COLLECTION_ITEMS,
-				["hasBeenRedeemed"] = _user.RedeemedSets.Contains(_theme)
+				["id"] = _themeID,
+				["items"] = new JArray(Enumerable.Range(1, COLLECTION_ITEMS).Select(_i => new JObject { ["id"] = CollectionItemID(_themeID, _i), ["isOwned"] = owned.Contains(CollectionItemID(_themeID, _i)) })),
+				["hasBeenCollected"] = owned.Count == COLLECTION_ITEMS,
+				["hasBeenRedeemed"] = _user.RedeemedSets.Contains(_themeID)
 			};
+		}
+
+		private static HashSet<string> Owned(UserState _user, string _themeID)
+		{
+			HashSet<string> owned;
+			if (!_user.CollectedItems.TryGetValue(_themeID, out owned))
+			{
+				owned = new HashSet<string>();
+				_user.CollectedItems[_themeID] = owned;
+			}
+			return owned;
 		}
 
 		#endregion
@@ -1226,11 +1247,443 @@ namespace LottoServer
 
 		#endregion
 
+		#region Blast mode
+
+		private const int BLAST_TICKETS = 5;
+		private const int BIG_HIT_CHIPS = 1000;
+		private const int BLAST_BALL_ODDS = 10;
+		private const int COLLECTION_BALL_ODDS = 10;
+		private const int TOKEN_BALL_ODDS = 20;
+		private const int TOKEN_BALL_TOKENS = 10;
+		private const int HIGH_LOW_SUITS = 4;
+
+		private UserState LottoUser(NameValueCollection _query)
+		{
+			return m_State.FindUser(Text(_query, "uuid"), Text(_query, "email"));
+		}
+
+		private List<int> NewTicketNumbers()
+		{
+			return m_State.Random.Next(2) == 0 ? m_State.Pick(BLAST_PICKS, BLAST_BALL_TOTAL) : m_State.Pick(BLAST_PICKS, BLAST_BALL_TOTAL).OrderBy(_n => m_State.Random.Next()).ToList();
+		}
+
+		private static JObject TicketJson(string _id, List<int> _numbers)
+		{
+			return new JObject { ["ID"] = _id, ["Numbers"] = new JArray(_numbers) };
+		}
+
+		/// <summary>
+		/// The player's blast mode tickets, made on first asking.
+		/// </summary>
+		private JObject GetTickets(NameValueCollection _query)
+		{
+			UserState user = LottoUser(_query);
+			if (user == null)
+			{
+				return Bad("uuid", "unknown user");
+			}
+			while (user.Tickets.Count < BLAST_TICKETS)
+			{
+				user.Tickets[m_State.NextTicketID()] = NewTicketNumbers();
+			}
+			JObject reply = Ok();
+			reply["Tickets"] = new JArray(user.Tickets.Select(_t => TicketJson(_t.Key, _t.Value)));
+			return reply;
+		}
+
+		/// <summary>
+		/// Replaces a ticket with one of the player's own numbers (distinct, 1 to the ball total).
+		/// </summary>
+		private JObject CreateTicket(NameValueCollection _query)
+		{
+			UserState user = LottoUser(_query);
+			if (user == null)
+			{
+				return Bad("uuid", "unknown user");
+			}
+			List<int> numbers = Numbers(_query, "ticketNumbers");
+			if (!ArePicks(numbers, BLAST_PICKS, BLAST_BALL_TOTAL))
+			{
+				return Bad("ticketNumbers", "Pick " + BLAST_PICKS + " different numbers from 1 to " + BLAST_BALL_TOTAL + ".");
+			}
+			user.Tickets.Remove(Text(_query, "oldTicketID"));
+			string id = m_State.NextTicketID();
+			user.Tickets[id] = numbers;
+			JObject reply = Ok();
+			reply["Tickets"] = new JArray(TicketJson(id, numbers));
+			return reply;
+		}
+
+		/// <summary>
+		/// One blast mode draw for the tickets played: the bet is the jackpot's per ticket (none on
+		/// a free spin); each ticket pays its bet times the better of the any-order and in-order
+		/// multipliers (three times with the tripler boost). A drawn ball may be a blast ball (the
+		/// balloon game), carry the theme's next treasure, or carry tokens. The bet earns XP, which
+		/// raises levels, their chips and the themes they unlock.
+		/// </summary>
+		private JObject PlayLottoGame(NameValueCollection _query)
+		{
+			UserState user = LottoUser(_query);
+			if (user == null)
+			{
+				return Bad("uuid", "unknown user");
+			}
+			List<string> ticketIDs = Text(_query, "ticketIDs").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList();
+			if (ticketIDs.Count == 0 || ticketIDs.Any(_id => !user.Tickets.ContainsKey(_id)))
+			{
+				return Bad("ticketIDs", "The tickets are not this player's.");
+			}
+			string themeID = Text(_query, "themeID");
+			int themeIndex = ThemeIndex(themeID);
+			if (themeIndex < 0 || !user.UnlockedThemes.Contains(themeID))
+			{
+				return Bad("themeID", "This theme is locked.");
+			}
+			int jackpot = Array.FindIndex(JACKPOT_BETS.Select((_bet, _n) => JackpotID(themeID, _n)).ToArray(), _id => _id == Text(_query, "jackpotID"));
+			if (jackpot < 0)
+			{
+				return Bad("jackpotID", "Unknown jackpot.");
+			}
+			int bet = JACKPOT_BETS[jackpot];
+			bool isFreeSpin = Flag(_query, "isFreeSpin");
+			int cost = isFreeSpin ? 0 : bet * ticketIDs.Count;
+			if (user.Chips < cost)
+			{
+				return Bad("chips", "Not enough chips.");
+			}
+
+			Random random = m_State.Random;
+			List<int> first = user.Tickets[ticketIDs[0]];
+			List<int> winning = m_State.Pick(BLAST_PICKS, BLAST_BALL_TOTAL).OrderBy(_n => random.Next()).ToList();
+			string cheat = Text(_query, "cheatCode");
+			string tutorial = Text(_query, "tutorialCode");
+			if (cheat == "5-matcher")
+			{
+				winning = new List<int>(first);
+			}
+			else if (tutorial == "double-2-in-order" || tutorial == "2-out-of-order")
+			{
+				List<int> forced = tutorial == "2-out-of-order" ? new List<int> { first[1], first[0] } : new List<int> { first[0], first[1] };
+				winning = forced.Concat(winning.Except(first).Take(BLAST_PICKS - 2)).ToList();
+			}
+			List<bool> blastBalls = winning.Select(_n => random.Next(BLAST_BALL_ODDS) == 0).ToList();
+			if (tutorial == "blast-ball-spin" || cheat.StartsWith("blast-win-", StringComparison.Ordinal))
+			{
+				blastBalls[0] = true;
+			}
+
+			HashSet<string> owned = Owned(user, themeID);
+			string nextItem = Enumerable.Range(1, COLLECTION_ITEMS).Select(_i => CollectionItemID(themeID, _i)).FirstOrDefault(_item => !owned.Contains(_item));
+			int collectionIndex = nextItem != null && (cheat == "collection-item-gained" || random.Next(COLLECTION_BALL_ODDS) == 0) ? random.Next(BLAST_PICKS) : -1;
+			if (collectionIndex >= 0)
+			{
+				owned.Add(nextItem);
+			}
+			int tokenBallIndex = random.Next(TOKEN_BALL_ODDS) == 0 ? random.Next(BLAST_PICKS) : -1;
+			int tokenBallAmount = tokenBallIndex < 0 ? 0 : TOKEN_BALL_TOKENS * (1 + themeIndex / 3);
+
+			JArray payouts = new JArray();
+			HashSet<int> tripled = new HashSet<int>((_query.GetValues("boostTriplerTicketID") ?? new string[0]).Select(_v => { int n; return int.TryParse(_v, out n) ? n : -1; }));
+			int totalPayout = 0;
+			int tokensWon = 0;
+			for (int t = 0; t < ticketIDs.Count; t++)
+			{
+				List<int> numbers = user.Tickets[ticketIDs[t]];
+				List<bool> matches = numbers.Select(_n => winning.Contains(_n)).ToList();
+				List<bool> inOrder = numbers.Select((_n, _i) => winning[_i] == _n).ToList();
+				int payout = bet * Math.Max(PAY_ANY_ORDER[matches.Count(_m => _m)], PAY_IN_ORDER[inOrder.Count(_m => _m)]) * (tripled.Contains(t) ? 3 : 1);
+				bool hasTokenBall = tokenBallIndex >= 0 && numbers.Contains(winning[tokenBallIndex]);
+				totalPayout += payout;
+				tokensWon += hasTokenBall ? tokenBallAmount : 0;
+				user.NumbersMatched += matches.Count(_m => _m);
+				payouts.Add(new JObject
+				{
+					["ID"] = ticketIDs[t],
+					["BetPerTicket"] = bet,
+					["Payout"] = payout,
+					["Matches"] = new JArray(matches),
+					["CallerMatches"] = new JArray(inOrder),
+					["Wild"] = new JArray(numbers.Select(_n => false)),
+					["CollectionIndex"] = collectionIndex >= 0 && numbers.Contains(winning[collectionIndex]) ? collectionIndex : -1,
+					["TokenBallIndex"] = hasTokenBall ? tokenBallIndex : -1,
+					["TokenBallPayout"] = hasTokenBall ? tokenBallAmount : 0
+				});
+			}
+
+			user.Chips += totalPayout - cost;
+			user.Tokens += tokensWon;
+			user.TotalChipsWon += totalPayout;
+			user.GamesPlayed++;
+			bool isBigHit = totalPayout >= BIG_HIT_CHIPS;
+			if (isBigHit)
+			{
+				m_State.AddWin(user, THEMES[themeIndex] + " big hit", totalPayout, jackpot == JACKPOT_BETS.Length - 1);
+			}
+
+			JObject reply = Ok();
+			reply["WinningNumbers"] = new JArray(winning);
+			reply["CollectionIndex"] = collectionIndex;
+			reply["BlastBalls"] = new JArray(blastBalls);
+			reply["Payouts"] = payouts;
+			reply["Messages"] = GainXP(user, cost);
+			reply["TokenBallIndex"] = tokenBallIndex;
+			reply["TokenBallAmount"] = tokenBallAmount;
+			reply["BigHit"] = isBigHit;
+			return reply;
+		}
+
+		/// <summary>
+		/// Adds XP; each level reached pays its chips and unlocks the themes of that level.
+		/// </summary>
+		private static JObject GainXP(UserState _user, int _xp)
+		{
+			JArray levels = new JArray();
+			JArray chips = new JArray();
+			JArray themes = new JArray();
+			_user.XP += _xp;
+			while (_user.Level < MAX_LEVEL && _user.XP >= RequiredXP(_user.Level + 1))
+			{
+				_user.Level++;
+				_user.Chips += LEVEL_CHIPS * _user.Level;
+				levels.Add(_user.Level);
+				chips.Add(LEVEL_CHIPS * _user.Level);
+				for (int i = 0; i < THEMES.Length; i++)
+				{
+					if (ThemeUnlockLevel(i) == _user.Level && _user.UnlockedThemes.Add(ThemeID(i)))
+					{
+						themes.Add(i + 1);
+					}
+				}
+			}
+			return new JObject { ["unlockedLevels"] = levels, ["unlockedLevelChipRewards"] = chips, ["unlockedThemes"] = themes };
+		}
+
+		/// <summary>
+		/// The prize wheel: one free spin per reset time, and a bonus spin (after a video) after
+		/// each free one. The wheel's 16 slots pay (slot + 1) x 100 chips.
+		/// </summary>
+		private JObject PlayPrizeWheel(NameValueCollection _query)
+		{
+			UserState user = LottoUser(_query);
+			if (user == null)
+			{
+				return Bad("uuid", "unknown user");
+			}
+			bool bonusSpin = Flag(_query, "bonusSpin");
+			if (bonusSpin ? !user.PrizeWheelBonusSpinAllowed : (DateTime.UtcNow - user.LastPrizeWheel).TotalSeconds < PRIZE_WHEEL_RESET_SECONDS)
+			{
+				return Bad("prizeWheel", "The prize wheel is not ready yet.");
+			}
+			if (bonusSpin)
+			{
+				user.PrizeWheelBonusSpinAllowed = false;
+			}
+			else
+			{
+				user.LastPrizeWheel = DateTime.UtcNow;
+				user.PrizeWheelBonusSpinAllowed = true;
+			}
+			int index = m_State.Random.Next(16);
+			user.Chips += (index + 1) * 100;
+			JObject reply = Ok();
+			reply["BonusSpinAllowed"] = user.PrizeWheelBonusSpinAllowed;
+			reply["WinningIndex"] = index;
+			reply["prize"] = new JObject { ["isWinner"] = false, ["autoClaim"] = true, ["isError"] = false, ["uuid"] = user.Gmt };
+			return reply;
+		}
+
+		/// <summary>
+		/// Double up: the card's suit (0 diamond, 1 spade, 2 heart, 3 club) against a colour pick
+		/// (isDouble, 0 red / 1 black: pays twice the bet) or a suit pick (four times). A lost bet
+		/// can be won back once by a video (videoOfferBet), which ends the game with it.
+		/// </summary>
+		private JObject PlayHighLow(NameValueCollection _query)
+		{
+			UserState user = LottoUser(_query);
+			int bet = Number(_query, "userBet");
+			if (user == null || bet <= 0)
+			{
+				return Bad("userBet", "unknown user or no bet");
+			}
+			JObject reply = Ok();
+			int videoOfferBet = Number(_query, "videoOfferBet");
+			if (videoOfferBet > 0)
+			{
+				if (videoOfferBet != user.HighLowRescueBet)
+				{
+					return Bad("videoOfferBet", "No lost bet to win back.");
+				}
+				user.HighLowRescueBet = 0;
+				user.Chips += videoOfferBet;
+				reply["Payout"] = videoOfferBet;
+				reply["finalPayout"] = videoOfferBet;
+				reply["SuitIndex"] = 0;
+				reply["videoOfferBet"] = 0;
+				return reply;
+			}
+			int suit = m_State.Random.Next(HIGH_LOW_SUITS);
+			int pick = Number(_query, "userPick");
+			bool isDouble = Flag(_query, "isDouble");
+			bool won = isDouble ? (suit == 0 || suit == 2 ? 0 : 1) == pick : suit == pick;
+			int payout = won ? bet * (isDouble ? 2 : 4) : 0;
+			user.Chips += payout - bet;
+			user.HighLowRescueBet = won ? 0 : bet;
+			reply["Payout"] = payout;
+			reply["SuitIndex"] = suit;
+			reply["videoOfferBet"] = won ? 0 : bet;
+			reply["finalPayout"] = 0;
+			return reply;
+		}
+
+		/// <summary>
+		/// The balloon game: each balloon picked holds one of the chip prizes of the rules for that
+		/// many picks.
+		/// </summary>
+		private JObject PlayBalloons(NameValueCollection _query)
+		{
+			UserState user = LottoUser(_query);
+			List<int> choices = Numbers(_query, "choices");
+			if (user == null || choices.Count == 0 || choices.Count > BALLOON_REWARDS.Length)
+			{
+				return Bad("choices", "unknown user or picks");
+			}
+			int[] rewards = BALLOON_REWARDS[choices.Count - 1];
+			int chips = choices.Sum(_c => rewards[m_State.Random.Next(rewards.Length)]);
+			user.Chips += chips;
+			JObject reply = Ok();
+			reply["scratchPrize"] = new JObject { ["isWinner"] = false, ["autoClaim"] = true, ["freeSpins"] = 0, ["chips"] = chips, ["tokens"] = 0, ["isError"] = false, ["uuid"] = user.Gmt };
+			return reply;
+		}
+
+		/// <summary>
+		/// A full treasure set pays its award once.
+		/// </summary>
+		private JObject RedeemCollection(NameValueCollection _query)
+		{
+			UserState user = LottoUser(_query);
+			string setID = Text(_query, "collectionSetID");
+			int themeIndex = ThemeIndex(setID);
+			if (user == null || themeIndex < 0)
+			{
+				return Bad("collectionSetID", "Unknown collection.");
+			}
+			if (Owned(user, setID).Count < COLLECTION_ITEMS || !user.RedeemedSets.Add(setID))
+			{
+				return Bad("collectionSetID", "This collection is not complete or was already redeemed.");
+			}
+			user.Tokens += CollectionAward(themeIndex);
+			return Ok();
+		}
+
+		/// <summary>
+		/// The recent big wins (the jackpot ones with winnerType=jackpot), newest as featured.
+		/// </summary>
+		private JObject Winners(NameValueCollection _query)
+		{
+			bool jackpot = Text(_query, "winnerType") == "jackpot";
+			List<WinRecord> wins = m_State.Wins.Where(_w => !jackpot || _w.IsJackpot).Take(20).ToList();
+			JObject reply = Ok();
+			reply["winners"] = new JArray(wins.Select(WinnerJson));
+			if (wins.Count > 0)
+			{
+				reply["featuredWinners"] = WinnerJson(wins[0]);
+			}
+			return reply;
+		}
+
+		private JObject WinnerJson(WinRecord _win)
+		{
+			return new JObject
+			{
+				["name"] = _win.Name,
+				["location"] = string.Empty,
+				["prizeDescription"] = _win.PrizeDescription,
+				["prizeValue"] = _win.PrizeValue,
+				["timeWon"] = _win.Time.ToString("s", System.Globalization.CultureInfo.InvariantCulture),
+				["imagePath"] = BaseURL + "images/winner.png"
+			};
+		}
+
+		#endregion
+
+		#region Gifts
+
+		/// <summary>
+		/// For each friend (by Facebook ID) whether this player's gift to them was sent (and used);
+		/// and the gifts sent to this player, with whether they were redeemed.
+		/// </summary>
+		private JObject CheckGiftStatus(NameValueCollection _query)
+		{
+			UserState user = LottoUser(_query);
+			if (user == null)
+			{
+				return Bad("uuid", "unknown user");
+			}
+			JArray recipients = new JArray();
+			foreach (string friendID in Text(_query, "recipientIDs").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+			{
+				UserState friend = m_State.FindUser(null, null, friendID);
+				string giftID = friend == null ? null : friend.Gifts.Keys.FirstOrDefault(_g => _g.StartsWith(user.Gmt + ":", StringComparison.Ordinal));
+				recipients.Add(new JObject { ["ID"] = friendID, ["GiftUsed"] = giftID != null, ["Redeemed"] = giftID != null && friend.Gifts[giftID] });
+			}
+			JObject reply = Ok();
+			reply["recipients"] = recipients;
+			reply["gifts"] = new JArray(user.Gifts.Select(_g => new JObject { ["ID"] = _g.Key.Substring(_g.Key.IndexOf(':') + 1), ["GiftUsed"] = true, ["Redeemed"] = _g.Value }));
+			return reply;
+		}
+
+		/// <summary>
+		/// Sends a gift (the request ID of the Facebook request) to a friend who plays.
+		/// </summary>
+		private JObject SendGift(NameValueCollection _query)
+		{
+			UserState user = LottoUser(_query);
+			UserState friend = m_State.FindUser(null, null, Text(_query, "recipientID"));
+			if (user == null || friend == null || Text(_query, "giftID") != GIFT_ID)
+			{
+				return Bad("recipientID", "The friend or the gift is unknown.");
+			}
+			friend.Gifts[user.Gmt + ":" + Text(_query, "uniqueID")] = false;
+			return Ok();
+		}
+
+		/// <summary>
+		/// Redeems a gift sent to this player: its chips, once.
+		/// </summary>
+		private JObject RedeemGift(NameValueCollection _query)
+		{
+			UserState user = LottoUser(_query);
+			string key = user == null ? null : user.Gifts.Keys.FirstOrDefault(_g => _g.EndsWith(":" + Text(_query, "uniqueID"), StringComparison.Ordinal));
+			if (key == null || user.Gifts[key] || Text(_query, "giftID") != GIFT_ID)
+			{
+				return Bad("giftID", "No such gift to redeem.");
+			}
+			user.Gifts[key] = true;
+			user.Chips += GIFT_CHIPS;
+			return Ok();
+		}
+
+		#endregion
+
 		#region Game rules
 
 		private const int BLAST_BALL_TOTAL = 40;
 		private const int BLAST_PICKS = 5;
 		private const int COLLECTION_ITEMS = 5;
+		private const int MAX_LEVEL = 30;
+		private const int LEVEL_CHIPS = 1000;
+		private const string GIFT_ID = "1";
+		private const int GIFT_CHIPS = 500;
+		private static readonly int[] JACKPOT_BETS = { 100, 500, 1000 };
+		/// <summary>
+		/// Bet multipliers by numbers matched in any position, and in their own position.
+		/// </summary>
+		private static readonly int[] PAY_ANY_ORDER = { 0, 0, 1, 5, 25, 100 };
+		private static readonly int[] PAY_IN_ORDER = { 0, 1, 2, 10, 100, 1000 };
+		/// <summary>
+		/// The chips a balloon can hold, by the balloon picks the rules allow (bonus balls won).
+		/// </summary>
+		private static readonly int[][] BALLOON_REWARDS = { new[] { 100, 200, 500 }, new[] { 200, 500, 1000 }, new[] { 500, 1000, 2500 } };
 		private const int AUTH_TICKET_MINUTES = 60;
 		private const int PRIZE_WHEEL_RESET_SECONDS = 4 * 60 * 60;
 		private const int SCRATCH_CARD_RESET_SECONDS = 4 * 60 * 60;
@@ -1263,32 +1716,75 @@ namespace LottoServer
 			};
 		}
 
+		private static string ThemeID(int _index)
+		{
+			return (_index + 1).ToString();
+		}
+
+		/// <summary>
+		/// The index of a theme ID, -1 when it names none.
+		/// </summary>
+		private static int ThemeIndex(string _themeID)
+		{
+			int number;
+			return int.TryParse(_themeID, out number) && number >= 1 && number <= THEMES.Length ? number - 1 : -1;
+		}
+
+		private static int ThemeUnlockLevel(int _index)
+		{
+			return 1 + _index * 3;
+		}
+
+		private static int CollectionAward(int _index)
+		{
+			return 5000 * (1 + _index);
+		}
+
+		private static string CollectionItemID(string _themeID, int _item)
+		{
+			return _themeID + "-" + _item;
+		}
+
+		private static string JackpotID(string _themeID, int _index)
+		{
+			return _themeID + "-" + (_index + 1);
+		}
+
+		/// <summary>
+		/// The XP a level needs: 500 more for each level than for the one before.
+		/// </summary>
+		private static long RequiredXP(int _level)
+		{
+			return 250L * (_level - 1) * _level;
+		}
+
 		private static JObject BlastModeRules()
 		{
 			JArray themes = new JArray();
 			for (int i = 0; i < THEMES.Length; i++)
 			{
 				string theme = THEMES[i];
-				JArray items = new JArray();
-				for (int j = 1; j <= COLLECTION_ITEMS; j++)
-				{
-					items.Add(new JObject { ["id"] = theme + "Item" + j, ["name"] = theme + "Item" + j, ["displayName"] = theme + " Treasure " + j });
-				}
+				string id = ThemeID(i);
 				themes.Add(new JObject
 				{
-					["id"] = theme,
+					["id"] = id,
 					["name"] = theme,
 					["tokenMultiplier"] = 1 + i / 3,
-					["unlockLevel"] = 1 + i * 3,
-					["collectionSet"] = new JObject { ["id"] = theme + "Set", ["items"] = items, ["awardAmount"] = 5000 * (1 + i) },
-					["jackpots"] = new JArray(new[] { 100, 500, 1000 }.Select((_bet, _n) => new JObject { ["id"] = theme + "Jackpot" + (_n + 1), ["amount"] = _bet * 1000, ["bet"] = _bet })),
+					["unlockLevel"] = ThemeUnlockLevel(i),
+					["collectionSet"] = new JObject
+					{
+						["id"] = id,
+						["items"] = new JArray(Enumerable.Range(1, COLLECTION_ITEMS).Select(_j => new JObject { ["id"] = CollectionItemID(id, _j), ["name"] = theme + "Treasure" + _j, ["displayName"] = theme + " Treasure " + _j })),
+						["awardAmount"] = CollectionAward(i)
+					},
+					["jackpots"] = new JArray(JACKPOT_BETS.Select((_bet, _n) => new JObject { ["id"] = JackpotID(id, _n), ["amount"] = _bet * 1000, ["bet"] = _bet })),
 					["bundleId"] = "LibraryTheme" + theme,
-					["scdBackgroundId"] = "Theme" + theme + "BG",
+					["scdBackgroundId"] = "Theme" + theme + "Background",
 					["scdUuid"] = "Theme" + theme + "UI",
 					["scdCollectionsId"] = "Theme" + theme + "Collections",
 					["hostModelId"] = "Theme" + theme + "Host",
-					["themeCardId"] = "Theme" + theme + "Card",
-					["audioMusicId"] = "Theme" + theme + "Music",
+					["themeCardId"] = "Theme" + theme + "ThemeCard",
+					["audioMusicId"] = "Theme" + theme + "GameMusic",
 					["bonusMusicId"] = "Theme" + theme + "BonusMusic",
 					["carouselBaseColor"] = "3366CC",
 					["carouselShadowColor"] = "1A3366",
@@ -1301,17 +1797,15 @@ namespace LottoServer
 			}
 
 			JArray levels = new JArray();
-			long requiredXP = 0;
-			for (int level = 1; level <= 30; level++)
+			for (int level = 1; level <= MAX_LEVEL; level++)
 			{
 				levels.Add(new JObject
 				{
 					["id"] = level.ToString(),
 					["name"] = "Level " + level,
-					["requiredXp"] = requiredXP,
-					["rewards"] = new JArray { new JObject { ["rewardType"] = 0, ["quantity"] = 1000 * level } }
+					["requiredXp"] = RequiredXP(level),
+					["rewards"] = new JArray { new JObject { ["rewardType"] = 0, ["quantity"] = LEVEL_CHIPS * level } }
 				});
-				requiredXP += 500 * level;
 			}
 
 			return new JObject
@@ -1319,14 +1813,14 @@ namespace LottoServer
 				["BallTotal"] = BLAST_BALL_TOTAL,
 				["Themes"] = themes,
 				["Levels"] = levels,
-				["PaytableOdd"] = new JObject { ["anyOrder"] = new JArray(0, 0, 1, 5, 25, 100), ["inOrder"] = new JArray(0, 1, 2, 10, 100, 1000) },
-				["BalloonGameRules"] = new JArray(new JObject { ["pics"] = 1, ["rewards"] = new JArray(100, 200, 500) }, new JObject { ["pics"] = 2, ["rewards"] = new JArray(100, 200, 500) }, new JObject { ["pics"] = 3, ["rewards"] = new JArray(100, 200, 500, 1000) }),
+				["PaytableOdd"] = new JObject { ["anyOrder"] = new JArray(PAY_ANY_ORDER), ["inOrder"] = new JArray(PAY_IN_ORDER) },
+				["BalloonGameRules"] = new JArray(BALLOON_REWARDS.Select((_rewards, _balls) => new JObject { ["pics"] = _balls + 1, ["rewards"] = new JArray(_rewards) })),
 				["IncentivePacks"] = new JArray
 				{
 					new JObject { ["id"] = "video", ["name"] = "Watch a video", ["incentiveType"] = "video", ["children"] = new JArray(), ["bestDeal"] = true, ["hidden"] = false },
 					new JObject { ["id"] = "offers", ["name"] = "Free offers", ["incentiveType"] = "offerwall", ["children"] = new JArray(), ["bestDeal"] = false, ["hidden"] = false }
 				},
-				["FacebookGiftDataVOs"] = new JArray(new JObject { ["id"] = "chips", ["opengraphId"] = "0", ["giftType"] = 0, ["quantity"] = 500 })
+				["FacebookGiftDataVOs"] = new JArray(new JObject { ["id"] = GIFT_ID, ["opengraphId"] = "0", ["giftType"] = 0, ["quantity"] = GIFT_CHIPS })
 			};
 		}
 

@@ -38,7 +38,18 @@ namespace LottoServer
 		public HashSet<string> UnlockedThemes = new HashSet<string>();
 		public Dictionary<string, HashSet<string>> CollectedItems = new Dictionary<string, HashSet<string>>();
 		public HashSet<string> RedeemedSets = new HashSet<string>();
-		public Dictionary<long, List<int>> Tickets = new Dictionary<long, List<int>>();
+		/// <summary>
+		/// The player's blast mode tickets: ID to numbers.
+		/// </summary>
+		public Dictionary<string, List<int>> Tickets = new Dictionary<string, List<int>>();
+		/// <summary>
+		/// The bet lost on the last high-low card, which a watched video gives back once.
+		/// </summary>
+		public int HighLowRescueBet;
+		/// <summary>
+		/// A watched video earns one bonus spin of the prize wheel after each free spin.
+		/// </summary>
+		public bool PrizeWheelBonusSpinAllowed;
 		/// <summary>
 		/// The day (UTC) of the lotto path steps done, which start over each day.
 		/// </summary>
@@ -69,6 +80,18 @@ namespace LottoServer
 	}
 
 	/// <summary>
+	/// A win shown in the recent winners list.
+	/// </summary>
+	public class WinRecord
+	{
+		public string Name;
+		public string PrizeDescription;
+		public int PrizeValue;
+		public bool IsJackpot;
+		public DateTime Time;
+	}
+
+	/// <summary>
 	/// Every user and the daily draws. Callers lock on the instance while they read or change it.
 	/// </summary>
 	public class State
@@ -78,6 +101,7 @@ namespace LottoServer
 		private readonly Dictionary<string, List<int>> m_Draws = new Dictionary<string, List<int>>();
 		private long m_NextUserID = 1000;
 		private long m_NextTicketID = 1;
+		private readonly List<WinRecord> m_Wins = new List<WinRecord>();
 
 		public Random Random
 		{
@@ -147,9 +171,23 @@ namespace LottoServer
 			return m_UsersByGmt.Values.FirstOrDefault(_u => string.Equals(_u.Email, _email, StringComparison.OrdinalIgnoreCase));
 		}
 
-		public long NextTicketID()
+		public string NextTicketID()
 		{
-			return m_NextTicketID++;
+			return (m_NextTicketID++).ToString();
+		}
+
+		/// <summary>
+		/// The wins so far, newest first.
+		/// </summary>
+		public List<WinRecord> Wins
+		{
+			get { return m_Wins; }
+		}
+
+		public void AddWin(UserState _user, string _prizeDescription, int _prizeValue, bool _isJackpot)
+		{
+			string name = _user.FullName.Length > 0 ? _user.FullName : (_user.Email.Length > 0 ? _user.Email.Substring(0, _user.Email.IndexOf('@') < 0 ? _user.Email.Length : _user.Email.IndexOf('@')) : "Player " + _user.ID);
+			m_Wins.Insert(0, new WinRecord { Name = name, PrizeDescription = _prizeDescription, PrizeValue = _prizeValue, IsJackpot = _isJackpot, Time = DateTime.UtcNow });
 		}
 
 		/// <summary>
