@@ -276,76 +276,77 @@ namespace LottoServer
 
 			JObject config = new JObject
 			{
-				["ExternalBundleHostURL"] = BaseURL + "bundles/",
-				["TutorialEnabled"] = true,
-				["PrizeWheelResetTime"] = PRIZE_WHEEL_RESET_SECONDS,
-				["ScratchCardResetTime"] = SCRATCH_CARD_RESET_SECONDS,
-				["ScratchCardIsEnabled"] = true,
-				["PowerPrizeDrawDay"] = (int)POWER_PRIZE_DRAW_DAY,
-				["IsMainMenuDynamicImageEnabled"] = true,
-				["MainMenuDynamicImageURL"] = BaseURL + "images/main-menu.png",
-				["CashInfoUrl"] = BaseURL + "pages/cash-info",
-				["PrivacyPolicyURL"] = BaseURL + "pages/privacy-policy",
-				["RulesBaseURL"] = BaseURL + "pages/rules/",
-				["FactsBaseURL"] = BaseURL + "pages/facts/",
-				["RulesPathScratchCardDay"] = "scratch-card-day",
-				["RulesPathScratchCardNight"] = "scratch-card-night",
-				["FactsPathScratchCardDay"] = "scratch-card-day",
-				["FactsPathScratchCardNight"] = "scratch-card-night",
-				["AndroidGooglePlayStoreURL"] = BaseURL + "pages/store",
-				["Placements"] = new JObject { ["app_launch"] = "tapjoy", ["main_menu"] = "tapjoy" },
-				["BigHitThreshold"] = BIG_HIT_CHIPS,
-				["BigHitThresholdTokens"] = 500,
-				["UpsightTimedInterval"] = 300,
-				["TokenExchangeConnectionBonus"] = TOKEN_EXCHANGE_CONNECTION_BONUS,
-				["FacebookConnectionBonus"] = FACEBOOK_CONNECTION_BONUS,
-				["TapjoyDirectVideoReward"] = 100,
-				["DailyRewardTokenBonus"] = new JArray(DAILY_TOKEN_BONUS),
-				["LottoPathScratchCardFakeCashValues"] = "1,2,5,10,20,50,100",
-				["IsBlastModeMoreGamesEnabled"] = true,
-				["AuthTicketExpiration"] = AUTH_TICKET_MINUTES
+				["externalBundleHostUrl"] = BaseURL + "bundles/",
+				["tutorialEnabled"] = true,
+				["prizeWheelResetTime"] = PRIZE_WHEEL_RESET_SECONDS,
+				["scratchCardResetTime"] = SCRATCH_CARD_RESET_SECONDS,
+				["scratchCardIsEnabled"] = true,
+				["powerPrizeDrawDay"] = (int)POWER_PRIZE_DRAW_DAY,
+				["mainMenuDynamicImageEnabled"] = true,
+				["mainMenuDynamicImageUrl"] = BaseURL + "images/main-menu.png",
+				["cashInfoUrl"] = BaseURL + "pages/cash-info",
+				["privacyPolicyUrl"] = BaseURL + "pages/privacy-policy",
+				["rulesBaseUrl"] = BaseURL + "pages/rules/",
+				["factsBaseUrl"] = BaseURL + "pages/facts/",
+				["rulesPathScratchCardDay"] = "scratch-card-day",
+				["rulesPathScratchCardNight"] = "scratch-card-night",
+				["factsPathScratchCardDay"] = "scratch-card-day",
+				["factsPathScratchCardNight"] = "scratch-card-night",
+				["androidGooglePlayStoreUrl"] = BaseURL + "pages/store",
+				["placements"] = new JObject { ["app_launch"] = "tapjoy", ["main_menu"] = "tapjoy" },
+				["bigHitThreshold"] = BIG_HIT_CHIPS,
+				["bigHitThresholdTokens"] = 500,
+				["upsightTimedInterval"] = 300,
+				["tokenExchangeConnectionBonus"] = TOKEN_EXCHANGE_CONNECTION_BONUS,
+				["facebookConnectionBonus"] = FACEBOOK_CONNECTION_BONUS,
+				["tapjoyDirectVideoReward"] = 100,
+				["dailyRewardTokenBonus"] = new JArray(DAILY_TOKEN_BONUS),
+				["lottoPathScratchCardFakeCashValues"] = "1,2,5,10,20,50,100",
+				["blastModeMoreGamesEnabled"] = true,
+				["authTicketExpiration"] = AUTH_TICKET_MINUTES
 			};
 
 			JObject api = new JObject
 			{
-				["IsAppsFlyerEnabled"] = true,
-				["AppsFlyerAndroidDevKey"] = "appsflyer-dev-key",
-				["AppsFlyeriOSDevKey"] = "appsflyer-dev-key",
-				["AppleID"] = "0",
-				["IsGoogleAnalyticsEnabled"] = true,
-				["GoogleAnalyticsTrackingID"] = "UA-0-0",
-				["IsGoogleConversionTrackingEnabled"] = true,
-				["GoogleTrackingConversionId"] = "0",
-				["GoogleTrackingConversionLabel_OnStart"] = "on-start",
-				["GoogleTrackingConversionIsRepeatable_OnStart"] = false,
-				["GoogleTrackingConversionLabel_OnThemeUnlock"] = "on-theme-unlock",
-				["GoogleTrackingConversionIsRepeatable_OnThemeUnlock"] = true,
-				["IsGrowMobileEnabled"] = true,
-				["ShouldTrackGrowMobileAndroid"] = true,
-				["IsLeanplumEnabled"] = true,
-				["LeanplumAppID"] = "leanplum-app",
-				["LeanplumProdKey"] = "leanplum-key",
-				["IsTapJoyEnabled"] = true,
-				["IsFyberEnabled"] = true,
-				["FyberAppIdAndroid"] = "fyber-app",
-				["FyberSecurityTokenAndroid"] = "fyber-token",
-				["IsTRUSTeEnabled"] = true,
-				["TRUSTeAccessTokenProd"] = "truste-access",
-				["TRUSTeRefreshTokenProd"] = "truste-refresh",
-				["TRUSTeAppIdProd"] = "truste-app",
-				["TRUSTeSignedClientIdProd"] = "truste-client",
-				["TRUSTeHasClientPrefUrlProd"] = false
+				["appsFlyerEnabled"] = true,
+				["appsFlyerAndroidDevKey"] = "appsflyer-dev-key",
+				["appsFlyeriOSDevKey"] = "appsflyer-dev-key",
+				["appleId"] = "0",
+				["googleAnalyticsEnabled"] = true,
+				["googleAnalyticsTrackingId"] = "UA-0-0",
+				["googleConversionTrackingEnabled"] = true,
+				["googleTrackingConversionId"] = "0",
+				["googleTrackingConversionLabelOnStart"] = "on-start",
+				["googleTrackingConversionIsRepeatableOnStart"] = false,
+				["googleTrackingConversionLabelOnThemeUnlock"] = "on-theme-unlock",
+				["googleTrackingConversionIsRepeatableOnThemeUnlock"] = true,
+				["growMobileEnabled"] = true,
+				["shouldTrackGrowMobileAndroid"] = true,
+				["leanplumEnabled"] = true,
+				["leanplumAppId"] = "leanplum-app",
+				["leanplumProdKey"] = "leanplum-key",
+				["leanplumGcmSenderId"] = "0",
+				["tapjoyEnabled"] = true,
+				["fyberEnabled"] = true,
+				["fyberAppIdAndroid"] = "fyber-app",
+				["fyberSecurityTokenAndroid"] = "fyber-token",
+				["trusteEnabled"] = true,
+				["trusteAccessTokenProd"] = "truste-access",
+				["trusteRefreshTokenProd"] = "truste-refresh",
+				["trusteAppIdProd"] = "truste-app",
+				["trusteSignedClientIdProd"] = "truste-client",
+				["trusteHasClientPrefUrlProd"] = false
 			};
 
 			JObject reply = Ok20();
-			reply["IsMaintenanceMode"] = IsMaintenanceMode;
-			reply["Launch"] = launch;
-			reply["Config"] = config;
-			reply["Api"] = api;
-			reply["Copy"] = new JObject();
-			reply["GamePlayLottoMode"] = LottoModeRules();
-			reply["GamePlayBlastMode"] = BlastModeRules();
-			reply["DRAVAVANLevels"] = new JObject { ["info"] = new JArray(DravavanLevels().Select(_l => new JObject { ["tokenAmount"] = _l.Item1, ["name"] = _l.Item2 })) };
+			reply["maintenanceMode"] = IsMaintenanceMode;
+			reply["launch"] = launch;
+			reply["config"] = config;
+			reply["api"] = api;
+			reply["copy"] = new JObject();
+			reply["gamePlayLottoMode"] = LottoModeRules();
+			reply["gamePlayBlastMode"] = BlastModeRules();
+			reply["dravavanLevels"] = new JObject { ["info"] = new JArray(DravavanLevels().Select(_l => new JObject { ["tokenAmount"] = _l.Item1, ["name"] = _l.Item2 })) };
 			return reply;
 		}
 
@@ -1316,7 +1317,7 @@ namespace LottoServer
 
 		/// <summary>
 		/// One blast mode draw for the tickets played: the bet is the jackpot's per ticket (none on
-		/// a free spin); each ticket pays its bet times the better of the any-order and in-order
+		/// a free draw, won in the balloon game); each ticket pays its bet times the better of the any-order and in-order
 		/// multipliers (three times with the tripler boost). A drawn ball may be a blast ball (the
 		/// balloon game), carry the theme's next treasure, or carry tokens. The bet earns XP, which
 		/// raises levels, their chips and the themes they unlock.
@@ -1347,9 +1348,17 @@ namespace LottoServer
 			int bet = JACKPOT_BETS[jackpot];
 			bool isFreeSpin = Flag(_query, "isFreeSpin");
 			int cost = isFreeSpin ? 0 : bet * ticketIDs.Count;
+			if (isFreeSpin && user.FreeSpins == 0)
+			{
+				return Bad("isFreeSpin", "No free draws left.");
+			}
 			if (user.Chips < cost)
 			{
 				return Bad("chips", "Not enough chips.");
+			}
+			if (isFreeSpin)
+			{
+				user.FreeSpins--;
 			}
 
 			Random random = m_State.Random;
@@ -1536,22 +1545,22 @@ namespace LottoServer
 		}
 
 		/// <summary>
-		/// The balloon game: each balloon picked holds one of the chip prizes of the rules for that
-		/// many picks.
+		/// The balloon game: the free draws are hidden in the balloons at random, and the player
+		/// gets those of the balloons picked (one for each BLAST letter won).
 		/// </summary>
 		private JObject PlayBalloons(NameValueCollection _query)
 		{
 			UserState user = LottoUser(_query);
-			List<int> choices = Numbers(_query, "choices");
-			if (user == null || choices.Count == 0 || choices.Count > BALLOON_REWARDS.Length)
+			List<int> choices = Numbers(_query, "choices").Distinct().ToList();
+			if (user == null || choices.Count == 0 || choices.Count > BLAST_PICKS || choices.Any(_c => _c < 0 || _c >= BALLOON_FREE_DRAWS.Length))
 			{
 				return Bad("choices", "unknown user or picks");
 			}
-			int[] rewards = BALLOON_REWARDS[choices.Count - 1];
-			int chips = choices.Sum(_c => rewards[m_State.Random.Next(rewards.Length)]);
-			user.Chips += chips;
+			List<int> balloons = BALLOON_FREE_DRAWS.OrderBy(_n => m_State.Random.Next()).ToList();
+			int freeDraws = choices.Sum(_c => balloons[_c]);
+			user.FreeSpins += freeDraws;
 			JObject reply = Ok();
-			reply["scratchPrize"] = new JObject { ["isWinner"] = false, ["autoClaim"] = true, ["freeSpins"] = 0, ["chips"] = chips, ["tokens"] = 0, ["isError"] = false, ["uuid"] = user.Gmt };
+			reply["scratchPrize"] = new JObject { ["isWinner"] = false, ["autoClaim"] = true, ["freeSpins"] = freeDraws, ["chips"] = 0, ["tokens"] = 0, ["isError"] = false, ["uuid"] = user.Gmt };
 			return reply;
 		}
 
@@ -1681,9 +1690,10 @@ namespace LottoServer
 		private static readonly int[] PAY_ANY_ORDER = { 0, 0, 1, 5, 25, 100 };
 		private static readonly int[] PAY_IN_ORDER = { 0, 1, 2, 10, 100, 1000 };
 		/// <summary>
-		/// The chips a balloon can hold, by the balloon picks the rules allow (bonus balls won).
+		/// The free draws the balloons hold; the balloon game lets a player pick one balloon for
+		/// each BLAST letter (blast ball) won.
 		/// </summary>
-		private static readonly int[][] BALLOON_REWARDS = { new[] { 100, 200, 500 }, new[] { 200, 500, 1000 }, new[] { 500, 1000, 2500 } };
+		private static readonly int[] BALLOON_FREE_DRAWS = { 1, 1, 1, 2, 2, 3, 5 };
 		private const int AUTH_TICKET_MINUTES = 60;
 		private const int PRIZE_WHEEL_RESET_SECONDS = 4 * 60 * 60;
 		private const int SCRATCH_CARD_RESET_SECONDS = 4 * 60 * 60;
@@ -1811,16 +1821,16 @@ namespace LottoServer
 			return new JObject
 			{
 				["BallTotal"] = BLAST_BALL_TOTAL,
-				["Themes"] = themes,
-				["Levels"] = levels,
-				["PaytableOdd"] = new JObject { ["anyOrder"] = new JArray(PAY_ANY_ORDER), ["inOrder"] = new JArray(PAY_IN_ORDER) },
-				["BalloonGameRules"] = new JArray(BALLOON_REWARDS.Select((_rewards, _balls) => new JObject { ["pics"] = _balls + 1, ["rewards"] = new JArray(_rewards) })),
-				["IncentivePacks"] = new JArray
+				["themes"] = themes,
+				["levels"] = levels,
+				["paytableOdd"] = new JObject { ["anyOrder"] = new JArray(PAY_ANY_ORDER), ["inOrder"] = new JArray(PAY_IN_ORDER) },
+				["balloonGameRules"] = new JArray(Enumerable.Range(0, BLAST_PICKS + 1).Select(_letters => new JObject { ["pics"] = _letters, ["rewards"] = new JArray(BALLOON_FREE_DRAWS) })),
+				["incentivePacks"] = new JArray
 				{
 					new JObject { ["id"] = "video", ["name"] = "Watch a video", ["incentiveType"] = "video", ["children"] = new JArray(), ["bestDeal"] = true, ["hidden"] = false },
 					new JObject { ["id"] = "offers", ["name"] = "Free offers", ["incentiveType"] = "offerwall", ["children"] = new JArray(), ["bestDeal"] = false, ["hidden"] = false }
 				},
-				["FacebookGiftDataVOs"] = new JArray(new JObject { ["id"] = GIFT_ID, ["opengraphId"] = "0", ["giftType"] = 0, ["quantity"] = GIFT_CHIPS })
+				["facebookGifts"] = new JArray(new JObject { ["id"] = GIFT_ID, ["opengraphId"] = "0", ["giftType"] = 0, ["quantity"] = GIFT_CHIPS })
 			};
 		}
 

@@ -21,6 +21,10 @@ namespace LottoServer
 		public bool IsFullRegistered;
 		public long Tokens;
 		public int Chips;
+		/// <summary>
+		/// Free blast mode draws won in the balloon game.
+		/// </summary>
+		public int FreeSpins;
 		public int XP;
 		public int Level = 1;
 		public long TotalChipsWon;
