@@ -343,7 +343,11 @@ namespace LottoServer
 			reply["launch"] = launch;
 			reply["config"] = config;
 			reply["api"] = api;
-			reply["copy"] = new JObject();
+			reply["copy"] = new JObject
+			{
+				["CP_ErrorServerMaintenanceHeader"] = "Down For Maintenance",
+				["CP_ErrorServerMaintenanceBody"] = "The game server is being updated.\\n\\nPlease check back later."
+			};
 			reply["gamePlayLottoMode"] = LottoModeRules();
 			reply["gamePlayBlastMode"] = BlastModeRules();
 			reply["dravavanLevels"] = new JObject { ["info"] = new JArray(DravavanLevels().Select(_l => new JObject { ["tokenAmount"] = _l.Item1, ["name"] = _l.Item2 })) };
