@@ -21,7 +21,7 @@ namespace LottoServer
 	/// encryption on (the config reply itself always). Also serves the asset bundles (a zip of the
 	/// files in Bundles/&lt;LibraryKey&gt;/) and blank images.
 	/// </summary>
-	public partial class GameServer
+	public class GameServer
 	{
 		/// <summary>
 		/// The shared key the game decrypts with (ServerConstants.SHARED_KEY_HEX); the environment
@@ -204,7 +204,7 @@ namespace LottoServer
 		{
 			Add("api/1.0/app/config", ReplyForm.LOTTO_20_ENCRYPTED, Config);
 			Add("api/1.0/app/check-promo", ReplyForm.PLAIN, CheckPromo);
-			Add("debug/log-error", ReplyForm.LOTTO, _q => Ok());
+			Add("debug/log-error", ReplyForm.LOTTO, LogError);
 			Add("adnetwork/heartbeat", ReplyForm.LOTTO, AdNetworkHeartbeat);
 
 			Add("api/1.0/auth/load-guest-user", ReplyForm.LOTTO_20, LoadGuestUser);
@@ -378,6 +378,15 @@ namespace LottoServer
 			reply["launchActivities"] = new JArray();
 			reply["transactions"] = new JArray();
 			return reply;
+		}
+
+		/// <summary>
+		/// A failed call the client reports (its URL).
+		/// </summary>
+		private JObject LogError(NameValueCollection _query)
+		{
+			Console.WriteLine("[LottoServer] the client reports a failed call: " + Text(_query, "url"));
+			return Ok();
 		}
 
 		private JObject AdNetworkHeartbeat(NameValueCollection _query)
