@@ -1481,8 +1481,8 @@ namespace LottoServer
 		}
 
 		/// <summary>
-		/// The prize wheel: one free spin per reset time, and a bonus spin (after a video) after
-		/// each free one. The wheel's 16 slots pay (slot + 1) x 100 chips.
+		/// The prize wheel: one free spin per reset time, and a bonus spin after each free one. The
+		/// segment drawn pays its reward (the config's prizeWheelRewards).
 		/// </summary>
 		private JObject PlayPrizeWheel(NameValueCollection _query)
 		{
@@ -1505,12 +1505,19 @@ namespace LottoServer
 				user.LastPrizeWheel = DateTime.UtcNow;
 				user.PrizeWheelBonusSpinAllowed = true;
 			}
-			int index = m_State.Random.Next(16);
-			user.Chips += (index + 1) * 100;
+			int index = m_State.Random.Next(PRIZE_WHEEL_REWARDS.Length);
+			if (PRIZE_WHEEL_REWARDS[index][0] == 1)
+			{
+				user.Tokens += PRIZE_WHEEL_REWARDS[index][1];
+			}
+			else
+			{
+				user.Chips += PRIZE_WHEEL_REWARDS[index][1];
+			}
 			JObject reply = Ok();
 			reply["BonusSpinAllowed"] = user.PrizeWheelBonusSpinAllowed;
 			reply["WinningIndex"] = index;
-			reply["prize"] = new JObject { ["isWinner"] = false, ["autoClaim"] = true, ["isError"] = false, ["uuid"] = user.Gmt };
+			reply["prize"] = new JObject { ["isWinner"] = false, ["autoClaim"] = false, ["isError"] = false, ["uuid"] = user.Gmt };
 			return reply;
 		}
 
@@ -1706,6 +1713,10 @@ namespace LottoServer
 		/// The free draws the balloons hold; the balloon game lets a player pick one balloon for
 		/// each BLAST letter (blast ball) won.
 		/// </summary>
+		/// <summary>
+		/// The prize wheel's segments in order: (reward type: 0 chips / 1 tokens, quantity).
+		/// </summary>
+		private static readonly int[][] PRIZE_WHEEL_REWARDS = { new[] { 0, 500 }, new[] { 1, 10 }, new[] { 0, 1000 }, new[] { 0, 250 }, new[] { 1, 25 }, new[] { 0, 2000 }, new[] { 0, 750 }, new[] { 1, 50 } };
 		private static readonly int[] BALLOON_FREE_DRAWS = { 1, 1, 1, 2, 2, 3, 5 };
 		private const int AUTH_TICKET_MINUTES = 60;
 		private const int PRIZE_WHEEL_RESET_SECONDS = 4 * 60 * 60;
@@ -1843,6 +1854,7 @@ namespace LottoServer
 					new JObject { ["id"] = "video", ["name"] = "Watch a video", ["incentiveType"] = "video", ["children"] = new JArray(), ["bestDeal"] = true, ["hidden"] = false },
 					new JObject { ["id"] = "offers", ["name"] = "Free offers", ["incentiveType"] = "offerwall", ["children"] = new JArray(), ["bestDeal"] = false, ["hidden"] = false }
 				},
+				["prizeWheelRewards"] = new JArray(PRIZE_WHEEL_REWARDS.Select(_r => new JObject { ["rewardType"] = _r[0], ["quantity"] = _r[1] })),
 				["facebookGifts"] = new JArray(new JObject { ["id"] = GIFT_ID, ["opengraphId"] = "0", ["giftType"] = 0, ["quantity"] = GIFT_CHIPS })
 			};
 		}
