@@ -413,12 +413,28 @@ namespace LottoServer
 		private const int FACEBOOK_CONNECTION_BONUS = 1000;
 		private static readonly int[] DAILY_TOKEN_BONUS = { 0, 100, 150, 200, 250, 300, 400, 500 };
 
-		private UserState NewUser(int _userType)
+		private UserState NewUser(int _userType, string _gmt = null)
 		{
-			UserState user = m_State.CreateUser(_userType);
+			UserState user = m_State.CreateUser(_userType, _gmt);
 			user.Chips = NEW_USER_CHIPS;
 			user.Tokens = NEW_USER_TOKENS;
 			user.UnlockedThemes.Add(ThemeID(0));
+			return user;
+		}
+
+		/// <summary>
+		/// The user a request names (see State.FindUser); a gmt the server has not seen (a player
+		/// kept from an earlier run of the server) becomes a new player with that gmt. Null when the
+		/// request names no one.
+		/// </summary>
+		private UserState User(string _gmt, string _email, string _facebookID = null)
+		{
+			UserState user = m_State.FindUser(_gmt, _email, _facebookID);
+			if (user == null && !string.IsNullOrEmpty(_gmt))
+			{
+				user = NewUser(USER_TYPE_GUEST, _gmt);
+				user.Email = _email ?? string.Empty;
+			}
 			return user;
 		}
 
@@ -427,7 +443,7 @@ namespace LottoServer
 		/// </summary>
 		private JObject LoadGuestUser(NameValueCollection _query)
 		{
-			UserState user = m_State.FindUser(Text(_query, "gmt"), null) ?? NewUser(USER_TYPE_GUEST);
+			UserState user = User(Text(_query, "gmt"), null) ?? NewUser(USER_TYPE_GUEST);
 			return UserData(user);
 		}
 
@@ -443,10 +459,10 @@ namespace LottoServer
 			{
 				email = Text(_query, "email");
 			}
-			UserState user = m_State.FindUser(null, email, businessID);
+			UserState user = User(null, email, businessID);
 			if (user == null)
 			{
-				user = m_State.FindUser(Text(_query, "gmt"), null);
+				user = User(Text(_query, "gmt"), null);
 				if (user == null || user.UserType != USER_TYPE_GUEST)
 				{
 					user = NewUser(USER_TYPE_FB_ONLY);
@@ -475,7 +491,7 @@ namespace LottoServer
 		private JObject LoadEmailUser(NameValueCollection _query)
 		{
 			string email = Text(_query, "email");
-			UserState user = m_State.FindUser(Text(_query, "gmt"), email);
+			UserState user = User(Text(_query, "gmt"), email);
 			if (user == null)
 			{
 				return Error20(100, "email");
@@ -526,7 +542,7 @@ namespace LottoServer
 		/// </summary>
 		private JObject ConnectFacebook(NameValueCollection _query)
 		{
-			UserState user = m_State.FindUser(Text(_query, "gmt"), Text(_query, "email"));
+			UserState user = User(Text(_query, "gmt"), Text(_query, "email"));
 			if (user == null)
 			{
 				return Error20(100, "unknown user");
@@ -534,7 +550,7 @@ namespace LottoServer
 			string businessID = Text(_query, "fbBusinessId");
 			if (businessID.Length > 0)
 			{
-				UserState owner = m_State.FindUser(null, null, businessID);
+				UserState owner = User(null, null, businessID);
 				if (owner != null && owner != user && !Flag(_query, "mergeAccounts"))
 				{
 					JObject reply = Error20(-8194, "facebook account belongs to another player");
@@ -641,7 +657,7 @@ namespace LottoServer
 
 		private JObject LoadUserTokenBalance(NameValueCollection _query)
 		{
-			UserState user = m_State.FindUser(Text(_query, "uuid"), Text(_query, "email"));
+			UserState user = User(Text(_query, "uuid"), Text(_query, "email"));
 			if (user == null)
 			{
 				return Error20(100, "unknown user");
@@ -657,7 +673,7 @@ namespace LottoServer
 		/// </summary>
 		private JObject ClaimDailyBonus(NameValueCollection _query)
 		{
-			UserState user = m_State.FindUser(Text(_query, "gmt"), Text(_query, "email"));
+			UserState user = User(Text(_query, "gmt"), Text(_query, "email"));
 			if (user == null)
 			{
 				return Error20(100, "unknown user");
@@ -694,7 +710,7 @@ namespace LottoServer
 
 		private JObject SetTutorialFlag(NameValueCollection _query)
 		{
-			UserState user = m_State.FindUser(Text(_query, "uuid"), Text(_query, "email"));
+			UserState user = User(Text(_query, "uuid"), Text(_query, "email"));
 			string step = Text(_query, "value");
 			if (user == null || step.Length == 0)
 			{
@@ -710,7 +726,7 @@ namespace LottoServer
 
 		private JObject RedeemFacebookBonus(NameValueCollection _query)
 		{
-			UserState user = m_State.FindUser(Text(_query, "uuid"), Text(_query, "email"));
+			UserState user = User(Text(_query, "uuid"), Text(_query, "email"));
 			if (user == null || user.FacebookID.Length == 0)
 			{
 				return Bad("facebook", "Connect with Facebook to collect this bonus.");
@@ -726,7 +742,7 @@ namespace LottoServer
 
 		private JObject RedeemDravavanBonus(NameValueCollection _query)
 		{
-			UserState user = m_State.FindUser(Text(_query, "uuid"), Text(_query, "email"));
+			UserState user = User(Text(_query, "uuid"), Text(_query, "email"));
 			if (user == null || user.Password == null)
 			{
 				return Bad("account", "Sign in with a DRAVAVAN account to collect this bonus.");
@@ -887,7 +903,7 @@ namespace LottoServer
 
 		private JObject CheckLottoPath(NameValueCollection _query)
 		{
-			UserState user = m_State.FindUser(Text(_query, "gmt"), Text(_query, "email"));
+			UserState user = User(Text(_query, "gmt"), Text(_query, "email"));
 			if (user == null)
 			{
 				return Error20(100, "unknown user");
@@ -909,7 +925,7 @@ namespace LottoServer
 		/// </summary>
 		private JObject LoadLottoPath(NameValueCollection _query)
 		{
-			UserState user = m_State.FindUser(Text(_query, "gmt"), Text(_query, "email"));
+			UserState user = User(Text(_query, "gmt"), Text(_query, "email"));
 			if (user == null)
 			{
 				return Error20(100, "unknown user");
@@ -1028,7 +1044,7 @@ namespace LottoServer
 		/// </summary>
 		private JObject PlayBonusScratchCard(NameValueCollection _query)
 		{
-			UserState user = m_State.FindUser(Text(_query, "gmt"), Text(_query, "email"));
+			UserState user = User(Text(_query, "gmt"), Text(_query, "email"));
 			if (user == null)
 			{
 				return Error20(100, "unknown user");
@@ -1061,7 +1077,7 @@ namespace LottoServer
 		/// </summary>
 		private JObject PlayLottoCard(NameValueCollection _query)
 		{
-			UserState user = m_State.FindUser(Text(_query, "gmt"), Text(_query, "email"));
+			UserState user = User(Text(_query, "gmt"), Text(_query, "email"));
 			if (user == null)
 			{
 				return Error20(100, "unknown user");
@@ -1110,7 +1126,7 @@ namespace LottoServer
 		/// </summary>
 		private JObject PlayBonusGame(NameValueCollection _query)
 		{
-			UserState user = m_State.FindUser(Text(_query, "gmt"), Text(_query, "email"));
+			UserState user = User(Text(_query, "gmt"), Text(_query, "email"));
 			if (user == null)
 			{
 				return Error20(100, "unknown user");
@@ -1135,7 +1151,7 @@ namespace LottoServer
 		/// </summary>
 		private JObject LottoResults(NameValueCollection _query, bool _isPowerPrize)
 		{
-			UserState user = m_State.FindUser(Text(_query, "gmt"), null);
+			UserState user = User(Text(_query, "gmt"), null);
 			DateTime day;
 			if (user == null || !TryParseDay(Text(_query, "resultDate"), out day))
 			{
@@ -1273,7 +1289,7 @@ namespace LottoServer
 
 		private UserState LottoUser(NameValueCollection _query)
 		{
-			return m_State.FindUser(Text(_query, "uuid"), Text(_query, "email"));
+			return User(Text(_query, "uuid"), Text(_query, "email"));
 		}
 
 		private List<int> NewTicketNumbers()
@@ -1651,7 +1667,7 @@ namespace LottoServer
 			JArray recipients = new JArray();
 			foreach (string friendID in Text(_query, "recipientIDs").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
 			{
-				UserState friend = m_State.FindUser(null, null, friendID);
+				UserState friend = User(null, null, friendID);
 				string giftID = friend == null ? null : friend.Gifts.Keys.FirstOrDefault(_g => _g.StartsWith(user.Gmt + ":", StringComparison.Ordinal));
 				recipients.Add(new JObject { ["ID"] = friendID, ["GiftUsed"] = giftID != null, ["Redeemed"] = giftID != null && friend.Gifts[giftID] });
 			}
@@ -1667,7 +1683,7 @@ namespace LottoServer
 		private JObject SendGift(NameValueCollection _query)
 		{
 			UserState user = LottoUser(_query);
-			UserState friend = m_State.FindUser(null, null, Text(_query, "recipientID"));
+			UserState friend = User(null, null, Text(_query, "recipientID"));
 			if (user == null || friend == null || Text(_query, "giftID") != GIFT_ID)
 			{
 				return Bad("recipientID", "The friend or the gift is unknown.");

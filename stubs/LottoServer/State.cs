@@ -113,22 +113,21 @@ namespace LottoServer
 		}
 
 		/// <summary>
-		/// A new user with a fresh gmt.
+		/// A new user with the gmt given (one the server has not seen), or a fresh one.
 		/// </summary>
-		public UserState CreateUser(int _userType)
+		public UserState CreateUser(int _userType, string _gmt = null)
 		{
 			UserState user = new UserState();
 			user.ID = m_NextUserID++;
-			user.Gmt = Guid.NewGuid().ToString("N");
+			user.Gmt = string.IsNullOrEmpty(_gmt) ? Guid.NewGuid().ToString("N") : _gmt;
 			user.UserType = _userType;
 			m_UsersByGmt[user.Gmt] = user;
 			return user;
 		}
 
 		/// <summary>
-		/// The user a request names by gmt (or uuid), then by e-mail, then by Facebook ID; a gmt the
-		/// server has not seen (a player kept from an earlier run) becomes a user with that gmt.
-		/// Null when the request names no one.
+		/// The user a request names by gmt (or uuid), then by e-mail, then by Facebook ID; null
+		/// when none is known.
 		/// </summary>
 		public UserState FindUser(string _gmt, string _email, string _facebookID = null)
 		{
@@ -139,7 +138,7 @@ namespace LottoServer
 			}
 			if (!string.IsNullOrEmpty(_email))
 			{
-				user = m_UsersByGmt.Values.FirstOrDefault(_u => string.Equals(_u.Email, _email, StringComparison.OrdinalIgnoreCase));
+				user = FindByEmail(_email);
 				if (user != null)
 				{
 					return user;
@@ -147,22 +146,9 @@ namespace LottoServer
 			}
 			if (!string.IsNullOrEmpty(_facebookID))
 			{
-				user = m_UsersByGmt.Values.FirstOrDefault(_u => _u.FacebookID == _facebookID);
-				if (user != null)
-				{
-					return user;
-				}
+				return m_UsersByGmt.Values.FirstOrDefault(_u => _u.FacebookID == _facebookID);
 			}
-			if (string.IsNullOrEmpty(_gmt))
-			{
-				return null;
-			}
-			user = CreateUser(0);
-			m_UsersByGmt.Remove(user.Gmt);
-			user.Gmt = _gmt;
-			user.Email = _email ?? string.Empty;
-			m_UsersByGmt[_gmt] = user;
-			return user;
+			return null;
 		}
 
 		public UserState FindByAuthTicket(string _ticket)
