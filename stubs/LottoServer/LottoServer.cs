@@ -1292,9 +1292,12 @@ namespace LottoServer
 			return User(Text(_query, "uuid"), Text(_query, "email"));
 		}
 
-		private List<int> NewTicketNumbers()
+		/// <summary>
+		/// Distinct blast mode numbers in random order: a ticket, or a draw in the order drawn.
+		/// </summary>
+		private List<int> BlastNumbers()
 		{
-			return m_State.Random.Next(2) == 0 ? m_State.Pick(BLAST_PICKS, BLAST_BALL_TOTAL) : m_State.Pick(BLAST_PICKS, BLAST_BALL_TOTAL).OrderBy(_n => m_State.Random.Next()).ToList();
+			return m_State.Pick(BLAST_PICKS, BLAST_BALL_TOTAL).OrderBy(_n => m_State.Random.Next()).ToList();
 		}
 
 		private static JObject TicketJson(string _id, List<int> _numbers)
@@ -1314,7 +1317,7 @@ namespace LottoServer
 			}
 			while (user.Tickets.Count < BLAST_TICKETS)
 			{
-				user.Tickets[m_State.NextTicketID()] = NewTicketNumbers();
+				user.Tickets[m_State.NextTicketID()] = BlastNumbers();
 			}
 			JObject reply = Ok();
 			reply["Tickets"] = new JArray(user.Tickets.Select(_t => TicketJson(_t.Key, _t.Value)));
@@ -1392,7 +1395,7 @@ namespace LottoServer
 
 			Random random = m_State.Random;
 			List<int> first = user.Tickets[ticketIDs[0]];
-			List<int> winning = m_State.Pick(BLAST_PICKS, BLAST_BALL_TOTAL).OrderBy(_n => random.Next()).ToList();
+			List<int> winning = BlastNumbers();
 			string cheat = Text(_query, "cheatCode");
 			string tutorial = Text(_query, "tutorialCode");
 			if (cheat == "5-matcher")
