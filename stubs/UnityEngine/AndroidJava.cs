@@ -30,6 +30,7 @@ namespace UnityEngine
         public void CallStatic(string _methodName, params object[] _args)
         {
             LogCall(_methodName, _args);
+            JavaPlugins.CallStatic(m_ClassName, _methodName, _args);
         }
 
         public T CallStatic<T>(string _methodName, params object[] _args)
@@ -73,6 +74,31 @@ namespace UnityEngine
     {
         public AndroidJavaClass(string _className) : base(_className)
         {
+        }
+    }
+
+    /// <summary>
+    /// The Java plugins the game ships with, answering as Java plugins answer Unity: by
+    /// UnitySendMessage to the object and method they were given.
+    /// </summary>
+    internal static class JavaPlugins
+    {
+        internal static void CallStatic(string _className, string _methodName, object[] _args)
+        {
+            // getDeviceID(activity, objectName, methodName) answers the device's ID.
+            if (_className == "com.altetia.utils.DeviceIDUtil" && _methodName == "getDeviceID")
+            {
+                UnitySendMessage((string)_args[1], (string)_args[2], SystemInfo.deviceUniqueIdentifier);
+            }
+        }
+
+        private static void UnitySendMessage(string _objectName, string _methodName, string _message)
+        {
+            GameObject receiver = GameObject.Find(_objectName);
+            if (receiver != null)
+            {
+                receiver.SendMessage(_methodName, _message, SendMessageOptions.DontRequireReceiver);
+            }
         }
     }
 }

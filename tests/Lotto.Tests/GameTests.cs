@@ -151,6 +151,9 @@ namespace Lotto.Tests
         }
     }
 
+    /// <summary>
+    /// AppContent without its start-up: each test builds the managers and groups it needs.
+    /// </summary>
     public class TestAppContent : AppContent
     {
         public int InitCount;
@@ -162,7 +165,6 @@ namespace Lotto.Tests
 
         protected override void Init()
         {
-            base.Init();
             InitCount++;
         }
     }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using Altetia.AssetManagement;
 using Altetia.Audio;
 using Altetia.Content;
 using Altetia.Core;
@@ -13,6 +14,7 @@ using DRAVAVAN.Common.Tracking;
 using DRAVAVAN.Common.TRUSTe;
 using DRAVAVAN.Lotto.AppMenu;
 using DRAVAVAN.Lotto.Audio;
+using DRAVAVAN.Lotto.Command;
 using DRAVAVAN.Lotto.Data;
 using DRAVAVAN.Lotto.Manager;
 using DRAVAVAN.Lotto.Net;
@@ -42,6 +44,52 @@ namespace DRAVAVAN.Lotto
 
 		private static AppContent sz_Instance;
 
+		/// <summary>
+		/// The content groups every screen names (UIConstants), by ID, with their depth.
+		/// </summary>
+		private static readonly Dictionary<string, float> UGUI_GROUPS = new Dictionary<string, float>
+		{
+			{ UIConstants.LAYER_UGUI_VIEW, UIConstants.DEPTH_UGUI_VIEW },
+			{ UIConstants.LAYER_UGUI_MODAL, UIConstants.DEPTH_UGUI_MODAL },
+			{ UIConstants.LAYER_UGUI_HUD, UIConstants.DEPTH_UGUI_HUD },
+			{ UIConstants.LAYER_UGUI_DISCLAIMER, UIConstants.DEPTH_UGUI_DISCLAIMER },
+			{ UIConstants.LAYER_UGUI_PROMPT, UIConstants.DEPTH_UGUI_PROMPT },
+			{ UIConstants.LAYER_UGUI_UPPER_PROMPT, UIConstants.DEPTH_UGUI_UPPER_PROMPT },
+			{ UIConstants.LAYER_UGUI_USER_LOGIN, UIConstants.DEPTH_UGUI_USER_LOGIN },
+			{ UIConstants.LAYER_UGUI_USER_UPPER_LOGIN, UIConstants.DEPTH_UGUI_USER_UPPER_LOGIN },
+			{ UIConstants.LAYER_UGUI_APP_MENU, UIConstants.DEPTH_UGUI_APP_MENU },
+			{ UIConstants.LAYER_UGUI_ERROR, UIConstants.DEPTH_UGUI_ERROR },
+			{ UIConstants.LAYER_UGUI_NO_CONNECTION_ERROR, UIConstants.DEPTH_UGUI_NO_CONNECTION_ERROR },
+			{ UIConstants.LAYER_UGUI_FATAL_ERROR, UIConstants.DEPTH_UGUI_FATAL_ERROR },
+			{ UIConstants.LAYER_UGUI_ANDROID_QUIT_ERROR, UIConstants.DEPTH_UGUI_ANDROID_QUIT_ERROR },
+			{ UIConstants.LAYER_UGUI_LOADER, UIConstants.DEPTH_UGUI_LOADER },
+			{ UIConstants.LAYER_UGUI_LEANPLUM_DIALOG, UIConstants.DEPTH_UGUI_LEANPLUM_DIALOG }
+		};
+
+		private static readonly Dictionary<string, float> TK2D_GROUPS = new Dictionary<string, float>
+		{
+			{ UIConstants.LAYER_TK2D_VIEW, UIConstants.DEPTH_TK2D_VIEW },
+			{ UIConstants.LAYER_TK2D_PRIZEWHEEL, UIConstants.DEPTH_TK2D_PRIZEWHEEL },
+			{ UIConstants.LAYER_TK2D_MODAL, UIConstants.DEPTH_TK2D_MODAL },
+			{ UIConstants.LAYER_TK2D_HUD, UIConstants.DEPTH_TK2D_HUD },
+			{ UIConstants.LAYER_TK2D_DISCLAIMER, UIConstants.DEPTH_TK2D_DISCLAIMER },
+			{ UIConstants.LAYER_TK2D_MINIGAME, UIConstants.DEPTH_TK2D_MINIGAME },
+			{ UIConstants.LAYER_TK2D_SCRATCHCARD, UIConstants.DEPTH_TK2D_SCRATCHCARD },
+			{ UIConstants.LAYER_TK2D_UPPER_MODAL, UIConstants.DEPTH_TK2D_UPPER_MODAL },
+			{ UIConstants.LAYER_TK2D_PROMPT, UIConstants.DEPTH_TK2D_PROMPT },
+			{ UIConstants.LAYER_TK2D_SPECIAL_PROMPT, UIConstants.DEPTH_TK2D_SPECIAL_PROMPT },
+			{ UIConstants.LAYER_TK2D_UPPER_PROMPT, UIConstants.DEPTH_TK2D_UPPER_PROMPT },
+			{ UIConstants.LAYER_TK2D_TUTORIAL, UIConstants.DEPTH_TK2D_TUTORIAL },
+			{ UIConstants.LAYER_TK2D_UPPER_TUTORIAL, UIConstants.DEPTH_TK2D_UPPER_TUTORIAL },
+			{ UIConstants.LAYER_TK2D_CHEAT_HUD, UIConstants.DEPTH_TK2D_CHEAT_HUD },
+			{ UIConstants.LAYER_TK2D_CHEAT_MODAL, UIConstants.DEPTH_TK2D_CHEAT_MODAL },
+			{ UIConstants.LAYER_TK2D_BLOCKER, UIConstants.DEPTH_TK2D_BLOCKER },
+			{ UIConstants.LAYER_TK2D_ERROR, UIConstants.DEPTH_TK2D_ERROR },
+			{ UIConstants.LAYER_TK2D_ANDROID_QUIT, UIConstants.DEPTH_TK2D_ANDROID_QUIT },
+			{ UIConstants.LAYER_TK2D_HOST, UIConstants.DEPTH_TK2D_HOST },
+			{ UIConstants.LAYER_TK2D_LOADER, UIConstants.DEPTH_TK2D_LOADER }
+		};
+
 		#region Scene references
 		[SerializeField]
 		public tk2dCamera Camera2DTK2D;
@@ -69,6 +117,7 @@ namespace DRAVAVAN.Lotto
 		private UserDataVO m_UserData;
 		private ViewAppMenuController m_AppMenuController;
 		private UniWebViewManager m_WebViewManager;
+		private LoadLocalEnvironmentCommand m_LoadEnvironmentCommand;
 		private UpdateHandle m_UpdateHandle;
 		private uint m_HeartbeatCallID;
 		private bool m_IsShowingFatalError;
@@ -210,6 +259,81 @@ namespace DRAVAVAN.Lotto
 			base.Init();
 			sz_Instance = this;
 			m_IsShowingFatalError = false;
+			IsFirstLaunch = true;
+			if (string.IsNullOrEmpty(BuildNumber))
+			{
+				BuildNumber = Application.version;
+			}
+
+			LocaleManager = new LocaleManager();
+			CopyConstants.InitDefaultCopy();
+
+			ContentManager = new ContentManager();
+			foreach (KeyValuePair<string, float> group in UGUI_GROUPS)
+			{
+				CreateContentGroup(group.Key, group.Value, Camera2DUGUI.transform);
+			}
+			foreach (KeyValuePair<string, float> group in TK2D_GROUPS)
+			{
+				CreateContentGroup(group.Key, group.Value, Camera2DTK2D.transform);
+			}
+
+			AudioManager = new AudioManager();
+			MusicPlayer = new MusicPlayer(AudioManager, AudioConstants.GROUP_MUSIC);
+			TutorialManager = new TutorialManager();
+			AdNetworkManager = new AdNetworkManager();
+			AdNetworkManager.OnExitExperience += HandleAdNetworkExitExperience;
+			AdNetworkManager.OnResumeExperience += HandleAdNetworkResumeExperience;
+			LottoPathManager = new LottoPathManager();
+			m_WebViewManager = new UniWebViewManager();
+			m_WebViewManager.OnUniWebViewCancelled += HandleWebViewClosing;
+			m_WebViewManager.OnUniWebViewFailed += HandleWebViewClosing;
+			InternetConnectionManager.Instance.StartMonitoringConnection();
+
+			AssetManager.Instance.OnLibraryError -= HandleLibraryError;
+			AssetManager.Instance.OnLibraryError += HandleLibraryError;
+
+			m_LoadEnvironmentCommand = new LoadLocalEnvironmentCommand();
+			m_LoadEnvironmentCommand.OnComplete += HandleLoadLocalEnvironmentComplete;
+			m_LoadEnvironmentCommand.Execute();
+		}
+
+		/// <summary>
+		/// A group in front of _camera at _depth, on the camera's axis; a lower depth draws over a
+		/// higher one (UIConstants).
+		/// </summary>
+		private void CreateContentGroup(string _id, float _depth, Transform _camera)
+		{
+			Vector3 position = new Vector3(_camera.position.x, _camera.position.y, _depth);
+			ContentManager.CreateNewContentGroup(ContentGroupDataVO.Create(_id, ContentGroupModeEnum.SINGLE, null, position));
+		}
+
+		private void HandleLoadLocalEnvironmentComplete(object _sender, EventArgs _e)
+		{
+			m_LoadEnvironmentCommand = Release(m_LoadEnvironmentCommand);
+			ContentManager.Show(new ViewPreloaderController());
+		}
+
+		/// <summary>
+		/// A library that fails to download or load leaves the app without the screens it needs.
+		/// </summary>
+		private void HandleLibraryError(object _sender, LibraryHandleErrorEventArgs _e)
+		{
+			LibraryHandle handle = _e.LibraryHandle;
+			ShowFatalError(GenericErrorDataVO.Create()
+				.AddHeader(CopyConstants.CP_404_ERROR_HEADER, true)
+				.AddMessage(CopyConstants.CP_404_ERROR_BODY, true),
+				null, null, "LibraryError " + handle.ErrorCode + " " + handle.ErrorReason);
+		}
+
+		private void HandleAdNetworkExitExperience(object _sender, EventArgs _e)
+		{
+			IsOutOfExperience = true;
+		}
+
+		private void HandleAdNetworkResumeExperience(object _sender, EventArgs _e)
+		{
+			IsOutOfExperience = false;
 		}
 
 		/// <summary>
@@ -234,6 +358,8 @@ namespace DRAVAVAN.Lotto
 
 		private void ReleaseRuntime()
 		{
+			m_LoadEnvironmentCommand = Release(m_LoadEnvironmentCommand);
+			InternetConnectionManager.Instance.StopMonitoringConnection();
 			m_UpdateHandle = Release(m_UpdateHandle);
 			m_HeartbeatCallID = 0;
 
@@ -490,12 +616,6 @@ namespace DRAVAVAN.Lotto
 		/// </summary>
 		public void ShowPrime31Webview(string _url, bool _showControls = false)
 		{
-			if (m_WebViewManager == null)
-			{
-				m_WebViewManager = new UniWebViewManager();
-				m_WebViewManager.OnUniWebViewCancelled += HandleWebViewClosing;
-				m_WebViewManager.OnUniWebViewFailed += HandleWebViewClosing;
-			}
 			m_WebViewManager.LaunchWebView(_url);
 		}
 

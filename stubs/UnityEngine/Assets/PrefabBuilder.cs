@@ -23,7 +23,9 @@ namespace UnityEngine
     /// instance. Last, each "values" path is set: the first part names a member of one of the
     /// components (or a child), each next part a field or property, and the text is converted
     /// to the member type (string, number, bool, enum, Color "#RRGGBB[AA]", or a JSON object for
-    /// other structs). A path given the value null keeps that field null.
+    /// other structs). A path given the value null keeps that field null; a GameObject or Component
+    /// field given a text refers to the object at that path below the object the spec describes
+    /// (e.g. "Visuals/LoadingLabel", laid out by "children"), as a reference within a prefab does.
     /// </summary>
     internal static class PrefabBuilder
     {
@@ -75,7 +77,7 @@ namespace UnityEngine
             {
                 foreach (JProperty value in values.Properties().Where(_v => _v.Value.Type != JTokenType.Null))
                 {
-                    Assign(_gameObject, value.Name.Split('.'), 0, value.Value, value.Name);
+                    Assign(_gameObject, value.Name.Split('.'), 0, value.Value, value.Name, _gameObject);
                 }
             }
         }
@@ -84,6 +86,7 @@ namespace UnityEngine
         {
             private readonly JObject m_Lists;
             private readonly HashSet<string> m_KeptNull;
+            private readonly HashSet<string> m_Given;
 
             public Filler(JObject _lists, JObject _values)
             {
@@ -91,6 +94,7 @@ namespace UnityEngine
                 m_KeptNull = new HashSet<string>(_values == null
                     ? Enumerable.Empty<string>()
                     : _values.Properties().Where(_v => _v.Value.Type == JTokenType.Null).Select(_v => _v.Name));
+                m_Given = new HashSet<string>(_values == null ? Enumerable.Empty<string>() : _values.Properties().Select(_v => _v.Name));
             }
 
             public void FillFields(object _target, GameObject _owner, string _path, int _depth)
@@ -98,7 +102,7 @@ namespace UnityEngine
                 foreach (FieldInfo field in SerialisedFields(_target.GetType()))
                 {
                     string path = _path.Length == 0 ? field.Name : _path + "." + field.Name;
-                    if (m_KeptNull.Contains(path))
+                    if (m_KeptNull.Contains(path) || (IsSceneObjectType(field.FieldType) && m_Given.Contains(path)))
                     {
                         continue;
                     }
@@ -287,7 +291,7 @@ namespace UnityEngine
         /// Sets the member at _parts[_index..] below _target and hands the target back, so a struct
         /// read on the way down (e.g. anchoredPosition in "Panel.anchoredPosition.x") is written back.
         /// </summary>
-        private static object Assign(object _target, string[] _parts, int _index, JToken _value, string _path)
+        private static object Assign(object _target, string[] _parts, int _index, JToken _value, string _path, GameObject _root)
         {
             var gameObject = _target as GameObject;
             if (gameObject != null)
@@ -304,12 +308,12 @@ namespace UnityEngine
                     {
                         throw new InvalidOperationException("Prefab value '" + _path + "': " + gameObject.name + " has no member or child " + _parts[_index]);
                     }
-                    Assign(child.gameObject, _parts, _index + 1, _value, _path);
+                    Assign(child.gameObject, _parts, _index + 1, _value, _path, _root);
                     return _target;
                 }
                 if (owner != _target)
                 {
-                    Assign(owner, _parts, _index, _value, _path);
+                    Assign(owner, _parts, _index, _value, _path, _root);
                     return _target;
                 }
             }
@@ -319,7 +323,7 @@ namespace UnityEngine
             {
                 if (_target is Component)
                 {
-                    Assign(((Component)_target).gameObject, _parts, _index, _value, _path);
+                    Assign(((Component)_target).gameObject, _parts, _index, _value, _path, _root);
                     return _target;
                 }
                 throw new InvalidOperationException("Prefab value '" + _path + "': " + _target.GetType().Name + " has no member " + _parts[_index]);
@@ -330,7 +334,7 @@ namespace UnityEngine
             object memberValue;
             if (_index == _parts.Length - 1)
             {
-                memberValue = Convert(_value, memberType, _path);
+                memberValue = Convert(_value, memberType, _path, _root);
             }
             else
             {
@@ -339,7 +343,7 @@ namespace UnityEngine
                 {
                     throw new InvalidOperationException("Prefab value '" + _path + "': " + _parts[_index] + " is null");
                 }
-                memberValue = Assign(inner, _parts, _index + 1, _value, _path);
+                memberValue = Assign(inner, _parts, _index + 1, _value, _path, _root);
                 if (!memberType.IsValueType)
                 {
                     return _target;
@@ -374,8 +378,18 @@ namespace UnityEngine
             return null;
         }
 
-        private static object Convert(JToken _value, Type _type, string _path)
+        private static object Convert(JToken _value, Type _type, string _path, GameObject _root)
         {
+            if (IsSceneObjectType(_type))
+            {
+                Transform found = _root.transform.Find((string)_value);
+                object referenced = found == null ? null : _type == typeof(GameObject) ? (object)found.gameObject : found.GetComponent(_type);
+                if (referenced == null)
+                {
+                    throw new InvalidOperationException("Prefab value '" + _path + "': no " + _type.Name + " at " + _value + " below " + _root.name);
+                }
+                return referenced;
+            }
             if (_type == typeof(string))
             {
                 return (string)_value;
