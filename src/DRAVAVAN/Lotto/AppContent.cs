@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using Altetia.AssetManagement;
 using Altetia.Audio;
+using Altetia.Caching;
 using Altetia.Content;
 using Altetia.Core;
 using Altetia.DelayedExecution;
@@ -121,6 +122,7 @@ namespace DRAVAVAN.Lotto
 		private UpdateHandle m_UpdateHandle;
 		private uint m_HeartbeatCallID;
 		private bool m_IsShowingFatalError;
+		private bool m_IsImageCacheReady;
 
 		/// <summary>
 		/// The one AppContent of the scene.
@@ -263,6 +265,13 @@ namespace DRAVAVAN.Lotto
 			if (string.IsNullOrEmpty(BuildNumber))
 			{
 				BuildNumber = Application.version;
+			}
+
+			// The cache lives in the AssetManager, which a restart keeps.
+			if (!m_IsImageCacheReady)
+			{
+				AssetManager.Instance.CacheManager.InitCacheGroup(CacheConstants.GROUP_UI_IMAGES, CachingConstants.MAX_BYTES_UNLIMITED, CachingConstants.NO_EXPIRY, false);
+				m_IsImageCacheReady = true;
 			}
 
 			LocaleManager = new LocaleManager();
