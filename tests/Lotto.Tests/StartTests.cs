@@ -1,0 +1,94 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using Altetia.Content;
+using DRAVAVAN.Lotto;
+using DRAVAVAN.Lotto.UI;
+using LottoServer;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+namespace Lotto.Tests
+{
+    [Collection("Engine")]
+    public class StartTests : IDisposable
+    {
+        private readonly FrameworkTestScope m_Scope = new FrameworkTestScope();
+        private readonly GameServer m_Server = new GameServer { BundlesFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Bundles") };
+        private AppContent m_App;
+
+        public void Dispose()
+        {
+            if (m_App != null)
+            {
+                m_App.Dispose();
+            }
+            m_Server.Stop();
+            m_Scope.Dispose();
+        }
+
+        /// <summary>
+        /// The start scene as the host builds it: cameras, event system, then AppContent with its
+        /// fields set before it wakes.
+        /// </summary>
+        private void Start()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            m_Server.Start(port);
+
+            var uguiCamera = new GameObject("Camera2DUGUI");
+            uguiCamera.transform.position = new Vector3(0f, 0f, -100f);
+            var tk2dCameraObject = new GameObject("Camera2DTK2D");
+            tk2dCameraObject.AddComponent<Camera>();
+            new GameObject("EventSystem").AddComponent<EventSystem>();
+            var root = new GameObject("AppContent");
+            root.SetActive(false);
+            m_App = root.AddComponent<AppContent>();
+            m_App.Camera2DUGUI = uguiCamera.AddComponent<Camera>();
+            m_App.Camera2DTK2D = tk2dCameraObject.AddComponent<tk2dCamera>();
+            m_App.Environment = m_Server.BaseURL;
+            m_App.KeepAliveGameObjects = new GameObject[0];
+            root.SetActive(true);
+        }
+
+        private T Shown<T>(string _groupID) where T : AbstractContent
+        {
+            return m_App.ContentManager.GetContentGroup(_groupID).GetComponentInChildren<T>();
+        }
+
+        [Fact]
+        public void StartUpRunsThePreloaderToTheEndAndShowsTheLoginScreen()
+        {
+            Start();
+
+            Assert.True(StandInPlayer.RunUntil(() => m_App.ContentManager != null && Shown<ViewLoginContent>("UGUI VIEW") != null, 20f));
+            Assert.NotNull(m_App.AppData);
+            Assert.NotNull(m_App.TrackingManager);
+            Assert.NotNull(m_App.PlacementManager);
+            Assert.NotNull(m_App.TRUSTeSDK);
+            Assert.Null(m_App.UserData);
+            Assert.Null(Shown<GenericErrorContent>("UGUI ERROR"));
+        }
+
+        [Fact]
+        public void BuildBelowTheServersMinimumShowsTheForcedUpdateAndGoesNoFurther()
+        {
+            m_Server.MinAppVersion = "9.9";
+            Start();
+
+            Assert.True(StandInPlayer.RunUntil(() => m_App.ContentManager != null && Shown<GenericErrorContent>("UGUI ERROR") != null, 20f));
+            StandInPlayer.RunFor(2f);
+
+            GenericErrorContent error = Shown<GenericErrorContent>("UGUI ERROR");
+            Assert.Equal("Update Required!", error.HeaderLabel.text);
+            Assert.False(error.ActionButtonTwo.gameObject.activeSelf);
+            Assert.NotNull(Shown<ViewPreloaderContent>("UGUI VIEW"));
+            Assert.Null(m_App.PlacementManager);
+        }
+    }
+}
