@@ -28,24 +28,20 @@ namespace LottoHost
 			for (int i = 0; i < _args.Length; i++)
 			{
 				string setting = i + 1 < _args.Length ? _args[i + 1] : null;
-				switch (_args[i])
+				if (_args[i] == "--server")
 				{
-					case "--server":
-						server = setting;
-						i++;
-						break;
-					case "--data":
-						Environment.SetEnvironmentVariable("LOTTO_DATA", setting);
-						i++;
-						break;
-					case "--screen":
-						Environment.SetEnvironmentVariable("LOTTO_SCREEN", setting);
-						i++;
-						break;
-					default:
-						steps.Add(_args[i]);
-						break;
+					server = setting;
 				}
+				else if (_args[i] == "--data" || _args[i] == "--screen")
+				{
+					Environment.SetEnvironmentVariable(_args[i] == "--data" ? "LOTTO_DATA" : "LOTTO_SCREEN", setting);
+				}
+				else
+				{
+					steps.Add(_args[i]);
+					continue;
+				}
+				i++;
 			}
 			if (string.IsNullOrEmpty(server))
 			{
@@ -116,15 +112,11 @@ namespace LottoHost
 					StandInPlayer.Tap(FindActive(argument));
 					break;
 				case "type":
-					int equals = argument.IndexOf('=');
-					if (equals < 0)
-					{
-						throw new ArgumentException("type needs OBJECT_NAME=TEXT");
-					}
+					int equals = Math.Max(0, argument.IndexOf('='));
 					TMP_InputField field = FindActive(argument.Substring(0, equals)).GetComponent<TMP_InputField>();
 					if (field == null)
 					{
-						throw new ArgumentException(argument.Substring(0, equals) + " has no input field");
+						throw new ArgumentException("no input field on " + argument.Substring(0, equals));
 					}
 					field.ActivateInputField();
 					field.text = argument.Substring(equals + 1);
