@@ -33,7 +33,7 @@ namespace Lotto.Tests
         /// The start scene as the host builds it: cameras, event system, then AppContent with its
         /// fields set before it wakes.
         /// </summary>
-        private void Start()
+        private void StartApp()
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
@@ -64,7 +64,7 @@ namespace Lotto.Tests
         [Fact]
         public void StartUpRunsThePreloaderToTheEndAndShowsTheLoginScreen()
         {
-            Start();
+            StartApp();
 
             Assert.True(StandInPlayer.RunUntil(() => m_App.ContentManager != null && Shown<ViewLoginContent>("UGUI VIEW") != null, 20f));
             Assert.NotNull(m_App.AppData);
@@ -79,7 +79,7 @@ namespace Lotto.Tests
         public void BuildBelowTheServersMinimumShowsTheForcedUpdateAndGoesNoFurther()
         {
             m_Server.MinAppVersion = "9.9";
-            Start();
+            StartApp();
 
             Assert.True(StandInPlayer.RunUntil(() => m_App.ContentManager != null && Shown<GenericErrorContent>("UGUI ERROR") != null, 20f));
             StandInPlayer.RunFor(2f);
