@@ -38,11 +38,15 @@ namespace DG.Tweening
 
 		/// <summary>
 		/// Kills the running top-level tweens whose target is _target; with _complete they first jump
-		/// to their end and complete. Returns how many were killed.
+		/// to their end and complete. Returns how many were killed; a null target kills none.
 		/// </summary>
 		public static int Kill(object _target, bool _complete = false)
 		{
 			int count = 0;
+			if (_target == null)
+			{
+				return count;
+			}
 			foreach (Tween tween in sz_Tweens.ToArray())
 			{
 				if (tween.m_IsActive && tween.m_Parent == null && ReferenceEquals(tween.m_Target, _target))
