@@ -346,7 +346,9 @@ namespace LottoServer
 			reply["copy"] = new JObject
 			{
 				["CP_ErrorServerMaintenanceHeader"] = "Down For Maintenance",
-				["CP_ErrorServerMaintenanceBody"] = "The game server is being updated.\\n\\nPlease check back later."
+				["CP_ErrorServerMaintenanceBody"] = "The game server is being updated.\\n\\nPlease check back later.",
+				["CP_MAIN_MENU_WELCOME_CARDS_MODE"] = "Welcome {cv_name}! Your lotto cards are ready.",
+				["CP_MAIN_MENU_WELCOME_BLAST_MODE"] = "Welcome {cv_name}! New lotto cards are coming soon."
 			};
 			reply["gamePlayLottoMode"] = LottoModeRules();
 			reply["gamePlayBlastMode"] = BlastModeRules();
