@@ -12,12 +12,14 @@ using Xunit;
 
 namespace Lotto.Tests
 {
-    [Collection("Engine")]
-    public class StartTests : IDisposable
+    /// <summary>
+    /// Tests that run the app from its start scene against an in-process game server stand-in.
+    /// </summary>
+    public abstract class AppStartTests : IDisposable
     {
         private readonly FrameworkTestScope m_Scope = new FrameworkTestScope();
-        private readonly GameServer m_Server = new GameServer { BundlesFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Bundles") };
-        private AppContent m_App;
+        protected readonly GameServer m_Server = new GameServer { BundlesFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Bundles") };
+        protected AppContent m_App;
 
         public void Dispose()
         {
@@ -33,7 +35,7 @@ namespace Lotto.Tests
         /// The start scene as the host builds it: cameras, event system, then AppContent with its
         /// fields set before it wakes.
         /// </summary>
-        private void StartApp()
+        protected void StartApp()
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
@@ -56,11 +58,15 @@ namespace Lotto.Tests
             root.SetActive(true);
         }
 
-        private T Shown<T>(string _groupID) where T : AbstractContent
+        protected T Shown<T>(string _groupID) where T : AbstractContent
         {
             return m_App.ContentManager.GetContentGroup(_groupID).GetComponentInChildren<T>();
         }
+    }
 
+    [Collection("Engine")]
+    public class StartTests : AppStartTests
+    {
         [Fact]
         public void StartUpRunsThePreloaderToTheEndAndShowsTheLoginScreen()
         {
