@@ -190,6 +190,7 @@ namespace DRAVAVAN.Lotto.Manager
 			}
 
 			AppContent.Instance.UserData.LastPlayedScratchCardsAt = DateTime.UtcNow.Ticks;
+			ShowProgressBarHUD();
 			ShowScratchCard(data.Element);
 		}
 
@@ -201,6 +202,7 @@ namespace DRAVAVAN.Lotto.Manager
 		private void ShowPathGame(LottoPathElementDataVO _element)
 		{
 			Debug.Log("[Lotto Path Manager] - Showing path step " + _element.Type + " (" + _element.Name + ")");
+			ShowProgressBarHUD();
 
 			switch (_element.Type)
 			{
@@ -313,8 +315,23 @@ namespace DRAVAVAN.Lotto.Manager
 				.AddButton("OK", ShowMainMenu), null);
 		}
 
-		private static void ShowMainMenu()
+		/// <summary>
+		/// The path games show the progress bar HUD in place of the token HUD.
+		/// </summary>
+		private static void ShowProgressBarHUD()
 		{
+			if (AppContent.Instance.ProgressBarHUDController == null)
+			{
+				AppContent.Instance.ProgressBarHUDController = AppContent.Instance.ContentManager.Show(new ProgressBarHUDController());
+			}
+		}
+
+		/// <summary>
+		/// Back on the main menu the token HUD takes the progress bar HUD's place again.
+		/// </summary>
+		public static void ShowMainMenu()
+		{
+			AppContent.Instance.ContentManager.Show(new LottoHUDController());
 			AppContent.Instance.ContentManager.Show(new ViewMainMenuController(), false);
 		}
 		#endregion

@@ -8,6 +8,7 @@ using DG.Tweening;
 using DRAVAVAN.Lotto.Command;
 using DRAVAVAN.Lotto.Data;
 using DRAVAVAN.Lotto.Game.ScratchCard;
+using DRAVAVAN.Lotto.Manager;
 using DRAVAVAN.Lotto.Net;
 using DRAVAVAN.Lotto.UI;
 using UnityEngine;
@@ -287,7 +288,7 @@ namespace DRAVAVAN.Lotto.Game.LottoCards
 
 			AppContent.Instance.AudioManager.Play("LBBTN3.wav");
 			RemoveListeners();
-			AppContent.Instance.ContentManager.Show(new ViewMainMenuController(), false);
+			LottoPathManager.ShowMainMenu();
 		}
 
 		private void HandleRulesBtnOnClick(object _sender, UGUIInteractionEventArgs _e)
