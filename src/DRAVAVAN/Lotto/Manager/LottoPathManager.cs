@@ -15,8 +15,8 @@ namespace DRAVAVAN.Lotto.Manager
 	/// <summary>
 	/// Keeps the state of the daily lotto path (whether cards can be played, day or night, the
 	/// power prize, the progress bar) and runs its games: each step the server hands out is shown
-	/// as its game screen, and once it is played the progress is reloaded and the player returns to
-	/// the main menu.
+	/// as its game screen, and once it is played the progress is reloaded and the step the reload
+	/// hands out follows, or the main menu when none is left.
 	/// </summary>
 	public class LottoPathManager : Altetia.Core.KAbstractDisposable
 	{
@@ -44,6 +44,10 @@ namespace DRAVAVAN.Lotto.Manager
 		private long m_NextPlayTime;
 		private bool m_IsChecking;
 		private bool m_IsBonusPlayAllowed;
+		/// <summary>
+		/// The step the reload after a played game handed out, shown once that game has played out.
+		/// </summary>
+		private LottoPathElementDataVO m_NextElement;
 		#endregion
 
 		public LottoPathManager()
@@ -276,12 +280,21 @@ namespace DRAVAVAN.Lotto.Manager
 		private void HandlePathGamePlayOutComplete(object _sender, EventArgs _e)
 		{
 			((AbstractContentController)_sender).OnPlayOutComplete -= HandlePathGamePlayOutComplete;
-			ShowMainMenu();
+			LottoPathElementDataVO next = m_NextElement;
+			m_NextElement = null;
+			if (next != null)
+			{
+				ShowPathGame(next);
+			}
+			else
+			{
+				ShowMainMenu();
+			}
 		}
 
 		/// <summary>
 		/// Reloads the path after a step was played, so the progress bar and the availability
-		/// follow the server.
+		/// follow the server; the step it hands out comes next.
 		/// </summary>
 		private void RefreshPathProgress()
 		{
@@ -291,6 +304,7 @@ namespace DRAVAVAN.Lotto.Manager
 				LoadLottoPathSRVO data = _e.CastService<LoadLottoPathService>().LoadLottoPathData;
 				PathGameScheduleId = 0;
 				IsPathActive = data.Element != null;
+				m_NextElement = data.HadIWEError ? null : data.Element;
 				UpdateProgress(data);
 			}, null);
 		}
