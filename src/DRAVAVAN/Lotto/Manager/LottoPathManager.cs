@@ -221,7 +221,8 @@ namespace DRAVAVAN.Lotto.Manager
 					break;
 
 				case GAME_TYPE_PRIZE_WHEEL:
-					AppContent.Instance.ContentManager.Show(new ViewPrizeWheelController(new ViewPrizeWheelInitData { LottoPathData = _element }), false);
+					ViewPrizeWheelController wheel = AppContent.Instance.ContentManager.Show(new ViewPrizeWheelController(new ViewPrizeWheelInitData { LottoPathData = _element }), false);
+					wheel.OnPlayOutComplete += HandlePathGamePlayOutComplete;
 					break;
 
 				case GAME_TYPE_MESSAGE:
