@@ -16,10 +16,12 @@ namespace Altetia.Audio
 	{
 		private UpdateHandle m_UpdateHandle;
 		private List<AudioElement> m_ActiveElements;
+		private HashSet<int> m_MutedGroups;
 
 		public AudioManager()
 		{
 			m_ActiveElements = new List<AudioElement>();
+			m_MutedGroups = new HashSet<int>();
 			m_UpdateHandle = UpdateHandle.Create("Audio Manager");
 			m_UpdateHandle.OnUpdate += HandleOnUpdate;
 		}
@@ -31,6 +33,26 @@ namespace Altetia.Audio
 		{
 			get;
 			set;
+		}
+
+		/// <summary>
+		/// Silences, or lets be heard again, every sound of _group; the sounds keep running.
+		/// </summary>
+		public void SetGroupMuted(int _group, bool _muted)
+		{
+			if (_muted)
+			{
+				m_MutedGroups.Add(_group);
+			}
+			else
+			{
+				m_MutedGroups.Remove(_group);
+			}
+		}
+
+		public bool IsGroupMuted(int _group)
+		{
+			return m_MutedGroups.Contains(_group);
 		}
 
 		/// <summary>

@@ -116,6 +116,7 @@ namespace DRAVAVAN.Lotto
 		#endregion
 
 		private UserDataVO m_UserData;
+		private LocalUserVO m_PendingLocalLoadUserData;
 		private ViewAppMenuController m_AppMenuController;
 		private UniWebViewManager m_WebViewManager;
 		private LoadLocalEnvironmentCommand m_LoadEnvironmentCommand;
@@ -179,9 +180,18 @@ namespace DRAVAVAN.Lotto
 		}
 
 		/// <summary>
-		/// The user saved on the device, which the login flows sign in with.
+		/// The user saved on the device, which the login flows sign in with. Its music and sound
+		/// settings are applied to the audio as it comes in.
 		/// </summary>
-		public LocalUserVO PendingLocalLoadUserData { get; set; }
+		public LocalUserVO PendingLocalLoadUserData
+		{
+			get { return m_PendingLocalLoadUserData; }
+			set
+			{
+				m_PendingLocalLoadUserData = value;
+				ApplyAudioSettings();
+			}
+		}
 
 		public DailyRewardBonusVO DailyRewardMainMenu { get; set; }
 		public DailyRewardBonusVO DailyRewardBlastMode { get; set; }
@@ -288,6 +298,7 @@ namespace DRAVAVAN.Lotto
 			}
 
 			AudioManager = new AudioManager();
+			ApplyAudioSettings();
 			MusicPlayer = new MusicPlayer(AudioManager, AudioConstants.GROUP_MUSIC);
 			TutorialManager = new TutorialManager();
 			AdNetworkManager = new AdNetworkManager();
@@ -374,6 +385,7 @@ namespace DRAVAVAN.Lotto
 
 			m_WebViewManager = Release(m_WebViewManager);
 			m_AppMenuController = null;
+			AppMenuItems = null;
 			GenericLoader = null;
 			GenericBlocker = null;
 			ProgressBarHUDController = null;
@@ -543,6 +555,10 @@ namespace DRAVAVAN.Lotto
 		#region App menu
 		public void ShowAppMenu()
 		{
+			if (AppMenuItems == null)
+			{
+				AppMenuItems = CreateAppMenuItems();
+			}
 			if (m_AppMenuController == null || m_AppMenuController.IsDisposed)
 			{
 				ViewAppMenuInitData initData = new ViewAppMenuInitData();
@@ -564,6 +580,56 @@ namespace DRAVAVAN.Lotto
 		public bool IsAppMenuShowing()
 		{
 			return m_AppMenuController != null && !m_AppMenuController.IsDisposed && m_AppMenuController.IsShowing;
+		}
+
+		/// <summary>
+		/// The settings group: music and sound effects switches, on while not muted on the device.
+		/// </summary>
+		private List<AppMenuItemVO> CreateAppMenuItems()
+		{
+			LocalUserVO local = PendingLocalLoadUserData;
+			AppMenuItemVO music = new AppMenuItemVO();
+			music.Prefab = AssetConstants.APP_MENU_CELL_CHILD_TOGGLE_PREFAB;
+			music.Label = "MUSIC";
+			music.IsSelected = local == null || !local.IsMusicMuted;
+			music.Callback = HandleMusicToggled;
+
+			AppMenuItemVO sound = new AppMenuItemVO();
+			sound.Prefab = AssetConstants.APP_MENU_CELL_CHILD_TOGGLE_PREFAB;
+			sound.Label = "SOUND EFFECTS";
+			sound.IsSelected = local == null || !local.IsSFXMuted;
+			sound.ShowDivider = false;
+			sound.Callback = HandleSoundToggled;
+
+			AppMenuItemVO settings = new AppMenuItemVO();
+			settings.Prefab = AssetConstants.APP_MENU_CELL_PARENT_PREFAB;
+			settings.Label = "SETTINGS";
+			settings.Children = new List<AppMenuItemVO> { music, sound };
+			return new List<AppMenuItemVO> { settings };
+		}
+
+		private void HandleMusicToggled(AppMenuItemVO _item)
+		{
+			PendingLocalLoadUserData.IsMusicMuted = !_item.IsSelected;
+			ApplyAudioSettings();
+			new SaveLocalUserDataCommand().Execute();
+		}
+
+		private void HandleSoundToggled(AppMenuItemVO _item)
+		{
+			PendingLocalLoadUserData.IsSFXMuted = !_item.IsSelected;
+			ApplyAudioSettings();
+			new SaveLocalUserDataCommand().Execute();
+		}
+
+		private void ApplyAudioSettings()
+		{
+			if (AudioManager == null || m_PendingLocalLoadUserData == null)
+			{
+				return;
+			}
+			AudioManager.SetGroupMuted(AudioConstants.GROUP_MUSIC, m_PendingLocalLoadUserData.IsMusicMuted);
+			AudioManager.SetGroupMuted(AudioConstants.GROUP_SFX, m_PendingLocalLoadUserData.IsSFXMuted);
 		}
 		#endregion
 
