@@ -1,5 +1,5 @@
 using System;
-using DG.Tweening;
+using DRAVAVAN.Lotto.UI;
 using UnityEngine;
 using Xunit;
 
@@ -19,15 +19,19 @@ namespace Lotto.Tests
         }
 
         [Fact]
-        public void TweenReachesItsEndValueAndCallsOnComplete()
+        public void FlyingTokenStaysHiddenForItsDelayThenReachesItsTargetAndReportsIt()
         {
-            Transform target = new GameObject("Tweened").transform;
+            TokenSpawnElement token = new GameObject("Token").AddComponent<TokenSpawnElement>();
             bool completed = false;
+            token.OnAnimateCompleted += (_sender, _e) => completed = true;
 
-            target.DOMove(new Vector3(2f, 4f, 0f), 0.25f).SetEase(Ease.OutQuad).OnComplete(() => completed = true);
+            token.AnimateTo(new Vector3(2f, 4f, 0f), 0.2f);
+            StandInPlayer.RunFor(0.1f);
+            Assert.False(token.gameObject.activeSelf);
 
             Assert.True(StandInPlayer.RunUntil(() => completed, 5f));
-            Assert.Equal(new Vector3(2f, 4f, 0f), target.position);
+            Assert.Equal(new Vector3(2f, 4f, 0f), token.transform.position);
+            Assert.False(token.gameObject.activeSelf);
         }
     }
 }
