@@ -8,6 +8,7 @@ using Altetia.Content;
 using Altetia.Core;
 using Altetia.DelayedExecution;
 using Altetia.Locale;
+using Altetia.TK2D.Interaction;
 using DRAVAVAN.Common.AdNetworks;
 using DRAVAVAN.Common.Promo;
 using DRAVAVAN.Common.SDK;
@@ -286,6 +287,7 @@ namespace DRAVAVAN.Lotto
 			{
 				CreateContentGroup(group.Key, group.Value, Camera2DTK2D.transform);
 			}
+			InteractionManager.Instance.AddCamera(Camera2DTK2D.ScreenCamera, InteractionManager.CameraRayCastType.TYPE_3D, Camera2DTK2D.ScreenCamera.cullingMask);
 
 			AudioManager = new AudioManager();
 			MusicPlayer = new MusicPlayer(AudioManager, AudioConstants.GROUP_MUSIC);
@@ -380,6 +382,7 @@ namespace DRAVAVAN.Lotto
 			HostController = null;
 			DisclaimerController = null;
 			ContentManager = Release(ContentManager);
+			InteractionManager.Instance.Dispose();
 
 			MusicPlayer = Release(MusicPlayer);
 			AudioManager = Release(AudioManager);

@@ -380,7 +380,7 @@ namespace UnityEngine
 
         private static object Convert(JToken _value, Type _type, string _path, GameObject _root)
         {
-            if (IsSceneObjectType(_type))
+            if (IsSceneObjectType(_type) || (typeof(Component).IsAssignableFrom(_type) && _value.Type == JTokenType.String))
             {
                 Transform found = _root.transform.Find((string)_value);
                 object referenced = found == null ? null : _type == typeof(GameObject) ? (object)found.gameObject : found.GetComponent(_type);
