@@ -8,6 +8,7 @@ using Altetia.Content;
 using Altetia.Core;
 using Altetia.DelayedExecution;
 using Altetia.Locale;
+using Altetia.TK2D.Interaction;
 using DRAVAVAN.Common.AdNetworks;
 using DRAVAVAN.Common.Promo;
 using DRAVAVAN.Common.SDK;
@@ -296,6 +297,7 @@ namespace DRAVAVAN.Lotto
 			{
 				CreateContentGroup(group.Key, group.Value, Camera2DTK2D.transform);
 			}
+			InteractionManager.Instance.AddCamera(Camera2DTK2D.ScreenCamera, InteractionManager.CameraRayCastType.TYPE_3D, Camera2DTK2D.ScreenCamera.cullingMask);
 
 			AudioManager = new AudioManager();
 			ApplyAudioSettings();
@@ -392,6 +394,7 @@ namespace DRAVAVAN.Lotto
 			HostController = null;
 			DisclaimerController = null;
 			ContentManager = Release(ContentManager);
+			InteractionManager.Instance.Dispose();
 
 			MusicPlayer = Release(MusicPlayer);
 			AudioManager = Release(AudioManager);
