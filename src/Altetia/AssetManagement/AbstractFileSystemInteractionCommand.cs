@@ -40,10 +40,7 @@ namespace Altetia.AssetManagement
 
 			if (m_AssetManager != null)
 			{
-				if (m_AssetManager.UpdateHandle != null)
-				{
-					m_AssetManager.UpdateHandle.OnUpdate -= HandleFileInteractionUpdate;
-				}
+				m_AssetManager.UpdateHandle.OnUpdate -= HandleFileInteractionUpdate;
 				m_AssetManager = null;
 			}
 

@@ -137,18 +137,18 @@ namespace Altetia.AssetManagement
 				m_GlobalLiveAssetBundles.Clear();
 			}
 
-			if (m_AssetManagerUpdateHandle != null)
-			{
-				m_AssetManagerUpdateHandle.Dispose();
-				m_AssetManagerUpdateHandle = null;
-			}
-
 			if (m_CacheManager != null)
 			{
 				m_CacheManager.Dispose();
 				m_CacheManager = null;
 			}
 			
+			if (m_AssetManagerUpdateHandle != null)
+			{
+				m_AssetManagerUpdateHandle.Dispose();
+				m_AssetManagerUpdateHandle = null;
+			}
+
 			base.DisposeSelf();
 		}
 
