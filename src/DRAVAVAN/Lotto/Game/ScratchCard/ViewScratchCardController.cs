@@ -390,7 +390,7 @@ namespace DRAVAVAN.Lotto.Game.ScratchCard
 						.AddHeader("CP_REWARD_ERROR_CASH_HEADER")
 							.AddMessage(_message, false)
 							.AddButton("CP_REWARD_ERROR_BUTTON_CONTINUE", HandleScratchCardRewardContinue)
-							.AddReward(m_DataVO.LottoPathData.Prize.DollarValue, 2);
+							.AddReward(m_DataVO.LottoPathData.Prize.DollarValue, RewardTypeConstants.REWARD_TYPE_CASH);
 				}
 				else
 				{
@@ -400,7 +400,7 @@ namespace DRAVAVAN.Lotto.Game.ScratchCard
 							.AddMessage("CP_REWARD_ERROR_CASH_MESSAGE")
 							.AddSubMessage("CP_REWARD_ERROR_CASH_SUBMESSAGE")
 							.AddButton("CP_REWARD_ERROR_BUTTON_CLAIM", HandleScratchCardRewardClaim)
-							.AddReward(m_DataVO.LottoPathData.Prize.DollarValue, 2);
+							.AddReward(m_DataVO.LottoPathData.Prize.DollarValue, RewardTypeConstants.REWARD_TYPE_CASH);
 				}
 			}
 			else
@@ -433,7 +433,7 @@ namespace DRAVAVAN.Lotto.Game.ScratchCard
 						.AddMessage("CP_REWARD_ERROR_TOKENS_MESSAGE")
 						.AddButton("CP_REWARD_ERROR_BUTTON_CLAIM", HandleScratchCardRewardClaim)
 						.AddButton("CP_REWARD_ERROR_BUTTON_CONTINUE", HandleScratchCardRewardContinue)
-						.AddReward(m_DataVO.LottoPathData.Prize.DollarValue, 2);
+						.AddReward(m_DataVO.LottoPathData.Prize.DollarValue, RewardTypeConstants.REWARD_TYPE_CASH);
 				
 				AppContent.Instance.ShowRewardError(_rewardVO);
 			});
