@@ -8,7 +8,7 @@ namespace Lotto.Tests
     public class BlastGameTests : AppStartTests
     {
         [Fact]
-        public void GuestWhoPlaysArcadeReachesTheBlastMainMenuAndCollectsTheDailyChips()
+        public void GuestWhoPlaysArcadeCollectsTheDailyChipsEntersARoomAndBlastsForChips()
         {
             StartApp();
             m_App.Camera2DTK2D.transform.position = new Vector3(0f, 0f, -100f);
@@ -22,6 +22,8 @@ namespace Lotto.Tests
             StandInPlayer.RunFor(3f);
             StandInPlayer.Tap(Shown<DailyTokenBonusPromptContent>("UGUI PROMPT").CollectBtn.gameObject);
             Assert.True(StandInPlayer.RunUntil(() => m_App.IsAppStartUpComplete, 10f));
+            // No tutorial prefab ships yet, and a tutorial holds the draw's payout until it is passed.
+            m_App.AppData.Config.TutorialEnabled = false;
 
             StandInPlayer.Tap(Shown<ViewMainMenuContent>("UGUI VIEW").BlastPlayBtn.gameObject);
             Assert.True(StandInPlayer.RunUntil(() => Shown<DailyRewardsPromptContent>("TK2D PROMPT") != null, 10f), "daily chips prompt");
@@ -32,10 +34,29 @@ namespace Lotto.Tests
             StandInPlayer.RunFor(2f);
 
             StandInPlayer.Tap(Shown<DailyRewardsPromptContent>("TK2D PROMPT").CollectBtn.gameObject);
-            StandInPlayer.RunFor(4f);
-            Assert.True(m_App.UserData.Chips > chips, "chips collected");
-            Assert.Equal(m_App.UserData.Chips.ToString("N0"), Shown<MainHUDContent>("TK2D HUD").ChipsLbl.text);
-            Assert.Null(Shown<DailyRewardsPromptContent>("TK2D PROMPT"));
+            Assert.True(StandInPlayer.RunUntil(() => m_App.UserData.Chips > chips && Shown<DailyRewardsPromptContent>("TK2D PROMPT") == null, 6f), "chips collected");
+            Assert.True(StandInPlayer.RunUntil(() => Shown<MainHUDContent>("TK2D HUD").ChipsLbl.text == m_App.UserData.Chips.ToString("N0"), 4f), "HUD chips");
+
+            StandInPlayer.Tap(Shown<ViewBlastMainMenuContent>("TK2D VIEW").BlastGameBtn.gameObject);
+            ViewLottoCarouselContent carousel = null;
+            Assert.True(StandInPlayer.RunUntil(() => (carousel = Shown<ViewLottoCarouselContent>("TK2D VIEW")) != null
+                && carousel.Cards[0].DataVO != null && !carousel.Cards[0].Loader.gameObject.activeSelf, 10f), "carousel");
+            ThemeCarouselCard card = carousel.Cards[0];
+            Assert.Equal("Beach", card.TitleLbl.text);
+            Assert.Equal("Bet 100", card.JackpotButtons[0].MinBetLbl.text);
+
+            StandInPlayer.Tap(card.JackpotButtons[0].gameObject);
+            LottoGameViewContent room = null;
+            Assert.True(StandInPlayer.RunUntil(() => (room = Shown<LottoGameViewContent>("TK2D VIEW")) != null && room.LottoTickets[0].DataVO != null, 10f), "room");
+            Assert.Equal("100", room.BlastBtn.AmountLbl.text);
+
+            chips = m_App.UserData.Chips;
+            int xp = m_App.UserData.XP;
+            StandInPlayer.Tap(room.BlastBtn.gameObject);
+            Assert.Equal(chips - 100, m_App.UserData.Chips);
+            Assert.True(StandInPlayer.RunUntil(() => m_App.UserData.XP > xp, 15f), "draw");
+            Assert.Equal(chips - 100 + room.LottoTickets[0].PayoutVO.Payout, m_App.UserData.Chips);
+            Assert.True(StandInPlayer.RunUntil(() => Shown<MainHUDContent>("TK2D HUD").ChipsLbl.text == m_App.UserData.Chips.ToString("N0"), 4f), "HUD chips");
         }
     }
 }
