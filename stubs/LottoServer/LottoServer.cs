@@ -1422,7 +1422,8 @@ namespace LottoServer
 			{
 				owned.Add(nextItem);
 			}
-			int tokenBallIndex = random.Next(TOKEN_BALL_ODDS) == 0 ? random.Next(BLAST_PICKS) : -1;
+			// The scripted tutorial draws win no token ball, whose tutorial would cut the main tutorial's chain of steps.
+			int tokenBallIndex = tutorial != "2-out-of-order" && tutorial != "double-2-in-order" && random.Next(TOKEN_BALL_ODDS) == 0 ? random.Next(BLAST_PICKS) : -1;
 			int tokenBallAmount = tokenBallIndex < 0 ? 0 : TOKEN_BALL_TOKENS * (1 + themeIndex / 3);
 
 			JArray payouts = new JArray();
