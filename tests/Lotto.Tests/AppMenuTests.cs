@@ -13,17 +13,7 @@ namespace Lotto.Tests
         [Fact]
         public void GuestOpensTheAppMenuFromTheHUDTurnsTheMusicOffAndClosesIt()
         {
-            StartApp();
-            Assert.True(StandInPlayer.RunUntil(() => m_App.ContentManager != null && Shown<ViewLoginContent>("UGUI VIEW") != null, 20f));
-            StandInPlayer.RunFor(2f);
-            StandInPlayer.Tap(Shown<ViewLoginContent>("UGUI VIEW").GuestLoginBtn.gameObject);
-            Assert.True(StandInPlayer.RunUntil(() => Shown<GenericErrorContent>("UGUI USER LOGIN") != null, 5f));
-            StandInPlayer.RunFor(1f);
-            StandInPlayer.Tap(Shown<GenericErrorContent>("UGUI USER LOGIN").ActionButtonOne.gameObject);
-            Assert.True(StandInPlayer.RunUntil(() => Shown<DailyTokenBonusPromptContent>("UGUI PROMPT") != null, 20f));
-            StandInPlayer.RunFor(3f);
-            StandInPlayer.Tap(Shown<DailyTokenBonusPromptContent>("UGUI PROMPT").CollectBtn.gameObject);
-            Assert.True(StandInPlayer.RunUntil(() => m_App.IsAppStartUpComplete, 10f));
+            EnterAsGuest();
 
             StandInPlayer.Tap(Shown<LottoHUDContent>("UGUI HUD").AppMenuBtn.gameObject);
             Assert.True(StandInPlayer.RunUntil(() => Shown<ViewAppMenuContent>("UGUI APP MENU") != null, 10f));

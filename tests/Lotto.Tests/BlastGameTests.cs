@@ -10,18 +10,8 @@ namespace Lotto.Tests
         [Fact]
         public void GuestWhoPlaysArcadeCollectsTheDailyChipsEntersARoomAndBlastsForChips()
         {
-            StartApp();
+            EnterAsGuest();
             m_App.Camera2DTK2D.transform.position = new Vector3(0f, 0f, -100f);
-            Assert.True(StandInPlayer.RunUntil(() => m_App.ContentManager != null && Shown<ViewLoginContent>("UGUI VIEW") != null, 20f));
-            StandInPlayer.RunFor(2f);
-            StandInPlayer.Tap(Shown<ViewLoginContent>("UGUI VIEW").GuestLoginBtn.gameObject);
-            Assert.True(StandInPlayer.RunUntil(() => Shown<GenericErrorContent>("UGUI USER LOGIN") != null, 5f));
-            StandInPlayer.RunFor(1f);
-            StandInPlayer.Tap(Shown<GenericErrorContent>("UGUI USER LOGIN").ActionButtonOne.gameObject);
-            Assert.True(StandInPlayer.RunUntil(() => Shown<DailyTokenBonusPromptContent>("UGUI PROMPT") != null, 20f));
-            StandInPlayer.RunFor(3f);
-            StandInPlayer.Tap(Shown<DailyTokenBonusPromptContent>("UGUI PROMPT").CollectBtn.gameObject);
-            Assert.True(StandInPlayer.RunUntil(() => m_App.IsAppStartUpComplete, 10f));
 
             StandInPlayer.Tap(Shown<ViewMainMenuContent>("UGUI VIEW").BlastPlayBtn.gameObject);
             Assert.True(StandInPlayer.RunUntil(() => Shown<DailyRewardsPromptContent>("TK2D PROMPT") != null, 10f), "daily chips prompt");

@@ -15,17 +15,7 @@ namespace Lotto.Tests
         [Fact]
         public void GuestPlaysTheLottoCardWithQuickPickAndThePathMovesOnToTheScratchCard()
         {
-            StartApp();
-            Assert.True(StandInPlayer.RunUntil(() => m_App.ContentManager != null && Shown<ViewLoginContent>("UGUI VIEW") != null, 20f));
-            StandInPlayer.RunFor(2f);
-            StandInPlayer.Tap(Shown<ViewLoginContent>("UGUI VIEW").GuestLoginBtn.gameObject);
-            Assert.True(StandInPlayer.RunUntil(() => Shown<GenericErrorContent>("UGUI USER LOGIN") != null, 5f));
-            StandInPlayer.RunFor(1f);
-            StandInPlayer.Tap(Shown<GenericErrorContent>("UGUI USER LOGIN").ActionButtonOne.gameObject);
-            Assert.True(StandInPlayer.RunUntil(() => Shown<DailyTokenBonusPromptContent>("UGUI PROMPT") != null, 20f));
-            StandInPlayer.RunFor(3f);
-            StandInPlayer.Tap(Shown<DailyTokenBonusPromptContent>("UGUI PROMPT").CollectBtn.gameObject);
-            Assert.True(StandInPlayer.RunUntil(() => m_App.IsAppStartUpComplete, 10f));
+            EnterAsGuest();
 
             StandInPlayer.Tap(Shown<ViewMainMenuContent>("UGUI VIEW").LottoPlayBtn.gameObject);
             Assert.True(StandInPlayer.RunUntil(() => Shown<ViewLottoCardsContent>("UGUI VIEW") != null, 10f));

@@ -58,6 +58,25 @@ namespace Lotto.Tests
             root.SetActive(true);
         }
 
+        /// <summary>
+        /// A new player starts the app, plays as guest, collects the daily token bonus and is on the
+        /// main menu with the start-up checks done.
+        /// </summary>
+        protected void EnterAsGuest()
+        {
+            StartApp();
+            Assert.True(StandInPlayer.RunUntil(() => m_App.ContentManager != null && Shown<ViewLoginContent>("UGUI VIEW") != null, 20f));
+            StandInPlayer.RunFor(2f);
+            StandInPlayer.Tap(Shown<ViewLoginContent>("UGUI VIEW").GuestLoginBtn.gameObject);
+            Assert.True(StandInPlayer.RunUntil(() => Shown<GenericErrorContent>("UGUI USER LOGIN") != null, 5f));
+            StandInPlayer.RunFor(1f);
+            StandInPlayer.Tap(Shown<GenericErrorContent>("UGUI USER LOGIN").ActionButtonOne.gameObject);
+            Assert.True(StandInPlayer.RunUntil(() => Shown<DailyTokenBonusPromptContent>("UGUI PROMPT") != null, 20f));
+            StandInPlayer.RunFor(3f);
+            StandInPlayer.Tap(Shown<DailyTokenBonusPromptContent>("UGUI PROMPT").CollectBtn.gameObject);
+            Assert.True(StandInPlayer.RunUntil(() => m_App.IsAppStartUpComplete, 10f));
+        }
+
         protected T Shown<T>(string _groupID) where T : AbstractContent
         {
             return m_App.ContentManager.GetContentGroup(_groupID).GetComponentInChildren<T>();
