@@ -68,6 +68,11 @@ namespace LottoServer
 		/// The folder holding one folder of files per asset bundle, named after its library.
 		/// </summary>
 		public string BundlesFolder = Path.Combine(Path.GetDirectoryName(typeof(GameServer).Assembly.Location), "Bundles");
+		/// <summary>
+		/// The file keeping the players with an account (an e-mail and password, or Facebook) from
+		/// one run of the server to the next; null keeps none.
+		/// </summary>
+		public string AccountsFile;
 
 		/// <summary>
 		/// "http://127.0.0.1:PORT/" once started: the game's Environment.
@@ -87,6 +92,13 @@ namespace LottoServer
 		public void Start(int _port)
 		{
 			m_Cipher = new Blowfish(SharedKeyHex);
+			if (AccountsFile != null && File.Exists(AccountsFile))
+			{
+				foreach (UserState user in JsonConvert.DeserializeObject<List<UserState>>(File.ReadAllText(AccountsFile)))
+				{
+					m_State.AddUser(user);
+				}
+			}
 			BaseURL = "http://127.0.0.1:" + _port + "/";
 			m_Listener = new HttpListener();
 			m_Listener.Prefixes.Add(BaseURL);
@@ -142,6 +154,7 @@ namespace LottoServer
 					lock (m_State)
 					{
 						reply = route.Handler(query);
+						SaveAccounts();
 					}
 					body = Encoding.UTF8.GetBytes(Encode(reply.ToString(Formatting.None), route.Form));
 				}
@@ -192,6 +205,14 @@ namespace LottoServer
 					return ResponseEncryption ? m_Cipher.Encrypt_ECB(_json) : _json;
 				default:
 					return _json;
+			}
+		}
+
+		private void SaveAccounts()
+		{
+			if (AccountsFile != null)
+			{
+				File.WriteAllText(AccountsFile, JsonConvert.SerializeObject(m_State.Users.Where(_u => _u.Password != null || _u.FacebookID.Length > 0), Formatting.Indented));
 			}
 		}
 
@@ -425,6 +446,23 @@ namespace LottoServer
 		}
 
 		/// <summary>
+		/// A fully registered e-mail account, as one made on the website, held from the start.
+		/// </summary>
+		public void AddAccount(string _email, string _password, string _fullName)
+		{
+			lock (m_State)
+			{
+				UserState user = m_State.FindByEmail(_email) ?? NewUser(USER_TYPE_GOLD);
+				user.UserType = USER_TYPE_GOLD;
+				user.IsFullRegistered = true;
+				user.Email = _email;
+				user.Password = _password;
+				user.FullName = _fullName;
+				SaveAccounts();
+			}
+		}
+
+		/// <summary>
 		/// The user a request names (see State.FindUser); a gmt the server has not seen (a player
 		/// kept from an earlier run of the server) becomes a new player with that gmt. Null when the
 		/// request names no one.
@@ -451,17 +489,28 @@ namespace LottoServer
 
 		/// <summary>
 		/// The player of a Facebook account (by its business ID, then e-mail), made on the first
-		/// sign-in; a previous guest is merged in when asked.
+		/// sign-in. With no confirmed e-mail, the accounts registered under the Facebook e-mail are
+		/// suggested first; a guest already known for the device is merged in when asked.
 		/// </summary>
 		private JObject LoadFacebookUser(NameValueCollection _query)
 		{
 			string businessID = Text(_query, "fbBusinessId");
-			string email = Text(_query, "confirmedEmail");
-			if (email.Length == 0)
+			string confirmedEmail = Text(_query, "confirmedEmail");
+			string email = confirmedEmail.Length > 0 ? confirmedEmail : Text(_query, "email");
+			UserState local = m_State.FindUser(Text(_query, "gmt"), null);
+			UserState user = businessID.Length > 0 ? m_State.FindUser(null, null, businessID) : null;
+			JObject reply = Ok20();
+			if (user == null && confirmedEmail.Length == 0)
 			{
-				email = Text(_query, "email");
+				JArray suggestions = new JArray(m_State.Users.Where(_u => _u.Password != null && _u.FacebookID.Length == 0 && string.Equals(_u.Email, email, StringComparison.OrdinalIgnoreCase))
+					.Select(_u => new JObject { ["email"] = _u.Email, ["maskedEmail"] = _u.Email.Substring(0, 1) + "***" + _u.Email.Substring(_u.Email.IndexOf('@')), ["tokenBalance"] = _u.Tokens, ["tokenTransactionDate"] = string.Empty }));
+				if (suggestions.Count > 0)
+				{
+					reply["accountSuggestion"] = suggestions;
+					return reply;
+				}
 			}
-			UserState user = User(null, email, businessID);
+			user = user ?? m_State.FindByEmail(email);
 			if (user == null)
 			{
 				user = User(Text(_query, "gmt"), null);
@@ -470,6 +519,15 @@ namespace LottoServer
 					user = NewUser(USER_TYPE_FB_ONLY);
 				}
 				user.UserType = USER_TYPE_FB_ONLY;
+			}
+			else if (local != null && local != user && local.UserType == USER_TYPE_GUEST)
+			{
+				if (!Flag(_query, "mergeAccounts"))
+				{
+					reply["mergeData"] = MergeData(local, user);
+					return reply;
+				}
+				Merge(local, user);
 			}
 			if (businessID.Length > 0)
 			{
@@ -526,17 +584,33 @@ namespace LottoServer
 				return;
 			}
 			UserState previous = m_State.FindUser(Text(_query, "previousGmt"), Text(_query, "previousEmail"));
-			if (previous == null || previous == _user)
+			if (previous != null && previous != _user)
 			{
-				return;
+				Merge(previous, _user);
 			}
-			_user.Chips += previous.Chips;
-			_user.Tokens += previous.Tokens;
-			_user.XP += previous.XP;
-			_user.Level = Math.Max(_user.Level, previous.Level);
-			_user.UnlockedThemes.UnionWith(previous.UnlockedThemes);
-			previous.Chips = 0;
-			previous.Tokens = 0;
+		}
+
+		private static void Merge(UserState _previous, UserState _user)
+		{
+			_user.Chips += _previous.Chips;
+			_user.Tokens += _previous.Tokens;
+			_user.XP += _previous.XP;
+			_user.Level = Math.Max(_user.Level, _previous.Level);
+			_user.UnlockedThemes.UnionWith(_previous.UnlockedThemes);
+			_previous.Chips = 0;
+			_previous.Tokens = 0;
+		}
+
+		/// <summary>
+		/// The two players of a merge: the previous one, whose progress moves, and the final one.
+		/// </summary>
+		private static JArray MergeData(UserState _previous, UserState _final)
+		{
+			return new JArray
+			{
+				new JObject { ["email"] = _previous.Email, ["level"] = _previous.Level, ["tokenTotal"] = _previous.Tokens, ["type"] = "previous" },
+				new JObject { ["email"] = _final.Email, ["level"] = _final.Level, ["tokenTotal"] = _final.Tokens, ["type"] = "final" }
+			};
 		}
 
 		/// <summary>
@@ -556,11 +630,7 @@ namespace LottoServer
 				if (owner != null && owner != user && !Flag(_query, "mergeAccounts"))
 				{
 					JObject reply = Error20(-8194, "facebook account belongs to another player");
-					reply["mergeData"] = new JArray
-					{
-						new JObject { ["email"] = user.Email, ["level"] = user.Level, ["tokenTotal"] = user.Tokens, ["type"] = "previous" },
-						new JObject { ["email"] = owner.Email, ["level"] = owner.Level, ["tokenTotal"] = owner.Tokens, ["type"] = "final" }
-					};
+					reply["mergeData"] = MergeData(user, owner);
 					return reply;
 				}
 				if (owner != null && owner != user)

@@ -1,11 +1,12 @@
 // Stand-in for the game server: the console entry that starts it on 127.0.0.1 with the port given.
 using System;
+using System.Collections.Generic;
 using System.Threading;
 
 namespace LottoServer
 {
 	/// <summary>
-	/// LottoServer.exe PORT [--min-version X] [--rec-version Y] [--maintenance] [--plain-replies]
+	/// LottoServer.exe PORT [--min-version X] [--rec-version Y] [--maintenance] [--plain-replies] [--accounts FILE] [--account EMAIL:PASSWORD[:NAME]]
 	/// Runs until Ctrl+C or until the process is ended.
 	/// </summary>
 	public static class Program
@@ -15,11 +16,12 @@ namespace LottoServer
 			int port;
 			if (_args.Length < 1 || !int.TryParse(_args[0], out port))
 			{
-				Console.Error.WriteLine("usage: LottoServer.exe PORT [--min-version X] [--rec-version Y] [--maintenance] [--plain-replies]");
+				Console.Error.WriteLine("usage: LottoServer.exe PORT [--min-version X] [--rec-version Y] [--maintenance] [--plain-replies] [--accounts FILE] [--account EMAIL:PASSWORD[:NAME]]");
 				return 2;
 			}
 
 			GameServer server = new GameServer();
+			List<string[]> accounts = new List<string[]>();
 			for (int i = 1; i < _args.Length; i++)
 			{
 				switch (_args[i])
@@ -36,6 +38,12 @@ namespace LottoServer
 					case "--plain-replies":
 						server.ResponseEncryption = false;
 						break;
+					case "--accounts":
+						server.AccountsFile = _args[++i];
+						break;
+					case "--account":
+						accounts.Add(_args[++i].Split(new[] { ':' }, 3));
+						break;
 					default:
 						Console.Error.WriteLine("unknown option " + _args[i]);
 						return 2;
@@ -50,6 +58,10 @@ namespace LottoServer
 			};
 
 			server.Start(port);
+			foreach (string[] account in accounts)
+			{
+				server.AddAccount(account[0], account.Length > 1 ? account[1] : string.Empty, account.Length > 2 ? account[2] : string.Empty);
+			}
 			Console.WriteLine("LottoServer listening on " + server.BaseURL);
 			stop.WaitOne();
 			server.Stop();

@@ -151,6 +151,20 @@ namespace LottoServer
 			return null;
 		}
 
+		public IEnumerable<UserState> Users
+		{
+			get { return m_UsersByGmt.Values; }
+		}
+
+		/// <summary>
+		/// A user kept from an earlier run of the server.
+		/// </summary>
+		public void AddUser(UserState _user)
+		{
+			m_UsersByGmt[_user.Gmt] = _user;
+			m_NextUserID = Math.Max(m_NextUserID, _user.ID + 1);
+		}
+
 		public UserState FindByAuthTicket(string _ticket)
 		{
 			return m_UsersByGmt.Values.FirstOrDefault(_u => _u.AuthTicket == _ticket);

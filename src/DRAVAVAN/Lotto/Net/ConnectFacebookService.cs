@@ -44,6 +44,11 @@ namespace DRAVAVAN.Lotto.Net
 			{
 				return true;
 			}
+			else if (ServerResponseVO.ErrorCode == -8194)
+			{
+				IsValidResponse = false;
+				return true;
+			}
 			
 			return false;
 		}
