@@ -369,7 +369,10 @@ namespace LottoServer
 				["CP_ErrorServerMaintenanceHeader"] = "Down For Maintenance",
 				["CP_ErrorServerMaintenanceBody"] = "The game server is being updated.\\n\\nPlease check back later.",
 				["CP_MAIN_MENU_WELCOME_CARDS_MODE"] = "Welcome {cv_name}! Your lotto cards are ready.",
-				["CP_MAIN_MENU_WELCOME_BLAST_MODE"] = "Welcome {cv_name}! New lotto cards are coming soon."
+				["CP_MAIN_MENU_WELCOME_BLAST_MODE"] = "Welcome {cv_name}! New lotto cards are coming soon.",
+				["CP_LottoPathRegistrationPushModalBody"] = "Register to be eligible for the prizes of your lotto cards!",
+				["CP_LottoPathRegistrationPushModalBtn"] = "REGISTER",
+				["CP_LOTTO_PATH_REGISTRATION_PUSH_MODAL_FOOTER"] = "Only registered players can win the prizes."
 			};
 			reply["gamePlayLottoMode"] = LottoModeRules();
 			reply["gamePlayBlastMode"] = BlastModeRules();

@@ -214,6 +214,10 @@ namespace DRAVAVAN.Lotto.Manager
 					ViewLottoCardsController cards = AppContent.Instance.ContentManager.Show(new ViewLottoCardsController(_element), false);
 					cards.OnComplete += HandlePathGameComplete;
 					cards.OnPlayOutComplete += HandlePathGamePlayOutComplete;
+					if (AppContent.Instance.UserData.UserType == ServerConstants.USER_TYPE_GUEST)
+					{
+						AppContent.Instance.ContentManager.Show(new LottoPathRegistrationModalController(), false);
+					}
 					break;
 
 				case GAME_TYPE_SCRATCH_CARD:

@@ -129,11 +129,19 @@ namespace DRAVAVAN.Lotto.UI
         private void HandleTokensBtnOnClick(object sedner, UGUIInteractionEventArgs e)
         {
             // Only user type 1 can open the redemption page; any other type is sent to the login
-            // flow instead.
+            // flow instead, a guest through the upgrade prompt.
             if (AppContent.Instance.UserData.UserType == 1)
             {
                 AppContent.Instance.TrackingManager.TrackEvent("CatchAll_Redeem", null, TrackingConstants.SDK_LOTTO_SET);
                 AppContent.Instance.ShowPrime31Webview(AppContent.Instance.Environment + "redeem?em=" + AppContent.Instance.PendingLocalLoadUserData.EmailAddress + "&gmt=" + AppContent.Instance.UserData.UUID, true);
+            }
+            else if (AppContent.Instance.UserData.UserType == ServerConstants.USER_TYPE_GUEST)
+            {
+                AppContent.Instance.ContentManager.Show(new GuestUpgradeErrorController(GenericErrorDataVO.Create()
+                    .AddMessage("You must be a registered player to bank or redeem your tokens.")
+                    .AddButton("LOG IN WITH FACEBOOK", LottoBlastUserLoginUtil.AfterLoginConnectToFacebook)
+                    .AddButton("SIGN UP WITH EMAIL", () => LottoBlastUserLoginUtil.AfterLoginViaDRAVAVAN(1))
+                    .AddCloseButton()), false);
             }
             else
             {

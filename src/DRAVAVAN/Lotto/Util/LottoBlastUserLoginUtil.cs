@@ -348,6 +348,8 @@ namespace DRAVAVAN.Lotto.Util
 			{
 				modal.OnAccountSelected -= onSelected;
 				modal.OnCancelled -= onCancelled;
+				// An address typed into the modal's own e-mail confirmation leaves the modal up.
+				AppContent.Instance.ContentManager.Clear("UGUI USER LOGIN");
 				LoadFacebookUser(modal.ConfirmedEmail, false);
 			};
 			onCancelled = (_sender, _e) =>
