@@ -493,7 +493,8 @@ namespace LottoServer
 		/// <summary>
 		/// The player of a Facebook account (by its business ID, then e-mail), made on the first
 		/// sign-in. With no confirmed e-mail, the accounts registered under the Facebook e-mail are
-		/// suggested first; a guest already known for the device is merged in when asked.
+		/// suggested first; an e-mail of another Facebook account is to be confirmed anew; a guest
+		/// already known for the device is merged in when asked.
 		/// </summary>
 		private JObject LoadFacebookUser(NameValueCollection _query)
 		{
@@ -514,6 +515,10 @@ namespace LottoServer
 				}
 			}
 			user = user ?? m_State.FindByEmail(email);
+			if (user != null && user.FacebookID.Length > 0 && user.FacebookID != businessID)
+			{
+				return Error20(-8193, "the e-mail address belongs to another Facebook account");
+			}
 			if (user == null)
 			{
 				user = User(Text(_query, "gmt"), null);
