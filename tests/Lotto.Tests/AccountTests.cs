@@ -1,3 +1,4 @@
+using Altetia.AssetManagement;
 using DRAVAVAN.Lotto.UI;
 using LottoServer;
 using UnityEngine;
@@ -35,6 +36,26 @@ namespace Lotto.Tests
             Assert.True(StandInPlayer.RunUntil(() => Shown<ViewMainMenuContent>("UGUI VIEW") != null, 20f), "main menu");
             Assert.True(StandInPlayer.RunUntil(() => Shown<ViewMainMenuContent>("UGUI VIEW").WelcomeLbl.text.StartsWith("Welcome Ann!"), 5f));
             Assert.Equal(m_Server.State.FindByEmail("ann@example.com").AuthTicket, m_App.PendingLocalLoadUserData.AuthTicket);
+        }
+
+        [Fact]
+        public void ReturningEmailPlayerHasTheSavedAuthTicketCheckedAndGoesStraightToTheMainMenu()
+        {
+            m_Server.AddAccount("ann@example.com", "secret1", "Ann Lee");
+            EmailEntryPromptContent prompt = OpenEmailLogin();
+            prompt.EmailInput.Input.text = "ann@example.com";
+            prompt.PasswordInput.Input.text = "secret1";
+            StandInPlayer.Tap(prompt.SignInBtn.gameObject);
+            Assert.True(StandInPlayer.RunUntil(() => Shown<ViewMainMenuContent>("UGUI VIEW") != null, 20f), "main menu");
+
+            m_App.Dispose();
+            AssetManager.Instance.Dispose();
+            StandInPlayer.Reset();
+            m_Server.Stop();
+            StartApp();
+            Assert.True(StandInPlayer.RunUntil(() => m_App.ContentManager != null && Shown<ViewMainMenuContent>("UGUI VIEW") != null, 30f), "main menu on the next start");
+            Assert.Equal(m_Server.State.FindByEmail("ann@example.com").Gmt, m_App.UserData.UUID);
+            Assert.Null(Shown<ViewLoginContent>("UGUI VIEW"));
         }
 
         [Fact]

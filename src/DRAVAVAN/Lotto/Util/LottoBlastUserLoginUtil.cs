@@ -568,6 +568,12 @@ namespace DRAVAVAN.Lotto.Util
 
 		private static void HandleValidateAuthTicketSuccess(object _sender, RESTServiceEventArgs _e)
 		{
+			if (!_e.CastService<ValidateAuthTicketService>().IsValidResponse)
+			{
+				FailFlow();
+				return;
+			}
+
 			LocalUserVO local = AppContent.Instance.PendingLocalLoadUserData;
 			LoadEmailUser(local.UUID, local.EmailAddress, local.FullName, local.IsFullRegistered, false, false);
 		}
