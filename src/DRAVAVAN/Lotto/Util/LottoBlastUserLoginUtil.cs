@@ -348,6 +348,8 @@ namespace DRAVAVAN.Lotto.Util
 			{
 				modal.OnAccountSelected -= onSelected;
 				modal.OnCancelled -= onCancelled;
+				// An address typed into the modal's own e-mail confirmation leaves the modal up.
+				AppContent.Instance.ContentManager.Clear("UGUI USER LOGIN");
 				LoadFacebookUser(modal.ConfirmedEmail, false);
 			};
 			onCancelled = (_sender, _e) =>
@@ -566,6 +568,12 @@ namespace DRAVAVAN.Lotto.Util
 
 		private static void HandleValidateAuthTicketSuccess(object _sender, RESTServiceEventArgs _e)
 		{
+			if (!_e.CastService<ValidateAuthTicketService>().IsValidResponse)
+			{
+				FailFlow();
+				return;
+			}
+
 			LocalUserVO local = AppContent.Instance.PendingLocalLoadUserData;
 			LoadEmailUser(local.UUID, local.EmailAddress, local.FullName, local.IsFullRegistered, false, false);
 		}
