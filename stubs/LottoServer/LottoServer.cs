@@ -68,6 +68,12 @@ namespace LottoServer
 		/// The folder holding one folder of files per asset bundle, named after its library.
 		/// </summary>
 		public string BundlesFolder = Path.Combine(Path.GetDirectoryName(typeof(GameServer).Assembly.Location), "Bundles");
+		/// <summary>
+		/// The segment promotion each player is given once, on the next load of their user:
+		/// "CODE:chips:QUANTITY" or "CODE:tokens:QUANTITY" (the environment variable
+		/// LOTTO_SEGMENT_REWARD). Null: none.
+		/// </summary>
+		public string SegmentReward = Environment.GetEnvironmentVariable("LOTTO_SEGMENT_REWARD");
 
 		/// <summary>
 		/// "http://127.0.0.1:PORT/" once started: the game's Environment.
@@ -765,6 +771,22 @@ namespace LottoServer
 		{
 			bool dailyAvailable = _user.LastDailyBonus.Date != DateTime.UtcNow.Date;
 			int days = ConsecutiveDays(_user);
+			JArray redeemedSegments = new JArray();
+			string[] segment = string.IsNullOrEmpty(SegmentReward) ? null : SegmentReward.Split(':');
+			if (segment != null && segment.Length == 3 && _user.RedeemedSegments.Add(segment[0]))
+			{
+				bool isTokens = segment[1] == "tokens";
+				int quantity = int.Parse(segment[2]);
+				if (isTokens)
+				{
+					_user.Tokens += quantity;
+				}
+				else
+				{
+					_user.Chips += quantity;
+				}
+				redeemedSegments.Add(new JObject { ["name"] = segment[0], ["segmentCode"] = segment[0], ["copy"] = "A gift for our " + segment[0] + " players!", ["imagePath"] = BaseURL + "images/segment.png", ["rewardType"] = isTokens ? 1 : 0, ["quantity"] = quantity });
+			}
 			JObject reply = Ok20();
 			reply["user"] = new JObject { ["id"] = _user.ID, ["gmt"] = _user.Gmt, ["userType"] = _user.UserType };
 			reply["userData"] = new JObject
@@ -792,7 +814,7 @@ namespace LottoServer
 				["facebookId"] = _user.FacebookID
 			};
 			reply["currentSegments"] = new JArray();
-			reply["redeemedSegmentPromos"] = new JArray();
+			reply["redeemedSegmentPromos"] = redeemedSegments;
 			reply["giftTotal"] = _user.Gifts.Count;
 			reply["lastPrizeWheelTransaction"] = UnixMillis(_user.LastPrizeWheel);
 			reply["lastScratchCardTransaction"] = UnixMillis(_user.LastScratchCard);

@@ -68,6 +68,10 @@ namespace LottoServer
 		/// Gifts sent to this player (by gift ID), true once redeemed.
 		/// </summary>
 		public Dictionary<string, bool> Gifts = new Dictionary<string, bool>();
+		/// <summary>
+		/// The segment promotions already given to this player (by segment code).
+		/// </summary>
+		public HashSet<string> RedeemedSegments = new HashSet<string>();
 	}
 
 	/// <summary>

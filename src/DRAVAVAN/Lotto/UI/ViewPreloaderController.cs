@@ -75,6 +75,7 @@ namespace DRAVAVAN.Lotto.UI
         {
             // The generic loader is shown before the preload sequence starts.
             AppContent.Instance.GenericLoader = AppContent.Instance.ContentManager.Show((new GenericLoaderController()));
+            AppContent.Instance.GenericBlocker = AppContent.Instance.ContentManager.Show(new GenericBlockerController());
 
             //Create website AppStatsHex
             WebviewAppStatsVO appStatsVo = new WebviewAppStatsVO();
