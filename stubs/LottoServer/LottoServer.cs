@@ -74,6 +74,10 @@ namespace LottoServer
 		/// LOTTO_SEGMENT_REWARD). Null: none.
 		/// </summary>
 		public string SegmentReward = Environment.GetEnvironmentVariable("LOTTO_SEGMENT_REWARD");
+		/// <summary>
+		/// Whether the game coaches new players; LOTTO_TUTORIALS=off turns the tutorials off.
+		/// </summary>
+		public bool TutorialEnabled = Environment.GetEnvironmentVariable("LOTTO_TUTORIALS") != "off";
 
 		/// <summary>
 		/// "http://127.0.0.1:PORT/" once started: the game's Environment.
@@ -283,7 +287,7 @@ namespace LottoServer
 			JObject config = new JObject
 			{
 				["externalBundleHostUrl"] = BaseURL + "bundles/",
-				["tutorialEnabled"] = true,
+				["tutorialEnabled"] = TutorialEnabled,
 				["prizeWheelResetTime"] = PRIZE_WHEEL_RESET_SECONDS,
 				["scratchCardResetTime"] = SCRATCH_CARD_RESET_SECONDS,
 				["scratchCardIsEnabled"] = true,

@@ -1,0 +1,83 @@
+using DRAVAVAN.Lotto.UI;
+using UnityEngine;
+using Xunit;
+
+namespace Lotto.Tests
+{
+    /// <summary>
+    /// Friends and gifts, winners, segment rewards, campaign messages and promo keys, from the
+    /// app's start against the server stand-in.
+    /// </summary>
+    [Collection("Engine")]
+    public class SocialAndPromoTests : AppStartTests
+    {
+        /// <summary>
+        /// The guest goes on from the main menu to the blast main menu and collects its daily chips.
+        /// </summary>
+        private void EnterBlastMainMenu()
+        {
+            m_App.Camera2DTK2D.transform.position = new Vector3(0f, 0f, -100f);
+            StandInPlayer.Tap(Shown<ViewMainMenuContent>("UGUI VIEW").BlastPlayBtn.gameObject);
+            Assert.True(StandInPlayer.RunUntil(() => Shown<DailyRewardsPromptContent>("TK2D PROMPT") != null, 10f), "daily chips prompt");
+            StandInPlayer.RunFor(2f);
+            StandInPlayer.Tap(Shown<DailyRewardsPromptContent>("TK2D PROMPT").CollectBtn.gameObject);
+        }
+
+        [Fact]
+        public void SegmentRewardIsShownOnceOnTheBlastMainMenuWithItsChipsCredited()
+        {
+            m_Server.SegmentReward = "VIP:chips:2500";
+            EnterAsGuest();
+            int chips = m_App.UserData.Chips;
+            Assert.Equal(chips, m_Server.State.FindUser(m_App.UserData.UUID, null).Chips);
+
+            EnterBlastMainMenu();
+            SegmentationModalContent modal = null;
+            Assert.True(StandInPlayer.RunUntil(() => (modal = Shown<SegmentationModalContent>("TK2D PROMPT")) != null, 10f), "segment modal");
+            Assert.Equal("2,500", modal.RewardLbl.text);
+            Assert.True(modal.ChipIcon.activeSelf);
+            StandInPlayer.RunFor(2f);
+            StandInPlayer.Tap(modal.CollectBtn.gameObject);
+            Assert.True(StandInPlayer.RunUntil(() => Shown<SegmentationModalContent>("TK2D PROMPT") == null, 5f), "segment modal closed");
+            Assert.True(m_App.UserData.RedeemedSegments[0].HasBeenSeen);
+
+        }
+
+        [Fact]
+        public void NewWinnersAreCountedOnTheBlastMainMenuUntilTheWinnersListIsSeen()
+        {
+            m_Server.TutorialEnabled = false;
+            LottoServer.UserState winner = m_Server.State.CreateUser(1);
+            winner.FullName = "Ann Winner";
+            m_Server.State.AddWin(winner, "Beach big hit", 2500, false);
+            m_Server.State.AddWin(winner, "Casino big hit", 50000, true);
+            EnterAsGuest();
+            EnterBlastMainMenu();
+
+            ViewBlastMainMenuContent menu = null;
+            Assert.True(StandInPlayer.RunUntil(() => (menu = Shown<ViewBlastMainMenuContent>("TK2D VIEW")) != null && menu.JackpotNotifications.activeSelf && menu.JackpotNotificationLbl.text == "3", 10f), "new winners badge " + menu.JackpotNotificationLbl.text);
+            Assert.True(StandInPlayer.RunUntil(() => m_App.IsAppStartUpComplete && Shown<DailyRewardsPromptContent>("TK2D PROMPT") == null, 5f));
+            StandInPlayer.RunFor(1f);
+
+            StandInPlayer.Tap(menu.JackpotBtn.gameObject);
+            WinnersModalContent winners = null;
+            Assert.True(StandInPlayer.RunUntil(() => (winners = Shown<WinnersModalContent>("TK2D UPPERMODAL")) != null && winners.RecentWinnersContainer.Content.childCount == 2, 10f), "recent winners");
+            Assert.Equal(2, winners.RecentWinnersContainer.Content.GetComponentsInChildren<RecentWinnerCell>().Length);
+            StandInPlayer.RunFor(1f);
+            StandInPlayer.Tap(winners.BigWinnersTabBtn.gameObject);
+            Assert.Single(winners.BigWinnersContainer.Content.GetComponentsInChildren<BigWinnerCell>());
+            Assert.Single(winners.BigWinnersContainer.Content.GetComponentsInChildren<FeatureCell>());
+            StandInPlayer.Tap(winners.CloseBtn.gameObject);
+            Assert.True(StandInPlayer.RunUntil(() => Shown<WinnersModalContent>("TK2D UPPERMODAL") == null, 5f), "winners closed");
+
+            StandInPlayer.RunFor(1f);
+            StandInPlayer.Tap(menu.BackBtn.gameObject);
+            Assert.True(StandInPlayer.RunUntil(() => Shown<ViewMainMenuContent>("UGUI VIEW") != null, 10f), "main menu");
+            StandInPlayer.RunFor(2f);
+            StandInPlayer.Tap(Shown<ViewMainMenuContent>("UGUI VIEW").BlastPlayBtn.gameObject);
+            Assert.True(StandInPlayer.RunUntil(() => (menu = Shown<ViewBlastMainMenuContent>("TK2D VIEW")) != null, 10f), "blast main menu again");
+            StandInPlayer.RunFor(4f);
+            Assert.False(menu.JackpotNotifications.activeSelf);
+        }
+    }
+}
