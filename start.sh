@@ -3,7 +3,8 @@
 # (host/LottoHost.exe under mono) against it with the steps given, then stops the server.
 #   ./start.sh [STEP...]   steps: wait:SECONDS tap:OBJECT_NAME type:OBJECT_NAME=TEXT screen
 # Settings: LOTTO_DATA (the player's device folder, default ./PersistentData), LOTTO_SCREEN
-# (WxH, default 1080x1920).
+# (WxH, default 1080x1920), LOTTO_HOSTS (hosts the game names, pointed at an address; by default
+# the promo host at the server stand-in).
 set -euo pipefail
 cd "$(dirname "$0")"
 
@@ -25,5 +26,6 @@ for _ in $(seq 1 100); do
 	sleep 0.1
 done
 
+export LOTTO_HOSTS="${LOTTO_HOSTS:-promo-service.example=127.0.0.1:$PORT}"
 mono host/bin/Debug/net48/LottoHost.exe --server "http://127.0.0.1:$PORT/" \
 	--data "${LOTTO_DATA:-$PWD/PersistentData}" --screen "${LOTTO_SCREEN:-1080x1920}" "$@"

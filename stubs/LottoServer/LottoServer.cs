@@ -367,8 +367,9 @@ namespace LottoServer
 		}
 
 		/// <summary>
-		/// The promotion a promo key names: one launch activity that opens the key's deep link, and
-		/// one transaction granting tokens when the key ends in a number.
+		/// The promotion a promo key names: one transaction granting tokens when the key ends in a
+		/// number (SPRING500: 500 tokens), booked to the player at once. A key is used once per
+		/// player; used again it is refused with error 202.
 		/// </summary>
 		private JObject CheckPromo(NameValueCollection _query)
 		{
@@ -386,9 +387,20 @@ namespace LottoServer
 			{
 				return Error20(207, "mini-registered users must complete their registration to use a promotion");
 			}
+			if (user == null || !user.UsedPromoKeys.Add(promoKey))
+			{
+				return Error20(202, "this promotion was already used");
+			}
 			JObject reply = Ok20();
 			reply["launchActivities"] = new JArray();
 			reply["transactions"] = new JArray();
+			string digits = new string(promoKey.Reverse().TakeWhile(char.IsDigit).Reverse().ToArray());
+			int tokens;
+			if (int.TryParse(digits, out tokens) && tokens > 0)
+			{
+				user.Tokens += tokens;
+				((JArray)reply["transactions"]).Add(new JObject { ["transactionType"] = "reward", ["responseData"] = new JObject { ["rewardType"] = "dravavan_tokens", ["quantity"] = tokens } });
+			}
 			return reply;
 		}
 

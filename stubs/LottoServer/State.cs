@@ -72,6 +72,10 @@ namespace LottoServer
 		/// The segment promotions already given to this player (by segment code).
 		/// </summary>
 		public HashSet<string> RedeemedSegments = new HashSet<string>();
+		/// <summary>
+		/// The promo keys this player has used.
+		/// </summary>
+		public HashSet<string> UsedPromoKeys = new HashSet<string>();
 	}
 
 	/// <summary>

@@ -1,5 +1,6 @@
 // Stand-in for Unity's AndroidJavaObject/AndroidJavaClass: the device's Java side, which is absent here.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -36,7 +37,8 @@ namespace UnityEngine
         public T CallStatic<T>(string _methodName, params object[] _args)
         {
             LogCall(_methodName, _args);
-            return Answer<T>(_methodName);
+            object answer = JavaPlugins.CallStatic<T>(m_ClassName, _methodName, _args);
+            return answer != null ? (T)answer : Answer<T>(_methodName);
         }
 
         public T Get<T>(string _fieldName)
@@ -91,6 +93,32 @@ namespace UnityEngine
                 UnitySendMessage((string)_args[1], (string)_args[2], SystemInfo.deviceUniqueIdentifier);
             }
         }
+
+        /// <summary>
+        /// The launch URL the app was opened with (the setting LOTTO_LAUNCH_URL), and the payloads
+        /// of the push messages waiting on the device for a key (LOTTO_PUSH_&lt;KEY&gt;, e.g.
+        /// LOTTO_PUSH_PROMO, separated by ";"), each handed out once. Null: the type's default.
+        /// </summary>
+        internal static object CallStatic<T>(string _className, string _methodName, object[] _args)
+        {
+            if (_className == "com.altetia.utils.LaunchURLActivity" && _methodName == "getLaunchURL")
+            {
+                return Environment.GetEnvironmentVariable("LOTTO_LAUNCH_URL");
+            }
+            if (_className == "com.dravavan.common.DRAVAVANPushUtils" && _methodName == "GetLeanplumPushPayload")
+            {
+                string setting = Environment.GetEnvironmentVariable("LOTTO_PUSH_" + ((string)_args[0]).ToUpperInvariant()) ?? string.Empty;
+                string key = _args[0] + "=" + setting;
+                if (!sz_PushPayloads.ContainsKey(key))
+                {
+                    sz_PushPayloads[key] = new Queue<string>(setting.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries));
+                }
+                return sz_PushPayloads[key].Count > 0 ? sz_PushPayloads[key].Dequeue() : string.Empty;
+            }
+            return null;
+        }
+
+        private static readonly Dictionary<string, Queue<string>> sz_PushPayloads = new Dictionary<string, Queue<string>>();
 
         private static void UnitySendMessage(string _objectName, string _methodName, string _message)
         {

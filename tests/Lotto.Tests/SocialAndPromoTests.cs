@@ -1,3 +1,4 @@
+using System.Linq;
 using DRAVAVAN.Lotto.UI;
 using UnityEngine;
 using Xunit;
@@ -78,6 +79,40 @@ namespace Lotto.Tests
             Assert.True(StandInPlayer.RunUntil(() => (menu = Shown<ViewBlastMainMenuContent>("TK2D VIEW")) != null, 10f), "blast main menu again");
             StandInPlayer.RunFor(4f);
             Assert.False(menu.JackpotNotifications.activeSelf);
+        }
+
+        [Fact]
+        public void PromoKeysFromThePushPayloadsAreCheckedOnTheMainMenuTheUsedOneRefusedTheNewOneCredited()
+        {
+            LottoServer.UserState player = m_Server.State.CreateUser(4);
+            player.Email = "1000001@example.com";
+            player.Tokens = 100;
+            player.UsedPromoKeys.Add("WINTER300");
+            try
+            {
+                System.Environment.SetEnvironmentVariable("LOTTO_PUSH_PROMO", "WINTER300;SPRING500");
+                StartApp();
+                System.Environment.SetEnvironmentVariable("LOTTO_HOSTS", "promo-service.example=" + new System.Uri(m_Server.BaseURL).Authority);
+                Assert.True(StandInPlayer.RunUntil(() => m_App.ContentManager != null && Shown<ViewLoginContent>("UGUI VIEW") != null, 20f));
+                StandInPlayer.RunFor(2f);
+                StandInPlayer.Tap(Shown<ViewLoginContent>("UGUI VIEW").FacebookLoginBtn.gameObject);
+                Assert.True(StandInPlayer.RunUntil(() => Shown<DailyTokenBonusPromptContent>("UGUI PROMPT") != null, 20f), "daily token bonus");
+                StandInPlayer.RunFor(3f);
+                StandInPlayer.Tap(Shown<DailyTokenBonusPromptContent>("UGUI PROMPT").CollectBtn.gameObject);
+
+                RewardErrorContent reward = null;
+                Assert.True(StandInPlayer.RunUntil(() => (reward = Shown<RewardErrorContent>("UGUI ERROR")) != null && reward.TokensAmountLbl.text == "500", 10f), "promo reward");
+                Assert.Equal(player.Tokens, m_App.UserData.Tokens);
+                Assert.Equal(new[] { "SPRING500", "WINTER300" }, player.UsedPromoKeys.OrderBy(_k => _k));
+                StandInPlayer.RunFor(2f);
+                StandInPlayer.Tap(reward.ActionButtonOne.gameObject);
+                Assert.True(StandInPlayer.RunUntil(() => m_App.IsAppStartUpComplete && Shown<RewardErrorContent>("UGUI ERROR") == null, 10f), "start-up checks");
+            }
+            finally
+            {
+                System.Environment.SetEnvironmentVariable("LOTTO_PUSH_PROMO", null);
+                System.Environment.SetEnvironmentVariable("LOTTO_HOSTS", null);
+            }
         }
     }
 }

@@ -14,7 +14,9 @@ namespace UnityEngine
     /// Sends a GET (no post data) or a POST (with post data) when created; the transfer runs on a
     /// worker thread and the results read as empty until isDone. Response header names are upper
     /// case, and "STATUS" holds the status line (e.g. "HTTP/1.1 200 OK"). error stays null unless
-    /// the transfer failed or the server answered 400 or more (e.g. "404 Not Found").
+    /// the transfer failed or the server answered 400 or more (e.g. "404 Not Found"). The setting
+    /// LOTTO_HOSTS ("host=address,host=address", e.g. "promo.example=127.0.0.1:8080") points a
+    /// host the game names at another address, reached over plain HTTP, as a hosts file would.
     /// </summary>
     public class WWW : CustomYieldInstruction, IDisposable
     {
@@ -176,9 +178,22 @@ namespace UnityEngine
             m_Cancel.Cancel();
         }
 
+        private static Uri MapHost(Uri _url)
+        {
+            foreach (string entry in (Environment.GetEnvironmentVariable("LOTTO_HOSTS") ?? string.Empty).Split(','))
+            {
+                int equals = entry.IndexOf('=');
+                if (equals > 0 && string.Equals(entry.Substring(0, equals).Trim(), _url.Host, StringComparison.OrdinalIgnoreCase))
+                {
+                    return new Uri("http://" + entry.Substring(equals + 1).Trim() + _url.PathAndQuery);
+                }
+            }
+            return _url;
+        }
+
         private static HttpRequestMessage BuildRequest(string _url, byte[] _postData, Dictionary<string, string> _headers)
         {
-            var request = new HttpRequestMessage(_postData == null ? HttpMethod.Get : HttpMethod.Post, _url);
+            var request = new HttpRequestMessage(_postData == null ? HttpMethod.Get : HttpMethod.Post, MapHost(new Uri(_url)));
             if (_postData != null)
             {
                 request.Content = new ByteArrayContent(_postData);
