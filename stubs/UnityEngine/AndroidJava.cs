@@ -1,6 +1,7 @@
 // Stand-in for Unity's AndroidJavaObject/AndroidJavaClass: the device's Java side, which is absent here.
 using System;
 using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
 
 namespace UnityEngine
 {
@@ -114,6 +115,59 @@ namespace UnityEngine
                     sz_PushPayloads[key] = new Queue<string>(setting.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries));
                 }
                 return sz_PushPayloads[key].Count > 0 ? sz_PushPayloads[key].Dequeue() : string.Empty;
+            }
+            if (_className == LEANPLUM_MESSAGING)
+            {
+                return LeanplumMessaging(_methodName, _args);
+            }
+            return null;
+        }
+
+        private const string LEANPLUM_MESSAGING = "com.dravavan.leanplumcustommessaging.UnityLeanplumCustomMessaging";
+        private static readonly string[] LEANPLUM_DEFAULTS = { "DFloat", "DInt", "DString", "DBool", "DFile", "DColor", "DAction" };
+        private static readonly Dictionary<string, JObject> sz_LeanplumActions = new Dictionary<string, JObject>();
+
+        /// <summary>
+        /// The Leanplum custom messaging plugin: it keeps the actions the game defines, and answers
+        /// a text or file argument of the message that is open from the setting
+        /// LOTTO_LEANPLUM_MESSAGE ("ACTION NAME?Arg Name=value&amp;..."), else with the default of
+        /// the argument's type.
+        /// </summary>
+        private static object LeanplumMessaging(string _methodName, object[] _args)
+        {
+            if (_methodName == "DefineLeanplumAction")
+            {
+                JObject action = JObject.Parse((string)_args[1]);
+                sz_LeanplumActions[(string)action["Name"]] = action;
+                return true;
+            }
+            if (_methodName != "GetContextString" && _methodName != "GetContextFile")
+            {
+                return null;
+            }
+            string message = Environment.GetEnvironmentVariable("LOTTO_LEANPLUM_MESSAGE") ?? string.Empty;
+            int query = message.IndexOf('?');
+            if (query >= 0 && message.Substring(0, query) == (string)_args[0])
+            {
+                foreach (string pair in message.Substring(query + 1).Split('&'))
+                {
+                    int equals = pair.IndexOf('=');
+                    if (equals > 0 && Uri.UnescapeDataString(pair.Substring(0, equals)) == (string)_args[1])
+                    {
+                        return Uri.UnescapeDataString(pair.Substring(equals + 1));
+                    }
+                }
+            }
+            JObject defined;
+            if (sz_LeanplumActions.TryGetValue((string)_args[0], out defined))
+            {
+                foreach (JToken arg in defined["Args"])
+                {
+                    if ((string)arg["Name"] == (string)_args[1])
+                    {
+                        return (string)arg[LEANPLUM_DEFAULTS[(int)arg["Type"]]];
+                    }
+                }
             }
             return null;
         }

@@ -114,5 +114,27 @@ namespace Lotto.Tests
                 System.Environment.SetEnvironmentVariable("LOTTO_HOSTS", null);
             }
         }
+
+        [Fact]
+        public void CampaignMessageOnTheMainMenuOpensItsWebLinkFromItsCallToAction()
+        {
+            string image = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "../../../../../stubs/Plugins/Leanplum/CTAImage.png");
+            try
+            {
+                System.Environment.SetEnvironmentVariable("LOTTO_LEANPLUM_MESSAGE", "Fullscreen LP Dialog?CTA Image=" + image + "&CTA Web Link=https://spring.example/&Tracking Tag=SPRING");
+                EnterAsGuest();
+                FullscreenLPDialogContent dialog = Shown<FullscreenLPDialogContent>("UGUI LEANPLUM DIALOG");
+                Assert.NotNull(dialog);
+                Assert.Equal(1, dialog.CTAImage.texture.width);
+
+                StandInPlayer.Tap(dialog.CTABtn.gameObject);
+                Assert.True(StandInPlayer.RunUntil(() => m_App.IsOutOfExperience && GameObject.Find("[UniWebView]") != null, 5f), "web view");
+                Assert.Null(Shown<FullscreenLPDialogContent>("UGUI LEANPLUM DIALOG"));
+            }
+            finally
+            {
+                System.Environment.SetEnvironmentVariable("LOTTO_LEANPLUM_MESSAGE", null);
+            }
+        }
     }
 }

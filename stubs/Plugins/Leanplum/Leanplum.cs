@@ -40,6 +40,7 @@ namespace LeanplumSDK
 		public static void Start()
 		{
 			Debug.Log("[Leanplum] Start with " + LeanplumFactory.SDK);
+			sz_HasShownMessage = false;
 			if (Started != null)
 			{
 				Started(true);
@@ -50,10 +51,25 @@ namespace LeanplumSDK
 			}
 		}
 
+		/// <summary>
+		/// The campaign message the setting LOTTO_LEANPLUM_MESSAGE names ("ACTION NAME?args") opens
+		/// once a start, when the game tracks the event LOTTO_LEANPLUM_TRIGGER (default MainMenu_Open): the
+		/// custom messaging plugin tells the game's message object.
+		/// </summary>
 		public static void Track(string _event, IDictionary<string, object> _parameters)
 		{
 			Debug.Log("[Leanplum] Track " + _event + Describe(_parameters));
+			string message = System.Environment.GetEnvironmentVariable("LOTTO_LEANPLUM_MESSAGE");
+			GameObject receiver = GameObject.Find("LeanplumCustomMessageManager");
+			if (!sz_HasShownMessage && !string.IsNullOrEmpty(message) && receiver != null && _event == (System.Environment.GetEnvironmentVariable("LOTTO_LEANPLUM_TRIGGER") ?? "MainMenu_Open"))
+			{
+				sz_HasShownMessage = true;
+				Debug.Log("[Leanplum] Message " + message);
+				receiver.SendMessage("OnCustomMessageTriggered", message.Split('?')[0], SendMessageOptions.DontRequireReceiver);
+			}
 		}
+
+		private static bool sz_HasShownMessage;
 
 		public static void SetUserAttributes(IDictionary<string, object> _attributes)
 		{
