@@ -78,6 +78,11 @@ namespace LottoServer
 		/// Whether the game coaches new players; LOTTO_TUTORIALS=off turns the tutorials off.
 		/// </summary>
 		public bool TutorialEnabled = Environment.GetEnvironmentVariable("LOTTO_TUTORIALS") != "off";
+		/// <summary>
+		/// The gift requests friends sent to the local Facebook player, as the Facebook stand-in
+		/// shows them: "REQUEST_ID:FRIEND_ID,..." (the environment variable LOTTO_FB_REQUESTS).
+		/// </summary>
+		public string FacebookRequests = Environment.GetEnvironmentVariable("LOTTO_FB_REQUESTS");
 
 		/// <summary>
 		/// "http://127.0.0.1:PORT/" once started: the game's Environment.
@@ -831,7 +836,7 @@ namespace LottoServer
 			};
 			reply["currentSegments"] = new JArray();
 			reply["redeemedSegmentPromos"] = redeemedSegments;
-			reply["giftTotal"] = _user.Gifts.Count;
+			reply["giftTotal"] = GiftsTo(_user).Count;
 			reply["lastPrizeWheelTransaction"] = UnixMillis(_user.LastPrizeWheel);
 			reply["lastScratchCardTransaction"] = UnixMillis(_user.LastScratchCard);
 			reply["tutorials"] = new JArray(_user.Tutorials.Select(_t => new JObject { ["value"] = _t }));
@@ -1698,8 +1703,26 @@ namespace LottoServer
 		#region Gifts
 
 		/// <summary>
-		/// For each friend (by Facebook ID) whether this player's gift to them was sent (and used);
-		/// and the gifts sent to this player, with whether they were redeemed.
+		/// The gifts to this player that wait to be redeemed: those friends sent to the local
+		/// Facebook player, when this player signed in with Facebook. The requests of the setting
+		/// FacebookRequests are booked on first asking.
+		/// </summary>
+		private List<KeyValuePair<string, GiftRecord>> GiftsTo(UserState _user)
+		{
+			foreach (string entry in (FacebookRequests ?? string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+			{
+				string[] parts = entry.Split(':');
+				if (!m_State.Gifts.ContainsKey(parts[0].Trim()))
+				{
+					m_State.Gifts[parts[0].Trim()] = new GiftRecord { From = parts.Length > 1 ? parts[1].Trim() : string.Empty };
+				}
+			}
+			return m_State.Gifts.Where(_g => _user.FacebookID.Length > 0 && _g.Value.To == null && !_g.Value.Redeemed).ToList();
+		}
+
+		/// <summary>
+		/// For each friend (by Facebook ID) whether this player has sent them a gift, and the gifts
+		/// to this player that wait to be redeemed (by request ID).
 		/// </summary>
 		private JObject CheckGiftStatus(NameValueCollection _query)
 		{
@@ -1711,28 +1734,27 @@ namespace LottoServer
 			JArray recipients = new JArray();
 			foreach (string friendID in Text(_query, "recipientIDs").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
 			{
-				UserState friend = User(null, null, friendID);
-				string giftID = friend == null ? null : friend.Gifts.Keys.FirstOrDefault(_g => _g.StartsWith(user.Gmt + ":", StringComparison.Ordinal));
-				recipients.Add(new JObject { ["ID"] = friendID, ["GiftUsed"] = giftID != null, ["Redeemed"] = giftID != null && friend.Gifts[giftID] });
+				GiftRecord sent = m_State.Gifts.Values.FirstOrDefault(_g => _g.From == user.Gmt && _g.To == friendID);
+				recipients.Add(new JObject { ["ID"] = friendID, ["GiftUsed"] = sent != null, ["Redeemed"] = sent != null && sent.Redeemed });
 			}
 			JObject reply = Ok();
 			reply["recipients"] = recipients;
-			reply["gifts"] = new JArray(user.Gifts.Select(_g => new JObject { ["ID"] = _g.Key.Substring(_g.Key.IndexOf(':') + 1), ["GiftUsed"] = true, ["Redeemed"] = _g.Value }));
+			reply["gifts"] = new JArray(GiftsTo(user).Select(_g => new JObject { ["ID"] = _g.Key, ["GiftUsed"] = true, ["Redeemed"] = false }));
 			return reply;
 		}
 
 		/// <summary>
-		/// Sends a gift (the request ID of the Facebook request) to a friend who plays.
+		/// Books a gift this player sent to a friend with a Facebook request (its request ID).
 		/// </summary>
 		private JObject SendGift(NameValueCollection _query)
 		{
 			UserState user = LottoUser(_query);
-			UserState friend = User(null, null, Text(_query, "recipientID"));
-			if (user == null || friend == null || Text(_query, "giftID") != GIFT_ID)
+			string requestID = Text(_query, "uniqueID");
+			if (user == null || requestID.Length == 0 || m_State.Gifts.ContainsKey(requestID) || Text(_query, "giftID") != GIFT_ID)
 			{
 				return Bad("recipientID", "The friend or the gift is unknown.");
 			}
-			friend.Gifts[user.Gmt + ":" + Text(_query, "uniqueID")] = false;
+			m_State.Gifts[requestID] = new GiftRecord { From = user.Gmt, To = Text(_query, "recipientID") };
 			return Ok();
 		}
 
@@ -1742,12 +1764,12 @@ namespace LottoServer
 		private JObject RedeemGift(NameValueCollection _query)
 		{
 			UserState user = LottoUser(_query);
-			string key = user == null ? null : user.Gifts.Keys.FirstOrDefault(_g => _g.EndsWith(":" + Text(_query, "uniqueID"), StringComparison.Ordinal));
-			if (key == null || user.Gifts[key] || Text(_query, "giftID") != GIFT_ID)
+			GiftRecord gift = user == null ? null : GiftsTo(user).Where(_g => _g.Key == Text(_query, "uniqueID")).Select(_g => _g.Value).FirstOrDefault();
+			if (gift == null || Text(_query, "giftID") != GIFT_ID)
 			{
 				return Bad("giftID", "No such gift to redeem.");
 			}
-			user.Gifts[key] = true;
+			gift.Redeemed = true;
 			user.Chips += GIFT_CHIPS;
 			return Ok();
 		}

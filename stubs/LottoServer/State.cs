@@ -65,10 +65,6 @@ namespace LottoServer
 		/// </summary>
 		public HashSet<DateTime> PaidDraws = new HashSet<DateTime>();
 		/// <summary>
-		/// Gifts sent to this player (by gift ID), true once redeemed.
-		/// </summary>
-		public Dictionary<string, bool> Gifts = new Dictionary<string, bool>();
-		/// <summary>
 		/// The segment promotions already given to this player (by segment code).
 		/// </summary>
 		public HashSet<string> RedeemedSegments = new HashSet<string>();
@@ -89,6 +85,17 @@ namespace LottoServer
 		public List<int> SecondaryPicks;
 		public DateTime PlayDay;
 		public DateTime DrawDay;
+	}
+
+	/// <summary>
+	/// A gift sent with a Facebook request: by a player (gmt) or a friend (Facebook ID), to a friend
+	/// (Facebook ID) or, when To is null, to the local Facebook player.
+	/// </summary>
+	public class GiftRecord
+	{
+		public string From;
+		public string To;
+		public bool Redeemed;
 	}
 
 	/// <summary>
@@ -114,6 +121,7 @@ namespace LottoServer
 		private long m_NextUserID = 1000;
 		private long m_NextTicketID = 1;
 		private readonly List<WinRecord> m_Wins = new List<WinRecord>();
+		private readonly Dictionary<string, GiftRecord> m_Gifts = new Dictionary<string, GiftRecord>();
 
 		public Random Random
 		{
@@ -180,6 +188,14 @@ namespace LottoServer
 		public List<WinRecord> Wins
 		{
 			get { return m_Wins; }
+		}
+
+		/// <summary>
+		/// The gifts sent, by the ID of their Facebook request.
+		/// </summary>
+		public Dictionary<string, GiftRecord> Gifts
+		{
+			get { return m_Gifts; }
 		}
 
 		public void AddWin(UserState _user, string _prizeDescription, int _prizeValue, bool _isJackpot)

@@ -1,4 +1,4 @@
-// Stand-in for the Facebook SDK for Unity's FB class: one local user, no friends, no requests.
+// Stand-in for the Facebook SDK for Unity's FB class: one local user, with friends and gift requests from settings.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -9,7 +9,10 @@ namespace Facebook.Unity
 	/// <summary>
 	/// Signs in one local user whose ID, name and email come from the environment variables
 	/// LOTTO_FB_USER_ID, LOTTO_FB_USER_NAME and LOTTO_FB_USER_EMAIL, and answers the Graph paths
-	/// the game asks for from that user. Callbacks run before the call returns.
+	/// the game asks for from that user. The user's friends who play are LOTTO_FB_FRIENDS
+	/// ("ID:First Last,..."), and the gift requests they sent are LOTTO_FB_REQUESTS
+	/// ("REQUEST_ID:FRIEND_ID,...", a request of the chips gift each) until deleted. Callbacks run
+	/// before the call returns.
 	/// </summary>
 	public static class FB
 	{
@@ -19,6 +22,8 @@ namespace Facebook.Unity
 		private static bool sz_IsInitialized;
 		private static bool sz_IsLoggedIn;
 		private static List<string> sz_GrantedPermissions = new List<string>();
+		private static readonly List<string> sz_DeletedRequests = new List<string>();
+		private static int sz_NextRequestID = 1;
 
 		public static string GraphApiVersion { get; set; } = "v2.5";
 
@@ -98,7 +103,8 @@ namespace Facebook.Unity
 
 		/// <summary>
 		/// Answers "/me" (or the user's ID) with the asked fields, "/me/permissions", "/me/friends",
-		/// "/me/apprequests" and "/{user}/picture"; DELETE succeeds; other objects do not exist.
+		/// "/me/apprequests" and "/{user or friend}/picture"; DELETE deletes a request; other objects
+		/// do not exist.
 		/// </summary>
 		public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null)
 		{
@@ -116,7 +122,13 @@ namespace Facebook.Unity
 			}
 			else if (method == HttpMethod.DELETE)
 			{
+				sz_DeletedRequests.Add(path[0]);
 				result.RawResult = "{\"success\":true}";
+			}
+			else if (path.Length == 2 && path[1] == "picture" && Friends().ContainsKey(path[0]))
+			{
+				result.Texture = new Texture2D(IntArg(args, "width"), IntArg(args, "height"));
+				result.RawResult = string.Empty;
 			}
 			else if (path[0] != "me" && path[0] != UserID)
 			{
@@ -135,9 +147,31 @@ namespace Facebook.Unity
 				}
 				result.RawResult = "{\"data\":[" + string.Join(",", entries.ToArray()) + "]}";
 			}
-			else if (path.Length == 2 && (path[1] == "friends" || path[1] == "apprequests"))
+			else if (path.Length == 2 && path[1] == "friends")
 			{
-				result.RawResult = "{\"data\":[]}";
+				List<string> entries = new List<string>();
+				foreach (KeyValuePair<string, string> friend in Friends())
+				{
+					int space = friend.Value.IndexOf(' ');
+					entries.Add("{\"id\":" + Quote(friend.Key) + ",\"first_name\":" + Quote(space < 0 ? friend.Value : friend.Value.Substring(0, space)) + ",\"last_name\":" + Quote(space < 0 ? string.Empty : friend.Value.Substring(space + 1)) + "}");
+				}
+				result.RawResult = "{\"data\":[" + string.Join(",", entries.ToArray()) + "]}";
+			}
+			else if (path.Length == 2 && path[1] == "apprequests")
+			{
+				List<string> entries = new List<string>();
+				foreach (string entry in Setting("LOTTO_FB_REQUESTS", string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+				{
+					string[] parts = entry.Split(':');
+					string requestID = parts[0].Trim() + "_" + UserID;
+					string from = parts.Length > 1 ? parts[1].Trim() : string.Empty;
+					if (!sz_DeletedRequests.Contains(requestID))
+					{
+						string name = Friends().ContainsKey(from) ? Friends()[from] : from;
+						entries.Add("{\"id\":" + Quote(requestID) + ",\"message\":\"I sent you some chips!\",\"action_type\":\"send\",\"created_time\":" + Quote(DateTime.UtcNow.ToString("s")) + ",\"from\":{\"id\":" + Quote(from) + ",\"name\":" + Quote(name) + "},\"to\":{\"id\":" + Quote(UserID) + ",\"name\":" + Quote(UserName) + "},\"object\":{\"id\":\"0\",\"title\":\"Chips\",\"data\":{\"cms_id\":1}}}");
+					}
+				}
+				result.RawResult = "{\"data\":[" + string.Join(",", entries.ToArray()) + "]}";
 			}
 			else if (path.Length == 2 && path[1] == "picture")
 			{
@@ -153,13 +187,21 @@ namespace Facebook.Unity
 		}
 
 		/// <summary>
-		/// The local user has no friends to pick, so the request dialog closes with nothing sent.
+		/// A request to friends of the local user is sent at once, with a new request ID; with no
+		/// such friend to send to, the request dialog closes with nothing sent.
 		/// </summary>
 		public static void AppRequest(string message, OGActionType actionType, string objectId, IEnumerable<string> to, string data = "", string title = "", FacebookDelegate<IAppRequestResult> callback = null)
 		{
 			CheckInit();
 			Debug.Log("[FB] AppRequest " + actionType + " " + objectId + " \"" + title + "\": " + message);
-			Answer(callback, new FacebookResult { RawResult = "{\"cancelled\":true}" });
+			List<string> recipients = new List<string>(to ?? new string[0]);
+			if (recipients.Count == 0 || !recipients.TrueForAll(Friends().ContainsKey))
+			{
+				Answer(callback, new FacebookResult { RawResult = "{\"cancelled\":true}" });
+				return;
+			}
+			string request = (9000000 + sz_NextRequestID++).ToString();
+			Answer(callback, new FacebookResult { RawResult = "{\"request\":" + Quote(request) + ",\"to\":" + Quote(string.Join(",", recipients.ToArray())) + "}" });
 		}
 
 		public static void AppRequest(string message, IEnumerable<string> to = null, IEnumerable<object> filters = null, IEnumerable<string> excludeIds = null, int? maxRecipients = null, string data = "", string title = "", FacebookDelegate<IAppRequestResult> callback = null)
@@ -295,6 +337,20 @@ namespace Facebook.Unity
 				}
 			}
 			return quoted.Append('"').ToString();
+		}
+
+		/// <summary>
+		/// The local user's friends who play, by ID.
+		/// </summary>
+		private static Dictionary<string, string> Friends()
+		{
+			Dictionary<string, string> friends = new Dictionary<string, string>();
+			foreach (string entry in Setting("LOTTO_FB_FRIENDS", string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+			{
+				int colon = entry.IndexOf(':');
+				friends[(colon < 0 ? entry : entry.Substring(0, colon)).Trim()] = colon < 0 ? string.Empty : entry.Substring(colon + 1).Trim();
+			}
+			return friends;
 		}
 
 		private static string Setting(string _name, string _default)

@@ -21,6 +21,10 @@ namespace DRAVAVAN.Lotto.Util
 	public static class LottoBlastUserLoginUtil
 	{
 		private const int PROFILE_PICTURE_SIZE = 128;
+		/// <summary>
+		/// The most friends playing the game that are loaded for the gifts modal.
+		/// </summary>
+		private const int FACEBOOK_FRIENDS_LIMIT = 100;
 
 		private static readonly string[] FACEBOOK_LOGIN_SCOPE = new string[]
 		{
@@ -248,6 +252,8 @@ namespace DRAVAVAN.Lotto.Util
 		private static void HandleFacebookUserInfoSuccess(object _sender, FacebookEventArgs _e)
 		{
 			RemoveFacebookUserInfoListeners();
+			FacebookManager.Instance.RequestAppFriends(FACEBOOK_FRIENDS_LIMIT);
+			FacebookManager.Instance.ReadAllRequests();
 
 			Action onUserReady = sz_OnFacebookUserReady;
 			sz_OnFacebookUserReady = null;
