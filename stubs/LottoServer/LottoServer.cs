@@ -19,7 +19,8 @@ namespace LottoServer
 	/// and the in-memory State. Replies are encrypted as the client decrypts them: base64 of
 	/// Blowfish ECB for the "2.0" services, hex for the older ones, when the config turns response
 	/// encryption on (the config reply itself always). Also serves the asset bundles (a zip of the
-	/// files in Bundles/&lt;LibraryKey&gt;/) and blank images.
+	/// files in Bundles/&lt;LibraryKey&gt;/) and blank images. A request a handler refuses outright
+	/// (it answers null) gets 409 Conflict.
 	/// </summary>
 	public class GameServer
 	{
@@ -157,6 +158,11 @@ namespace LottoServer
 					lock (m_State)
 					{
 						reply = route.Handler(query);
+					}
+					if (reply == null)
+					{
+						response.StatusCode = 409;
+						reply = new JObject { ["status"] = "refused" };
 					}
 					body = Encoding.UTF8.GetBytes(Encode(reply.ToString(Formatting.None), route.Form));
 				}
@@ -1759,7 +1765,8 @@ namespace LottoServer
 		}
 
 		/// <summary>
-		/// Redeems a gift sent to this player: its chips, once.
+		/// Redeems a gift sent to this player: its chips, once; a gift already redeemed, or unknown,
+		/// is refused.
 		/// </summary>
 		private JObject RedeemGift(NameValueCollection _query)
 		{
@@ -1767,7 +1774,7 @@ namespace LottoServer
 			GiftRecord gift = user == null ? null : GiftsTo(user).Where(_g => _g.Key == Text(_query, "uniqueID")).Select(_g => _g.Value).FirstOrDefault();
 			if (gift == null || Text(_query, "giftID") != GIFT_ID)
 			{
-				return Bad("giftID", "No such gift to redeem.");
+				return null;
 			}
 			gift.Redeemed = true;
 			user.Chips += GIFT_CHIPS;

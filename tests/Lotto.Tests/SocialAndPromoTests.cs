@@ -136,5 +136,61 @@ namespace Lotto.Tests
                 System.Environment.SetEnvironmentVariable("LOTTO_LEANPLUM_MESSAGE", null);
             }
         }
+
+        [Fact]
+        public void FacebookPlayerRedeemsAFriendsGiftOnceAndSendsAGiftToAFriend()
+        {
+            m_Server.TutorialEnabled = false;
+            m_Server.FacebookRequests = "700101:2000001,700102:2000002";
+            try
+            {
+                System.Environment.SetEnvironmentVariable("LOTTO_FB_FRIENDS", "2000001:Ann Friend,2000002:Bob Pal");
+                System.Environment.SetEnvironmentVariable("LOTTO_FB_REQUESTS", m_Server.FacebookRequests);
+                StartApp();
+                Assert.True(StandInPlayer.RunUntil(() => m_App.ContentManager != null && Shown<ViewLoginContent>("UGUI VIEW") != null, 20f));
+                StandInPlayer.RunFor(2f);
+                StandInPlayer.Tap(Shown<ViewLoginContent>("UGUI VIEW").FacebookLoginBtn.gameObject);
+                Assert.True(StandInPlayer.RunUntil(() => Shown<DailyTokenBonusPromptContent>("UGUI PROMPT") != null, 20f), "daily token bonus");
+                StandInPlayer.RunFor(3f);
+                StandInPlayer.Tap(Shown<DailyTokenBonusPromptContent>("UGUI PROMPT").CollectBtn.gameObject);
+                Assert.True(StandInPlayer.RunUntil(() => m_App.IsAppStartUpComplete, 10f), "main menu");
+                EnterBlastMainMenu();
+                Assert.True(StandInPlayer.RunUntil(() => Shown<DailyRewardsPromptContent>("TK2D PROMPT") == null, 10f), "daily chips collected");
+                StandInPlayer.RunFor(2f);
+
+                StandInPlayer.Tap(Shown<ViewBlastMainMenuContent>("TK2D VIEW").GiftsBtn.gameObject);
+                FriendsModalContent modal = null;
+                Assert.True(StandInPlayer.RunUntil(() => (modal = Shown<FriendsModalContent>("TK2D UPPERMODAL")) != null && modal.inboxContainer.Content.GetComponentsInChildren<FriendsInboxGiftCell>().Length == 2, 10f), "gift inbox");
+                StandInPlayer.RunFor(1f);
+                lock (m_Server.State)
+                {
+                    m_Server.State.Gifts["700102"].Redeemed = true;
+                }
+                int chips = m_App.UserData.Chips;
+                int serverChips = m_Server.State.FindUser(m_App.UserData.UUID, null).Chips;
+                StandInPlayer.Tap(modal.checkAllBtn.gameObject);
+                StandInPlayer.Tap(modal.acceptBtn.gameObject);
+                GenericErrorContent error = null;
+                Assert.True(StandInPlayer.RunUntil(() => (error = Shown<GenericErrorContent>("UGUI ERROR")) != null, 10f), "refused gift");
+                Assert.Equal("Unable to sync with server.", error.MessageLabel.text);
+                Assert.True(StandInPlayer.RunUntil(() => m_App.UserData.Chips == chips + 500, 10f), "gift chips");
+                Assert.Equal(serverChips + 500, m_Server.State.FindUser(m_App.UserData.UUID, null).Chips);
+                Assert.True(m_Server.State.Gifts["700101"].Redeemed);
+
+                StandInPlayer.Tap(modal.inboxTabBtn.gameObject);
+                Assert.Equal(2, modal.friendsContrainer.Content.GetComponentsInChildren<FriendsSendGiftCell>().Length);
+                StandInPlayer.Tap(modal.friendsContrainer.Content.GetComponentsInChildren<FriendsSendGiftCell>()[0].SendGiftBtn.gameObject);
+                Assert.True(StandInPlayer.RunUntil(() => modal.friendsContrainer.Content.GetComponentsInChildren<FriendsSendGiftCell>().Length == 1, 10f), "gift sent");
+                lock (m_Server.State)
+                {
+                    Assert.Contains(m_Server.State.Gifts.Values, _g => _g.From == m_App.UserData.UUID && _g.To == "2000001");
+                }
+            }
+            finally
+            {
+                System.Environment.SetEnvironmentVariable("LOTTO_FB_FRIENDS", null);
+                System.Environment.SetEnvironmentVariable("LOTTO_FB_REQUESTS", null);
+            }
+        }
     }
 }
