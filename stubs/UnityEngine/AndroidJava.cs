@@ -38,7 +38,7 @@ namespace UnityEngine
         public T CallStatic<T>(string _methodName, params object[] _args)
         {
             LogCall(_methodName, _args);
-            object answer = JavaPlugins.CallStatic<T>(m_ClassName, _methodName, _args);
+            object answer = JavaPlugins.Answer(m_ClassName, _methodName, _args);
             return answer != null ? (T)answer : Answer<T>(_methodName);
         }
 
@@ -100,7 +100,7 @@ namespace UnityEngine
         /// of the push messages waiting on the device for a key (LOTTO_PUSH_&lt;KEY&gt;, e.g.
         /// LOTTO_PUSH_PROMO, separated by ";"), each handed out once. Null: the type's default.
         /// </summary>
-        internal static object CallStatic<T>(string _className, string _methodName, object[] _args)
+        internal static object Answer(string _className, string _methodName, object[] _args)
         {
             if (_className == "com.altetia.utils.LaunchURLActivity" && _methodName == "getLaunchURL")
             {

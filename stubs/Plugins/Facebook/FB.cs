@@ -1,4 +1,4 @@
-// Stand-in for the Facebook SDK for Unity's FB class: one local user, with friends and gift requests from settings.
+// Stand-in for the Facebook SDK for Unity's FB class: one local user, friends and requests from settings.
 using System;
 using System.Collections.Generic;
 using System.Text;

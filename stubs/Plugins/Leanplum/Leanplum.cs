@@ -1,4 +1,4 @@
-// Stand-in for the Leanplum SDK's Leanplum class: calls are accepted and logged, Start succeeds.
+// Stand-in for the Leanplum SDK's Leanplum class: calls logged, Start succeeds, a message from a setting.
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
@@ -53,8 +53,8 @@ namespace LeanplumSDK
 
 		/// <summary>
 		/// The campaign message the setting LOTTO_LEANPLUM_MESSAGE names ("ACTION NAME?args") opens
-		/// once a start, when the game tracks the event LOTTO_LEANPLUM_TRIGGER (default MainMenu_Open): the
-		/// custom messaging plugin tells the game's message object.
+		/// once a start, when the game tracks the event LOTTO_LEANPLUM_TRIGGER (default
+		/// MainMenu_Open): the custom messaging plugin tells the game's message object.
 		/// </summary>
 		public static void Track(string _event, IDictionary<string, object> _parameters)
 		{
