@@ -398,7 +398,11 @@ namespace LottoServer
 			{
 				return Error20(207, "mini-registered users must complete their registration to use a promotion");
 			}
-			if (user == null || !user.UsedPromoKeys.Add(promoKey))
+			if (user == null)
+			{
+				return Error20(203, "unknown player");
+			}
+			if (!user.UsedPromoKeys.Add(promoKey))
 			{
 				return Error20(202, "this promotion was already used");
 			}
