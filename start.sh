@@ -4,7 +4,9 @@
 #   ./start.sh [STEP...]   steps: wait:SECONDS tap:OBJECT_NAME type:OBJECT_NAME=TEXT screen
 # Settings: LOTTO_DATA (the player's device folder, default ./PersistentData), LOTTO_SCREEN
 # (WxH, default 1080x1920), LOTTO_ACCOUNTS (the server's file of players with an account, default
-# ./ServerAccounts.json), LOTTO_ACCOUNT (EMAIL:PASSWORD[:NAME], a registered account the server holds).
+# ./ServerAccounts.json), LOTTO_ACCOUNT (EMAIL:PASSWORD[:NAME], a registered account the server holds),
+# LOTTO_HOSTS (hosts the game names, pointed at an address; by default the promo host at the server
+# stand-in).
 set -euo pipefail
 cd "$(dirname "$0")"
 
@@ -27,5 +29,6 @@ for _ in $(seq 1 100); do
 	sleep 0.1
 done
 
+export LOTTO_HOSTS="${LOTTO_HOSTS:-promo-service.example=127.0.0.1:$PORT}"
 mono host/bin/Debug/net48/LottoHost.exe --server "http://127.0.0.1:$PORT/" \
 	--data "${LOTTO_DATA:-$PWD/PersistentData}" --screen "${LOTTO_SCREEN:-1080x1920}" "$@"

@@ -19,7 +19,8 @@ namespace LottoServer
 	/// and the in-memory State. Replies are encrypted as the client decrypts them: base64 of
 	/// Blowfish ECB for the "2.0" services, hex for the older ones, when the config turns response
 	/// encryption on (the config reply itself always). Also serves the asset bundles (a zip of the
-	/// files in Bundles/&lt;LibraryKey&gt;/) and blank images.
+	/// files in Bundles/&lt;LibraryKey&gt;/) and blank images. A request a handler refuses outright
+	/// (it answers null) gets 409 Conflict.
 	/// </summary>
 	public class GameServer
 	{
@@ -73,6 +74,21 @@ namespace LottoServer
 		/// one run of the server to the next; null keeps none.
 		/// </summary>
 		public string AccountsFile;
+		/// <summary>
+		/// The segment promotion each player is given once, on the next load of their user:
+		/// "CODE:chips:QUANTITY" or "CODE:tokens:QUANTITY" (the environment variable
+		/// LOTTO_SEGMENT_REWARD). Null: none.
+		/// </summary>
+		public string SegmentReward = Environment.GetEnvironmentVariable("LOTTO_SEGMENT_REWARD");
+		/// <summary>
+		/// Whether the game coaches new players; LOTTO_TUTORIALS=off turns the tutorials off.
+		/// </summary>
+		public bool TutorialEnabled = Environment.GetEnvironmentVariable("LOTTO_TUTORIALS") != "off";
+		/// <summary>
+		/// The gift requests friends sent to the local Facebook player, as the Facebook stand-in
+		/// shows them: "REQUEST_ID:FRIEND_ID,..." (the environment variable LOTTO_FB_REQUESTS).
+		/// </summary>
+		public string FacebookRequests = Environment.GetEnvironmentVariable("LOTTO_FB_REQUESTS");
 
 		/// <summary>
 		/// "http://127.0.0.1:PORT/" once started: the game's Environment.
@@ -155,6 +171,11 @@ namespace LottoServer
 					{
 						reply = route.Handler(query);
 						SaveAccounts();
+					}
+					if (reply == null)
+					{
+						response.StatusCode = 409;
+						reply = new JObject { ["status"] = "refused" };
 					}
 					body = Encoding.UTF8.GetBytes(Encode(reply.ToString(Formatting.None), route.Form));
 				}
@@ -298,7 +319,7 @@ namespace LottoServer
 			JObject config = new JObject
 			{
 				["externalBundleHostUrl"] = BaseURL + "bundles/",
-				["tutorialEnabled"] = true,
+				["tutorialEnabled"] = TutorialEnabled,
 				["prizeWheelResetTime"] = PRIZE_WHEEL_RESET_SECONDS,
 				["scratchCardResetTime"] = SCRATCH_CARD_RESET_SECONDS,
 				["scratchCardIsEnabled"] = true,
@@ -381,8 +402,9 @@ namespace LottoServer
 		}
 
 		/// <summary>
-		/// The promotion a promo key names: one launch activity that opens the key's deep link, and
-		/// one transaction granting tokens when the key ends in a number.
+		/// The promotion a promo key names: one transaction granting tokens when the key ends in a
+		/// number (SPRING500: 500 tokens), booked to the player at once. A key is used once per
+		/// player; used again it is refused with error 202.
 		/// </summary>
 		private JObject CheckPromo(NameValueCollection _query)
 		{
@@ -400,9 +422,24 @@ namespace LottoServer
 			{
 				return Error20(207, "mini-registered users must complete their registration to use a promotion");
 			}
+			if (user == null)
+			{
+				return Error20(203, "unknown player");
+			}
+			if (!user.UsedPromoKeys.Add(promoKey))
+			{
+				return Error20(202, "this promotion was already used");
+			}
 			JObject reply = Ok20();
 			reply["launchActivities"] = new JArray();
 			reply["transactions"] = new JArray();
+			string digits = new string(promoKey.Reverse().TakeWhile(char.IsDigit).Reverse().ToArray());
+			int tokens;
+			if (int.TryParse(digits, out tokens) && tokens > 0)
+			{
+				user.Tokens += tokens;
+				((JArray)reply["transactions"]).Add(new JObject { ["transactionType"] = "reward", ["responseData"] = new JObject { ["rewardType"] = "dravavan_tokens", ["quantity"] = tokens } });
+			}
 			return reply;
 		}
 
@@ -843,6 +880,22 @@ namespace LottoServer
 		{
 			bool dailyAvailable = _user.LastDailyBonus.Date != DateTime.UtcNow.Date;
 			int days = ConsecutiveDays(_user);
+			JArray redeemedSegments = new JArray();
+			string[] segment = string.IsNullOrEmpty(SegmentReward) ? null : SegmentReward.Split(':');
+			if (segment != null && segment.Length == 3 && _user.RedeemedSegments.Add(segment[0]))
+			{
+				bool isTokens = segment[1] == "tokens";
+				int quantity = int.Parse(segment[2]);
+				if (isTokens)
+				{
+					_user.Tokens += quantity;
+				}
+				else
+				{
+					_user.Chips += quantity;
+				}
+				redeemedSegments.Add(new JObject { ["name"] = segment[0], ["segmentCode"] = segment[0], ["copy"] = "A gift for our " + segment[0] + " players!", ["imagePath"] = BaseURL + "images/segment.png", ["rewardType"] = isTokens ? 1 : 0, ["quantity"] = quantity });
+			}
 			JObject reply = Ok20();
 			reply["user"] = new JObject { ["id"] = _user.ID, ["gmt"] = _user.Gmt, ["userType"] = _user.UserType };
 			reply["userData"] = new JObject
@@ -870,8 +923,8 @@ namespace LottoServer
 				["facebookId"] = _user.FacebookID
 			};
 			reply["currentSegments"] = new JArray();
-			reply["redeemedSegmentPromos"] = new JArray();
-			reply["giftTotal"] = _user.Gifts.Count;
+			reply["redeemedSegmentPromos"] = redeemedSegments;
+			reply["giftTotal"] = GiftsTo(_user).Count;
 			reply["lastPrizeWheelTransaction"] = UnixMillis(_user.LastPrizeWheel);
 			reply["lastScratchCardTransaction"] = UnixMillis(_user.LastScratchCard);
 			reply["tutorials"] = new JArray(_user.Tutorials.Select(_t => new JObject { ["value"] = _t }));
@@ -1738,8 +1791,26 @@ namespace LottoServer
 		#region Gifts
 
 		/// <summary>
-		/// For each friend (by Facebook ID) whether this player's gift to them was sent (and used);
-		/// and the gifts sent to this player, with whether they were redeemed.
+		/// The gifts to this player that wait to be redeemed: those friends sent to the local
+		/// Facebook player, when this player signed in with Facebook. The requests of the setting
+		/// FacebookRequests are booked on first asking.
+		/// </summary>
+		private List<KeyValuePair<string, GiftRecord>> GiftsTo(UserState _user)
+		{
+			foreach (string entry in (FacebookRequests ?? string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+			{
+				string[] parts = entry.Split(':');
+				if (!m_State.Gifts.ContainsKey(parts[0].Trim()))
+				{
+					m_State.Gifts[parts[0].Trim()] = new GiftRecord { From = parts.Length > 1 ? parts[1].Trim() : string.Empty };
+				}
+			}
+			return m_State.Gifts.Where(_g => _user.FacebookID.Length > 0 && _g.Value.To == null && !_g.Value.Redeemed).ToList();
+		}
+
+		/// <summary>
+		/// For each friend (by Facebook ID) whether this player has sent them a gift, and the gifts
+		/// to this player that wait to be redeemed (by request ID).
 		/// </summary>
 		private JObject CheckGiftStatus(NameValueCollection _query)
 		{
@@ -1751,43 +1822,43 @@ namespace LottoServer
 			JArray recipients = new JArray();
 			foreach (string friendID in Text(_query, "recipientIDs").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
 			{
-				UserState friend = User(null, null, friendID);
-				string giftID = friend == null ? null : friend.Gifts.Keys.FirstOrDefault(_g => _g.StartsWith(user.Gmt + ":", StringComparison.Ordinal));
-				recipients.Add(new JObject { ["ID"] = friendID, ["GiftUsed"] = giftID != null, ["Redeemed"] = giftID != null && friend.Gifts[giftID] });
+				GiftRecord sent = m_State.Gifts.Values.FirstOrDefault(_g => _g.From == user.Gmt && _g.To == friendID);
+				recipients.Add(new JObject { ["ID"] = friendID, ["GiftUsed"] = sent != null, ["Redeemed"] = sent != null && sent.Redeemed });
 			}
 			JObject reply = Ok();
 			reply["recipients"] = recipients;
-			reply["gifts"] = new JArray(user.Gifts.Select(_g => new JObject { ["ID"] = _g.Key.Substring(_g.Key.IndexOf(':') + 1), ["GiftUsed"] = true, ["Redeemed"] = _g.Value }));
+			reply["gifts"] = new JArray(GiftsTo(user).Select(_g => new JObject { ["ID"] = _g.Key, ["GiftUsed"] = true, ["Redeemed"] = false }));
 			return reply;
 		}
 
 		/// <summary>
-		/// Sends a gift (the request ID of the Facebook request) to a friend who plays.
+		/// Books a gift this player sent to a friend with a Facebook request (its request ID).
 		/// </summary>
 		private JObject SendGift(NameValueCollection _query)
 		{
 			UserState user = LottoUser(_query);
-			UserState friend = User(null, null, Text(_query, "recipientID"));
-			if (user == null || friend == null || Text(_query, "giftID") != GIFT_ID)
+			string requestID = Text(_query, "uniqueID");
+			if (user == null || requestID.Length == 0 || m_State.Gifts.ContainsKey(requestID) || Text(_query, "giftID") != GIFT_ID)
 			{
 				return Bad("recipientID", "The friend or the gift is unknown.");
 			}
-			friend.Gifts[user.Gmt + ":" + Text(_query, "uniqueID")] = false;
+			m_State.Gifts[requestID] = new GiftRecord { From = user.Gmt, To = Text(_query, "recipientID") };
 			return Ok();
 		}
 
 		/// <summary>
-		/// Redeems a gift sent to this player: its chips, once.
+		/// Redeems a gift sent to this player: its chips, once; a gift already redeemed, or unknown,
+		/// is refused.
 		/// </summary>
 		private JObject RedeemGift(NameValueCollection _query)
 		{
 			UserState user = LottoUser(_query);
-			string key = user == null ? null : user.Gifts.Keys.FirstOrDefault(_g => _g.EndsWith(":" + Text(_query, "uniqueID"), StringComparison.Ordinal));
-			if (key == null || user.Gifts[key] || Text(_query, "giftID") != GIFT_ID)
+			GiftRecord gift = user == null ? null : GiftsTo(user).Where(_g => _g.Key == Text(_query, "uniqueID")).Select(_g => _g.Value).FirstOrDefault();
+			if (gift == null || Text(_query, "giftID") != GIFT_ID)
 			{
-				return Bad("giftID", "No such gift to redeem.");
+				return null;
 			}
-			user.Gifts[key] = true;
+			gift.Redeemed = true;
 			user.Chips += GIFT_CHIPS;
 			return Ok();
 		}
