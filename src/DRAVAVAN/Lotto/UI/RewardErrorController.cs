@@ -130,7 +130,7 @@ namespace DRAVAVAN.Lotto.UI
 
         m_Content.NiceJobHeader.SetActive( true );
         m_Content.ChipsHeaderLbl.text = m_DataVO.MessageKey;
-        m_Content.ChipsMessageLbl.text = m_DataVO.SubHeaderKey;
+        m_Content.ChipsMessageLbl.text = m_DataVO.SubMessageLbl;
       }
       else if( m_IsTokens )
       {
@@ -149,7 +149,7 @@ namespace DRAVAVAN.Lotto.UI
 
         m_Content.NiceJobHeader.SetActive( true );
         m_Content.TokensHeaderLbl.text = m_DataVO.MessageKey;
-        m_Content.TokensMessageLbl.text = m_DataVO.SubHeaderKey;
+        m_Content.TokensMessageLbl.text = m_DataVO.SubMessageLbl;
       }
       else if( m_IsCash )
       {

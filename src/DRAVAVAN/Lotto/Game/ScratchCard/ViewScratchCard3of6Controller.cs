@@ -57,9 +57,9 @@ namespace DRAVAVAN.Lotto.Game.ScratchCard
         protected override GenericErrorDataVO GetHelpDataVO()
         {
             var gdvo = GenericErrorDataVO.Create()
-                   .AddHeader("25scHTP_header")
-                   .AddMessage("25scHTP_body")
-                   .AddButton("25scHTP_button");
+                   .AddHeader("25scHTP_header", true)
+                   .AddMessage("25scHTP_body", true)
+                   .AddButton("25scHTP_button", null, true);
 
             return gdvo;
         }

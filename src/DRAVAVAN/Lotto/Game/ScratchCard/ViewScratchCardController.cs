@@ -387,19 +387,19 @@ namespace DRAVAVAN.Lotto.Game.ScratchCard
 					string _message = StringContextualizer.ParseVars(AppContent.Instance.LocaleManager.GetCopy("CP_REWARD_ERROR_CASH_AUTOCLAIM_MESSAGE"), _replacements);
 					
 					_rewardVO
-						.AddHeader("CP_REWARD_ERROR_CASH_HEADER")
+						.AddHeader("CP_REWARD_ERROR_CASH_HEADER", true)
 							.AddMessage(_message, false)
-							.AddButton("CP_REWARD_ERROR_BUTTON_CONTINUE", HandleScratchCardRewardContinue)
+							.AddButton("CP_REWARD_ERROR_BUTTON_CONTINUE", HandleScratchCardRewardContinue, true)
 							.AddReward(m_DataVO.LottoPathData.Prize.DollarValue, RewardTypeConstants.REWARD_TYPE_CASH);
 				}
 				else
 				{
 					// Needs manual claiming
 					_rewardVO
-						.AddHeader("CP_REWARD_ERROR_CASH_HEADER")
-							.AddMessage("CP_REWARD_ERROR_CASH_MESSAGE")
-							.AddSubMessage("CP_REWARD_ERROR_CASH_SUBMESSAGE")
-							.AddButton("CP_REWARD_ERROR_BUTTON_CLAIM", HandleScratchCardRewardClaim)
+						.AddHeader("CP_REWARD_ERROR_CASH_HEADER", true)
+							.AddMessage("CP_REWARD_ERROR_CASH_MESSAGE", true)
+							.AddSubMessage("CP_REWARD_ERROR_CASH_SUBMESSAGE", true)
+							.AddButton("CP_REWARD_ERROR_BUTTON_CLAIM", HandleScratchCardRewardClaim, true)
 							.AddReward(m_DataVO.LottoPathData.Prize.DollarValue, RewardTypeConstants.REWARD_TYPE_CASH);
 				}
 			}
@@ -407,10 +407,10 @@ namespace DRAVAVAN.Lotto.Game.ScratchCard
 			{
 				// SC ticket 
 				_rewardVO
-					.AddHeader("CP_REWARD_ERROR_TOKENS_HEADER")
-						.AddMessage("CP_REWARD_ERROR_TOKENS_MESSAGE")
-						.AddSubMessage("CP_REWARD_ERROR_TOKENS_SUBMESSAGE")
-						.AddButton("CP_REWARD_ERROR_BUTTON_OKAY", HandleScratchCardRewardComplete)
+					.AddHeader("CP_REWARD_ERROR_TOKENS_HEADER", true)
+						.AddMessage("CP_REWARD_ERROR_TOKENS_MESSAGE", true)
+						.AddSubMessage("CP_REWARD_ERROR_TOKENS_SUBMESSAGE", true)
+						.AddButton("CP_REWARD_ERROR_BUTTON_OKAY", HandleScratchCardRewardComplete, true)
 						.AddReward(m_DataVO.LottoPathData.IWEPrizeVO.PrizeValue, 1);
 			}
 			
@@ -429,10 +429,10 @@ namespace DRAVAVAN.Lotto.Game.ScratchCard
 				RewardErrorDataVO _rewardVO = RewardErrorDataVO.Create();
 				
 				_rewardVO
-					.AddHeader("CP_REWARD_ERROR_CASH_HEADER")
-						.AddMessage("CP_REWARD_ERROR_TOKENS_MESSAGE")
-						.AddButton("CP_REWARD_ERROR_BUTTON_CLAIM", HandleScratchCardRewardClaim)
-						.AddButton("CP_REWARD_ERROR_BUTTON_CONTINUE", HandleScratchCardRewardContinue)
+					.AddHeader("CP_REWARD_ERROR_CASH_HEADER", true)
+						.AddMessage("CP_REWARD_ERROR_TOKENS_MESSAGE", true)
+						.AddButton("CP_REWARD_ERROR_BUTTON_CLAIM", HandleScratchCardRewardClaim, true)
+						.AddButton("CP_REWARD_ERROR_BUTTON_CONTINUE", HandleScratchCardRewardContinue, true)
 						.AddReward(m_DataVO.LottoPathData.Prize.DollarValue, RewardTypeConstants.REWARD_TYPE_CASH);
 				
 				AppContent.Instance.ShowRewardError(_rewardVO);
