@@ -865,10 +865,12 @@ namespace LottoServer
 			Tuple.Create(2, STEP_SCRATCH_CARD, "Lucky Scratch Card", "Card"),
 			Tuple.Create(3, STEP_LOTTO_CARD, "Power Prize Lotto Card", "VIPCard"),
 			Tuple.Create(4, STEP_PRIZE_WHEEL, "Prize Wheel", "Prize"),
+			Tuple.Create(7, STEP_SCRATCH_CARD, "Big Scratch Card", "Card"),
 			Tuple.Create(5, STEP_MESSAGE, "Daily Reward", "Prize")
 		};
 
 		private const int STEP_POWER_PRIZE_CARD = 3;
+		private const int STEP_SCRATCH_CARD_7_OF_15 = 7;
 
 		/// <summary>
 		/// The steps done today (a new day starts the path over).
@@ -983,8 +985,9 @@ namespace LottoServer
 					element["contestEndValue"] = (float)(drawDay.AddDays(1) - DateTime.UtcNow).TotalSeconds;
 					break;
 				case STEP_SCRATCH_CARD:
-					element["assetBundle"] = LibraryJson("LibraryScratchCard3of6").ToString(Formatting.None);
-					element["configData"] = new JObject { ["Type"] = 0 }.ToString(Formatting.None);
+					bool is7of15 = _step.Item1 == STEP_SCRATCH_CARD_7_OF_15;
+					element["assetBundle"] = LibraryJson(is7of15 ? "LibraryScratchCard7of15" : "LibraryScratchCard3of6").ToString(Formatting.None);
+					element["configData"] = new JObject { ["Type"] = is7of15 ? 1 : 0 }.ToString(Formatting.None);
 					AddScratchPrize(element, _user);
 					_user.PathStepsDone.Add(_step.Item1);
 					break;

@@ -1,0 +1,58 @@
+using System;
+using System.Linq;
+using DRAVAVAN.Lotto.Game.ScratchCard;
+using DRAVAVAN.Lotto.UI;
+using LottoServer;
+using TMPro;
+using UnityEngine;
+using Xunit;
+
+namespace Lotto.Tests
+{
+    [Collection("Engine")]
+    public class LottoPathGamesTests : AppStartTests
+    {
+        /// <summary>
+        /// The guest is on the main menu with today's path done up to the step of the given set
+        /// item.
+        /// </summary>
+        private UserState EnterWithStepsDone(params int[] _setItemIDs)
+        {
+            EnterAsGuest();
+            UserState user = m_Server.State.FindUser(m_App.UserData.UUID, null);
+            user.PathDay = DateTime.UtcNow.Date;
+            user.PathStepsDone.UnionWith(_setItemIDs);
+            return user;
+        }
+
+        [Fact]
+        public void SevenOfFifteenCardRevealsSevenMatchingCellsAndItsRewardDialogShowsCopy()
+        {
+            UserState user = EnterWithStepsDone(1, 2, 3, 4, 6);
+            long tokens = m_App.UserData.Tokens;
+
+            StandInPlayer.Tap(Shown<ViewMainMenuContent>("UGUI VIEW").LottoPlayBtn.gameObject);
+            Assert.True(StandInPlayer.RunUntil(() => Shown<GenericErrorContent>("UGUI ERROR") != null, 20f));
+            ViewScratchCard3of6Content card = Shown<ViewScratchCard3of6Content>("UGUI VIEW");
+            ScratchCardNumber[] cells = card.MatchNumbersContainer.GetComponentsInChildren<ScratchCardNumber>().Where(_c => _c.gameObject.activeSelf).ToArray();
+            Assert.Equal(15, cells.Length);
+            Assert.Equal(7, cells.GroupBy(_c => _c.NumberTxt.text).Max(_g => _g.Count()));
+            StandInPlayer.RunFor(1f);
+            StandInPlayer.Tap(Shown<GenericErrorContent>("UGUI ERROR").ActionButtonOne.gameObject);
+
+            StandInPlayer.RunFor(1f);
+            StandInPlayer.Tap(card.RevealAllBtn.gameObject);
+            Assert.True(StandInPlayer.RunUntil(() => Shown<RewardErrorContent>("UGUI ERROR") != null, 15f));
+            RewardErrorContent reward = Shown<RewardErrorContent>("UGUI ERROR");
+            string[] texts = reward.GetComponentsInChildren<TextMeshProUGUI>().Where(_t => _t.gameObject.activeInHierarchy).Select(_t => _t.text).ToArray();
+            Assert.DoesNotContain(texts, _t => _t.StartsWith("CP_"));
+            Assert.True(user.PathStepsDone.Contains(7));
+            bool isTokens = reward.TokenContainer.activeSelf;
+
+            StandInPlayer.RunFor(3f);
+            StandInPlayer.Tap(reward.ActionButtonOne.gameObject);
+            Assert.True(StandInPlayer.RunUntil(() => Shown<RewardErrorContent>("UGUI ERROR") == null, 10f));
+            Assert.True(!isTokens || m_App.UserData.Tokens > tokens);
+        }
+    }
+}
