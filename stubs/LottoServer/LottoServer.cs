@@ -839,6 +839,7 @@ namespace LottoServer
 		private const string STEP_SCRATCH_CARD = "ScratchCard";
 		private const string STEP_PRIZE_WHEEL = "PrizeWheel";
 		private const string STEP_MESSAGE = "Message";
+		private const string STEP_POWER_BALL = "PowerBall";
 		private const int DAYTIME_PICKS = 7;
 		private const int DAYTIME_NUMBERS = 35;
 		private const int POWER_PICKS = 8;
@@ -864,6 +865,7 @@ namespace LottoServer
 			Tuple.Create(1, STEP_LOTTO_CARD, "Daytime Lotto Card", "Card"),
 			Tuple.Create(2, STEP_SCRATCH_CARD, "Lucky Scratch Card", "Card"),
 			Tuple.Create(3, STEP_LOTTO_CARD, "Power Prize Lotto Card", "VIPCard"),
+			Tuple.Create(6, STEP_POWER_BALL, "Power Prize Bonus Game", "Prize"),
 			Tuple.Create(4, STEP_PRIZE_WHEEL, "Prize Wheel", "Prize"),
 			Tuple.Create(7, STEP_SCRATCH_CARD, "Big Scratch Card", "Card"),
 			Tuple.Create(5, STEP_MESSAGE, "Daily Reward", "Prize")
@@ -993,6 +995,11 @@ namespace LottoServer
 					break;
 				case STEP_PRIZE_WHEEL:
 					element["assetBundle"] = LibraryJson("LibraryPrizeWheelPath").ToString(Formatting.None);
+					_user.PathStepsDone.Add(_step.Item1);
+					break;
+				case STEP_POWER_BALL:
+					element["configData"] = new JObject().ToString(Formatting.None);
+					AddScratchPrize(element, _user);
 					_user.PathStepsDone.Add(_step.Item1);
 					break;
 				case STEP_MESSAGE:
@@ -1127,7 +1134,7 @@ namespace LottoServer
 		}
 
 		/// <summary>
-		/// Claims a message step's reward.
+		/// Claims a message step's reward, or plays the power ball game handed out today.
 		/// </summary>
 		private JObject PlayBonusGame(NameValueCollection _query)
 		{
@@ -1137,6 +1144,10 @@ namespace LottoServer
 				return Error20(100, "unknown user");
 			}
 			int setItemID = Number(_query, "pathGameSetItemId");
+			if (PATH_STEPS.Any(_s => _s.Item1 == setItemID && _s.Item2 == STEP_POWER_BALL))
+			{
+				return StepsDone(user).Contains(setItemID) ? Ok20() : Error20(3, "this game was not handed out today");
+			}
 			if (!PATH_STEPS.Any(_s => _s.Item1 == setItemID && _s.Item2 == STEP_MESSAGE))
 			{
 				return Error20(2, "pathGameSetItemId names no bonus game");

@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using DRAVAVAN.Lotto.Game.PowerBall;
+using DRAVAVAN.Lotto.Game.PrizeWheel;
 using DRAVAVAN.Lotto.Game.ScratchCard;
 using DRAVAVAN.Lotto.UI;
 using LottoServer;
@@ -53,6 +55,31 @@ namespace Lotto.Tests
             StandInPlayer.Tap(reward.ActionButtonOne.gameObject);
             Assert.True(StandInPlayer.RunUntil(() => Shown<RewardErrorContent>("UGUI ERROR") == null, 10f));
             Assert.True(!isTokens || m_App.UserData.Tokens > tokens);
+        }
+    
+        [Fact]
+        public void PowerBallLandsInTheCupOfTheServersPrizeAndCreditsItThenThePathGoesOn()
+        {
+            UserState user = EnterWithStepsDone(1, 2, 3);
+            long serverTokens = user.Tokens;
+            long tokens = m_App.UserData.Tokens;
+
+            StandInPlayer.Tap(Shown<ViewMainMenuContent>("UGUI VIEW").LottoPlayBtn.gameObject);
+            Assert.True(StandInPlayer.RunUntil(() => Shown<ViewPowerBallContent>("UGUI VIEW") != null, 20f));
+            ViewPowerBallContent game = Shown<ViewPowerBallContent>("UGUI VIEW");
+            long won = user.Tokens - serverTokens;
+            StandInPlayer.RunFor(1.5f);
+            StandInPlayer.Tap(game.LaunchBtn.gameObject);
+            Assert.True(StandInPlayer.RunUntil(() => Shown<RewardErrorContent>("UGUI ERROR") != null, 20f));
+
+            BallTarget cup = game.BallTargets.OrderBy(_t => (_t.CupPosition - game.Ball.anchoredPosition).magnitude).First();
+            Assert.InRange((cup.CupPosition - game.Ball.anchoredPosition).magnitude, 0f, 1f);
+            Assert.Equal(won > 0 ? won.ToString("N0") : "$10", cup.PrizeValueText.text);
+
+            StandInPlayer.RunFor(3f);
+            StandInPlayer.Tap(Shown<RewardErrorContent>("UGUI ERROR").ActionButtonOne.gameObject);
+            Assert.True(StandInPlayer.RunUntil(() => Shown<ViewPrizeWheelContent>("UGUI VIEW") != null, 20f));
+            Assert.Equal(tokens + won, m_App.UserData.Tokens);
         }
     }
 }

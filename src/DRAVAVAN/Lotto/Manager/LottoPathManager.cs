@@ -3,6 +3,7 @@ using Altetia.Content;
 using Altetia.Net;
 using DRAVAVAN.Lotto.Data;
 using DRAVAVAN.Lotto.Game.LottoCards;
+using DRAVAVAN.Lotto.Game.PowerBall;
 using DRAVAVAN.Lotto.Game.PrizeWheel;
 using DRAVAVAN.Lotto.Game.ScratchCard;
 using DRAVAVAN.Lotto.Net;
@@ -27,6 +28,7 @@ namespace DRAVAVAN.Lotto.Manager
 		public const string GAME_TYPE_SCRATCH_CARD = "ScratchCard";
 		public const string GAME_TYPE_PRIZE_WHEEL = "PrizeWheel";
 		public const string GAME_TYPE_MESSAGE = "Message";
+		public const string GAME_TYPE_POWER_BALL = "PowerBall";
 
 		private const string TIME_OF_DAY_DAYTIME = "Daytime";
 		/// <summary>
@@ -227,6 +229,12 @@ namespace DRAVAVAN.Lotto.Manager
 
 				case GAME_TYPE_MESSAGE:
 					ShowPathMessage(_element);
+					break;
+
+				case GAME_TYPE_POWER_BALL:
+					ViewPowerBallController powerBall = AppContent.Instance.ContentManager.Show(new ViewPowerBallController(new ViewPowerBallInitData { LottoPathData = _element }), false);
+					powerBall.OnComplete += HandlePathGameComplete;
+					powerBall.OnPlayOutComplete += HandlePathGamePlayOutComplete;
 					break;
 
 				default:
