@@ -1174,12 +1174,21 @@ namespace LottoServer
 				return Error20(2, "unknown user or result date");
 			}
 			List<PathCardPlay> plays = user.CardPlays.Where(_p => _p.IsPowerPrize == _isPowerPrize && (_isPowerPrize ? _p.DrawDay : _p.PlayDay) == day).ToList();
+			JObject reply = Ok20();
+			if (_isPowerPrize)
+			{
+				// The week's draw is one card of the day and one of twilight, played or not; the
+				// path's power prize card is a day card.
+				reply["data"] = new JArray(
+					new JObject { ["name"] = "daytimePowerPrize", ["cards"] = new JArray(ResultCard(user, day, plays, true)) },
+					new JObject { ["name"] = "twilightPowerPrize", ["cards"] = new JArray(ResultCard(user, day, new List<PathCardPlay>(), true)) });
+				return reply;
+			}
 			JObject group = new JObject
 			{
-				["name"] = _isPowerPrize ? "twilightPowerPrize" : "daytime",
-				["cards"] = plays.Count == 0 ? new JArray() : new JArray(ResultCard(user, day, plays, _isPowerPrize))
+				["name"] = "daytime",
+				["cards"] = plays.Count == 0 ? new JArray() : new JArray(ResultCard(user, day, plays, false))
 			};
-			JObject reply = Ok20();
 			reply["data"] = new JArray(group);
 			return reply;
 		}
@@ -1201,7 +1210,7 @@ namespace LottoServer
 				["winningNumbers"] = new JArray(winning),
 				["secondaryWinningNumbers"] = new JArray(secondaryWinning),
 				["status"] = isDrawn ? "drawn" : "pending",
-				["cardDate"] = UnixMillis(_plays[0].PlayDay),
+				["cardDate"] = UnixMillis(_plays.Count > 0 ? _plays[0].PlayDay : _drawDay),
 				["entries"] = new JArray(_plays.Select(_p => new JObject
 				{
 					["userNumbers"] = new JArray(_p.Picks),

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using DRAVAVAN.Lotto.Game.LottoCards;
 using DRAVAVAN.Lotto.Game.PowerBall;
 using DRAVAVAN.Lotto.Game.PrizeWheel;
 using DRAVAVAN.Lotto.Game.ScratchCard;
@@ -80,6 +82,59 @@ namespace Lotto.Tests
             StandInPlayer.Tap(Shown<RewardErrorContent>("UGUI ERROR").ActionButtonOne.gameObject);
             Assert.True(StandInPlayer.RunUntil(() => Shown<ViewPrizeWheelContent>("UGUI VIEW") != null, 20f));
             Assert.Equal(tokens + won, m_App.UserData.Tokens);
+        }
+    
+        /// <summary>
+        /// The guest played yesterday's daily card with three of the drawn numbers.
+        /// </summary>
+        private UserState EnterWithYesterdaysCard()
+        {
+            UserState user = EnterWithStepsDone();
+            DateTime yesterday = DateTime.UtcNow.Date.AddDays(-1);
+            List<int> drawn = m_Server.State.Draw(yesterday, "daytime", 7, 35);
+            List<int> picks = drawn.Take(3).Concat(Enumerable.Range(1, 35).Except(drawn).Take(4)).ToList();
+            user.CardPlays.Add(new PathCardPlay { Picks = picks, SecondaryPicks = new List<int>(), PlayDay = yesterday, DrawDay = yesterday });
+            return user;
+        }
+
+        [Fact]
+        public void PartialWinShowsOnceWithItsTokensAndNotAgain()
+        {
+            EnterWithYesterdaysCard();
+            long tokens = m_App.UserData.Tokens;
+            ViewMainMenuContent menu = Shown<ViewMainMenuContent>("UGUI VIEW");
+
+            StandInPlayer.Tap(menu.LottoPlayBtn.gameObject);
+            Assert.True(StandInPlayer.RunUntil(() => Shown<PartialWinPromptContent>("UGUI PROMPT") != null, 20f));
+            PartialWinPromptContent prompt = Shown<PartialWinPromptContent>("UGUI PROMPT");
+            Assert.True(prompt.MatchedLayout.activeSelf);
+            StandInPlayer.RunFor(4f);
+            StandInPlayer.Tap(prompt.CloseBtn.gameObject);
+            Assert.True(StandInPlayer.RunUntil(() => Shown<PartialWinPromptContent>("UGUI PROMPT") == null, 10f));
+            Assert.Equal(tokens + 10, m_App.UserData.Tokens);
+
+            Assert.True(StandInPlayer.RunUntil(() => Shown<ViewMainMenuContent>("UGUI VIEW") != menu, 10f));
+            StandInPlayer.RunFor(2f);
+            StandInPlayer.Tap(Shown<ViewMainMenuContent>("UGUI VIEW").LottoPlayBtn.gameObject);
+            Assert.True(StandInPlayer.RunUntil(() => Shown<ViewLottoCardsContent>("UGUI VIEW") != null, 20f));
+            Assert.Null(Shown<PartialWinPromptContent>("UGUI PROMPT"));
+        }
+
+        [Fact]
+        public void DidIWinFromThePartialWinListsYesterdaysCardWithItsMatches()
+        {
+            EnterWithYesterdaysCard();
+
+            StandInPlayer.Tap(Shown<ViewMainMenuContent>("UGUI VIEW").LottoPlayBtn.gameObject);
+            Assert.True(StandInPlayer.RunUntil(() => Shown<PartialWinPromptContent>("UGUI PROMPT") != null, 20f));
+            StandInPlayer.RunFor(4f);
+            StandInPlayer.Tap(Shown<PartialWinPromptContent>("UGUI PROMPT").DidIWinBtn.gameObject);
+            Assert.True(StandInPlayer.RunUntil(() => Shown<DidIWinPromptContent>("UGUI PROMPT") != null, 20f));
+
+            DidIWinPromptContent results = Shown<DidIWinPromptContent>("UGUI PROMPT");
+            Assert.True(results.LottoCardContainer.gameObject.activeSelf);
+            LottoCardElement card = results.LottoCardContainer.GetComponentsInChildren<LottoCardElement>().Single();
+            Assert.Equal(3, card.GetComponentsInChildren<LottoCardPickedNumberElement>().Count(_n => _n.gameObject.activeSelf && _n.IsPicked));
         }
     }
 }

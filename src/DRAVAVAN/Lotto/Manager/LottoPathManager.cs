@@ -1,6 +1,7 @@
 using System;
 using Altetia.Content;
 using Altetia.Net;
+using DRAVAVAN.Lotto.Command;
 using DRAVAVAN.Lotto.Data;
 using DRAVAVAN.Lotto.Game.LottoCards;
 using DRAVAVAN.Lotto.Game.PowerBall;
@@ -166,11 +167,19 @@ namespace DRAVAVAN.Lotto.Manager
 			PathGameScheduleId = _pathGameScheduleId;
 			UpdateProgress(data);
 
-			if (data.HadIWEError)
+			if (!ShowUnseenPartialWins(() => ShowLoadedPath(data)))
+			{
+				ShowLoadedPath(data);
+			}
+		}
+
+		private void ShowLoadedPath(LoadLottoPathSRVO _data)
+		{
+			if (_data.HadIWEError)
 			{
 				ShowPathError("This game is not available right now. Please try again later.");
 			}
-			else if (data.Element == null)
+			else if (_data.Element == null)
 			{
 				// Nothing left to play today: the menu shows the countdown to the next cards.
 				IsPathActive = false;
@@ -180,8 +189,53 @@ namespace DRAVAVAN.Lotto.Manager
 			}
 			else
 			{
-				ShowPathGame(data.Element);
+				ShowPathGame(_data.Element);
 			}
+		}
+
+		/// <summary>
+		/// Shows the partial wins the path's data holds (awarded, or still being processed) that the
+		/// player has not seen on this device, and saves them as seen. The prompt's play-now button
+		/// goes on into the path; its other ways out go back to the main menu.
+		/// </summary>
+		private bool ShowUnseenPartialWins(Action _goOn)
+		{
+			PartialWinDataVO partialWin = AppContent.Instance.PendingLocalLoadUserData.PartialWinData;
+			PartialWinStorageVO seen = AppContent.Instance.LastPartialWinStorage;
+			if (partialWin == null || seen == null || !(partialWin.ArePartialWinsAwarded || partialWin.ArePartialWinsStillBeingProcessed))
+			{
+				return false;
+			}
+
+			if (seen.PartialWinDay != partialWin.PartialWinDay)
+			{
+				seen.PartialWinDay = partialWin.PartialWinDay;
+				seen.HasSeenAwarded = false;
+				seen.HasSeenProcessing = false;
+			}
+			else if (partialWin.ArePartialWinsAwarded ? seen.HasSeenAwarded : seen.HasSeenProcessing)
+			{
+				return false;
+			}
+
+			seen.HasSeenAwarded |= partialWin.ArePartialWinsAwarded;
+			seen.HasSeenProcessing |= partialWin.ArePartialWinsStillBeingProcessed;
+			new SaveLocalPartialWinsCommand(seen).Execute();
+
+			PartialWinPromptController prompt = AppContent.Instance.ContentManager.Show(new PartialWinPromptController(partialWin));
+			prompt.OnPlayOutComplete += (_sender, _e) =>
+			{
+				if (prompt.GoIntoLottoPathGame)
+				{
+					_goOn();
+				}
+				else
+				{
+					// The menu played its outro on the tap that loaded the path, so it shows anew.
+					AppContent.Instance.ContentManager.Show(new ViewMainMenuController(), true);
+				}
+			};
+			return true;
 		}
 
 		private void HandleLoadBonusScratchGameSuccess(object _sender, RESTServiceEventArgs _e)
