@@ -65,6 +65,11 @@ namespace LottoServer
 		public bool ResponseEncryption = true;
 		public string SharedKeyHex = Environment.GetEnvironmentVariable("LOTTO_SHARED_KEY_HEX") ?? DEFAULT_SHARED_KEY_HEX;
 		/// <summary>
+		/// Files each lotto card played as played this many days ago, so one run can show its
+		/// draw's results and partial wins (LOTTO_PLAY_DAYS_AGO).
+		/// </summary>
+		public int PlayDaysAgo = Convert.ToInt32(Environment.GetEnvironmentVariable("LOTTO_PLAY_DAYS_AGO") ?? "0");
+		/// <summary>
 		/// The folder holding one folder of files per asset bundle, named after its library.
 		/// </summary>
 		public string BundlesFolder = Path.Combine(Path.GetDirectoryName(typeof(GameServer).Assembly.Location), "Bundles");
@@ -348,7 +353,15 @@ namespace LottoServer
 				["CP_ErrorServerMaintenanceHeader"] = "Down For Maintenance",
 				["CP_ErrorServerMaintenanceBody"] = "The game server is being updated.\\n\\nPlease check back later.",
 				["CP_MAIN_MENU_WELCOME_CARDS_MODE"] = "Welcome {cv_name}! Your lotto cards are ready.",
-				["CP_MAIN_MENU_WELCOME_BLAST_MODE"] = "Welcome {cv_name}! New lotto cards are coming soon."
+				["CP_MAIN_MENU_WELCOME_BLAST_MODE"] = "Welcome {cv_name}! New lotto cards are coming soon.",
+				["CP_DIW_HIW_TITLE"] = "How It Works",
+				["CP_DIW_HIW_PARAGRAPH_1"] = "Each lotto card you play is entered in its drawing.",
+				["CP_DIW_HIW_PARAGRAPH_2"] = "After the drawing, the numbers you matched are marked on your card.",
+				["CP_DIW_HIW_PARAGRAPH_3"] = "Tokens you won are added to your account; a cash prize shows its claim button.",
+				["CP_CASH_INFO_HEADER"] = "Cash Prize",
+				["CP_CASH_INFO_BODY"] = "You matched enough numbers for a cash prize. Learn how to claim it.",
+				["CP_CASH_INFO_BTN_OK"] = "LEARN MORE",
+				["CP_CASH_INFO_BTN_CANCEL"] = "CLOSE"
 			};
 			reply["gamePlayLottoMode"] = LottoModeRules();
 			reply["gamePlayBlastMode"] = BlastModeRules();
@@ -1112,7 +1125,7 @@ namespace LottoServer
 			{
 				return Error20(4, "the picks do not fit the card");
 			}
-			DateTime today = DateTime.UtcNow.Date;
+			DateTime today = DateTime.UtcNow.Date.AddDays(-PlayDaysAgo);
 			user.CardPlays.Add(new PathCardPlay
 			{
 				IsPowerPrize = isPowerPrize,

@@ -185,14 +185,11 @@ namespace DRAVAVAN.Lotto.UI {
 
         #region BUTTONS 
         #region CASH BUTTON ACTIONS
-        /// <summary>
-        /// Both buttons call HandleCashInfoCancel, so HandleCashInfoOk is never wired here.
-        /// </summary>
         void HandleCashAwardBtnOnClick(object sender, UGUIInteractionEventArgs e) {
             var cashContent = GenericErrorDataVO.Create()
                     .AddHeader("CP_CASH_INFO_HEADER", true)
                     .AddMessage("CP_CASH_INFO_BODY", true)
-                    .AddButton("CP_CASH_INFO_BTN_OK", HandleCashInfoCancel, true, true)
+                    .AddButton("CP_CASH_INFO_BTN_OK", HandleCashInfoOk, true, true)
                     .AddButton("CP_CASH_INFO_BTN_CANCEL", HandleCashInfoCancel, true, true);
             
             AppContent.Instance.ShowGenericError(cashContent, null); 

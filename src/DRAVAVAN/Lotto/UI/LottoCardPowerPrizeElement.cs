@@ -321,7 +321,7 @@ namespace DRAVAVAN.Lotto.UI
 				GenericErrorDataVO.Create()
 				.AddHeader("CP_CASH_INFO_HEADER", true)
 				.AddMessage("CP_CASH_INFO_BODY", true)
-				.AddButton("CP_CASH_INFO_BTN_OK", HandleCashInfoCancel, true)
+				.AddButton("CP_CASH_INFO_BTN_OK", HandleCashInfoOk, true)
 				.AddButton("CP_CASH_INFO_BTN_CANCEL", HandleCashInfoCancel, true));
 		}
 
