@@ -361,7 +361,9 @@ namespace LottoServer
 				["CP_CASH_INFO_HEADER"] = "Cash Prize",
 				["CP_CASH_INFO_BODY"] = "You matched enough numbers for a cash prize. Learn how to claim it.",
 				["CP_CASH_INFO_BTN_OK"] = "LEARN MORE",
-				["CP_CASH_INFO_BTN_CANCEL"] = "CLOSE"
+				["CP_CASH_INFO_BTN_CANCEL"] = "CLOSE",
+				["CP_LOTTO_CARDS_TUTORIAL_MESSAGE"] = "This is your Power Number! Match it in the drawing to boost your winnings.",
+				["CP_LOTTO_CARDS_TUTORIAL_BUTTON_OKAY"] = "CONTINUE"
 			};
 			reply["gamePlayLottoMode"] = LottoModeRules();
 			reply["gamePlayBlastMode"] = BlastModeRules();

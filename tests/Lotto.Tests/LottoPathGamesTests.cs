@@ -136,5 +136,49 @@ namespace Lotto.Tests
             LottoCardElement card = results.LottoCardContainer.GetComponentsInChildren<LottoCardElement>().Single();
             Assert.Equal(3, card.GetComponentsInChildren<LottoCardPickedNumberElement>().Count(_n => _n.gameObject.activeSelf && _n.IsPicked));
         }
+    
+        [Fact]
+        public void PowerPrizeCardShowsThePickedPowerNumberBeforeItIsSent()
+        {
+            UserState user = EnterWithStepsDone(1, 2);
+
+            StandInPlayer.Tap(Shown<ViewMainMenuContent>("UGUI VIEW").LottoPlayBtn.gameObject);
+            Assert.True(StandInPlayer.RunUntil(() => Shown<ViewLottoCardsContent>("UGUI VIEW") != null, 20f));
+            ViewLottoCardsContent card = Shown<ViewLottoCardsContent>("UGUI VIEW");
+            Assert.True(StandInPlayer.RunUntil(() => card.WelcomeBeginBtnLbl.text == "Let's Begin!", 5f));
+            StandInPlayer.Tap(card.WelcomeBeginBtn.gameObject);
+            StandInPlayer.Tap(card.TutorialBlocker.gameObject);
+            StandInPlayer.Tap(card.QuickPlayBtn.gameObject);
+            StandInPlayer.Tap(card.SubmitBtn.gameObject);
+            StandInPlayer.RunFor(1f);
+            StandInPlayer.Tap(card.QuickPlayBtn.gameObject);
+            StandInPlayer.Tap(card.SubmitBtn.gameObject);
+            Assert.True(StandInPlayer.RunUntil(() => Shown<PowerPrizeEncouragementPromptContent>("UGUI PROMPT") != null, 10f));
+            PowerPrizeEncouragementPromptContent prompt = Shown<PowerPrizeEncouragementPromptContent>("UGUI PROMPT");
+            Assert.Empty(user.CardPlays);
+
+            StandInPlayer.RunFor(2f);
+            StandInPlayer.Tap(prompt.ContinueBtn.gameObject);
+            Assert.True(StandInPlayer.RunUntil(() => user.CardPlays.Count == 1, 10f));
+            Assert.Equal(prompt.PowerNumberLbl.text, user.CardPlays[0].SecondaryPicks.Single().ToString());
+        }
+
+        [Fact]
+        public void PathsEndShowsTheGreatJobModalWithItsTokensCredited()
+        {
+            UserState user = EnterWithStepsDone(1, 2, 3, 4, 6, 7);
+            long tokens = m_App.UserData.Tokens;
+
+            StandInPlayer.Tap(Shown<ViewMainMenuContent>("UGUI VIEW").LottoPlayBtn.gameObject);
+            Assert.True(StandInPlayer.RunUntil(() => Shown<GreatJobModalContent>("UGUI MODAL") != null, 20f));
+            GreatJobModalContent modal = Shown<GreatJobModalContent>("UGUI MODAL");
+            Assert.Equal("250 Tokens", modal.TokensAmountLbl.text);
+            Assert.Equal(tokens + 250, m_App.UserData.Tokens);
+            Assert.Equal(6 + 1, user.PathStepsDone.Count);
+
+            StandInPlayer.RunFor(3f);
+            StandInPlayer.Tap(modal.ContinueBtn.gameObject);
+            Assert.True(StandInPlayer.RunUntil(() => Shown<GreatJobModalContent>("UGUI MODAL") == null && Shown<ViewMainMenuContent>("UGUI VIEW") != null, 10f));
+        }
     }
 }

@@ -305,33 +305,41 @@ namespace DRAVAVAN.Lotto.Manager
 		}
 
 		/// <summary>
-		/// A message step shows its copy; its reward, if any, is claimed with the button.
+		/// A message step shows its copy; its reward, if any, is claimed with the button. A tokens
+		/// reward is the path's end: it is claimed at once and the great job modal credits it.
 		/// </summary>
 		private void ShowPathMessage(LottoPathElementDataVO _element)
 		{
 			AppContent.Instance.GenericLoader.HideLoader(null, true);
+			if (_element.MessageRewardType == RewardTypeConstants.REWARD_TYPE_TOKENS)
+			{
+				ClaimPathMessage(_element, () =>
+				{
+					GreatJobModalController modal = AppContent.Instance.ContentManager.Show(
+						new GreatJobModalController(new LoadLottoPathSRVO { Element = _element }, GreatJobDataVO.Create().ShowTokens()));
+					modal.OnPlayOutComplete += (_sender, _e) => ShowMainMenu();
+				});
+				return;
+			}
+
 			AppContent.Instance.ShowGenericError(GenericErrorDataVO.Create()
 				.AddHeader(_element.MessageHeader)
 				.AddMessage(_element.MessageBody)
-				.AddButton(string.IsNullOrEmpty(_element.MessageButton) ? "OK" : _element.MessageButton, () => ClaimPathMessage(_element)), null);
+				.AddButton(string.IsNullOrEmpty(_element.MessageButton) ? "OK" : _element.MessageButton, () => ClaimPathMessage(_element, ShowMainMenu)), null);
 		}
 
-		private void ClaimPathMessage(LottoPathElementDataVO _element)
+		private void ClaimPathMessage(LottoPathElementDataVO _element, Action _onClaimed)
 		{
 			PlayLottoPathBonusGameService service = new PlayLottoPathBonusGameService(AppContent.Instance.UserData.UUID,
 				AppContent.Instance.PendingLocalLoadUserData.EmailAddress, _element.SetItemID);
 			service.Call((_sender, _e) =>
 			{
-				if (_element.MessageRewardType == RewardTypeConstants.REWARD_TYPE_TOKENS)
-				{
-					AppContent.Instance.UserData.Tokens += _element.MessageRewardQuantity;
-				}
-				else if (_element.MessageRewardType == RewardTypeConstants.REWARD_TYPE_CHIPS)
+				if (_element.MessageRewardType == RewardTypeConstants.REWARD_TYPE_CHIPS)
 				{
 					AppContent.Instance.UserData.ChangeChips(_element.MessageRewardQuantity);
 				}
 				RefreshPathProgress();
-				ShowMainMenu();
+				_onClaimed();
 			}, HandleLoadLottoPathFailure);
 		}
 

@@ -276,6 +276,16 @@ namespace DRAVAVAN.Lotto.Game.LottoCards
 			}
 
 			OnSubmitClicked.Dispatch(this);
+			if (HasPowerStep)
+			{
+				// The power prize card shows the chosen power number before it is sent.
+				m_IsSubmitting = true;
+				LottoCardConfigVO config = new LottoCardConfigVO();
+				config.Serialization.DeserializeFromJSONString(m_DataVO.ConfigData);
+				AppContent.Instance.ContentManager.Show(new PowerPrizeEncouragementPromptController(m_PowerNumbers, config, SubmitCard));
+				return;
+			}
+
 			SubmitCard();
 		}
 
