@@ -103,7 +103,7 @@ namespace DRAVAVAN.Lotto.Game.LottoCards {
 
 			// Init Step2
 			m_lottoCardStep2FinalPos = LottoCardStep2.anchoredPosition;
-			m_lottoCardStep2StartPos = new Vector2(m_lottoCardStep2StartPos.x + 1500, m_lottoCardStep2StartPos.y);
+			m_lottoCardStep2StartPos = new Vector2(m_lottoCardStep2FinalPos.x + 1500, m_lottoCardStep2FinalPos.y);
 
 			m_lottoCardPeekScale				= 0.8f;
 			m_lottoCardFinalScale				= 1.0f;

@@ -96,6 +96,7 @@ namespace DRAVAVAN.Lotto.Game.PrizeWheel
             m_PrizeWheelControl.OnSpinStart += HandleOnSpinStart;
             m_PrizeWheelControl.OnSpinEnd += HandleOnSpinEnd;
 
+            m_Content.TransitionManager.OnSwipeStart += HandleIntroSwipeStart;
             m_Content.TransitionManager.StartIntro();
         }
 
