@@ -24,6 +24,8 @@ namespace Lotto.Tests
         {
             EnterAsGuest();
             UserState user = m_Server.State.FindUser(m_App.UserData.UUID, null);
+            Assert.True(StandInPlayer.RunUntil(() => user.LastDailyBonus.Date == DateTime.UtcNow.Date, 10f));
+            StandInPlayer.RunFor(1f);
             user.PathDay = DateTime.UtcNow.Date;
             user.PathStepsDone.UnionWith(_setItemIDs);
             return user;
