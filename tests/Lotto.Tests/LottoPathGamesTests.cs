@@ -137,6 +137,16 @@ namespace Lotto.Tests
             Assert.True(results.LottoCardContainer.gameObject.activeSelf);
             LottoCardElement card = results.LottoCardContainer.GetComponentsInChildren<LottoCardElement>().Single();
             Assert.Equal(3, card.GetComponentsInChildren<LottoCardPickedNumberElement>().Count(_n => _n.gameObject.activeSelf && _n.IsPicked));
+
+            StandInPlayer.RunFor(2f);
+            StandInPlayer.Tap(results.PowerPrizeCardsBtn.gameObject);
+            Assert.True(results.PowerPrizeCardContainer.gameObject.activeSelf);
+            Assert.Single(results.PowerPrizeCardContainer.GetComponentsInChildren<LottoCardPowerPrizeElement>());
+            StandInPlayer.Tap(results.DateDropdownBtn.gameObject);
+            DidIWinDropdownWeekElement week = results.DropdownPrompt.GetComponentsInChildren<DidIWinDropdownWeekElement>()[1];
+            StandInPlayer.Tap(week.WeekBtn.gameObject);
+            Assert.True(StandInPlayer.RunUntil(() => !results.DropdownPrompt.gameObject.activeSelf, 10f));
+            Assert.Equal(week.CurrentDate.ToString("yyyy MMMMM dd"), results.DateLbl.text);
         }
     
         [Fact]
