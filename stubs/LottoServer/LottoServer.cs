@@ -66,6 +66,11 @@ namespace LottoServer
 		public bool ResponseEncryption = true;
 		public string SharedKeyHex = Environment.GetEnvironmentVariable("LOTTO_SHARED_KEY_HEX") ?? DEFAULT_SHARED_KEY_HEX;
 		/// <summary>
+		/// Files each lotto card played as played this many days ago, so one run can show its
+		/// draw's results and partial wins (LOTTO_PLAY_DAYS_AGO).
+		/// </summary>
+		public int PlayDaysAgo = Convert.ToInt32(Environment.GetEnvironmentVariable("LOTTO_PLAY_DAYS_AGO") ?? "0");
+		/// <summary>
 		/// The folder holding one folder of files per asset bundle, named after its library.
 		/// </summary>
 		public string BundlesFolder = Path.Combine(Path.GetDirectoryName(typeof(GameServer).Assembly.Location), "Bundles");
@@ -393,7 +398,17 @@ namespace LottoServer
 				["CP_MAIN_MENU_WELCOME_BLAST_MODE"] = "Welcome {cv_name}! New lotto cards are coming soon.",
 				["CP_LottoPathRegistrationPushModalBody"] = "Register to be eligible for the prizes of your lotto cards!",
 				["CP_LottoPathRegistrationPushModalBtn"] = "REGISTER",
-				["CP_LOTTO_PATH_REGISTRATION_PUSH_MODAL_FOOTER"] = "Only registered players can win the prizes."
+				["CP_LOTTO_PATH_REGISTRATION_PUSH_MODAL_FOOTER"] = "Only registered players can win the prizes.",
+				["CP_DIW_HIW_TITLE"] = "How It Works",
+				["CP_DIW_HIW_PARAGRAPH_1"] = "Each lotto card you play is entered in its drawing.",
+				["CP_DIW_HIW_PARAGRAPH_2"] = "After the drawing, the numbers you matched are marked on your card.",
+				["CP_DIW_HIW_PARAGRAPH_3"] = "Tokens you won are added to your account; a cash prize shows its claim button.",
+				["CP_CASH_INFO_HEADER"] = "Cash Prize",
+				["CP_CASH_INFO_BODY"] = "You matched enough numbers for a cash prize. Learn how to claim it.",
+				["CP_CASH_INFO_BTN_OK"] = "LEARN MORE",
+				["CP_CASH_INFO_BTN_CANCEL"] = "CLOSE",
+				["CP_LOTTO_CARDS_TUTORIAL_MESSAGE"] = "This is your Power Number! Match it in the drawing to boost your winnings.",
+				["CP_LOTTO_CARDS_TUTORIAL_BUTTON_OKAY"] = "CONTINUE"
 			};
 			reply["gamePlayLottoMode"] = LottoModeRules();
 			reply["gamePlayBlastMode"] = BlastModeRules();
@@ -970,6 +985,7 @@ namespace LottoServer
 		private const string STEP_SCRATCH_CARD = "ScratchCard";
 		private const string STEP_PRIZE_WHEEL = "PrizeWheel";
 		private const string STEP_MESSAGE = "Message";
+		private const string STEP_POWER_BALL = "PowerBall";
 		private const int DAYTIME_PICKS = 7;
 		private const int DAYTIME_NUMBERS = 35;
 		private const int POWER_PICKS = 8;
@@ -995,11 +1011,14 @@ namespace LottoServer
 			Tuple.Create(1, STEP_LOTTO_CARD, "Daytime Lotto Card", "Card"),
 			Tuple.Create(2, STEP_SCRATCH_CARD, "Lucky Scratch Card", "Card"),
 			Tuple.Create(3, STEP_LOTTO_CARD, "Power Prize Lotto Card", "VIPCard"),
+			Tuple.Create(6, STEP_POWER_BALL, "Power Prize Bonus Game", "Prize"),
 			Tuple.Create(4, STEP_PRIZE_WHEEL, "Prize Wheel", "Prize"),
+			Tuple.Create(7, STEP_SCRATCH_CARD, "Big Scratch Card", "Card"),
 			Tuple.Create(5, STEP_MESSAGE, "Daily Reward", "Prize")
 		};
 
 		private const int STEP_POWER_PRIZE_CARD = 3;
+		private const int STEP_SCRATCH_CARD_7_OF_15 = 7;
 
 		/// <summary>
 		/// The steps done today (a new day starts the path over).
@@ -1114,13 +1133,19 @@ namespace LottoServer
 					element["contestEndValue"] = (float)(drawDay.AddDays(1) - DateTime.UtcNow).TotalSeconds;
 					break;
 				case STEP_SCRATCH_CARD:
-					element["assetBundle"] = LibraryJson("LibraryScratchCard3of6").ToString(Formatting.None);
-					element["configData"] = new JObject { ["Type"] = 0 }.ToString(Formatting.None);
+					bool is7of15 = _step.Item1 == STEP_SCRATCH_CARD_7_OF_15;
+					element["assetBundle"] = LibraryJson(is7of15 ? "LibraryScratchCard7of15" : "LibraryScratchCard3of6").ToString(Formatting.None);
+					element["configData"] = new JObject { ["Type"] = is7of15 ? 1 : 0 }.ToString(Formatting.None);
 					AddScratchPrize(element, _user);
 					_user.PathStepsDone.Add(_step.Item1);
 					break;
 				case STEP_PRIZE_WHEEL:
 					element["assetBundle"] = LibraryJson("LibraryPrizeWheelPath").ToString(Formatting.None);
+					_user.PathStepsDone.Add(_step.Item1);
+					break;
+				case STEP_POWER_BALL:
+					element["configData"] = new JObject().ToString(Formatting.None);
+					AddScratchPrize(element, _user);
 					_user.PathStepsDone.Add(_step.Item1);
 					break;
 				case STEP_MESSAGE:
@@ -1233,7 +1258,7 @@ namespace LottoServer
 			{
 				return Error20(4, "the picks do not fit the card");
 			}
-			DateTime today = DateTime.UtcNow.Date;
+			DateTime today = DateTime.UtcNow.Date.AddDays(-PlayDaysAgo);
 			user.CardPlays.Add(new PathCardPlay
 			{
 				IsPowerPrize = isPowerPrize,
@@ -1255,7 +1280,7 @@ namespace LottoServer
 		}
 
 		/// <summary>
-		/// Claims a message step's reward.
+		/// Claims a message step's reward, or plays the power ball game handed out today.
 		/// </summary>
 		private JObject PlayBonusGame(NameValueCollection _query)
 		{
@@ -1265,6 +1290,10 @@ namespace LottoServer
 				return Error20(100, "unknown user");
 			}
 			int setItemID = Number(_query, "pathGameSetItemId");
+			if (PATH_STEPS.Any(_s => _s.Item1 == setItemID && _s.Item2 == STEP_POWER_BALL))
+			{
+				return StepsDone(user).Contains(setItemID) ? Ok20() : Error20(3, "this game was not handed out today");
+			}
 			if (!PATH_STEPS.Any(_s => _s.Item1 == setItemID && _s.Item2 == STEP_MESSAGE))
 			{
 				return Error20(2, "pathGameSetItemId names no bonus game");
@@ -1291,12 +1320,21 @@ namespace LottoServer
 				return Error20(2, "unknown user or result date");
 			}
 			List<PathCardPlay> plays = user.CardPlays.Where(_p => _p.IsPowerPrize == _isPowerPrize && (_isPowerPrize ? _p.DrawDay : _p.PlayDay) == day).ToList();
+			JObject reply = Ok20();
+			if (_isPowerPrize)
+			{
+				// The week's draw is one card of the day and one of twilight, played or not; the
+				// path's power prize card is a day card.
+				reply["data"] = new JArray(
+					new JObject { ["name"] = "daytimePowerPrize", ["cards"] = new JArray(ResultCard(user, day, plays, true)) },
+					new JObject { ["name"] = "twilightPowerPrize", ["cards"] = new JArray(ResultCard(user, day, new List<PathCardPlay>(), true)) });
+				return reply;
+			}
 			JObject group = new JObject
 			{
-				["name"] = _isPowerPrize ? "twilightPowerPrize" : "daytime",
-				["cards"] = plays.Count == 0 ? new JArray() : new JArray(ResultCard(user, day, plays, _isPowerPrize))
+				["name"] = "daytime",
+				["cards"] = plays.Count == 0 ? new JArray() : new JArray(ResultCard(user, day, plays, false))
 			};
-			JObject reply = Ok20();
 			reply["data"] = new JArray(group);
 			return reply;
 		}
@@ -1318,7 +1356,7 @@ namespace LottoServer
 				["winningNumbers"] = new JArray(winning),
 				["secondaryWinningNumbers"] = new JArray(secondaryWinning),
 				["status"] = isDrawn ? "drawn" : "pending",
-				["cardDate"] = UnixMillis(_plays[0].PlayDay),
+				["cardDate"] = UnixMillis(_plays.Count > 0 ? _plays[0].PlayDay : _drawDay),
 				["entries"] = new JArray(_plays.Select(_p => new JObject
 				{
 					["userNumbers"] = new JArray(_p.Picks),

@@ -1,8 +1,10 @@
 using System;
 using Altetia.Content;
 using Altetia.Net;
+using DRAVAVAN.Lotto.Command;
 using DRAVAVAN.Lotto.Data;
 using DRAVAVAN.Lotto.Game.LottoCards;
+using DRAVAVAN.Lotto.Game.PowerBall;
 using DRAVAVAN.Lotto.Game.PrizeWheel;
 using DRAVAVAN.Lotto.Game.ScratchCard;
 using DRAVAVAN.Lotto.Net;
@@ -27,6 +29,7 @@ namespace DRAVAVAN.Lotto.Manager
 		public const string GAME_TYPE_SCRATCH_CARD = "ScratchCard";
 		public const string GAME_TYPE_PRIZE_WHEEL = "PrizeWheel";
 		public const string GAME_TYPE_MESSAGE = "Message";
+		public const string GAME_TYPE_POWER_BALL = "PowerBall";
 
 		private const string TIME_OF_DAY_DAYTIME = "Daytime";
 		/// <summary>
@@ -164,11 +167,19 @@ namespace DRAVAVAN.Lotto.Manager
 			PathGameScheduleId = _pathGameScheduleId;
 			UpdateProgress(data);
 
-			if (data.HadIWEError)
+			if (!ShowUnseenPartialWins(() => ShowLoadedPath(data)))
+			{
+				ShowLoadedPath(data);
+			}
+		}
+
+		private void ShowLoadedPath(LoadLottoPathSRVO _data)
+		{
+			if (_data.HadIWEError)
 			{
 				ShowPathError("This game is not available right now. Please try again later.");
 			}
-			else if (data.Element == null)
+			else if (_data.Element == null)
 			{
 				// Nothing left to play today: the menu shows the countdown to the next cards.
 				IsPathActive = false;
@@ -178,8 +189,53 @@ namespace DRAVAVAN.Lotto.Manager
 			}
 			else
 			{
-				ShowPathGame(data.Element);
+				ShowPathGame(_data.Element);
 			}
+		}
+
+		/// <summary>
+		/// Shows the partial wins the path's data holds (awarded, or still being processed) that the
+		/// player has not seen on this device, and saves them as seen. The prompt's play-now button
+		/// goes on into the path; its other ways out go back to the main menu.
+		/// </summary>
+		private bool ShowUnseenPartialWins(Action _goOn)
+		{
+			PartialWinDataVO partialWin = AppContent.Instance.PendingLocalLoadUserData.PartialWinData;
+			PartialWinStorageVO seen = AppContent.Instance.LastPartialWinStorage;
+			if (partialWin == null || seen == null || !(partialWin.ArePartialWinsAwarded || partialWin.ArePartialWinsStillBeingProcessed))
+			{
+				return false;
+			}
+
+			if (seen.PartialWinDay != partialWin.PartialWinDay)
+			{
+				seen.PartialWinDay = partialWin.PartialWinDay;
+				seen.HasSeenAwarded = false;
+				seen.HasSeenProcessing = false;
+			}
+			else if (partialWin.ArePartialWinsAwarded ? seen.HasSeenAwarded : seen.HasSeenProcessing)
+			{
+				return false;
+			}
+
+			seen.HasSeenAwarded |= partialWin.ArePartialWinsAwarded;
+			seen.HasSeenProcessing |= partialWin.ArePartialWinsStillBeingProcessed;
+			new SaveLocalPartialWinsCommand(seen).Execute();
+
+			PartialWinPromptController prompt = AppContent.Instance.ContentManager.Show(new PartialWinPromptController(partialWin));
+			prompt.OnPlayOutComplete += (_sender, _e) =>
+			{
+				if (prompt.GoIntoLottoPathGame)
+				{
+					_goOn();
+				}
+				else
+				{
+					// The menu played its outro on the tap that loaded the path, so it shows anew.
+					AppContent.Instance.ContentManager.Show(new ViewMainMenuController(), true);
+				}
+			};
+			return true;
 		}
 
 		private void HandleLoadBonusScratchGameSuccess(object _sender, RESTServiceEventArgs _e)
@@ -233,6 +289,12 @@ namespace DRAVAVAN.Lotto.Manager
 					ShowPathMessage(_element);
 					break;
 
+				case GAME_TYPE_POWER_BALL:
+					ViewPowerBallController powerBall = AppContent.Instance.ContentManager.Show(new ViewPowerBallController(new ViewPowerBallInitData { LottoPathData = _element }), false);
+					powerBall.OnComplete += HandlePathGameComplete;
+					powerBall.OnPlayOutComplete += HandlePathGamePlayOutComplete;
+					break;
+
 				default:
 					ShowPathError("This game is not available right now. Please try again later.");
 					break;
@@ -247,33 +309,41 @@ namespace DRAVAVAN.Lotto.Manager
 		}
 
 		/// <summary>
-		/// A message step shows its copy; its reward, if any, is claimed with the button.
+		/// A message step shows its copy; its reward, if any, is claimed with the button. A tokens
+		/// reward is the path's end: it is claimed at once and the great job modal credits it.
 		/// </summary>
 		private void ShowPathMessage(LottoPathElementDataVO _element)
 		{
 			AppContent.Instance.GenericLoader.HideLoader(null, true);
+			if (_element.MessageRewardType == RewardTypeConstants.REWARD_TYPE_TOKENS)
+			{
+				ClaimPathMessage(_element, () =>
+				{
+					GreatJobModalController modal = AppContent.Instance.ContentManager.Show(
+						new GreatJobModalController(new LoadLottoPathSRVO { Element = _element }, GreatJobDataVO.Create().ShowTokens()));
+					modal.OnPlayOutComplete += (_sender, _e) => ShowMainMenu();
+				});
+				return;
+			}
+
 			AppContent.Instance.ShowGenericError(GenericErrorDataVO.Create()
 				.AddHeader(_element.MessageHeader)
 				.AddMessage(_element.MessageBody)
-				.AddButton(string.IsNullOrEmpty(_element.MessageButton) ? "OK" : _element.MessageButton, () => ClaimPathMessage(_element)), null);
+				.AddButton(string.IsNullOrEmpty(_element.MessageButton) ? "OK" : _element.MessageButton, () => ClaimPathMessage(_element, ShowMainMenu)), null);
 		}
 
-		private void ClaimPathMessage(LottoPathElementDataVO _element)
+		private void ClaimPathMessage(LottoPathElementDataVO _element, Action _onClaimed)
 		{
 			PlayLottoPathBonusGameService service = new PlayLottoPathBonusGameService(AppContent.Instance.UserData.UUID,
 				AppContent.Instance.PendingLocalLoadUserData.EmailAddress, _element.SetItemID);
 			service.Call((_sender, _e) =>
 			{
-				if (_element.MessageRewardType == RewardTypeConstants.REWARD_TYPE_TOKENS)
-				{
-					AppContent.Instance.UserData.Tokens += _element.MessageRewardQuantity;
-				}
-				else if (_element.MessageRewardType == RewardTypeConstants.REWARD_TYPE_CHIPS)
+				if (_element.MessageRewardType == RewardTypeConstants.REWARD_TYPE_CHIPS)
 				{
 					AppContent.Instance.UserData.ChangeChips(_element.MessageRewardQuantity);
 				}
 				RefreshPathProgress();
-				ShowMainMenu();
+				_onClaimed();
 			}, HandleLoadLottoPathFailure);
 		}
 
