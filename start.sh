@@ -3,7 +3,7 @@
 # (host/LottoHost.exe under mono) against it with the steps given, then stops the server.
 #   ./start.sh [STEP...]   steps: wait:SECONDS tap:OBJECT_NAME type:OBJECT_NAME=TEXT screen
 # Settings: LOTTO_DATA (the player's device folder, default ./PersistentData), LOTTO_SCREEN
-# (WxH, default 1080x1920).
+# (WxH, default 1080x1920), LOTTO_ADS_PAID=1 (the ad networks pay the videos watched).
 set -euo pipefail
 cd "$(dirname "$0")"
 
@@ -25,5 +25,8 @@ for _ in $(seq 1 100); do
 	sleep 0.1
 done
 
+if [ "${LOTTO_ADS_PAID:-0}" = 1 ]; then
+	export LOTTO_AD_CALLBACK_URL="http://127.0.0.1:$PORT/adnetwork/callback"
+fi
 mono host/bin/Debug/net48/LottoHost.exe --server "http://127.0.0.1:$PORT/" \
 	--data "${LOTTO_DATA:-$PWD/PersistentData}" --screen "${LOTTO_SCREEN:-1080x1920}" "$@"

@@ -48,6 +48,7 @@ namespace LottoServer
 		private readonly Dictionary<string, Route> m_Routes = new Dictionary<string, Route>();
 		private readonly Dictionary<string, byte[]> m_BundleFiles = new Dictionary<string, byte[]>(StringComparer.OrdinalIgnoreCase);
 		private readonly State m_State = new State();
+		private long m_NextAdTransactionID = 1;
 		private HttpListener m_Listener;
 		private Thread m_Thread;
 		private Blowfish m_Cipher;
@@ -206,6 +207,7 @@ namespace LottoServer
 			Add("api/1.0/app/check-promo", ReplyForm.PLAIN, CheckPromo);
 			Add("debug/log-error", ReplyForm.LOTTO, LogError);
 			Add("adnetwork/heartbeat", ReplyForm.LOTTO, AdNetworkHeartbeat);
+			Add("adnetwork/callback", ReplyForm.PLAIN, AdNetworkCallback);
 
 			Add("api/1.0/auth/load-guest-user", ReplyForm.LOTTO_20, LoadGuestUser);
 			Add("api/1.0/auth/load-facebook-user", ReplyForm.LOTTO_20, LoadFacebookUser);
@@ -293,13 +295,13 @@ namespace LottoServer
 				["factsPathScratchCardDay"] = "scratch-card-day",
 				["factsPathScratchCardNight"] = "scratch-card-night",
 				["androidGooglePlayStoreUrl"] = BaseURL + "pages/store",
-				["placements"] = new JObject { ["app_launch"] = "tapjoy", ["main_menu"] = "tapjoy" },
+				["placements"] = new JObject { ["app_launch"] = "tapjoy", ["main_menu"] = "tapjoy", ["main_menu_reload"] = "tapjoy", ["lobby_load"] = "tapjoy", ["level_up"] = "tapjoy", ["theme_unlock"] = "tapjoy", ["main_menu_mg"] = "tapjoy", ["timed_interval"] = "tapjoy" },
 				["bigHitThreshold"] = BIG_HIT_CHIPS,
 				["bigHitThresholdTokens"] = 500,
 				["upsightTimedInterval"] = 300,
 				["tokenExchangeConnectionBonus"] = TOKEN_EXCHANGE_CONNECTION_BONUS,
 				["facebookConnectionBonus"] = FACEBOOK_CONNECTION_BONUS,
-				["tapjoyDirectVideoReward"] = 100,
+				["tapjoyDirectVideoReward"] = VIDEO_REWARD_CHIPS,
 				["dailyRewardTokenBonus"] = new JArray(DAILY_TOKEN_BONUS),
 				["lottoPathScratchCardFakeCashValues"] = "1,2,5,10,20,50,100",
 				["blastModeMoreGamesEnabled"] = true,
@@ -391,14 +393,45 @@ namespace LottoServer
 			return Ok();
 		}
 
+		/// <summary>
+		/// The chips the ad networks credited to the player since the last heartbeat, by network.
+		/// </summary>
 		private JObject AdNetworkHeartbeat(NameValueCollection _query)
 		{
+			UserState user = LottoUser(_query);
 			JObject reply = Ok();
-			foreach (string network in new[] { "TapjoyTransactions", "AdColonyTransactions", "VungleTransactions", "ApplovinTransactions", "FyberTransactions" })
+			foreach (string network in new[] { "Tapjoy", "AdColony", "Vungle", "Applovin", "Fyber" })
 			{
-				reply[network] = new JArray();
+				reply[network + "Transactions"] = new JArray((user == null ? new List<KeyValuePair<string, int>>() : user.AdTransactions)
+					.Where(_t => string.Equals(_t.Key, network, StringComparison.OrdinalIgnoreCase))
+					.Select(_t => new JObject { ["TransactionID"] = (m_NextAdTransactionID++).ToString(), ["Chips"] = _t.Value }));
+			}
+			if (user != null)
+			{
+				user.AdTransactions.Clear();
 			}
 			return reply;
+		}
+
+		/// <summary>
+		/// An ad network's reward call for a user (gmt or Facebook ID): a rewarded video watched to
+		/// its end credits the video reward; other placements earn nothing.
+		/// </summary>
+		private JObject AdNetworkCallback(NameValueCollection _query)
+		{
+			string userID = Text(_query, "user");
+			UserState user = m_State.FindUser(userID, null, userID);
+			if (user == null)
+			{
+				return Bad("user", "unknown user");
+			}
+			string placement = Text(_query, "placement");
+			if (placement == "free_chips_directvideo" || placement == "rewarded_video")
+			{
+				user.Chips += VIDEO_REWARD_CHIPS;
+				user.AdTransactions.Add(new KeyValuePair<string, int>(Text(_query, "network"), VIDEO_REWARD_CHIPS));
+			}
+			return Ok();
 		}
 
 		#endregion
@@ -413,6 +446,7 @@ namespace LottoServer
 		private const int NEW_USER_TOKENS = 100;
 		private const int TOKEN_EXCHANGE_CONNECTION_BONUS = 500;
 		private const int FACEBOOK_CONNECTION_BONUS = 1000;
+		private const int VIDEO_REWARD_CHIPS = 100;
 		private static readonly int[] DAILY_TOKEN_BONUS = { 0, 100, 150, 200, 250, 300, 400, 500 };
 
 		private UserState NewUser(int _userType, string _gmt = null)
@@ -1873,12 +1907,20 @@ namespace LottoServer
 				["balloonGameRules"] = new JArray(Enumerable.Range(0, BLAST_PICKS + 1).Select(_letters => new JObject { ["pics"] = _letters, ["rewards"] = new JArray(BALLOON_FREE_DRAWS) })),
 				["incentivePacks"] = new JArray
 				{
-					new JObject { ["id"] = "video", ["name"] = "Watch a video", ["incentiveType"] = "video", ["children"] = new JArray(), ["bestDeal"] = true, ["hidden"] = false },
-					new JObject { ["id"] = "offers", ["name"] = "Free offers", ["incentiveType"] = "offerwall", ["children"] = new JArray(), ["bestDeal"] = false, ["hidden"] = false }
+					IncentivePack("video", "Watch a video", "group_store", true, IncentivePack("video_tapjoy", "Tapjoy video", "tapjoy_direct", false), IncentivePack("video_fyber", "Fyber video", "fyber", false)),
+					IncentivePack("offers", "Free offers", "tapjoy", false),
+					IncentivePack("dravavan", "Connect to DRAVAVAN", "token_exchange", false),
+					IncentivePack("facebook", "Connect to Facebook", "facebook", false),
+					IncentivePack("wheel", "Prize wheel", "prize_wheel", false)
 				},
 				["prizeWheelRewards"] = new JArray(PRIZE_WHEEL_REWARDS.Select(_r => new JObject { ["rewardType"] = _r[0], ["quantity"] = _r[1] })),
 				["facebookGifts"] = new JArray(new JObject { ["id"] = GIFT_ID, ["opengraphId"] = "0", ["giftType"] = 0, ["quantity"] = GIFT_CHIPS })
 			};
+		}
+
+		private static JObject IncentivePack(string _id, string _name, string _type, bool _isBestDeal, params JObject[] _children)
+		{
+			return new JObject { ["id"] = _id, ["name"] = _name, ["incentiveType"] = _type, ["children"] = new JArray(_children), ["bestDeal"] = _isBestDeal, ["hidden"] = false };
 		}
 
 		#endregion

@@ -68,6 +68,10 @@ namespace LottoServer
 		/// Gifts sent to this player (by gift ID), true once redeemed.
 		/// </summary>
 		public Dictionary<string, bool> Gifts = new Dictionary<string, bool>();
+		/// <summary>
+		/// Chips the ad networks credited (network, chips), handed out on the next heartbeat.
+		/// </summary>
+		public List<KeyValuePair<string, int>> AdTransactions = new List<KeyValuePair<string, int>>();
 	}
 
 	/// <summary>

@@ -1,5 +1,6 @@
-// Stand-in for the Fyber SDK's ads, requesters and callbacks: every request is filled and every ad is watched to the end.
+// Stand-in for the Fyber SDK's ads, requesters and callbacks: every request is filled (unless LOTTO_AD_NO_FILL=1) and every ad is watched to the end.
 using System;
+using AdNetworks;
 using UnityEngine;
 
 namespace FyberPlugin
@@ -38,6 +39,13 @@ namespace FyberPlugin
 					RequestFail(new RequestError("Fyber has not been started"));
 				}
 			}
+			else if (AdRewardCallback.IsNoFill)
+			{
+				if (AdNotAvailable != null)
+				{
+					AdNotAvailable(_format);
+				}
+			}
 			else if (AdAvailable != null)
 			{
 				AdAvailable(new Ad(_format));
@@ -50,6 +58,10 @@ namespace FyberPlugin
 			if (AdStarted != null)
 			{
 				AdStarted(_ad);
+			}
+			if (_ad.AdFormat == AdFormat.REWARDED_VIDEO)
+			{
+				AdRewardCallback.Send("fyber", Fyber.UserID, "rewarded_video");
 			}
 			if (AdFinished != null)
 			{

@@ -9,6 +9,7 @@ namespace FyberPlugin
 	public class Fyber
 	{
 		private static bool sz_IsStarted;
+		private static string sz_UserID;
 
 		private readonly string m_AppID;
 		private string m_UserID;
@@ -21,6 +22,11 @@ namespace FyberPlugin
 		internal static bool IsStarted
 		{
 			get { return sz_IsStarted; }
+		}
+
+		internal static string UserID
+		{
+			get { return sz_UserID; }
 		}
 
 		public static Fyber With(string _appID)
@@ -42,6 +48,7 @@ namespace FyberPlugin
 		public Settings Start()
 		{
 			sz_IsStarted = true;
+			sz_UserID = m_UserID;
 			Debug.Log("[Fyber] Start app " + m_AppID + " for user " + m_UserID);
 			return new Settings();
 		}

@@ -1,4 +1,5 @@
-// Stand-in for the Tapjoy SDK's TJPlacement: content is always filled and is watched to the end as soon as it is shown.
+// Stand-in for the Tapjoy SDK's TJPlacement: content is filled (unless LOTTO_AD_NO_FILL=1) and is watched to the end as soon as it is shown.
+using AdNetworks;
 using UnityEngine;
 
 namespace TapjoyUnity
@@ -54,6 +55,15 @@ namespace TapjoyUnity
 		public void RequestContent()
 		{
 			Debug.Log("[Tapjoy] RequestContent " + m_Name);
+			if (AdRewardCallback.IsNoFill)
+			{
+				m_HasContent = false;
+				if (OnRequestFailure != null)
+				{
+					OnRequestFailure(this, "No fill");
+				}
+				return;
+			}
 			m_HasContent = true;
 			if (OnRequestSuccess != null)
 			{
@@ -81,6 +91,7 @@ namespace TapjoyUnity
 			{
 				OnContentShow(this);
 			}
+			AdRewardCallback.Send("tapjoy", Tapjoy.UserID, m_Name);
 			if (OnContentDismiss != null)
 			{
 				OnContentDismiss(this);

@@ -13,6 +13,7 @@ namespace TapjoyUnity
 	public static class Tapjoy
 	{
 		private static bool sz_IsConnected;
+		private static string sz_UserID;
 
 		public static event OnConnectSuccessHandler OnConnectSuccess;
 		public static event OnConnectFailureHandler OnConnectFailure;
@@ -32,8 +33,14 @@ namespace TapjoyUnity
 			}
 		}
 
+		internal static string UserID
+		{
+			get { return sz_UserID; }
+		}
+
 		public static void SetUserID(string _userID)
 		{
+			sz_UserID = _userID;
 			Debug.Log("[Tapjoy] SetUserID " + _userID);
 		}
 	}

@@ -76,6 +76,7 @@ namespace DRAVAVAN.Lotto.Command
 
 		private static void ShowMainMenu()
 		{
+			new InitAdNetworksCommand().Execute();
 			AppContent.Instance.ContentManager.Show(new LottoHUDController());
 			AppContent.Instance.ContentManager.Show(new ViewMainMenuController(), false);
 		}
