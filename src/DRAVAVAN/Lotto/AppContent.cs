@@ -827,6 +827,10 @@ namespace DRAVAVAN.Lotto
 			if (chips > 0 && UserData != null)
 			{
 				UserData.ChangeChips(chips);
+				if (TutorialManager.IsFlagPassed("OOCTutorial04"))
+				{
+					TutorialManager.ShowTutorial("OOCTutorial05", "OOCTutorial04", null);
+				}
 			}
 		}
 

@@ -349,6 +349,11 @@ namespace DRAVAVAN.Lotto.UI
 			if (!m_IsFreeSpin && AppContent.Instance.UserData.Chips < bet)
 			{
 				AppContent.Instance.LastOutOfChipsTime = Time.realtimeSinceStartup;
+				if (!AppContent.Instance.TutorialManager.IsFlagPassed("OOCTutorial01"))
+				{
+					AppContent.Instance.TutorialManager.ShowTutorial("OOCTutorial01", null, null);
+					return;
+				}
 				AppContent.Instance.ContentManager.Show(new OutOfChipsPromptController(), false);
 				return;
 			}
