@@ -27,6 +27,7 @@ namespace Lotto.Tests
             Environment.SetEnvironmentVariable("LOTTO_DATA", DataFolder);
             StandInPlayer.Reset();
             AssetManager.Instance.Dispose();
+            Altetia.TK2D.Interaction.InteractionManager.Instance.Dispose();
         }
 
         /// <summary>
