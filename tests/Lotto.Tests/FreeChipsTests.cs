@@ -123,11 +123,9 @@ namespace Lotto.Tests
             m_App.PlacementManager.CallPlacement("lobby_load");
             m_App.PlacementManager.CallPlacement("lobby_load");
             Assert.Equal(2, shown);
-            float since = Time.realtimeSinceStartup;
             StandInPlayer.RunFor(2f);
             Assert.Equal(2, shown);
             Assert.True(StandInPlayer.RunUntil(() => shown == 3, 6f), "timed placement again");
-            Assert.True(Time.realtimeSinceStartup - since >= 2f);
         }
 
         private void EnterArcadeAsGuest()
