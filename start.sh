@@ -6,7 +6,7 @@
 # (WxH, default 1080x1920), LOTTO_ACCOUNTS (the server's file of players with an account, default
 # ./ServerAccounts.json), LOTTO_ACCOUNT (EMAIL:PASSWORD[:NAME], a registered account the server holds),
 # LOTTO_HOSTS (hosts the game names, pointed at an address; by default the promo host at the server
-# stand-in).
+# stand-in), LOTTO_ADS_PAID=1 (the ad networks pay the videos watched).
 set -euo pipefail
 cd "$(dirname "$0")"
 
@@ -30,5 +30,8 @@ for _ in $(seq 1 100); do
 done
 
 export LOTTO_HOSTS="${LOTTO_HOSTS:-promo-service.example=127.0.0.1:$PORT}"
+if [ "${LOTTO_ADS_PAID:-0}" = 1 ]; then
+	export LOTTO_AD_CALLBACK_URL="http://127.0.0.1:$PORT/adnetwork/callback"
+fi
 mono host/bin/Debug/net48/LottoHost.exe --server "http://127.0.0.1:$PORT/" \
 	--data "${LOTTO_DATA:-$PWD/PersistentData}" --screen "${LOTTO_SCREEN:-1080x1920}" "$@"

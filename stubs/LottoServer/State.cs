@@ -72,6 +72,10 @@ namespace LottoServer
 		/// The promo keys this player has used.
 		/// </summary>
 		public HashSet<string> UsedPromoKeys = new HashSet<string>();
+		/// <summary>
+		/// Chips the ad networks credited (network, chips), handed out on the next heartbeat.
+		/// </summary>
+		public List<KeyValuePair<string, int>> AdTransactions = new List<KeyValuePair<string, int>>();
 	}
 
 	/// <summary>
