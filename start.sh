@@ -3,7 +3,8 @@
 # (host/LottoHost.exe under mono) against it with the steps given, then stops the server.
 #   ./start.sh [STEP...]   steps: wait:SECONDS tap:OBJECT_NAME type:OBJECT_NAME=TEXT screen
 # Settings: LOTTO_DATA (the player's device folder, default ./PersistentData), LOTTO_SCREEN
-# (WxH, default 1080x1920).
+# (WxH, default 1080x1920), LOTTO_FORCE_DRAW (a cheat code every blast mode draw plays, see the
+# server stand-in's --force-draw).
 set -euo pipefail
 cd "$(dirname "$0")"
 
@@ -15,7 +16,7 @@ dotnet build Lotto.sln -nologo -v q
 
 PORT=$(python3 -c 'import socket; s = socket.socket(); s.bind(("127.0.0.1", 0)); print(s.getsockname()[1]); s.close()')
 SERVER_LOG=$(mktemp -t LottoServer.XXXXXX.log)
-mono stubs/LottoServer/bin/Debug/net48/LottoServer.exe "$PORT" >"$SERVER_LOG" 2>&1 &
+mono stubs/LottoServer/bin/Debug/net48/LottoServer.exe "$PORT" ${LOTTO_FORCE_DRAW:+--force-draw "$LOTTO_FORCE_DRAW"} >"$SERVER_LOG" 2>&1 &
 SERVER_PID=$!
 trap 'kill "$SERVER_PID" 2>/dev/null || true; wait "$SERVER_PID" 2>/dev/null || true; echo "server log: $SERVER_LOG"' EXIT
 

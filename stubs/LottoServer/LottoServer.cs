@@ -62,6 +62,12 @@ namespace LottoServer
 		/// </summary>
 		public string RecAppVersion;
 		public bool IsMaintenanceMode;
+		/// <summary>
+		/// A cheat code that every blast mode draw plays as if the game had sent it: "5-matcher",
+		/// "blast-win-N" (N BLAST letters), "collection-item-gained" (a treasure ball on the first
+		/// ticket) or "level-up" (the next level that unlocks a room). Null: each draw as the request asks.
+		/// </summary>
+		public string ForceDraw;
 		public bool ResponseEncryption = true;
 		public string SharedKeyHex = Environment.GetEnvironmentVariable("LOTTO_SHARED_KEY_HEX") ?? DEFAULT_SHARED_KEY_HEX;
 		/// <summary>
@@ -348,7 +354,14 @@ namespace LottoServer
 				["CP_ErrorServerMaintenanceHeader"] = "Down For Maintenance",
 				["CP_ErrorServerMaintenanceBody"] = "The game server is being updated.\\n\\nPlease check back later.",
 				["CP_MAIN_MENU_WELCOME_CARDS_MODE"] = "Welcome {cv_name}! Your lotto cards are ready.",
-				["CP_MAIN_MENU_WELCOME_BLAST_MODE"] = "Welcome {cv_name}! New lotto cards are coming soon."
+				["CP_MAIN_MENU_WELCOME_BLAST_MODE"] = "Welcome {cv_name}! New lotto cards are coming soon.",
+				["CP_HighLowGameOverHeader"] = "Sorry {cv_name}!",
+				["CP_HighLowGameOverBody"] = "The card did not match. Better luck next time!",
+				["CP_HighLowGameOverBtn"] = "OK",
+				["CP_RescueVideoHeader"] = "Win it back!",
+				["CP_RescueVideoBody"] = "Watch a video to get your bet back.",
+				["CP_RescueVideoYesBtn"] = "WATCH",
+				["CP_RescueVideoNoBtn"] = "NO THANKS"
 			};
 			reply["gamePlayLottoMode"] = LottoModeRules();
 			reply["gamePlayBlastMode"] = BlastModeRules();
@@ -1398,7 +1411,7 @@ namespace LottoServer
 			Random random = m_State.Random;
 			List<int> first = user.Tickets[ticketIDs[0]];
 			List<int> winning = BlastNumbers();
-			string cheat = Text(_query, "cheatCode");
+			string cheat = ForceDraw ?? Text(_query, "cheatCode");
 			string tutorial = Text(_query, "tutorialCode");
 			if (cheat == "5-matcher")
 			{
@@ -1410,14 +1423,35 @@ namespace LottoServer
 				winning = forced.Concat(winning.Except(first).Take(BLAST_PICKS - 2)).ToList();
 			}
 			List<bool> blastBalls = winning.Select(_n => random.Next(BLAST_BALL_ODDS) == 0).ToList();
-			if (tutorial == "blast-ball-spin" || cheat.StartsWith("blast-win-", StringComparison.Ordinal))
+			if (tutorial == "blast-ball-spin")
 			{
 				blastBalls[0] = true;
+			}
+			if (cheat.StartsWith("blast-win-", StringComparison.Ordinal))
+			{
+				int letters;
+				int.TryParse(cheat.Substring("blast-win-".Length), out letters);
+				for (int i = 0; i < BLAST_PICKS; i++)
+				{
+					blastBalls[i] = i < Math.Max(1, letters);
+				}
 			}
 
 			HashSet<string> owned = Owned(user, themeID);
 			string nextItem = Enumerable.Range(1, COLLECTION_ITEMS).Select(_i => CollectionItemID(themeID, _i)).FirstOrDefault(_item => !owned.Contains(_item));
 			int collectionIndex = nextItem != null && (cheat == "collection-item-gained" || random.Next(COLLECTION_BALL_ODDS) == 0) ? random.Next(BLAST_PICKS) : -1;
+			if (collectionIndex >= 0 && cheat == "collection-item-gained" && !first.Contains(winning[collectionIndex]))
+			{
+				int spare = winning.FindIndex(_n => first.Contains(_n));
+				if (spare >= 0)
+				{
+					collectionIndex = spare;
+				}
+				else
+				{
+					winning[collectionIndex] = first[collectionIndex];
+				}
+			}
 			if (collectionIndex >= 0)
 			{
 				owned.Add(nextItem);
@@ -1454,7 +1488,8 @@ namespace LottoServer
 				});
 			}
 
-			user.Chips += totalPayout - cost;
+			int curtainChips = payouts.Any(_p => _p["Matches"].All(_m => (bool)_m)) ? JACKPOT_BETS[jackpot] * JACKPOT_MULTIPLIER : 0;
+			user.Chips += totalPayout - cost + curtainChips;
 			user.Tokens += tokensWon;
 			user.TotalChipsWon += totalPayout;
 			user.GamesPlayed++;
@@ -1469,6 +1504,16 @@ namespace LottoServer
 			reply["CollectionIndex"] = collectionIndex;
 			reply["BlastBalls"] = new JArray(blastBalls);
 			reply["Payouts"] = payouts;
+			if (curtainChips > 0)
+			{
+				reply["curtainPrize"] = new JObject { ["isWinner"] = false, ["autoClaim"] = true, ["chipAmount"] = curtainChips, ["isError"] = false, ["uuid"] = user.Gmt };
+			}
+			int nextRoomLevel = Enumerable.Range(0, THEMES.Length).Select(ThemeUnlockLevel).FirstOrDefault(_l => _l > user.Level);
+			if (cheat == "level-up" && nextRoomLevel > 0)
+			{
+				user.Level = nextRoomLevel - 1;
+				user.XP = (int)RequiredXP(nextRoomLevel) - cost;
+			}
 			reply["Messages"] = GainXP(user, cost);
 			reply["TokenBallIndex"] = tokenBallIndex;
 			reply["TokenBallAmount"] = tokenBallAmount;
@@ -1727,6 +1772,10 @@ namespace LottoServer
 		private const int GIFT_CHIPS = 500;
 		private static readonly int[] JACKPOT_BETS = { 100, 500, 1000 };
 		/// <summary>
+		/// A jackpot is its bet times this; five matched numbers win it behind the curtain.
+		/// </summary>
+		private const int JACKPOT_MULTIPLIER = 1000;
+		/// <summary>
 		/// Bet multipliers by numbers matched in any position, and in their own position.
 		/// </summary>
 		private static readonly int[] PAY_ANY_ORDER = { 0, 0, 1, 5, 25, 100 };
@@ -1833,7 +1882,7 @@ namespace LottoServer
 						["items"] = new JArray(Enumerable.Range(1, COLLECTION_ITEMS).Select(_j => new JObject { ["id"] = CollectionItemID(id, _j), ["name"] = theme + "Treasure" + _j, ["displayName"] = theme + " Treasure " + _j })),
 						["awardAmount"] = CollectionAward(i)
 					},
-					["jackpots"] = new JArray(JACKPOT_BETS.Select((_bet, _n) => new JObject { ["id"] = JackpotID(id, _n), ["amount"] = _bet * 1000, ["bet"] = _bet })),
+					["jackpots"] = new JArray(JACKPOT_BETS.Select((_bet, _n) => new JObject { ["id"] = JackpotID(id, _n), ["amount"] = _bet * JACKPOT_MULTIPLIER, ["bet"] = _bet })),
 					["bundleId"] = "LibraryTheme" + theme,
 					["scdBackgroundId"] = "Theme" + theme + "Background",
 					["scdUuid"] = "Theme" + theme + "UI",
@@ -1874,7 +1923,8 @@ namespace LottoServer
 				["incentivePacks"] = new JArray
 				{
 					new JObject { ["id"] = "video", ["name"] = "Watch a video", ["incentiveType"] = "video", ["children"] = new JArray(), ["bestDeal"] = true, ["hidden"] = false },
-					new JObject { ["id"] = "offers", ["name"] = "Free offers", ["incentiveType"] = "offerwall", ["children"] = new JArray(), ["bestDeal"] = false, ["hidden"] = false }
+					new JObject { ["id"] = "offers", ["name"] = "Free offers", ["incentiveType"] = "offerwall", ["children"] = new JArray(), ["bestDeal"] = false, ["hidden"] = false },
+					new JObject { ["id"] = "highlow", ["name"] = "Double-up rescue", ["incentiveType"] = "group_highlow", ["children"] = new JArray(new JObject { ["id"] = "highlow-video", ["name"] = "Video", ["incentiveType"] = "tapjoy_direct", ["children"] = new JArray(), ["bestDeal"] = false, ["hidden"] = false }), ["bestDeal"] = false, ["hidden"] = false }
 				},
 				["prizeWheelRewards"] = new JArray(PRIZE_WHEEL_REWARDS.Select(_r => new JObject { ["rewardType"] = _r[0], ["quantity"] = _r[1] })),
 				["facebookGifts"] = new JArray(new JObject { ["id"] = GIFT_ID, ["opengraphId"] = "0", ["giftType"] = 0, ["quantity"] = GIFT_CHIPS })

@@ -5,7 +5,7 @@ using System.Threading;
 namespace LottoServer
 {
 	/// <summary>
-	/// LottoServer.exe PORT [--min-version X] [--rec-version Y] [--maintenance] [--plain-replies]
+	/// LottoServer.exe PORT [--min-version X] [--rec-version Y] [--maintenance] [--plain-replies] [--force-draw CODE]
 	/// Runs until Ctrl+C or until the process is ended.
 	/// </summary>
 	public static class Program
@@ -15,7 +15,7 @@ namespace LottoServer
 			int port;
 			if (_args.Length < 1 || !int.TryParse(_args[0], out port))
 			{
-				Console.Error.WriteLine("usage: LottoServer.exe PORT [--min-version X] [--rec-version Y] [--maintenance] [--plain-replies]");
+				Console.Error.WriteLine("usage: LottoServer.exe PORT [--min-version X] [--rec-version Y] [--maintenance] [--plain-replies] [--force-draw CODE]");
 				return 2;
 			}
 
@@ -32,6 +32,9 @@ namespace LottoServer
 						break;
 					case "--maintenance":
 						server.IsMaintenanceMode = true;
+						break;
+					case "--force-draw":
+						server.ForceDraw = _args[++i];
 						break;
 					case "--plain-replies":
 						server.ResponseEncryption = false;

@@ -74,6 +74,7 @@ namespace DRAVAVAN.Lotto.UI
 			m_Content.SwipeInteractionArea.OnDown += HandleSwipeAreaOnDown;
 			m_Content.rulesBtn.OnPressed += HandleRulesBtnOnPressed;
 			m_Content.factsBtn.OnPressed += HandleFactsBtnOnPressed;
+			AppContent.Instance.TutorialManager.ShowTutorial("M5Tutorial02", "M5Tutorial01", this);
 		}
 
 		private void HandleSwipeAreaOnDown(object _sender, InteractionEventArgs _e)

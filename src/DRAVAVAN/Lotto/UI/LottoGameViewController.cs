@@ -5,6 +5,7 @@ using Altetia.Command;
 using Altetia.Net;
 using Altetia.TK2D.Interaction;
 using DG.Tweening;
+using DRAVAVAN.Lotto.AssetManagement;
 using DRAVAVAN.Lotto.Command;
 using DRAVAVAN.Lotto.Data;
 using DRAVAVAN.Lotto.Net;
@@ -39,6 +40,8 @@ namespace DRAVAVAN.Lotto.UI
 		private int m_ChargedBet;
 		private int m_FreeSpins;
 		private LottoResultEventArgs m_PendingResults;
+		private int m_DoubleUpWin;
+		private List<ThemeInstanceVO> m_NewRooms = new List<ThemeInstanceVO>();
 		private ServerMessageVO m_PendingMessages;
 		private SaveLocalUserDataCommand m_SaveCommand;
 		private bool m_IsSaveQueued;
@@ -225,9 +228,43 @@ namespace DRAVAVAN.Lotto.UI
 			}
 		}
 
+		/// <summary>
+		/// A ticket's numbers are picked in the custom number modal; a ticket that has none yet
+		/// gets random ones.
+		/// </summary>
 		private void HandleTicketOnRefresh(object _sender, LottoTicketEventArgs _e)
 		{
-			RequestTicketNumbers(_e.Element, _e.Element.DataVO != null ? _e.Element.DataVO.ID : null);
+			if (_e.Element.DataVO == null)
+			{
+				RequestTicketNumbers(_e.Element, null);
+				return;
+			}
+
+			CustomNumberDataVO data = new CustomNumberDataVO();
+			data.customNumbers = _e.Element.DataVO.Numbers.ToArray();
+			data.lottoTicketElement = _e.Element;
+			CustomNumberModalController modal = AppContent.Instance.ContentManager.Show(new CustomNumberModalController(data), false);
+			modal.OnPlayOutComplete += HandleCustomNumberModalOnPlayOutComplete;
+		}
+
+		private void HandleCustomNumberModalOnPlayOutComplete(object _sender, EventArgs _e)
+		{
+			CustomNumberModalController modal = (CustomNumberModalController)_sender;
+			modal.OnPlayOutComplete -= HandleCustomNumberModalOnPlayOutComplete;
+			if (IsDisposed)
+			{
+				return;
+			}
+
+			if (modal.SavedLottoTicket != null)
+			{
+				modal.Data.lottoTicketElement.RefreshTicketNumbers(modal.SavedLottoTicket);
+				SaveRoomTickets();
+			}
+			else
+			{
+				modal.Data.lottoTicketElement.EnableRefreshButton();
+			}
 		}
 
 		private void TicketsChanged()
@@ -372,6 +409,11 @@ namespace DRAVAVAN.Lotto.UI
 		{
 			m_IsBlasting = true;
 			SetTicketsBlasting(true);
+			if (m_DoubleUpWin > 0)
+			{
+				m_DoubleUpWin = 0;
+				m_Content.MinigameBtn.Hide();
+			}
 			m_Content.ResultsPanel.ResetResults();
 
 			if (m_IsFreeSpin)
@@ -538,16 +580,74 @@ namespace DRAVAVAN.Lotto.UI
 			}
 			else if (results.ShouldTriggerMinigame)
 			{
-				m_Content.MinigameBtn.Show();
-				if (!AppContent.Instance.TutorialManager.IsFlagPassed("BMTutorial01"))
-				{
-					AppContent.Instance.TutorialManager.ShowTutorial("BMTutorial01", null, this);
-				}
-				else
-				{
-					ActualShowMinigame();
-				}
+				FreeBlastsAchievedModalController modal = AppContent.Instance.ContentManager.Show(new FreeBlastsAchievedModalController(
+					new FreeBlastsAchievedModalDataVO(results.FreeSpinLettersEarned, results.BonusBallCount)), false);
+				modal.OnPlayOutComplete += HandleFreeBlastsModalOnPlayOutComplete;
 			}
+			else if (results.FinalPayout > 0)
+			{
+				m_DoubleUpWin = results.FinalPayout;
+				m_Content.MinigameBtn.Show();
+			}
+
+			if (results.ShouldTriggerCollectionWin)
+			{
+				ShowCollectionItemAchieved(results);
+			}
+		}
+
+		/// <summary>
+		/// The free blasts modal hands on to the balloon round, through its tutorial the first time.
+		/// </summary>
+		private void HandleFreeBlastsModalOnPlayOutComplete(object _sender, EventArgs _e)
+		{
+			((FreeBlastsAchievedModalController)_sender).OnPlayOutComplete -= HandleFreeBlastsModalOnPlayOutComplete;
+			if (IsDisposed)
+			{
+				return;
+			}
+
+			if (!AppContent.Instance.TutorialManager.IsFlagPassed("BMTutorial01"))
+			{
+				AppContent.Instance.TutorialManager.ShowTutorial("BMTutorial01", null, this);
+			}
+			else
+			{
+				ActualShowMinigame();
+			}
+		}
+
+		/// <summary>
+		/// The treasure ball unlocks the room's next treasure item.
+		/// </summary>
+		private void ShowCollectionItemAchieved(LottoResultEventArgs _results)
+		{
+			CollectionSetInstanceVO set;
+			if (m_ThemeInstance.Theme.CollectionSet == null ||
+				!AppContent.Instance.UserData.CollectionSetInstanceLookupBySetID.TryGetValue(m_ThemeInstance.Theme.CollectionSet.ID, out set))
+			{
+				return;
+			}
+
+			CollectionItemInstanceVO item = set.Items.Find(_item => !_item.IsOwned);
+			if (item == null)
+			{
+				return;
+			}
+
+			item.IsOwned = true;
+			m_Content.CollectionsBtn.Refresh();
+
+			CollectionItemAchievedModalDataVO data = new CollectionItemAchievedModalDataVO();
+			data.TitleMessage = "TREASURE UNLOCKED!";
+			data.SubTitleMessage = "You matched the Treasure Ball!";
+			data.CollectionItemDisplayName = item.CollectionItem.DisplayName;
+			data.CollectionItemSpriteName = item.CollectionItem.Name;
+			data.ThemeInstanceData = m_ThemeInstance;
+			data.ChestSpawnPoint = m_Content.CollectionsBtn.transform.position;
+			data.TileSpawnPoint = _results.CollectionSpawnTransform != null ? _results.CollectionSpawnTransform.position : Vector3.zero;
+			data.CollectionNumber = _results.CollectionNumber;
+			AppContent.Instance.ContentManager.Show(new CollectionItemAchievedModalController(data), false);
 		}
 
 		/// <summary>
@@ -566,12 +666,68 @@ namespace DRAVAVAN.Lotto.UI
 			{
 				int reward = messages.UnlockedLevelChipRewards != null && i < messages.UnlockedLevelChipRewards.Count ? messages.UnlockedLevelChipRewards[i] : 0;
 				AppContent.Instance.UserData.Level = messages.UnlockedLevels[i];
-				AppContent.Instance.UserData.ChangeChips(reward);
 
 				LevelUpPromptDataVO levelUp = new LevelUpPromptDataVO();
 				levelUp.ChipsToAward = reward;
-				AppContent.Instance.ContentManager.Show(new LevelUpPromptController(levelUp), false);
+				LevelUpPromptController prompt = AppContent.Instance.ContentManager.Show(new LevelUpPromptController(levelUp), false);
+				prompt.OnPlayOutComplete += HandleLevelUpPromptOnPlayOutComplete;
 			}
+
+			for (int i = 0; messages.UnlockedThemes != null && i < messages.UnlockedThemes.Count; i++)
+			{
+				ThemeInstanceVO theme = AppContent.Instance.UserData.ThemeInstances.Find(_t => _t.ThemeID == messages.UnlockedThemes[i].ToString());
+				if (theme != null)
+				{
+					theme.IsUnlocked = true;
+					m_NewRooms.Add(theme);
+				}
+			}
+		}
+
+		/// <summary>
+		/// The rooms the level unlocked are offered once its prompt has closed.
+		/// </summary>
+		private void HandleLevelUpPromptOnPlayOutComplete(object _sender, EventArgs _e)
+		{
+			((LevelUpPromptController)_sender).OnPlayOutComplete -= HandleLevelUpPromptOnPlayOutComplete;
+			ShowNextNewRoom();
+		}
+
+		private void ShowNextNewRoom()
+		{
+			if (IsDisposed || m_NewRooms.Count == 0)
+			{
+				return;
+			}
+
+			NewRoomPromptController prompt = AppContent.Instance.ContentManager.Show(new NewRoomPromptController(m_NewRooms[0].Theme), true);
+			prompt.OnPlayOutComplete += HandleNewRoomPromptOnPlayOutComplete;
+		}
+
+		/// <summary>
+		/// Play Now goes to the new room at its first jackpot.
+		/// </summary>
+		private void HandleNewRoomPromptOnPlayOutComplete(object _sender, EventArgs _e)
+		{
+			NewRoomPromptController prompt = (NewRoomPromptController)_sender;
+			prompt.OnPlayOutComplete -= HandleNewRoomPromptOnPlayOutComplete;
+			ThemeInstanceVO theme = m_NewRooms[0];
+			m_NewRooms.RemoveAt(0);
+
+			if (prompt.SwitchToNewRoom && !IsDisposed)
+			{
+				m_NewRooms.Clear();
+				RemoveListeners();
+				LottoGameViewDataVO room = new LottoGameViewDataVO();
+				room.ThemeInstanceData = theme;
+				room.JackpotIndex = 0;
+				ThemedAssetPlatformSwapper.SCD_THEME_BACKGROUND = theme.Theme.SCDBackgroundID;
+				ThemedAssetPlatformSwapper.SCD_THEME_UI = theme.Theme.SCDUIID;
+				AppContent.Instance.ContentManager.Show(new LottoGameViewController(room), true);
+				return;
+			}
+
+			ShowNextNewRoom();
 		}
 
 		/// <summary>
@@ -599,8 +755,6 @@ namespace DRAVAVAN.Lotto.UI
 			{
 				return;
 			}
-
-			m_Content.MinigameBtn.Hide();
 
 			List<BalloonGameRulesVO> rules = AppContent.Instance.AppData.GamePlayBlastMode.BalloonGameRules;
 			int letters = Mathf.Min(m_PendingResults.BonusBallCount, rules.Count - 1);
@@ -659,9 +813,23 @@ namespace DRAVAVAN.Lotto.UI
 			AppContent.Instance.ContentManager.Show(new CollectionsPromptController(data), false);
 		}
 
+		/// <summary>
+		/// The last draw's win may be staked on the double-up.
+		/// </summary>
 		private void HandleMinigameBtnOnPressed(object _sender, InteractionEventArgs _e)
 		{
-			ActualShowMinigame();
+			if (m_IsBlasting || m_DoubleUpWin <= 0)
+			{
+				return;
+			}
+
+			AppContent.Instance.AudioManager.Play("LBBTN2.wav");
+			m_Content.MinigameBtn.Hide();
+			HighLowMinigameModalDataVO data = new HighLowMinigameModalDataVO();
+			data.WinAmount = m_DoubleUpWin;
+			data.ThemeInstanceData = m_ThemeInstance;
+			m_DoubleUpWin = 0;
+			AppContent.Instance.ContentManager.Show(new HighLowMinigameController(data), false);
 		}
 
 		private void AddListeners()
