@@ -1420,7 +1420,7 @@ namespace LottoServer
 			else if (tutorial == "double-2-in-order" || tutorial == "2-out-of-order")
 			{
 				List<int> forced = tutorial == "2-out-of-order" ? new List<int> { first[1], first[0] } : new List<int> { first[0], first[1] };
-				winning = forced.Concat(winning.Except(first).Take(BLAST_PICKS - 2)).ToList();
+				winning = forced.Concat(Enumerable.Range(1, BLAST_BALL_TOTAL).Except(first).OrderBy(_n => random.Next()).Take(BLAST_PICKS - 2)).ToList();
 			}
 			List<bool> blastBalls = winning.Select(_n => random.Next(BLAST_BALL_ODDS) == 0).ToList();
 			if (tutorial == "blast-ball-spin")
@@ -1431,7 +1431,7 @@ namespace LottoServer
 			{
 				int letters;
 				int.TryParse(cheat.Substring("blast-win-".Length), out letters);
-				for (int i = 0; i < BLAST_PICKS; i++)
+				for (int i = 0; i < blastBalls.Count; i++)
 				{
 					blastBalls[i] = i < Math.Max(1, letters);
 				}
@@ -1897,7 +1897,7 @@ namespace LottoServer
 					["collectionsThemeTitleColor"] = "FFFFFF",
 					["collectionsCircleColor"] = "336699",
 					["collectionsBgColor"] = "102040",
-					["balloonColors"] = "red,blue,green,yellow"
+					["balloonColors"] = "FF3333,3366FF,33CC33,FFCC00"
 				});
 			}
 
