@@ -1597,12 +1597,12 @@ namespace LottoServer
 		{
 			UserState user = LottoUser(_query);
 			int bet = Number(_query, "userBet");
-			if (user == null || bet <= 0)
+			int videoOfferBet = Number(_query, "videoOfferBet");
+			if (user == null || (bet <= 0 && videoOfferBet <= 0))
 			{
 				return Bad("userBet", "unknown user or no bet");
 			}
 			JObject reply = Ok();
-			int videoOfferBet = Number(_query, "videoOfferBet");
 			if (videoOfferBet > 0)
 			{
 				if (videoOfferBet != user.HighLowRescueBet)

@@ -164,7 +164,7 @@ namespace DRAVAVAN.Lotto
 		public AppDataVO AppData { get; set; }
 
 		/// <summary>
-		/// The signed-in user as the server knows it.
+		/// The signed-in user as the server knows it; the first one sets up the ad networks.
 		/// </summary>
 		public UserDataVO UserData
 		{
@@ -175,7 +175,12 @@ namespace DRAVAVAN.Lotto
 				{
 					return;
 				}
+				bool isFirstUser = m_UserData == null;
 				m_UserData = value;
+				if (isFirstUser && value != null)
+				{
+					new InitAdNetworksCommand().Execute();
+				}
 				OnUserChanged.Dispatch(this);
 			}
 		}
