@@ -1652,7 +1652,7 @@ namespace LottoServer
 		}
 
 		/// <summary>
-		/// A full treasure set pays its award once.
+		/// A full treasure set pays its award (chips) once.
 		/// </summary>
 		private JObject RedeemCollection(NameValueCollection _query)
 		{
@@ -1667,7 +1667,7 @@ namespace LottoServer
 			{
 				return Bad("collectionSetID", "This collection is not complete or was already redeemed.");
 			}
-			user.Tokens += CollectionAward(themeIndex);
+			user.Chips += CollectionAward(themeIndex);
 			return Ok();
 		}
 

@@ -48,7 +48,8 @@ namespace DRAVAVAN.Lotto.UI
 		#endregion
 
 		public LottoGameViewController(LottoGameViewDataVO _data)
-			: base("TK2D VIEW", "LottoGameView_KProc.prefab", "LibraryCommonAssets", "LibraryLottoGameViewAssets", "LibraryAudioExternalCommon", _data.ThemeInstanceData.Theme.BundleID)
+			: base("TK2D VIEW", "LottoGameView_KProc.prefab", "LibraryCommonAssets", "LibraryLottoGameViewAssets", "LibraryAudioExternalCommon", _data.ThemeInstanceData.Theme.BundleID,
+				_data.ThemeInstanceData.Theme.BundleID + "Game", _data.ThemeInstanceData.Theme.BundleID + "Collections")
 		{
 			m_DataVO = _data;
 			m_ThemeInstance = _data.ThemeInstanceData;
