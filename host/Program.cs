@@ -14,12 +14,14 @@ namespace LottoHost
 	/// LottoHost.exe --server URL [--data DIR] [--screen WxH] [STEP...]
 	/// The settings become the engine's settings (LOTTO_DATA, LOTTO_SCREEN) and the start scene's
 	/// fields (AppContent.Environment). The steps run in order: wait:SECONDS runs the frames of
-	/// that many seconds, tap:OBJECT_NAME taps an active object, type:OBJECT_NAME=TEXT types into
+	/// that many seconds, tap:OBJECT_NAME taps an active object, swipe:OBJECT_NAME swipes down on
+	/// it, type:OBJECT_NAME=TEXT types into
 	/// the input field on an active object, screen prints the shown screens and their texts.
 	/// </summary>
 	public static class Program
 	{
 		private const float CAMERA_Z = -100f;
+		private const float SWIPE_PIXELS = 200f;
 
 		public static int Main(string[] _args)
 		{
@@ -45,7 +47,7 @@ namespace LottoHost
 			}
 			if (string.IsNullOrEmpty(server))
 			{
-				Console.Error.WriteLine("usage: LottoHost.exe --server URL [--data DIR] [--screen WxH] [wait:SECONDS | tap:OBJECT_NAME | type:OBJECT_NAME=TEXT | screen]...");
+				Console.Error.WriteLine("usage: LottoHost.exe --server URL [--data DIR] [--screen WxH] [wait:SECONDS | tap:OBJECT_NAME | swipe:OBJECT_NAME | type:OBJECT_NAME=TEXT | screen]...");
 				return 2;
 			}
 
@@ -110,6 +112,9 @@ namespace LottoHost
 					break;
 				case "tap":
 					StandInPlayer.Tap(FindActive(argument));
+					break;
+				case "swipe":
+					StandInPlayer.Swipe(FindActive(argument), new Vector2(0f, -SWIPE_PIXELS));
 					break;
 				case "type":
 					int equals = Math.Max(0, argument.IndexOf('='));

@@ -23,6 +23,15 @@ namespace UnityEngine
         /// </summary>
         public static void Tap(GameObject _target)
         {
+            Swipe(_target, Vector2.zero);
+        }
+
+        /// <summary>
+        /// A tap whose finger moves by _drag screen pixels before it lifts (the press stays on the
+        /// object).
+        /// </summary>
+        public static void Swipe(GameObject _target, Vector2 _drag)
+        {
             if (_target == null || !_target.activeInHierarchy)
             {
                 throw new InvalidOperationException("Tap: " + (_target == null ? "the object" : _target.name) + " is not active in the scene.");
@@ -50,6 +59,7 @@ namespace UnityEngine
                 }
                 eventData.pointerPress = pressed;
 
+                Input.SetMousePosition(new Vector3(screenPoint.x + _drag.x, screenPoint.y + _drag.y, 0f));
                 Input.SetMouseButton(0, false);
                 Step();
                 if (pressed)
