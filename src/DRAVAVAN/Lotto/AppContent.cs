@@ -164,7 +164,8 @@ namespace DRAVAVAN.Lotto
 		public AppDataVO AppData { get; set; }
 
 		/// <summary>
-		/// The signed-in user as the server knows it; the first one sets up the ad networks.
+		/// The signed-in user as the server knows it; the first one sets up the ad networks the app
+		/// created.
 		/// </summary>
 		public UserDataVO UserData
 		{
@@ -177,7 +178,7 @@ namespace DRAVAVAN.Lotto
 				}
 				bool isFirstUser = m_UserData == null;
 				m_UserData = value;
-				if (isFirstUser && value != null)
+				if (isFirstUser && value != null && AdNetworkManager != null)
 				{
 					new InitAdNetworksCommand().Execute();
 				}

@@ -537,7 +537,7 @@ namespace DRAVAVAN.Lotto.UI
 
 		/// <summary>
 		/// Pays the draw out and moves on to what it earned: level ups, the curtain game, the
-		/// bonus round.
+		/// bonus round or the double-up of a win, a treasure item.
 		/// </summary>
 		public void ActualHandleOnResultsComplete()
 		{
