@@ -64,6 +64,12 @@ namespace LottoServer
 		/// </summary>
 		public string RecAppVersion;
 		public bool IsMaintenanceMode;
+		/// <summary>
+		/// A cheat code that every blast mode draw plays as if the game had sent it: "5-matcher",
+		/// "blast-win-N" (N BLAST letters), "collection-item-gained" (a treasure ball on the first
+		/// ticket) or "level-up" (the next level that unlocks a room). Null: each draw as the request asks.
+		/// </summary>
+		public string ForceDraw;
 		public bool ResponseEncryption = true;
 		public string SharedKeyHex = Environment.GetEnvironmentVariable("LOTTO_SHARED_KEY_HEX") ?? DEFAULT_SHARED_KEY_HEX;
 		/// <summary>
@@ -410,7 +416,14 @@ namespace LottoServer
 				["CP_CASH_INFO_BTN_OK"] = "LEARN MORE",
 				["CP_CASH_INFO_BTN_CANCEL"] = "CLOSE",
 				["CP_LOTTO_CARDS_TUTORIAL_MESSAGE"] = "This is your Power Number! Match it in the drawing to boost your winnings.",
-				["CP_LOTTO_CARDS_TUTORIAL_BUTTON_OKAY"] = "CONTINUE"
+				["CP_LOTTO_CARDS_TUTORIAL_BUTTON_OKAY"] = "CONTINUE",
+				["CP_HighLowGameOverHeader"] = "Sorry {cv_name}!",
+				["CP_HighLowGameOverBody"] = "The card did not match. Better luck next time!",
+				["CP_HighLowGameOverBtn"] = "OK",
+				["CP_RescueVideoHeader"] = "Win it back!",
+				["CP_RescueVideoBody"] = "Watch a video to get your bet back.",
+				["CP_RescueVideoYesBtn"] = "WATCH",
+				["CP_RescueVideoNoBtn"] = "NO THANKS"
 			};
 			reply["gamePlayLottoMode"] = LottoModeRules();
 			reply["gamePlayBlastMode"] = BlastModeRules();
@@ -1601,7 +1614,7 @@ namespace LottoServer
 			Random random = m_State.Random;
 			List<int> first = user.Tickets[ticketIDs[0]];
 			List<int> winning = BlastNumbers();
-			string cheat = Text(_query, "cheatCode");
+			string cheat = ForceDraw ?? Text(_query, "cheatCode");
 			string tutorial = Text(_query, "tutorialCode");
 			if (cheat == "5-matcher")
 			{
@@ -1610,17 +1623,38 @@ namespace LottoServer
 			else if (tutorial == "double-2-in-order" || tutorial == "2-out-of-order")
 			{
 				List<int> forced = tutorial == "2-out-of-order" ? new List<int> { first[1], first[0] } : new List<int> { first[0], first[1] };
-				winning = forced.Concat(winning.Except(first).Take(BLAST_PICKS - 2)).ToList();
+				winning = forced.Concat(Enumerable.Range(1, BLAST_BALL_TOTAL).Except(first).OrderBy(_n => random.Next()).Take(BLAST_PICKS - 2)).ToList();
 			}
 			List<bool> blastBalls = winning.Select(_n => random.Next(BLAST_BALL_ODDS) == 0).ToList();
-			if (tutorial == "blast-ball-spin" || cheat.StartsWith("blast-win-", StringComparison.Ordinal))
+			if (tutorial == "blast-ball-spin")
 			{
 				blastBalls[0] = true;
+			}
+			if (cheat.StartsWith("blast-win-", StringComparison.Ordinal))
+			{
+				int letters;
+				int.TryParse(cheat.Substring("blast-win-".Length), out letters);
+				for (int i = 0; i < blastBalls.Count; i++)
+				{
+					blastBalls[i] = i < Math.Max(1, letters);
+				}
 			}
 
 			HashSet<string> owned = Owned(user, themeID);
 			string nextItem = Enumerable.Range(1, COLLECTION_ITEMS).Select(_i => CollectionItemID(themeID, _i)).FirstOrDefault(_item => !owned.Contains(_item));
 			int collectionIndex = nextItem != null && (cheat == "collection-item-gained" || random.Next(COLLECTION_BALL_ODDS) == 0) ? random.Next(BLAST_PICKS) : -1;
+			if (collectionIndex >= 0 && cheat == "collection-item-gained" && !first.Contains(winning[collectionIndex]))
+			{
+				int spare = winning.FindIndex(_n => first.Contains(_n));
+				if (spare >= 0)
+				{
+					collectionIndex = spare;
+				}
+				else
+				{
+					winning[collectionIndex] = first[collectionIndex];
+				}
+			}
 			if (collectionIndex >= 0)
 			{
 				owned.Add(nextItem);
@@ -1657,7 +1691,8 @@ namespace LottoServer
 				});
 			}
 
-			user.Chips += totalPayout - cost;
+			int curtainChips = payouts.Any(_p => _p["Matches"].All(_m => (bool)_m)) ? JACKPOT_BETS[jackpot] * JACKPOT_MULTIPLIER : 0;
+			user.Chips += totalPayout - cost + curtainChips;
 			user.Tokens += tokensWon;
 			user.TotalChipsWon += totalPayout;
 			user.GamesPlayed++;
@@ -1672,6 +1707,16 @@ namespace LottoServer
 			reply["CollectionIndex"] = collectionIndex;
 			reply["BlastBalls"] = new JArray(blastBalls);
 			reply["Payouts"] = payouts;
+			if (curtainChips > 0)
+			{
+				reply["curtainPrize"] = new JObject { ["isWinner"] = false, ["autoClaim"] = true, ["chipAmount"] = curtainChips, ["isError"] = false, ["uuid"] = user.Gmt };
+			}
+			int nextRoomLevel = Enumerable.Range(0, THEMES.Length).Select(ThemeUnlockLevel).FirstOrDefault(_l => _l > user.Level);
+			if (cheat == "level-up" && nextRoomLevel > 0)
+			{
+				user.Level = nextRoomLevel - 1;
+				user.XP = (int)RequiredXP(nextRoomLevel) - cost;
+			}
 			reply["Messages"] = GainXP(user, cost);
 			reply["TokenBallIndex"] = tokenBallIndex;
 			reply["TokenBallAmount"] = tokenBallAmount;
@@ -1755,12 +1800,12 @@ namespace LottoServer
 		{
 			UserState user = LottoUser(_query);
 			int bet = Number(_query, "userBet");
-			if (user == null || bet <= 0)
+			int videoOfferBet = Number(_query, "videoOfferBet");
+			if (user == null || (bet <= 0 && videoOfferBet <= 0))
 			{
 				return Bad("userBet", "unknown user or no bet");
 			}
 			JObject reply = Ok();
-			int videoOfferBet = Number(_query, "videoOfferBet");
 			if (videoOfferBet > 0)
 			{
 				if (videoOfferBet != user.HighLowRescueBet)
@@ -1810,7 +1855,7 @@ namespace LottoServer
 		}
 
 		/// <summary>
-		/// A full treasure set pays its award once.
+		/// A full treasure set pays its award (chips) once.
 		/// </summary>
 		private JObject RedeemCollection(NameValueCollection _query)
 		{
@@ -1825,7 +1870,7 @@ namespace LottoServer
 			{
 				return Bad("collectionSetID", "This collection is not complete or was already redeemed.");
 			}
-			user.Tokens += CollectionAward(themeIndex);
+			user.Chips += CollectionAward(themeIndex);
 			return Ok();
 		}
 
@@ -1948,6 +1993,10 @@ namespace LottoServer
 		private const int GIFT_CHIPS = 500;
 		private static readonly int[] JACKPOT_BETS = { 100, 500, 1000 };
 		/// <summary>
+		/// A jackpot is its bet times this; five matched numbers win it behind the curtain.
+		/// </summary>
+		private const int JACKPOT_MULTIPLIER = 1000;
+		/// <summary>
 		/// Bet multipliers by numbers matched in any position, and in their own position.
 		/// </summary>
 		private static readonly int[] PAY_ANY_ORDER = { 0, 0, 1, 5, 25, 100 };
@@ -2054,7 +2103,7 @@ namespace LottoServer
 						["items"] = new JArray(Enumerable.Range(1, COLLECTION_ITEMS).Select(_j => new JObject { ["id"] = CollectionItemID(id, _j), ["name"] = theme + "Treasure" + _j, ["displayName"] = theme + " Treasure " + _j })),
 						["awardAmount"] = CollectionAward(i)
 					},
-					["jackpots"] = new JArray(JACKPOT_BETS.Select((_bet, _n) => new JObject { ["id"] = JackpotID(id, _n), ["amount"] = _bet * 1000, ["bet"] = _bet })),
+					["jackpots"] = new JArray(JACKPOT_BETS.Select((_bet, _n) => new JObject { ["id"] = JackpotID(id, _n), ["amount"] = _bet * JACKPOT_MULTIPLIER, ["bet"] = _bet })),
 					["bundleId"] = "LibraryTheme" + theme,
 					["scdBackgroundId"] = "Theme" + theme + "Background",
 					["scdUuid"] = "Theme" + theme + "UI",
@@ -2069,7 +2118,7 @@ namespace LottoServer
 					["collectionsThemeTitleColor"] = "FFFFFF",
 					["collectionsCircleColor"] = "336699",
 					["collectionsBgColor"] = "102040",
-					["balloonColors"] = "red,blue,green,yellow"
+					["balloonColors"] = "FF3333,3366FF,33CC33,FFCC00"
 				});
 			}
 
@@ -2098,7 +2147,8 @@ namespace LottoServer
 					IncentivePack("offers", "Free offers", "tapjoy", false),
 					IncentivePack("dravavan", "Connect to DRAVAVAN", "token_exchange", false),
 					IncentivePack("facebook", "Connect to Facebook", "facebook", false),
-					IncentivePack("wheel", "Prize wheel", "prize_wheel", false)
+					IncentivePack("wheel", "Prize wheel", "prize_wheel", false),
+					IncentivePack("highlow", "Double-up rescue", "group_highlow", false, IncentivePack("highlow-video", "Video", "tapjoy_direct", false))
 				},
 				["prizeWheelRewards"] = new JArray(PRIZE_WHEEL_REWARDS.Select(_r => new JObject { ["rewardType"] = _r[0], ["quantity"] = _r[1] })),
 				["facebookGifts"] = new JArray(new JObject { ["id"] = GIFT_ID, ["opengraphId"] = "0", ["giftType"] = 0, ["quantity"] = GIFT_CHIPS })
