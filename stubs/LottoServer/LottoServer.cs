@@ -537,6 +537,7 @@ namespace LottoServer
 		private const int FACEBOOK_CONNECTION_BONUS = 1000;
 		private const int VIDEO_REWARD_CHIPS = 100;
 		private static readonly int[] DAILY_TOKEN_BONUS = { 0, 100, 150, 200, 250, 300, 400, 500 };
+		private const int DAILY_CHIPS_BONUS_PER_DAY = 500;
 
 		private UserState NewUser(int _userType, string _gmt = null)
 		{
@@ -866,6 +867,7 @@ namespace LottoServer
 			user.ConsecutiveDays = ConsecutiveDays(user);
 			user.LastDailyBonus = DateTime.UtcNow;
 			user.Tokens += DAILY_TOKEN_BONUS[user.ConsecutiveDays];
+			user.Chips += DAILY_CHIPS_BONUS_PER_DAY * user.ConsecutiveDays;
 			reply["bonusClaimed"] = true;
 			return reply;
 		}
@@ -996,7 +998,7 @@ namespace LottoServer
 			reply["dailyBonuses"] = new JArray
 			{
 				new JObject { ["bonusName"] = "mainMenu", ["bonusAmountType"] = 1, ["bonusAmount"] = DAILY_TOKEN_BONUS[days], ["consecutiveDays"] = days, ["bonusAvailable"] = dailyAvailable },
-				new JObject { ["bonusName"] = "blastMode", ["bonusAmountType"] = 0, ["bonusAmount"] = 500 * days, ["consecutiveDays"] = days, ["bonusAvailable"] = dailyAvailable }
+				new JObject { ["bonusName"] = "blastMode", ["bonusAmountType"] = 0, ["bonusAmount"] = DAILY_CHIPS_BONUS_PER_DAY * days, ["consecutiveDays"] = days, ["bonusAvailable"] = dailyAvailable }
 			};
 			return reply;
 		}

@@ -1,6 +1,4 @@
-using System;
 using System.Linq;
-using Altetia.TK2D.Interaction;
 using DRAVAVAN.Lotto.UI;
 using LottoServer;
 using UnityEngine;
@@ -13,25 +11,9 @@ namespace Lotto.Tests
     /// buttons, each from the program's start; the server forces the draw where a job needs it.
     /// </summary>
     [Collection("Engine")]
-    public class ArcadeRoomTests : AppStartTests, IDisposable
+    public class ArcadeRoomTests : AppStartTests
     {
         private LottoGameViewContent m_Room;
-        private int m_ChipsAhead;
-
-        /// <summary>
-        /// A room's host element, destroyed after the app let its InteractionManager go, makes a new
-        /// one whose frame updates the engine's reset ends; each test starts and leaves without it.
-        /// </summary>
-        public ArcadeRoomTests()
-        {
-            InteractionManager.Instance.Dispose();
-        }
-
-        public new void Dispose()
-        {
-            base.Dispose();
-            InteractionManager.Instance.Dispose();
-        }
 
         /// <summary>
         /// A new guest goes to arcade, collects the daily chips and is on the blast main menu.
@@ -45,7 +27,6 @@ namespace Lotto.Tests
             StandInPlayer.RunFor(2f);
             StandInPlayer.Tap(Shown<DailyRewardsPromptContent>("TK2D PROMPT").CollectBtn.gameObject);
             Assert.True(StandInPlayer.RunUntil(() => Shown<DailyRewardsPromptContent>("TK2D PROMPT") == null, 6f), "chips collected");
-            m_ChipsAhead = m_App.UserData.Chips - ServerUser().Chips;
         }
 
         /// <summary>
@@ -82,11 +63,11 @@ namespace Lotto.Tests
         }
 
         /// <summary>
-        /// The chips the game shows moved as the server's did since the blast main menu.
+        /// The chips the game shows are the server's.
         /// </summary>
         private void AssertChipsAgreeWithServer()
         {
-            Assert.Equal(m_ChipsAhead, m_App.UserData.Chips - ServerUser().Chips);
+            Assert.Equal(ServerUser().Chips, m_App.UserData.Chips);
         }
 
         [Fact]

@@ -29,9 +29,6 @@ namespace Lotto.Tests
         {
             m_Server.SegmentReward = "VIP:chips:2500";
             EnterAsGuest();
-            int chips = m_App.UserData.Chips;
-            Assert.Equal(chips, m_Server.State.FindUser(m_App.UserData.UUID, null).Chips);
-
             EnterBlastMainMenu();
             SegmentationModalContent modal = null;
             Assert.True(StandInPlayer.RunUntil(() => (modal = Shown<SegmentationModalContent>("TK2D PROMPT")) != null, 10f), "segment modal");
@@ -41,7 +38,7 @@ namespace Lotto.Tests
             StandInPlayer.Tap(modal.CollectBtn.gameObject);
             Assert.True(StandInPlayer.RunUntil(() => Shown<SegmentationModalContent>("TK2D PROMPT") == null, 5f), "segment modal closed");
             Assert.True(m_App.UserData.RedeemedSegments[0].HasBeenSeen);
-
+            Assert.Equal(m_Server.State.FindUser(m_App.UserData.UUID, null).Chips, m_App.UserData.Chips);
         }
 
         [Fact]
