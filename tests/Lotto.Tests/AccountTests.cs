@@ -59,7 +59,7 @@ namespace Lotto.Tests
         }
 
         [Fact]
-        public void EmailLoginWithAWrongPasswordShowsTheSignInErrorAndStaysOnTheLoginScreen()
+        public void EmailLoginWithAWrongPasswordShowsTheServersMessageInThePromptAndStaysOnTheLoginScreen()
         {
             m_Server.AddAccount("ann@example.com", "secret1", "Ann Lee");
             EmailEntryPromptContent prompt = OpenEmailLogin();
@@ -67,8 +67,9 @@ namespace Lotto.Tests
             prompt.EmailInput.Input.text = "ann@example.com";
             prompt.PasswordInput.Input.text = "wrong-password";
             StandInPlayer.Tap(prompt.SignInBtn.gameObject);
-            Assert.True(StandInPlayer.RunUntil(() => Shown<GenericErrorContent>("UGUI USER LOGIN") != null, 10f), "sign-in error");
-            Assert.Equal("The e-mail address or password you entered is incorrect.", Shown<GenericErrorContent>("UGUI USER LOGIN").MessageLabel.text);
+            Assert.True(StandInPlayer.RunUntil(() => (prompt = Shown<EmailEntryPromptContent>("UGUI USER LOGIN")) != null && prompt.ErrorLbl.gameObject.activeSelf, 10f), "prompt with the server's message");
+            Assert.Equal("The password is not correct.", prompt.ErrorLbl.text);
+            Assert.Equal("ann@example.com", prompt.EmailInput.Input.text);
             Assert.Null(m_App.UserData);
             Assert.NotNull(Shown<ViewLoginContent>("UGUI VIEW"));
         }

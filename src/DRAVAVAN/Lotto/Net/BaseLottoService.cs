@@ -70,6 +70,14 @@ namespace DRAVAVAN.Lotto.Net
 			}
 			return false;
 		}
+
+		/// <summary>
+		/// The server's message for an invalid message key, or null when the reply has no such key.
+		/// </summary>
+		public string GetInvalidMessage(string _key)
+		{
+			return HasInvalidMessageKey(_key) ? this.m_InvalidMessageKeys[_key] : null;
+		}
 		private string CalculateMD5Hash(string _input)
         {
             System.Security.Cryptography.MD5 md5 = System.Security.Cryptography.MD5.Create();

@@ -49,6 +49,11 @@ namespace DRAVAVAN.Lotto.UI
         /// straight after ValidateInput.
         /// </summary>
         private bool m_IsError;
+        /// <summary>
+        /// The server's refusal of the last sign-in, shown in the error label with the refused
+        /// e-mail once the prompt is loaded.
+        /// </summary>
+        private string m_ErrorMessage;
 
         /// <summary>
         /// Field the visuals are currently shifted toward. Null means the visuals are at, or moving
@@ -61,14 +66,15 @@ namespace DRAVAVAN.Lotto.UI
         // INITS
         // //////////////////////////////////
 
-        public EmailEntryPromptController()
+        public EmailEntryPromptController(string _emailAddress = null, string _errorMessage = null)
             : base(
                 "UGUI USER LOGIN",
                 "EmailEntryPrompt_KProc.prefab",
                 new string[] { "LibraryL22UserLoginAssets" }
             )
         {
-
+            m_EmailAddress = _emailAddress;
+            m_ErrorMessage = _errorMessage;
         }
 
         // //////////////////////////////////
@@ -123,6 +129,12 @@ namespace DRAVAVAN.Lotto.UI
 
             m_Content.ErrorLbl.gameObject.SetActive(false);
             m_Content.InfoLbl.gameObject.SetActive(true);
+
+            if (m_ErrorMessage != null)
+            {
+                m_Content.EmailInput.Input.text = m_EmailAddress;
+                OutputError(m_ErrorMessage);
+            }
         }
 
         /// <summary>

@@ -448,9 +448,13 @@ namespace DRAVAVAN.Lotto.Util
 		#endregion
 
 		#region DRAVAVAN
-		private static void ShowEmailEntryPrompt()
+		/// <summary>
+		/// Shows the sign-in prompt; after a refused sign-in it shows again with the refused e-mail
+		/// and the server's message, forced past the refused one that may still be playing out.
+		/// </summary>
+		private static void ShowEmailEntryPrompt(string _email = null, string _errorMessage = null)
 		{
-			EmailEntryPromptController prompt = AppContent.Instance.ContentManager.Show(new EmailEntryPromptController(), false);
+			EmailEntryPromptController prompt = AppContent.Instance.ContentManager.Show(new EmailEntryPromptController(_email, _errorMessage), _errorMessage != null);
 			EventHandler onSubmitted = null;
 			EventHandler onCancelled = null;
 			onSubmitted = (_sender, _e) =>
@@ -479,7 +483,7 @@ namespace DRAVAVAN.Lotto.Util
 			}
 			else if (!service.IsValidLogin)
 			{
-				FailFlowWithError("SIGN IN", "The e-mail address or password you entered is incorrect.");
+				ShowEmailEntryPrompt(service.Email, service.GetInvalidMessage("password") ?? service.GetInvalidMessage("email"));
 			}
 			else
 			{
