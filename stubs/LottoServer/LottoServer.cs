@@ -101,6 +101,10 @@ namespace LottoServer
 		/// shows them: "REQUEST_ID:FRIEND_ID,..." (the environment variable LOTTO_FB_REQUESTS).
 		/// </summary>
 		public string FacebookRequests = Environment.GetEnvironmentVariable("LOTTO_FB_REQUESTS");
+		/// <summary>
+		/// The chips a new player starts with (the environment variable LOTTO_NEW_USER_CHIPS).
+		/// </summary>
+		public int NewUserChips = Convert.ToInt32(Environment.GetEnvironmentVariable("LOTTO_NEW_USER_CHIPS") ?? NEW_USER_CHIPS.ToString());
 
 		/// <summary>
 		/// "http://127.0.0.1:PORT/" once started: the game's Environment.
@@ -542,7 +546,7 @@ namespace LottoServer
 		private UserState NewUser(int _userType, string _gmt = null)
 		{
 			UserState user = m_State.CreateUser(_userType, _gmt);
-			user.Chips = NEW_USER_CHIPS;
+			user.Chips = NewUserChips;
 			user.Tokens = NEW_USER_TOKENS;
 			user.UnlockedThemes.Add(ThemeID(0));
 			return user;
@@ -1644,7 +1648,7 @@ namespace LottoServer
 
 			HashSet<string> owned = Owned(user, themeID);
 			string nextItem = Enumerable.Range(1, COLLECTION_ITEMS).Select(_i => CollectionItemID(themeID, _i)).FirstOrDefault(_item => !owned.Contains(_item));
-			int collectionIndex = nextItem != null && (cheat == "collection-item-gained" || random.Next(COLLECTION_BALL_ODDS) == 0) ? random.Next(BLAST_PICKS) : -1;
+			int collectionIndex = nextItem != null && (cheat == "collection-item-gained" || tutorial.Length == 0 && random.Next(COLLECTION_BALL_ODDS) == 0) ? random.Next(BLAST_PICKS) : -1;
 			if (collectionIndex >= 0 && cheat == "collection-item-gained" && !first.Contains(winning[collectionIndex]))
 			{
 				int spare = winning.FindIndex(_n => first.Contains(_n));
@@ -1661,7 +1665,7 @@ namespace LottoServer
 			{
 				owned.Add(nextItem);
 			}
-			// The scripted tutorial draws win no token ball, whose tutorial would cut the main tutorial's chain of steps.
+			// The scripted tutorial draws win no token ball (nor treasure ball above), whose tutorial would cut the main tutorial's chain of steps.
 			int tokenBallIndex = tutorial != "2-out-of-order" && tutorial != "double-2-in-order" && random.Next(TOKEN_BALL_ODDS) == 0 ? random.Next(BLAST_PICKS) : -1;
 			int tokenBallAmount = tokenBallIndex < 0 ? 0 : TOKEN_BALL_TOKENS * (1 + themeIndex / 3);
 
