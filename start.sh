@@ -7,7 +7,8 @@
 # ./ServerAccounts.json), LOTTO_ACCOUNT (EMAIL:PASSWORD[:NAME], a registered account the server holds),
 # LOTTO_HOSTS (hosts the game names, pointed at an address; by default the promo host at the server
 # stand-in), LOTTO_ADS_PAID=1 (the ad networks pay the videos watched),
-# LOTTO_FORCE_DRAW (a cheat code every blast mode draw plays, see the server stand-in's --force-draw).
+# LOTTO_FORCE_DRAW (a cheat code every blast mode draw plays, see the server stand-in's --force-draw),
+# LOTTO_DRAW_MATCHES (how many of a lotto card's picks its draw matches, the server's --draw-matches).
 set -euo pipefail
 cd "$(dirname "$0")"
 
@@ -20,7 +21,8 @@ dotnet build Lotto.sln -nologo -v q
 PORT=$(python3 -c 'import socket; s = socket.socket(); s.bind(("127.0.0.1", 0)); print(s.getsockname()[1]); s.close()')
 SERVER_LOG=$(mktemp -t LottoServer.XXXXXX.log)
 mono stubs/LottoServer/bin/Debug/net48/LottoServer.exe "$PORT" --accounts "${LOTTO_ACCOUNTS:-$PWD/ServerAccounts.json}" \
-	${LOTTO_ACCOUNT:+--account "$LOTTO_ACCOUNT"} ${LOTTO_FORCE_DRAW:+--force-draw "$LOTTO_FORCE_DRAW"} >"$SERVER_LOG" 2>&1 &
+	${LOTTO_ACCOUNT:+--account "$LOTTO_ACCOUNT"} ${LOTTO_FORCE_DRAW:+--force-draw "$LOTTO_FORCE_DRAW"} \
+	${LOTTO_DRAW_MATCHES:+--draw-matches "$LOTTO_DRAW_MATCHES"} >"$SERVER_LOG" 2>&1 &
 SERVER_PID=$!
 trap 'kill "$SERVER_PID" 2>/dev/null || true; wait "$SERVER_PID" 2>/dev/null || true; echo "server log: $SERVER_LOG"' EXIT
 

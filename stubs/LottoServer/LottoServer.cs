@@ -78,6 +78,11 @@ namespace LottoServer
 		/// </summary>
 		public int PlayDaysAgo = Convert.ToInt32(Environment.GetEnvironmentVariable("LOTTO_PLAY_DAYS_AGO") ?? "0");
 		/// <summary>
+		/// The number of a lotto card's picks that the draw of its day matches, when the draw is
+		/// made by the first card played for that day. Negative: each draw at random.
+		/// </summary>
+		public int DrawMatches = -1;
+		/// <summary>
 		/// The folder holding one folder of files per asset bundle, named after its library.
 		/// </summary>
 		public string BundlesFolder = Path.Combine(Path.GetDirectoryName(typeof(GameServer).Assembly.Location), "Bundles");
@@ -1308,14 +1313,19 @@ namespace LottoServer
 				return Error20(4, "the picks do not fit the card");
 			}
 			DateTime today = DateTime.UtcNow.Date.AddDays(-PlayDaysAgo);
+			DateTime drawDay = isPowerPrize ? PowerPrizeDrawDay(today) : today;
 			user.CardPlays.Add(new PathCardPlay
 			{
 				IsPowerPrize = isPowerPrize,
 				Picks = picks,
 				SecondaryPicks = secondary,
 				PlayDay = today,
-				DrawDay = isPowerPrize ? PowerPrizeDrawDay(today) : today
+				DrawDay = drawDay
 			});
+			if (DrawMatches >= 0)
+			{
+				m_State.Draw(drawDay, isPowerPrize ? "power" : "daytime", isPowerPrize ? POWER_NUMBERS : DAYTIME_NUMBERS, picks, Math.Min(DrawMatches, picks.Count));
+			}
 			user.PathStepsDone.Add(setItemID);
 			JObject reply = Ok20();
 			reply["contestEntered"] = true;

@@ -6,7 +6,7 @@ using System.Threading;
 namespace LottoServer
 {
 	/// <summary>
-	/// LottoServer.exe PORT [--min-version X] [--rec-version Y] [--maintenance] [--plain-replies] [--accounts FILE] [--account EMAIL:PASSWORD[:NAME]] [--force-draw CODE]
+	/// LottoServer.exe PORT [--min-version X] [--rec-version Y] [--maintenance] [--plain-replies] [--accounts FILE] [--account EMAIL:PASSWORD[:NAME]] [--force-draw CODE] [--draw-matches N]
 	/// Runs until Ctrl+C or until the process is ended.
 	/// </summary>
 	public static class Program
@@ -16,7 +16,7 @@ namespace LottoServer
 			int port;
 			if (_args.Length < 1 || !int.TryParse(_args[0], out port))
 			{
-				Console.Error.WriteLine("usage: LottoServer.exe PORT [--min-version X] [--rec-version Y] [--maintenance] [--plain-replies] [--accounts FILE] [--account EMAIL:PASSWORD[:NAME]] [--force-draw CODE]");
+				Console.Error.WriteLine("usage: LottoServer.exe PORT [--min-version X] [--rec-version Y] [--maintenance] [--plain-replies] [--accounts FILE] [--account EMAIL:PASSWORD[:NAME]] [--force-draw CODE] [--draw-matches N]");
 				return 2;
 			}
 
@@ -37,6 +37,9 @@ namespace LottoServer
 						break;
 					case "--force-draw":
 						server.ForceDraw = _args[++i];
+						break;
+					case "--draw-matches":
+						server.DrawMatches = int.Parse(_args[++i]);
 						break;
 					case "--plain-replies":
 						server.ResponseEncryption = false;

@@ -239,6 +239,21 @@ namespace LottoServer
 		}
 
 		/// <summary>
+		/// Makes a day's draw for a game, unless it is made, so that it holds _matches of _picks and
+		/// as many other numbers up to _maxNumber as it has picks.
+		/// </summary>
+		public void Draw(DateTime _day, string _game, int _maxNumber, List<int> _picks, int _matches)
+		{
+			string key = _game + "/" + _day.ToString("yyyy-MM-dd");
+			if (!m_Draws.ContainsKey(key))
+			{
+				m_Draws[key] = _picks.OrderBy(_n => m_Random.Next()).Take(_matches)
+					.Concat(Enumerable.Range(1, _maxNumber).Except(_picks).OrderBy(_n => m_Random.Next()).Take(_picks.Count - _matches))
+					.OrderBy(_n => _n).ToList();
+			}
+		}
+
+		/// <summary>
 		/// _count distinct numbers from 1 to _maxNumber, ascending.
 		/// </summary>
 		public List<int> Pick(int _count, int _maxNumber)
