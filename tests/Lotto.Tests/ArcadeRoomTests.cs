@@ -172,6 +172,7 @@ namespace Lotto.Tests
             LevelUpPromptContent levelUp = WaitFor<LevelUpPromptContent>("TK2D PROMPT", "level up");
             Assert.Equal("Level 4", levelUp.LevelLbl.text);
             Assert.Equal("4,000", levelUp.ChipsLbl.text);
+            Assert.Equal("4", Shown<MainHUDContent>("TK2D HUD").ProfileBtn.LevelLbl.text);
             StandInPlayer.Tap(levelUp.OkBtn.gameObject);
             NewRoomPromptContent newRoom = WaitFor<NewRoomPromptContent>("TK2D PROMPT", "new room");
             AssertChipsAgreeWithServer();

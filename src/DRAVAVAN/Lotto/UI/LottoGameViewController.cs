@@ -672,6 +672,7 @@ namespace DRAVAVAN.Lotto.UI
 			{
 				int reward = messages.UnlockedLevelChipRewards != null && i < messages.UnlockedLevelChipRewards.Count ? messages.UnlockedLevelChipRewards[i] : 0;
 				AppContent.Instance.UserData.Level = messages.UnlockedLevels[i];
+				AppContent.Instance.UserData.Bindings.Dispatch("Level");
 
 				LevelUpPromptDataVO levelUp = new LevelUpPromptDataVO();
 				levelUp.ChipsToAward = reward;

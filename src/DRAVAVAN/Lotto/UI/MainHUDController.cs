@@ -73,6 +73,7 @@ namespace DRAVAVAN.Lotto.UI
                     UpdateUserTokens();
                     break;
                 case "XP":
+                case "Level":
                     UpdateUserXP();
                     break;
                 case "IsFacebookConnected":
