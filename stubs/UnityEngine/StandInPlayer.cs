@@ -359,7 +359,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Destroys at once: OnDisable, then OnDestroy on the scripts that woke, children too.</summary>
+        /// <summary>Destroys at once: OnDisable, then OnDestroy on the scripts that woke, a parent's before its children's.</summary>
         internal static void DestroyNow(Object _obj)
         {
             if (_obj.m_Destroyed)
@@ -405,13 +405,13 @@ namespace UnityEngine
 
         private static void DestroyTree(GameObject _go, bool _live)
         {
-            foreach (Transform child in _go.m_Transform.m_Children.ToArray())
-            {
-                DestroyTree(child.m_GameObject, _live);
-            }
             foreach (Component component in _go.m_Components.ToArray())
             {
                 DestroyComponent(component, _live);
+            }
+            foreach (Transform child in _go.m_Transform.m_Children.ToArray())
+            {
+                DestroyTree(child.m_GameObject, _live);
             }
             _go.m_Destroyed = true;
         }
