@@ -16,24 +16,11 @@ namespace Lotto.Tests
         private LottoGameViewContent m_Room;
 
         /// <summary>
-        /// A new guest goes to arcade, collects the daily chips and is on the blast main menu.
-        /// </summary>
-        private void EnterBlastMainMenu()
-        {
-            EnterAsGuest();
-            m_App.Camera2DTK2D.transform.position = new Vector3(0f, 0f, -100f);
-            StandInPlayer.Tap(Shown<ViewMainMenuContent>("UGUI VIEW").BlastPlayBtn.gameObject);
-            Assert.True(StandInPlayer.RunUntil(() => Shown<DailyRewardsPromptContent>("TK2D PROMPT") != null, 10f), "daily chips prompt");
-            StandInPlayer.RunFor(2f);
-            StandInPlayer.Tap(Shown<DailyRewardsPromptContent>("TK2D PROMPT").CollectBtn.gameObject);
-            Assert.True(StandInPlayer.RunUntil(() => Shown<DailyRewardsPromptContent>("TK2D PROMPT") == null, 6f), "chips collected");
-        }
-
-        /// <summary>
         /// From the blast main menu through the carousel into the Beach room at bet 100.
         /// </summary>
         private void EnterBeachRoom()
         {
+            EnterAsGuest();
             EnterBlastMainMenu();
             StandInPlayer.Tap(Shown<ViewBlastMainMenuContent>("TK2D VIEW").BlastGameBtn.gameObject);
             ViewLottoCarouselContent carousel = null;
@@ -259,6 +246,7 @@ namespace Lotto.Tests
         [Fact]
         public void TheBonusSpinPaysItsWedgeAndTheRoomsHelpShowsThePaytableOfEachBet()
         {
+            EnterAsGuest();
             EnterBlastMainMenu();
             StandInPlayer.Tap(Shown<ViewBlastMainMenuContent>("TK2D VIEW").PrizeWheelBtn.gameObject);
             PrizeWheelMinigameContent wheel = WaitFor<PrizeWheelMinigameContent>("TK2D MINIGAME", "prize wheel");

@@ -12,18 +12,6 @@ namespace Lotto.Tests
     [Collection("Engine")]
     public class SocialAndPromoTests : AppStartTests
     {
-        /// <summary>
-        /// The guest goes on from the main menu to the blast main menu and collects its daily chips.
-        /// </summary>
-        private void EnterBlastMainMenu()
-        {
-            m_App.Camera2DTK2D.transform.position = new Vector3(0f, 0f, -100f);
-            StandInPlayer.Tap(Shown<ViewMainMenuContent>("UGUI VIEW").BlastPlayBtn.gameObject);
-            Assert.True(StandInPlayer.RunUntil(() => Shown<DailyRewardsPromptContent>("TK2D PROMPT") != null, 10f), "daily chips prompt");
-            StandInPlayer.RunFor(2f);
-            StandInPlayer.Tap(Shown<DailyRewardsPromptContent>("TK2D PROMPT").CollectBtn.gameObject);
-        }
-
         [Fact]
         public void SegmentRewardIsShownOnceOnTheBlastMainMenuWithItsChipsCredited()
         {

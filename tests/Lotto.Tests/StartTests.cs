@@ -77,6 +77,20 @@ namespace Lotto.Tests
             Assert.True(StandInPlayer.RunUntil(() => m_App.IsAppStartUpComplete, 10f));
         }
 
+        /// <summary>
+        /// The player on the main menu goes to arcade and collects the daily chips on the blast
+        /// main menu.
+        /// </summary>
+        protected void EnterBlastMainMenu()
+        {
+            m_App.Camera2DTK2D.transform.position = new Vector3(0f, 0f, -100f);
+            StandInPlayer.Tap(Shown<ViewMainMenuContent>("UGUI VIEW").BlastPlayBtn.gameObject);
+            Assert.True(StandInPlayer.RunUntil(() => Shown<DailyRewardsPromptContent>("TK2D PROMPT") != null, 10f), "daily chips prompt");
+            StandInPlayer.RunFor(2f);
+            StandInPlayer.Tap(Shown<DailyRewardsPromptContent>("TK2D PROMPT").CollectBtn.gameObject);
+            Assert.True(StandInPlayer.RunUntil(() => Shown<DailyRewardsPromptContent>("TK2D PROMPT") == null, 10f), "daily chips collected");
+        }
+
         protected T Shown<T>(string _groupID) where T : AbstractContent
         {
             return m_App.ContentManager.GetContentGroup(_groupID).GetComponentInChildren<T>();
