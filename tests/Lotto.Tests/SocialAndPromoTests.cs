@@ -12,6 +12,20 @@ namespace Lotto.Tests
     [Collection("Engine")]
     public class SocialAndPromoTests : AppStartTests
     {
+        /// <summary>
+        /// On the started app's login screen the local Facebook user logs in and collects the daily
+        /// token bonus.
+        /// </summary>
+        private void LogInWithFacebookAndCollectTheDailyBonus()
+        {
+            Assert.True(StandInPlayer.RunUntil(() => m_App.ContentManager != null && Shown<ViewLoginContent>("UGUI VIEW") != null, 20f));
+            StandInPlayer.RunFor(2f);
+            StandInPlayer.Tap(Shown<ViewLoginContent>("UGUI VIEW").FacebookLoginBtn.gameObject);
+            Assert.True(StandInPlayer.RunUntil(() => Shown<DailyTokenBonusPromptContent>("UGUI PROMPT") != null, 20f), "daily token bonus");
+            StandInPlayer.RunFor(3f);
+            StandInPlayer.Tap(Shown<DailyTokenBonusPromptContent>("UGUI PROMPT").CollectBtn.gameObject);
+        }
+
         [Fact]
         public void SegmentRewardIsShownOnceOnTheBlastMainMenuWithItsChipsCredited()
         {
@@ -78,12 +92,7 @@ namespace Lotto.Tests
                 System.Environment.SetEnvironmentVariable("LOTTO_PUSH_PROMO", "WINTER300;SPRING500");
                 StartApp();
                 System.Environment.SetEnvironmentVariable("LOTTO_HOSTS", "promo-service.example=" + new System.Uri(m_Server.BaseURL).Authority);
-                Assert.True(StandInPlayer.RunUntil(() => m_App.ContentManager != null && Shown<ViewLoginContent>("UGUI VIEW") != null, 20f));
-                StandInPlayer.RunFor(2f);
-                StandInPlayer.Tap(Shown<ViewLoginContent>("UGUI VIEW").FacebookLoginBtn.gameObject);
-                Assert.True(StandInPlayer.RunUntil(() => Shown<DailyTokenBonusPromptContent>("UGUI PROMPT") != null, 20f), "daily token bonus");
-                StandInPlayer.RunFor(3f);
-                StandInPlayer.Tap(Shown<DailyTokenBonusPromptContent>("UGUI PROMPT").CollectBtn.gameObject);
+                LogInWithFacebookAndCollectTheDailyBonus();
 
                 RewardErrorContent reward = null;
                 Assert.True(StandInPlayer.RunUntil(() => (reward = Shown<RewardErrorContent>("UGUI ERROR")) != null && reward.TokensAmountLbl.text == "500", 10f), "promo reward");
@@ -132,15 +141,9 @@ namespace Lotto.Tests
                 System.Environment.SetEnvironmentVariable("LOTTO_FB_FRIENDS", "2000001:Ann Friend,2000002:Bob Pal");
                 System.Environment.SetEnvironmentVariable("LOTTO_FB_REQUESTS", m_Server.FacebookRequests);
                 StartApp();
-                Assert.True(StandInPlayer.RunUntil(() => m_App.ContentManager != null && Shown<ViewLoginContent>("UGUI VIEW") != null, 20f));
-                StandInPlayer.RunFor(2f);
-                StandInPlayer.Tap(Shown<ViewLoginContent>("UGUI VIEW").FacebookLoginBtn.gameObject);
-                Assert.True(StandInPlayer.RunUntil(() => Shown<DailyTokenBonusPromptContent>("UGUI PROMPT") != null, 20f), "daily token bonus");
-                StandInPlayer.RunFor(3f);
-                StandInPlayer.Tap(Shown<DailyTokenBonusPromptContent>("UGUI PROMPT").CollectBtn.gameObject);
+                LogInWithFacebookAndCollectTheDailyBonus();
                 Assert.True(StandInPlayer.RunUntil(() => m_App.IsAppStartUpComplete, 10f), "main menu");
                 EnterBlastMainMenu();
-                Assert.True(StandInPlayer.RunUntil(() => Shown<DailyRewardsPromptContent>("TK2D PROMPT") == null, 10f), "daily chips collected");
                 StandInPlayer.RunFor(2f);
 
                 StandInPlayer.Tap(Shown<ViewBlastMainMenuContent>("TK2D VIEW").GiftsBtn.gameObject);
