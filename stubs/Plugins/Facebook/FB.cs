@@ -160,6 +160,7 @@ namespace Facebook.Unity
 			else if (path.Length == 2 && path[1] == "apprequests")
 			{
 				List<string> entries = new List<string>();
+				Dictionary<string, string> friends = Friends();
 				foreach (string entry in Setting("LOTTO_FB_REQUESTS", string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
 				{
 					string[] parts = entry.Split(':');
@@ -167,7 +168,7 @@ namespace Facebook.Unity
 					string from = parts.Length > 1 ? parts[1].Trim() : string.Empty;
 					if (!sz_DeletedRequests.Contains(requestID))
 					{
-						string name = Friends().ContainsKey(from) ? Friends()[from] : from;
+						string name = friends.ContainsKey(from) ? friends[from] : from;
 						entries.Add("{\"id\":" + Quote(requestID) + ",\"message\":\"I sent you some chips!\",\"action_type\":\"send\",\"created_time\":" + Quote(DateTime.UtcNow.ToString("s")) + ",\"from\":{\"id\":" + Quote(from) + ",\"name\":" + Quote(name) + "},\"to\":{\"id\":" + Quote(UserID) + ",\"name\":" + Quote(UserName) + "},\"object\":{\"id\":\"0\",\"title\":\"Chips\",\"data\":{\"cms_id\":1}}}");
 					}
 				}
