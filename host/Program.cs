@@ -16,7 +16,8 @@ namespace LottoHost
 	/// fields (AppContent.Environment). The steps run in order: wait:SECONDS runs the frames of
 	/// that many seconds, tap:OBJECT_NAME taps an active object, swipe:OBJECT_NAME swipes down on
 	/// it, type:OBJECT_NAME=TEXT types into
-	/// the input field on an active object, screen prints the shown screens and their texts.
+	/// the input field on an active object, back presses the device's back button, screen prints the
+	/// shown screens and their texts.
 	/// </summary>
 	public static class Program
 	{
@@ -47,7 +48,7 @@ namespace LottoHost
 			}
 			if (string.IsNullOrEmpty(server))
 			{
-				Console.Error.WriteLine("usage: LottoHost.exe --server URL [--data DIR] [--screen WxH] [wait:SECONDS | tap:OBJECT_NAME | swipe:OBJECT_NAME | type:OBJECT_NAME=TEXT | screen]...");
+				Console.Error.WriteLine("usage: LottoHost.exe --server URL [--data DIR] [--screen WxH] [wait:SECONDS | tap:OBJECT_NAME | swipe:OBJECT_NAME | type:OBJECT_NAME=TEXT | back | screen]...");
 				return 2;
 			}
 
@@ -126,6 +127,9 @@ namespace LottoHost
 					field.ActivateInputField();
 					field.text = argument.Substring(equals + 1);
 					field.DeactivateInputField();
+					break;
+				case "back":
+					StandInPlayer.PressKey(KeyCode.Escape);
 					break;
 				case "screen":
 					PrintScreen();

@@ -8,6 +8,7 @@ namespace UnityEngine
         None = 0,
         Tab = 9,
         Return = 13,
+        Escape = 27,
         KeypadEnter = 271
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for the touch screen: a tap on an object, through Input, the physics ray queries and the UI event handlers.
+// Stand-in for the touch screen and the device's keys: a tap on an object, through Input, the physics ray queries and the UI event handlers.
 using System;
 using UnityEngine.EventSystems;
 
@@ -75,6 +75,15 @@ namespace UnityEngine
             {
                 TapTarget = null;
             }
+        }
+
+        /// <summary>
+        /// Presses a device key (the back button is Escape) for the one frame that this runs.
+        /// </summary>
+        public static void PressKey(KeyCode _key)
+        {
+            Input.PressKey(_key);
+            Step();
         }
 
         private static Vector3 ScreenPointOf(GameObject _target)

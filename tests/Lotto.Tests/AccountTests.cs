@@ -81,6 +81,7 @@ namespace Lotto.Tests
             UserState owner = m_Server.State.CreateUser(4);
             owner.FacebookID = "tfb_1000001";
             owner.Email = "owner@example.com";
+            owner.Tokens = 100;
 
             StandInPlayer.Tap(Shown<LottoHUDContent>("UGUI HUD").TokensBtn.gameObject);
             Assert.True(StandInPlayer.RunUntil(() => Shown<GuestUpgradeErrorContent>("UGUI USER LOGIN") != null, 10f), "guest upgrade prompt");
@@ -97,6 +98,7 @@ namespace Lotto.Tests
             StandInPlayer.Tap(merge.ContinueBtn.gameObject);
             Assert.True(StandInPlayer.RunUntil(() => m_App.UserData.IsFacebookConnected && !m_App.IsLoggingIn, 15f), "connected");
             Assert.Equal("tfb_1000001", m_Server.State.FindUser(m_App.UserData.UUID, null).FacebookID);
+            AssertHUDTokensAgreeWithServer();
         }
 
         [Fact]

@@ -107,8 +107,12 @@ namespace Lotto.Tests
             int chips = m_App.UserData.Chips;
             m_Server.ForceDraw = null;
             Blast();
-            Assert.True(StandInPlayer.RunUntil(() => ServerUser().FreeSpins == freeBlasts - 1, 10f), "a free draw played");
-            Assert.True(m_App.UserData.Chips >= chips);
+            Assert.True(StandInPlayer.RunUntil(() => ServerUser().FreeSpins == freeBlasts - 1 && !m_Room.LottoTickets[0].IsGameBlasting, 20f), "a free draw played");
+            AssertChipsAgreeWithServer();
+            Assert.Equal((freeBlasts - 1).ToString(), m_Room.FreeSpinsPanel.FreeSpinsLbl.text);
+            TMPro.TextMeshPro runningTotal = m_Room.FreeSpinsPanel.GetComponentsInChildren<TMPro.TextMeshPro>().Single(_label => _label.name == "RunningTotalLbl");
+            string won = (m_App.UserData.Chips - chips).ToString("N0") + " CHIPS";
+            Assert.True(StandInPlayer.RunUntil(() => runningTotal.text == won, 5f), "the free draws' chips " + runningTotal.text);
         }
 
         [Fact]

@@ -96,11 +96,11 @@ namespace Lotto.Tests
 
                 RewardErrorContent reward = null;
                 Assert.True(StandInPlayer.RunUntil(() => (reward = Shown<RewardErrorContent>("UGUI ERROR")) != null && reward.TokensAmountLbl.text == "500", 10f), "promo reward");
-                Assert.Equal(player.Tokens, m_App.UserData.Tokens);
                 Assert.Equal(new[] { "SPRING500", "WINTER300" }, player.UsedPromoKeys.OrderBy(_k => _k));
                 StandInPlayer.RunFor(2f);
                 StandInPlayer.Tap(reward.ActionButtonOne.gameObject);
                 Assert.True(StandInPlayer.RunUntil(() => m_App.IsAppStartUpComplete && Shown<RewardErrorContent>("UGUI ERROR") == null, 10f), "start-up checks");
+                AssertHUDTokensAgreeWithServer();
             }
             finally
             {
@@ -110,7 +110,7 @@ namespace Lotto.Tests
         }
 
         [Fact]
-        public void CampaignMessageOnTheMainMenuOpensItsWebLinkFromItsCallToAction()
+        public void CampaignMessageOnTheMainMenuOpensItsWebLinkFromItsCallToActionWhichTheBackButtonCloses()
         {
             string image = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "../../../../../stubs/Plugins/Leanplum/CTAImage.png");
             try
@@ -124,6 +124,11 @@ namespace Lotto.Tests
                 StandInPlayer.Tap(dialog.CTABtn.gameObject);
                 Assert.True(StandInPlayer.RunUntil(() => m_App.IsOutOfExperience && GameObject.Find("[UniWebView]") != null, 5f), "web view");
                 Assert.Null(Shown<FullscreenLPDialogContent>("UGUI LEANPLUM DIALOG"));
+                Assert.Null(Shown<ViewMainMenuContent>("UGUI VIEW"));
+
+                StandInPlayer.PressKey(KeyCode.Escape);
+                Assert.True(StandInPlayer.RunUntil(() => !m_App.IsOutOfExperience && GameObject.Find("[UniWebView]") == null, 5f), "web view closed");
+                Assert.NotNull(Shown<ViewMainMenuContent>("UGUI VIEW"));
             }
             finally
             {

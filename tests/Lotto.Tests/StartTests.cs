@@ -91,6 +91,16 @@ namespace Lotto.Tests
             Assert.True(StandInPlayer.RunUntil(() => Shown<DailyRewardsPromptContent>("TK2D PROMPT") == null, 10f), "daily chips collected");
         }
 
+        /// <summary>
+        /// The player's tokens, and soon the token HUD, are the server's.
+        /// </summary>
+        protected void AssertHUDTokensAgreeWithServer()
+        {
+            long tokens = m_Server.State.FindUser(m_App.UserData.UUID, null).Tokens;
+            Assert.True(StandInPlayer.RunUntil(() => m_App.UserData.Tokens == tokens && Shown<LottoHUDContent>("UGUI HUD").TokenAmountLbl.text == tokens.ToString("N0"), 5f),
+                "HUD tokens " + m_App.UserData.Tokens + ", server " + tokens);
+        }
+
         protected T Shown<T>(string _groupID) where T : AbstractContent
         {
             return m_App.ContentManager.GetContentGroup(_groupID).GetComponentInChildren<T>();

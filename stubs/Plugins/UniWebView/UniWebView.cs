@@ -1,9 +1,10 @@
-// Stand-in for the UniWebView plugin's web view component: it logs the URL it would open.
+// Stand-in for the UniWebView plugin's web view component: it logs the URL it would open and answers the device's back button.
 using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Load logs the URL and reports the page loaded; nothing is drawn.
+/// Load logs the URL and reports the page loaded; nothing is drawn. While shown with
+/// backButtonEnable, the back button (Escape) asks OnWebViewShouldClose and hides when it answers yes.
 /// </summary>
 public class UniWebView : MonoBehaviour
 {
@@ -33,6 +34,14 @@ public class UniWebView : MonoBehaviour
 		{
 			m_IsShown = true;
 			Debug.Log("[UniWebView] shown");
+		}
+	}
+
+	private void Update()
+	{
+		if (m_IsShown && backButtonEnable && Input.GetKeyDown(KeyCode.Escape) && OnWebViewShouldClose != null && OnWebViewShouldClose(this))
+		{
+			Hide();
 		}
 	}
 

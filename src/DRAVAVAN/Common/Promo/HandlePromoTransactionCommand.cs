@@ -1,16 +1,19 @@
 using System;
 using System.Collections.Generic;
 using Altetia.Command;
+using Altetia.Net;
 using DRAVAVAN.Lotto;
 using DRAVAVAN.Lotto.Data;
+using DRAVAVAN.Lotto.Net;
 using UnityEngine;
 
 namespace DRAVAVAN.Common.Promo
 {
 	/// <summary>
-	/// Applies one promo transaction. A reward transaction credits its chips or tokens (the server
-	/// has already booked them) and tells the player in the reward dialog; the command completes once
-	/// the dialog is closed. Other transaction types are only tracked.
+	/// Applies one promo transaction. A reward transaction is shown in the reward dialog, which
+	/// credits its chips or tokens as it closes; the server booked them when the key was checked, so
+	/// the tokens are then read back from it and the command completes. Other transaction types are
+	/// only tracked.
 	/// </summary>
 	public class HandlePromoTransactionCommand : AbstractCommand
 	{
@@ -47,20 +50,23 @@ namespace DRAVAVAN.Common.Promo
 				return;
 			}
 
-			if (rewardType == RewardTypeConstants.REWARD_TYPE_TOKENS)
-			{
-				AppContent.Instance.UserData.Tokens += quantity;
-			}
-			else
-			{
-				AppContent.Instance.UserData.ChangeChips(quantity);
-			}
-
 			AppContent.Instance.ShowRewardError(RewardErrorDataVO.Create()
 				.AddHeader("CONGRATULATIONS!")
 				.AddMessage("Your promotion reward has been added to your account.")
-				.AddButton("OKAY", CompleteCommand)
-				.AddReward(quantity, rewardType));
+				.AddButton("OKAY")
+				.AddReward(quantity, rewardType)).OnPlayOutComplete += HandleRewardOnPlayOutComplete;
+		}
+
+		private void HandleRewardOnPlayOutComplete(object _sender, EventArgs _e)
+		{
+			new LoadUserTokenBalanceService(AppContent.Instance.UserData.UUID, AppContent.Instance.PendingLocalLoadUserData.EmailAddress)
+				.Call(HandleTokenBalanceOnSuccess, (_service, _args) => CompleteCommand());
+		}
+
+		private void HandleTokenBalanceOnSuccess(object _sender, RESTServiceEventArgs _e)
+		{
+			AppContent.Instance.UserData.Tokens = _e.CastService<LoadUserTokenBalanceService>().Tokens;
+			CompleteCommand();
 		}
 
 		/// <summary>

@@ -39,6 +39,7 @@ namespace DRAVAVAN.Lotto.UI
 		private bool m_IsFreeSpin;
 		private int m_ChargedBet;
 		private int m_FreeSpins;
+		private int m_FreeSpinsChipsWon;
 		private LottoResultEventArgs m_PendingResults;
 		private int m_DoubleUpWin;
 		private List<ThemeInstanceVO> m_NewRooms = new List<ThemeInstanceVO>();
@@ -426,7 +427,7 @@ namespace DRAVAVAN.Lotto.UI
 			{
 				m_FreeSpins--;
 				m_ChargedBet = 0;
-				m_Content.FreeSpinsPanel.SetRunningTotal(m_FreeSpins);
+				m_Content.FreeSpinsPanel.FreeSpinsLbl.text = m_FreeSpins.ToString("N0");
 			}
 			else
 			{
@@ -493,7 +494,7 @@ namespace DRAVAVAN.Lotto.UI
 			if (m_IsFreeSpin)
 			{
 				m_FreeSpins++;
-				m_Content.FreeSpinsPanel.SetRunningTotal(m_FreeSpins);
+				m_Content.FreeSpinsPanel.FreeSpinsLbl.text = m_FreeSpins.ToString("N0");
 			}
 			else
 			{
@@ -556,6 +557,11 @@ namespace DRAVAVAN.Lotto.UI
 			user.ChangeChips(results.FinalPayout);
 			user.Tokens += results.FinalTokenPayout;
 			user.XP += results.XPGained;
+			if (m_IsFreeSpin)
+			{
+				m_FreeSpinsChipsWon += results.FinalPayout;
+				m_Content.FreeSpinsPanel.SetRunningTotal(m_FreeSpinsChipsWon);
+			}
 
 			if (results.FinalPayout > 0)
 			{
@@ -774,11 +780,16 @@ namespace DRAVAVAN.Lotto.UI
 			BalloonPopMinigameController minigame = (BalloonPopMinigameController)_sender;
 			minigame.OnFreeBlastsWon -= HandleMinigameOnFreeBlastsWon;
 
+			if (m_FreeSpins == 0)
+			{
+				m_FreeSpinsChipsWon = 0;
+			}
 			m_FreeSpins += minigame.FreeBlastsWon;
 			if (m_FreeSpins > 0)
 			{
 				m_Content.FreeSpinsPanel.Show();
-				m_Content.FreeSpinsPanel.SetRunningTotal(m_FreeSpins);
+				m_Content.FreeSpinsPanel.FreeSpinsLbl.text = m_FreeSpins.ToString("N0");
+				m_Content.FreeSpinsPanel.SetRunningTotal(m_FreeSpinsChipsWon);
 			}
 			UpdateBetDisplay();
 		}

@@ -417,6 +417,7 @@ namespace DRAVAVAN.Lotto.Util
 			local.IsFacebookConnected = true;
 			AppContent.Instance.UserData.FacebookID = fbUser.ID;
 			AppContent.Instance.UserData.IsFacebookConnected = true;
+			new LoadUserTokenBalanceService(AppContent.Instance.UserData.UUID, local.EmailAddress).Call(HandleTokenBalanceSuccess);
 
 			if (AppContent.Instance.UserData.HasCollectedFacebookBonus)
 			{
@@ -426,6 +427,15 @@ namespace DRAVAVAN.Lotto.Util
 			{
 				new RedeemFacebookBonusService(AppContent.Instance.UserData.UUID, local.EmailAddress).Call(HandleConnectFacebookBonusSuccess, HandleConnectFacebookBonusFailure);
 			}
+		}
+
+		/// <summary>
+		/// A merge adds the other account's tokens on the server; the connected player holds the
+		/// server's balance.
+		/// </summary>
+		private static void HandleTokenBalanceSuccess(object _sender, RESTServiceEventArgs _e)
+		{
+			AppContent.Instance.UserData.Tokens = _e.CastService<LoadUserTokenBalanceService>().Tokens;
 		}
 
 		private static void HandleConnectFacebookBonusSuccess(object _sender, RESTServiceEventArgs _e)
