@@ -63,12 +63,15 @@ namespace Altetia.AssetManagement
             m_AssetManager.UpdateHandle.OnUpdate -= HandleOnUpdate;
 
             UnityEngine.Object tLoadedObject = m_AssetBundleRequest.asset;
-            // A new instance is created per load; the bundle's prefab itself is left untouched.
-            GameObject tGameObject = (GameObject)GameObject.Instantiate( tLoadedObject );
-            tGameObject.name = AssetManagerUtil.SanitizeLoadedGameObjectName( tGameObject.name );
-			// GetComponent returns null when the prefab lacks a T, and that null is what the
-			// callback receives.
-			m_Component = tGameObject.GetComponent<T>();
+            if( tLoadedObject != null )
+            {
+                // A new instance is created per load; the bundle's prefab itself is left untouched.
+                GameObject tGameObject = (GameObject)GameObject.Instantiate( tLoadedObject );
+                tGameObject.name = AssetManagerUtil.SanitizeLoadedGameObjectName( tGameObject.name );
+                // GetComponent returns null when the prefab lacks a T, and that null is what the
+                // callback receives.
+                m_Component = tGameObject.GetComponent<T>();
+            }
 
             if( m_CompleteCallback != null )
             {

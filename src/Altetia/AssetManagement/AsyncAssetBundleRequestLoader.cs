@@ -57,11 +57,14 @@ namespace Altetia.AssetManagement
 		{
 			m_AssetManager.UpdateHandle.OnUpdate -= HandleOnUpdate;
 
-			// The cast throws if the bundle holds no asset of type T at that path.
+			// The cast throws if the asset at that path is not a T; a missing asset gives null.
 			m_Asset = (T)m_AssetBundleRequest.asset;
 			// The loaded asset is renamed in place, so the change applies to the shared bundle
 			// asset rather than a copy.
-			m_Asset.name = AssetManagerUtil.SanitizeLoadedGameObjectName (m_Asset.name);
+			if( m_Asset != null )
+			{
+				m_Asset.name = AssetManagerUtil.SanitizeLoadedGameObjectName (m_Asset.name);
+			}
 			if( m_CompleteCallback != null )
 			{
 				m_CompleteCallback.Invoke( m_Asset );

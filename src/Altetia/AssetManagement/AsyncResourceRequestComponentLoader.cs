@@ -54,11 +54,14 @@ namespace Altetia.AssetManagement
 			m_AssetManager.UpdateHandle.OnUpdate -= HandleOnUpdate;
 			
 			UnityEngine.Object tLoadedObject = m_ResourceRequest.asset;
-			// Each load produces a new scene instance; the Resources prefab is not modified.
-			GameObject tGameObject = (GameObject)GameObject.Instantiate( tLoadedObject );
-			tGameObject.name = AssetManagerUtil.SanitizeLoadedGameObjectName( tGameObject.name );
-			// A prefab without a T yields a null component passed to the callback.
-			m_Component = tGameObject.GetComponent<T>();
+			if( tLoadedObject != null )
+			{
+				// Each load produces a new scene instance; the Resources prefab is not modified.
+				GameObject tGameObject = (GameObject)GameObject.Instantiate( tLoadedObject );
+				tGameObject.name = AssetManagerUtil.SanitizeLoadedGameObjectName( tGameObject.name );
+				// A prefab without a T yields a null component passed to the callback.
+				m_Component = tGameObject.GetComponent<T>();
+			}
 			
 			if( m_CompleteCallback != null )
 			{

@@ -54,11 +54,14 @@ namespace Altetia.AssetManagement
             // Unsubscribe first; HandleLoadComplete must run only once.
             m_AssetManager.UpdateHandle.OnUpdate -= HandleOnUpdate;
 
-			// The cast throws if nothing of type T exists at the relative path, since the asset is
-			// then null.
+			// The cast throws if the asset at the relative path is not a T; a missing asset gives
+			// null.
 			m_Asset = (T)m_ResourceRequest.asset;
 			// Renaming touches the shared loaded asset, not an instance.
-			m_Asset.name = AssetManagerUtil.SanitizeLoadedGameObjectName (m_Asset.name);
+			if( m_Asset != null )
+			{
+				m_Asset.name = AssetManagerUtil.SanitizeLoadedGameObjectName (m_Asset.name);
+			}
 			
 			if( m_CompleteCallback != null )
             {
