@@ -177,6 +177,8 @@ namespace Altetia.AssetManagement
 					packageHandle.OnDownloadToDiskFailure -= HandlePackageDownloadToDiskFailure;
 					packageHandle.OnLoadIntoMemoryComplete -= HandlePackageLoadIntoMemoryComplete;
 					packageHandle.OnLoadIntoMemoryFailure -= HandlePackageLoadIntoMemoryFailure;
+					packageHandle.OnDeleteFromDiskComplete -= HandlePackageDeleteFromDiskComplete;
+					packageHandle.OnDeleteFromDiskFailure -= HandlePackageDeleteFromDiskFailure;
 				}
 
 				m_PackageHandles = null;
@@ -412,6 +414,16 @@ namespace Altetia.AssetManagement
 			packageHandle.OnDeleteFromDiskFailure -= HandlePackageDeleteFromDiskFailure;
 			m_ErrorCode = ERROR_CODE_DELETE_FROM_DISK;
 			m_ErrorReason = packageHandle.ErrorReason;
+			m_IsDeleting = false;
+
+			int packageCount = m_PackageHandles.Count;
+
+			for (int i = 0; i < packageCount; i++)
+			{
+				m_PackageHandles[i].OnDeleteFromDiskComplete -= HandlePackageDeleteFromDiskComplete;
+				m_PackageHandles[i].OnDeleteFromDiskFailure -= HandlePackageDeleteFromDiskFailure;
+			}
+
 			OnError.Dispatch(this);
 		}
 
@@ -525,6 +537,7 @@ namespace Altetia.AssetManagement
 			packageHandle.OnLoadIntoMemoryFailure -= HandlePackageLoadIntoMemoryFailure;
 			m_ErrorCode = ERROR_CODE_LOAD_INTO_MEMORY;
 			m_ErrorReason = packageHandle.ErrorReason;
+			m_IsLoading = false;
 			// A failed load unloads every package of this handle before the error is raised.
 			UnloadFromMemory();
 			OnError.Dispatch(this);
@@ -558,6 +571,11 @@ namespace Altetia.AssetManagement
 			if (m_AssetManager.UpdateHandle != null)
 			{
 				m_AssetManager.UpdateHandle.OnUpdate -= HandleCheckLoadIntoMemoryProgress;
+			}
+
+			if (m_PackageHandles == null)
+			{
+				return;
 			}
 
 			int packageCount = m_PackageHandles.Count;
