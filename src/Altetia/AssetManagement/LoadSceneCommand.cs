@@ -27,6 +27,10 @@ namespace Altetia.AssetManagement
 
 		protected override void DisposeSelf()
 		{
+			if( m_AssetManager != null )
+			{
+				m_AssetManager.UpdateHandle.OnUpdate -= HandleSceneLoadOnUpdate;
+			}
 			m_AssetManager = null;
 			m_SceneLoader = null;
 			m_ProgressCallback = null;
