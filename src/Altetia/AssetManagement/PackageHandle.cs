@@ -152,6 +152,9 @@ namespace Altetia.AssetManagement {
 				m_AssetBundleBytes = null;
 
 				if (m_AssetBundleCreateRequest != null) {
+					if (m_AssetManager != null && m_AssetManager.UpdateHandle != null) {
+						m_AssetManager.UpdateHandle.OnUpdate -= HandleLoadAssetBundleFromFileOnUpdate;
+					}
 					m_AssetBundleCreateRequest = null;
 				}
 
@@ -307,6 +310,7 @@ namespace Altetia.AssetManagement {
 						// The flag is reset before throwing so a later LoadIntoMemory call after a
 						// download is not ignored.
 						m_IsLoadingIntoMemory = false;
+						m_InMemoryCount--;
 
 						throw new Exception("[Altetia - Package Handle] - Package with Lookup ID " + m_PackageVO.PackageLookupID + " and State " + m_State + " is trying to load from disk into memory but it doesn't exist! Did you download the file?");
 					}
@@ -351,7 +355,11 @@ namespace Altetia.AssetManagement {
 						HandleLoadIntoMemoryComplete();
 					} else {
 						// Bizarre edge case where the request was disposed while in the middle of loading the bundle into memory
-						DecrementInMemoryCount();
+						m_LMProgress = 1.0f;
+						m_State = AssetPackageStateEnum.IN_MEMORY;
+						if (!m_IsMemoryExpiring) {
+							StartMemoryExpiration();
+						}
 					}
 
 					m_IsLoadingIntoMemory = false;
