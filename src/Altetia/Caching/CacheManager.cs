@@ -94,6 +94,11 @@ namespace Altetia.Caching {
                 m_DeleteFilesOrFoldersFromDiskCommand.Dispose();
                 m_DeleteFilesOrFoldersFromDiskCommand = null;
             }
+            if (m_SaveFilesToDiskCommand != null) {
+                m_SaveFilesToDiskCommand.OnComplete -= HandleSaveFilesFromDiskCommandComplete;
+                m_SaveFilesToDiskCommand.Dispose();
+                m_SaveFilesToDiskCommand = null;
+            }
             if (m_DeleteGroupFromDiskCommand != null) {
                 m_DeleteGroupFromDiskCommand.Dispose();
                 m_DeleteGroupFromDiskCommand = null;
@@ -192,8 +197,8 @@ namespace Altetia.Caching {
             // Reading refreshes the expiry, so frequently loaded items survive ValidateCacheGroup
             // longer.
             UpdateItemExpiry(groupVO, itemVO);
-            // Callbacks are added with +=, so repeated loads of one item stack handlers. Each
-            // handler is called again on every later load because nothing removes it.
+            // Callbacks are added with +=, so loads of one item in the same batch share one
+            // completion. Handlers are cleared once they have been called.
             itemVO.OnLoadedFromCache += _onLoadedFromCache;
             QueueFileToBeLoadedFromCache(itemVO);
         }
@@ -342,9 +347,12 @@ namespace Altetia.Caching {
                     Dictionary<string, byte[]> filePathsFileBytes = new Dictionary<string, byte[]>();
                     for (i=0; i < pendingItemCount; i++) {
                         CacheItemVO itemVO = m_PendingItemsToSave[i];
+                        // An item queued twice before a batch starts shares one path, so it is
+                        // added once.
+                        if (filePathsFileBytes.ContainsKey(itemVO.DiskFilePath)) {
+                            continue;
+                        }
                         m_ItemsBeingSaved.Add(itemVO);
-                        // Dictionary.Add throws if the same item is queued twice before a batch
-                        // starts, since both entries share one path.
                         filePathsFileBytes.Add(itemVO.DiskFilePath, itemVO.FileBytesToBeSaved);
                     }
                     m_PendingItemsToSave.Clear();
@@ -382,9 +390,11 @@ namespace Altetia.Caching {
             for (i=0; i < itemCount; i++) {
                 CacheItemVO itemVO = m_ItemsBeingLoaded[i];
                 byte[] fileBytes = m_LoadFilesFromDiskCommand.GetFileData(itemVO.DiskFilePath);
-                if (itemVO.OnLoadedFromCache != null) {
+                Action<bool, byte[], string> onLoadedFromCache = itemVO.OnLoadedFromCache;
+                itemVO.OnLoadedFromCache = null;
+                if (onLoadedFromCache != null) {
                     string exception = m_LoadFilesFromDiskCommand.Exception != null ? m_LoadFilesFromDiskCommand.Exception.ToString() : string.Empty;
-                    itemVO.OnLoadedFromCache(wasSuccessful, fileBytes, exception);
+                    onLoadedFromCache(wasSuccessful, fileBytes, exception);
                 }
                 // Loads mark the group dirty because the expiry was refreshed when the load was
                 // requested.
@@ -449,6 +459,10 @@ namespace Altetia.Caching {
         private void SaveDirtyGroupVOsToDisk() {
             string filePath;
             foreach (CacheGroupVO groupVO in m_DirtyCacheGroups) {
+                CacheGroupVO registeredGroupVO;
+                if (!m_CacheGroupVOs.TryGetValue(groupVO.ID, out registeredGroupVO) || !ReferenceEquals(registeredGroupVO, groupVO)) {
+                    continue;
+                }
                 filePath = GetCacheGroupVOFilePath(groupVO.ID);
                 try {
                     File.WriteAllText(filePath, groupVO.Serialization.SerializeToJSONString());
