@@ -184,6 +184,14 @@ namespace Altetia.Content
 
         private void HandleContentPrefabLoadComplete(AbstractContent _content)
         {
+            if (IsControllerDisposed)
+            {
+                if (_content != null)
+                {
+                    _content.Dispose();
+                }
+                return;
+            }
             m_ContentPrefabLoadProgress = 1;
             m_Content = _content;
             // The back-link is set before success is dispatched, so listeners can reach the
