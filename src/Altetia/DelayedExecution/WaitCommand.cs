@@ -43,7 +43,8 @@ namespace Altetia.DelayedExecution
 			{
 			case WaitType.Frames:
 					// The float is truncated to a whole number of frames, so 2.9 waits 2 frames.
-					m_UpdateHandle.CallLaterFrames((uint)m_Amount, CompleteCommand);
+					// Amounts below one wait a single frame.
+					m_UpdateHandle.CallLaterFrames(m_Amount < 1f ? 1u : (uint)m_Amount, CompleteCommand);
 					break;
 				case WaitType.Seconds:
 					m_UpdateHandle.CallLaterSeconds(m_Amount, CompleteCommand);
