@@ -84,8 +84,9 @@ namespace Altetia.Net {
         private static void QueueCall(RESTService _service) {
             CreateQueue();
 
-            // These handlers are what free the active slot. A queued service that never raises
-            // either event would block every later queued call.
+            // These handlers, or disposing the active service, free the active slot. A queued
+            // service that never raises either event and is never disposed would block every
+            // later queued call.
             _service.OnSuccess += HandleServiceOnSuccess;
             _service.OnFailure += HandleServiceOnFailure;
 
@@ -95,7 +96,8 @@ namespace Altetia.Net {
 
         private static void CheckPendingQueue() {
             // Only one queued service is in flight at a time. The next one starts only once the
-            // active slot is cleared by a success or failure handler.
+            // active slot is cleared by a success or failure handler, or by disposing the active
+            // service.
             if (sz_PendingServices == null || sz_ActiveQueuedService != null || sz_PendingServices.Count <= 0) { return; }
 
             // The active slot is set before ActualCall so that a QueueCall made during the call
@@ -107,14 +109,16 @@ namespace Altetia.Net {
         private static void HandleServiceOnSuccess(object _sender, RESTServiceEventArgs _args) {
             _args.Service.OnSuccess -= HandleServiceOnSuccess;
 
-            sz_ActiveQueuedService = null;
+            // A listener that disposed the service has already handed the slot on.
+            if (sz_ActiveQueuedService == _args.Service) { sz_ActiveQueuedService = null; }
             CheckPendingQueue();
         }
 
         private static void HandleServiceOnFailure(object _sender, RESTServiceEventArgs _args) {
             _args.Service.OnFailure -= HandleServiceOnFailure;
 
-            sz_ActiveQueuedService = null;
+            // A listener that disposed the service has already handed the slot on.
+            if (sz_ActiveQueuedService == _args.Service) { sz_ActiveQueuedService = null; }
             CheckPendingQueue();
         }
 
@@ -133,14 +137,16 @@ namespace Altetia.Net {
         /// lets the next QueueCall build a fresh queue.
         /// </summary>
         internal static void DisposeQueue() {
+            var pending = sz_PendingServices;
+            sz_PendingServices = null;
             if (sz_ActiveQueuedService != null) {
                 sz_ActiveQueuedService.Dispose();
                 sz_ActiveQueuedService = null;
             }
 
-            if (sz_PendingServices != null) {
-                while (sz_PendingServices.Count > 0) {
-                    sz_ActiveQueuedService = sz_PendingServices.Dequeue();
+            if (pending != null) {
+                while (pending.Count > 0) {
+                    sz_ActiveQueuedService = pending.Dequeue();
                     sz_ActiveQueuedService.Dispose();
                 }
                 sz_PendingServices = null;
@@ -305,6 +311,11 @@ namespace Altetia.Net {
             m_URL = null;
             m_InternalURL = null;
 
+            if (sz_ActiveQueuedService == this) {
+                sz_ActiveQueuedService = null;
+                CheckPendingQueue();
+            }
+
             base.DisposeSelf();
         }
         #endregion
@@ -329,8 +340,8 @@ namespace Altetia.Net {
             if (m_IsCalling) { throw new Exception("[RESTService " + this + "] - Cannot Add Param while the Service is calling. Please set beforehand."); }
 
             var strval = Convert.ToString(_value);
-            // The value is escaped here, at add time, and not again when sent. A repeated key
-            // throws from Dictionary.Add.
+            // The value is escaped here, at add time. POST unescapes it before the form encodes
+            // it. A repeated key throws from Dictionary.Add.
             m_Params.Add(_key, Uri.EscapeDataString(strval));
         }
 
@@ -403,7 +414,7 @@ namespace Altetia.Net {
             } else if (m_RequestMethod == RESTRequestMethod.POST) {
                 wwwForm = new WWWForm();
                 foreach (var param in m_Params) {
-                    wwwForm.AddField(param.Key, param.Value);
+                    wwwForm.AddField(param.Key, Uri.UnescapeDataString(param.Value));
                 }
                 foreach (var bin in m_BinaryData) {
                     wwwForm.AddBinaryData(bin.Key, bin.Value.Data, bin.Value.FileName, bin.Value.MimeType);
@@ -435,7 +446,14 @@ namespace Altetia.Net {
             if (m_OverrideBehaviour == RESTResponseOverrideBehaviour.NORMAL) {
                 // Passing null form data makes WWW issue a GET. Any form data turns it into a
                 // POST.
-                m_WWW = new WWW(m_InternalURL, wwwForm == null ? null : wwwForm.data, m_RequestHeaders) {
+                var headers = m_RequestHeaders;
+                if (wwwForm != null) {
+                    headers = new Dictionary<string, string>(m_RequestHeaders);
+                    foreach (var formHeader in wwwForm.headers) {
+                        if (!headers.ContainsKey(formHeader.Key)) { headers.Add(formHeader.Key, formHeader.Value); }
+                    }
+                }
+                m_WWW = new WWW(m_InternalURL, wwwForm == null ? null : wwwForm.data, headers) {
                     threadPriority = ThreadPriority.Low
                 };
 
