@@ -89,7 +89,7 @@ namespace Altetia.TK2D.AssetManagement
 		public void SwapAsset()
 		{
 			// When SpriteCollectionName is set, a tk2dBaseSprite must be on the same object.
-			if (SpriteCollectionName != null)
+			if (!string.IsNullOrEmpty(SpriteCollectionName))
 			{
 				tk2dSpriteCollectionData spriteCollection = null;
 				spriteCollection = m_AssetManager.GetManagedComponent<tk2dSpriteCollectionData>(SpriteCollectionName);
