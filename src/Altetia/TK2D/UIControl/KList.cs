@@ -96,10 +96,13 @@ namespace Altetia.TK2D.UIControl
 				throw new Exception ("Index " + _index + " is out of Range. Data is Count " + m_Data.Count);
 			}
 
+			if (m_SelectedCell != null) {
+				m_SelectedCell.IsSelected = false;
+			}
+
 			m_SelectedIndex = _index;
 			m_SelectedCell = m_Cells [m_SelectedIndex];
-			// The previously selected cell is not cleared here, so more than one cell can show as
-			// selected.
+			// The previously selected cell is cleared above, so only one cell shows as selected.
 			m_SelectedCell.IsSelected = true;
 
 			Vector3 contentPos = Content.position;
