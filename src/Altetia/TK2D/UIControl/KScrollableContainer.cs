@@ -183,7 +183,7 @@ namespace Altetia.TK2D.UIControl
 				float dif = (ScrollDirection == ScrollDirectionEnum.HORIZONTAL) ? InteractionArea.MouseScreenPosition.x - m_LastTouchScreenPos.x : InteractionArea.MouseScreenPosition.y - m_LastTouchScreenPos.y;
 				// Pixels per second scaled to a per-update step. For example, 300 px over 0.25 s
 				// with multiplier 1 gives 12 px per update.
-				m_Speed = (dif / framesElapsed) * 0.01f * InertiaSpeedMultiplier;
+				m_Speed = framesElapsed > 0f ? (dif / framesElapsed) * 0.01f * InertiaSpeedMultiplier : 0f;
 				
 				m_UpdateHandle.OnUpdate += HandleInertiaOnUpdate;
 			}
@@ -220,7 +220,7 @@ namespace Altetia.TK2D.UIControl
 			if(HasInertia && Time.realtimeSinceStartup - m_StartDragTime > 0.25f)
 			{
 				m_LastTouchScreenPos = screenPos;
-				m_StartDragTime = Time.realtimeSinceStartup - 0.25f;
+				m_StartDragTime = Time.realtimeSinceStartup;
 			}
 			
 			// We're subtracting the offset between the mouse and the content object from the mouse screen position before we translate it to the world position so you don't get a discontinuity between the mouse and the scroll thumb when using a mouse to scroll with
