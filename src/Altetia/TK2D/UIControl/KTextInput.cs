@@ -197,6 +197,11 @@ namespace Altetia.TK2D.UIControl
 
 		private void ValidateInputText ()
 		{
+			if (m_InputText == null)
+			{
+				return;
+			}
+
 			if (m_AllowedCharacters != string.Empty)
 			{
 				// The allowed set goes into a regex character class, so characters such as ], \ or
