@@ -58,9 +58,13 @@ namespace Altetia.UGUI.AssetManagement
 					m_Values.Add (kvp.Value);
 				}
 
-				//Sort lists
+				//Sort keys and keep values in matching order
 				m_Keys.Sort ();
-				m_Values.Sort (SortSprites);
+				m_Values.Clear ();
+				foreach (string key in m_Keys)
+				{
+					m_Values.Add (this [key]);
+				}
 			}
 		}
 
