@@ -17,6 +17,7 @@ namespace Altetia.UGUI.Controls
 		protected override void OnPopulateMesh (VertexHelper vh)
 		{
 			base.OnPopulateMesh (vh);
+			vh.Clear ();
 		}
 	}
 }
