@@ -27,7 +27,11 @@ namespace Altetia.Util
 			if (!File.Exists(path))
 			{
                // Created first because File.Create throws when the parent directory is missing.
-               CreateDirectoryIfNotExist(Path.GetDirectoryName(path));
+               string directory = Path.GetDirectoryName(path);
+               if (!string.IsNullOrEmpty(directory))
+               {
+                   CreateDirectoryIfNotExist(directory);
+               }
                FileStream fs = File.Create(path);
                // Closed at once so the file is not held open.
                fs.Close();
