@@ -19,11 +19,14 @@ namespace Lotto.Tests
 		{
 			int calls = 0;
 			System.Action callback = () => calls++;
+			System.Action once = null;
+			once = () => { calls++; Subscriber.Instance.Unsubscribe("util_tests_key", once); };
+			Subscriber.Instance.Subscribe("util_tests_key", once);
 			Subscriber.Instance.Subscribe("util_tests_key", callback);
 			Subscriber.Instance.Issue("util_tests_key");
 			Subscriber.Instance.Unsubscribe("util_tests_key", callback);
 			Subscriber.Instance.Issue("util_tests_key");
-			Assert.Equal(1, calls);
+			Assert.Equal(2, calls);
 		}
 
 		[Theory]

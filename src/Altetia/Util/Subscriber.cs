@@ -87,7 +87,7 @@ namespace Altetia.Util
 				return;
 			}
 
-			List<Action> subscriptions = m_Subscriptions[_key];
+			List<Action> subscriptions = new List<Action>(m_Subscriptions[_key]);
 
 			int len = subscriptions.Count;
 			for (int i = 0; i < len; ++i)
