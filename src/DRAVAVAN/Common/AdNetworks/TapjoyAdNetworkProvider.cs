@@ -13,6 +13,7 @@ namespace DRAVAVAN.Common.AdNetworks
 	{
 		private TapjoyAdNetworkProviderVO m_DataVO = null;
 		private Dictionary<string, TJPlacement> m_Placements = null;
+		private TJPlacement m_PendingPlacement = null;
 		
 		public TapjoyAdNetworkProvider() : base()
 		{
@@ -88,11 +89,23 @@ namespace DRAVAVAN.Common.AdNetworks
 		private void HandleOnRequestFailure(TJPlacement placement, string error)
 		{
 			Debug.Log("[AD NETWORK PROVIDER : TAPJOY] - Request Content Failed on " + placement.GetName() + " with error " + error);
+			if (m_PendingPlacement != null && m_PendingPlacement.GetName() == placement.GetName())
+			{
+				TJPlacement.OnContentReady -= HandleOnContentReady;
+				m_PendingPlacement = null;
+				DispatchFailure();
+			}
 		}
 		
 		private void HandleOnRequestSuccess(TJPlacement placement)
 		{
 			Debug.Log("[AD NETWORK PROVIDER : TAPJOY] - Request Content Success on " + placement.GetName());
+			if (m_PendingPlacement != null && m_PendingPlacement.GetName() == placement.GetName() && placement.IsContentAvailable() == false)
+			{
+				TJPlacement.OnContentReady -= HandleOnContentReady;
+				m_PendingPlacement = null;
+				DispatchFailure();
+			}
 		}
 		
 		internal override bool IsAdAvailable(AdNetworkContextVO _context)
@@ -114,8 +127,9 @@ namespace DRAVAVAN.Common.AdNetworks
 			// first.
 			if (placement.IsContentReady() == false)
 			{
-				// OnContentReady is static, so the handler fires for whichever placement becomes
-				// ready first, not only this one.
+				// OnContentReady is static, so the handler ignores placements other than the
+				// pending one.
+				m_PendingPlacement = placement;
 				TJPlacement.OnContentReady += HandleOnContentReady;	
 			}
 			else
@@ -126,6 +140,11 @@ namespace DRAVAVAN.Common.AdNetworks
 		
 		private void HandleOnContentReady(TJPlacement placement)
 		{
+			if (m_PendingPlacement == null || m_PendingPlacement.GetName() != placement.GetName())
+			{
+				return;
+			}
+			m_PendingPlacement = null;
 			TJPlacement.OnContentReady -= HandleOnContentReady;	
 			ShowContent(placement);
 		}
