@@ -42,13 +42,14 @@ namespace DRAVAVAN.Common.Promo
 		{
 			try
 			{
-				// A parse exception is only logged; the result then depends on whatever ErrorCode
-				// holds.
+				// A parse exception is logged and the response is treated as invalid.
 				_vo.Serialization.DeserializeFromJSONString(_data.text);
 			}
 			catch (Exception e)
 			{
 				this.PopulateJSONError(_vo, e);
+				IsValidResponse = false;
+				return false;
 			}
 			
 			if (_vo.ErrorCode == 0)
