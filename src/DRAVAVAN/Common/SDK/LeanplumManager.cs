@@ -127,6 +127,13 @@ namespace DRAVAVAN.Common.SDK
 			else
 			{
 				m_HasStarted = false;
+
+				if(m_UpdateHandle != null)
+				{
+					m_UpdateHandle.Dispose ();
+					m_UpdateHandle = null;
+				}
+
 				OnInitFailed.Dispatch (this);
 			}
 		}
