@@ -26,6 +26,13 @@ namespace UnityEngine.UI
         public float preferredHeight { get; set; } = -1f;
     }
 
+    public static class LayoutRebuilder
+    {
+        public static void ForceRebuildLayoutImmediate(RectTransform _layoutRoot)
+        {
+        }
+    }
+
     public class CanvasScaler : UIBehaviour
     {
         public float referencePixelsPerUnit { get; set; } = 100f;

@@ -3,6 +3,7 @@ using Altetia.Audio;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 namespace DRAVAVAN.Lotto.AppMenu
 {
@@ -49,6 +50,7 @@ namespace DRAVAVAN.Lotto.AppMenu
 		private float m_TweenTime = 0.6f;
 		private Sequence m_ChildSequence;
 		private float m_OriginalFontSize;
+		private bool m_SnapChildrenPending;
 
 		//--------------------------------------
 		// INITIALIZATION
@@ -61,6 +63,18 @@ namespace DRAVAVAN.Lotto.AppMenu
 			// This is captured once, so UpdateScale always scales the authored size and never an
 			// already scaled one. For example, 30 at Scale 1.5 gives 45 on every call.
 			m_OriginalFontSize = m_LabelTxt.fontSize;
+		}
+
+		private void LateUpdate()
+		{
+			// Children are built after Data is assigned, so the snapped height is taken again once
+			// they exist and the container has been laid out.
+			if (m_SnapChildrenPending)
+			{
+				m_SnapChildrenPending = false;
+				LayoutRebuilder.ForceRebuildLayoutImmediate(ChildContainer);
+				UpdateChildren(false);
+			}
 		}
 
 		//--------------------------------------
@@ -89,6 +103,7 @@ namespace DRAVAVAN.Lotto.AppMenu
 			switch (e.PropertyName)
 			{
 				case "IsSelected":
+					m_SnapChildrenPending = false;
 					UpdateArrow();
 					UpdateChildren(true);
 					break;
@@ -110,6 +125,7 @@ namespace DRAVAVAN.Lotto.AppMenu
 			// When data is assigned the height snaps without tweening, so a cell bound while
 			// selected appears already open.
 			UpdateChildren(false);
+			m_SnapChildrenPending = Data.IsSelected;
 		}
 
 		protected override void UpdateScale()
