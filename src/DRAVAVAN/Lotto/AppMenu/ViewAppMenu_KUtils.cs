@@ -206,6 +206,7 @@ namespace DRAVAVAN.Lotto.AppMenu
 
 		public void HideInstant()
 		{
+			bool wasShowing = m_IsShowing;
 			m_IsShowing = false;
 
 			if (m_Content != null)
@@ -214,7 +215,10 @@ namespace DRAVAVAN.Lotto.AppMenu
 
 				m_Content.gameObject.SetActive(false);
 
-				UnityEngine.Input.multiTouchEnabled = m_MultiTouchState;
+				if (wasShowing)
+				{
+					UnityEngine.Input.multiTouchEnabled = m_MultiTouchState;
+				}
 			}
 		}
 
@@ -278,6 +282,7 @@ namespace DRAVAVAN.Lotto.AppMenu
 
 		public void RemoveItems(int index, int count)
 		{
+			DestroyCells(m_MenuItemVOs.GetRange(index, count));
 			m_MenuItemVOs.RemoveRange(index, count);
 		}
 
