@@ -61,7 +61,8 @@ namespace DRAVAVAN.Lotto.Audio
 				// second fade, it is at 0.5 after 1 second.
 				m_ActiveTrack.Volume = 0f;
 
-				DOTween.To(() => { return m_ActiveTrack.Volume; }, x => m_ActiveTrack.Volume = x, 1f, _fadeInTime).SetEase(_ease).OnComplete(OnActiveMusicFadeIn);
+				AudioElement track = m_ActiveTrack;
+				DOTween.To(() => { return track.Volume; }, x => track.Volume = x, 1f, _fadeInTime).SetEase(_ease).OnComplete(OnActiveMusicFadeIn);
 			}
 			else
 			{
@@ -112,6 +113,7 @@ namespace DRAVAVAN.Lotto.Audio
 
 		protected override void DisposeSelf()
 		{
+			StopActiveTrack();
 			base.DisposeSelf();
 		}
 	}
