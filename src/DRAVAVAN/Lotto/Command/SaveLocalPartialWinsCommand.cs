@@ -69,7 +69,10 @@ namespace DRAVAVAN.Lotto.Command
             m_SaveFilesCommand.Dispose();
             m_SaveFilesCommand = null;
 
-            m_PartialWinDataVO.RequiresSave = false;
+            if (WasSuccessful)
+            {
+                m_PartialWinDataVO.RequiresSave = false;
+            }
 
             CompleteCommand();
         }
