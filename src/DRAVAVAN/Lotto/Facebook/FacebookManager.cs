@@ -225,8 +225,8 @@ namespace DRAVAVAN.Lotto.Facebook
 		{
 			CheckInit();
 			
-			// Completion only logs the raw result; the OnInviteFriends events are not raised from
-			// this path.
+			// Completion logs the raw result and raises OnInviteFriendsSuccess or
+			// OnInviteFriendsFailure.
 			FB.AppRequest(
 				message: message,
 				to: to,
@@ -242,6 +242,7 @@ namespace DRAVAVAN.Lotto.Facebook
 		private void HandleInviteFriendsComplete(IAppRequestResult _result)
 		{
 			Debug.Log("HandleInviteFriendsComplete result: "+_result.RawResult);
+			HandleAppRequestComplete(_result);
 		}
 		
 		private void HandleAppRequestComplete(IAppRequestResult _result)
