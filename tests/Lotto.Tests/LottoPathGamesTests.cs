@@ -84,6 +84,15 @@ namespace Lotto.Tests
             StandInPlayer.Tap(Shown<RewardErrorContent>("UGUI ERROR").ActionButtonOne.gameObject);
             Assert.True(StandInPlayer.RunUntil(() => Shown<ViewPrizeWheelContent>("UGUI VIEW") != null, 20f));
             Assert.Equal(tokens + won, m_App.UserData.Tokens);
+
+            // After its intro spin the wheel turns only for a forward drag, not for a still press.
+            ViewPrizeWheelContent wheel = Shown<ViewPrizeWheelContent>("UGUI VIEW");
+            Assert.True(StandInPlayer.RunUntil(() => wheel.SpinBtn.enabled, 10f), "intro spin");
+            StandInPlayer.Tap(wheel.SpinBtn.gameObject);
+            Assert.True(wheel.SpinBtn.enabled, "wheel spun for a still press");
+            StandInPlayer.Swipe(wheel.SpinBtn.gameObject, new Vector2(0f, -200f));
+            Assert.False(wheel.SpinBtn.enabled);
+            Assert.True(StandInPlayer.RunUntil(() => wheel.WinParticles.isPlaying, 15f), "wheel spun");
         }
     
         /// <summary>

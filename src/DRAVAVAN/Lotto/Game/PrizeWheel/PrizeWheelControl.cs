@@ -119,6 +119,7 @@ namespace DRAVAVAN.Lotto.Game.PrizeWheel
             var _mousePos = new Vector2(Input.mousePosition.x, -Input.mousePosition.y);
             m_MouseStartAngle = GetAngle(m_WheelCenter, _mousePos);
             m_WheelRotationStart = m_Wheel.eulerAngles.z;
+            m_EulerAngle.Set(0f, 0f, m_WheelRotationStart);
 
             m_UpdateHandle.OnUpdate += HandleWheelDragOnUpdate;
         }
