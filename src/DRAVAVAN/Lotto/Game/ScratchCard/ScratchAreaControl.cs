@@ -162,7 +162,7 @@ namespace DRAVAVAN.Lotto.Game.ScratchCard
                 for ( int x = xmin; x < xmax; x++ )
                 {
                     var baseScratchTextureColorsIndex = y * w + x;
-                    var brushTextureColorsIndex = v * endU + u;
+                    var brushTextureColorsIndex = v * m_BrushTexture.width + u;
                     if ( baseScratchTextureColorsIndex < m_BaseScratchTextureColors.Length && brushTextureColorsIndex < m_BrushTextureColors.Length )
                     {
                         var baseColor = m_BaseScratchTextureColors[baseScratchTextureColorsIndex];
