@@ -86,6 +86,19 @@ namespace DRAVAVAN.Lotto.Game.ScratchCard
             m_BrushTextureColors = m_BrushTexture.GetPixels32();
         }
 
+        /// <summary>
+        /// Destroys the mask texture this control made; the textures it was given belong to their
+        /// package.
+        /// </summary>
+        public void Dispose()
+        {
+            if ( m_BaseScratchTexture != null )
+            {
+                Object.Destroy( m_BaseScratchTexture );
+                m_BaseScratchTexture = null;
+            }
+        }
+
         public void Scratch(Vector2 position)
         {
             // Converts area units to mask pixels. Example: area 400 wide, texture 200 wide, x =

@@ -246,6 +246,12 @@ namespace DRAVAVAN.Lotto.Game.ScratchCard
 			// Drops all subscribers, so a late reward callback cannot reach a disposed listener.
 			OnComplete = null;
 			
+			if(m_ScratchAreaControl != null)
+			{
+				m_ScratchAreaControl.Dispose();
+				m_ScratchAreaControl = null;
+			}
+			
 			base.DisposeSelf();
 		}
 		
