@@ -97,7 +97,7 @@ namespace DRAVAVAN.Lotto.Net
 		/// <param name="_data">Data.</param>
 		protected bool DeserializeVO(BaseServerDataVO _vo, RESTResponseData _data, bool _forceDecrypt = false, bool _requiresDecrypt = true)
 		{
-			
+			bool isParsed = true;
 			try
 			{
 				this.m_DecryptedResponse = _data.text;
@@ -113,6 +113,7 @@ namespace DRAVAVAN.Lotto.Net
 			catch (Exception e)
 			{
 				PopulateJSONError(_vo, e);
+				isParsed = false;
 			}
 			
             if (_vo.Status == "ok")
@@ -128,11 +129,13 @@ namespace DRAVAVAN.Lotto.Net
 				for (int i = 0; i < _vo.Errors.Count; i++)
 				{
 					DRAVAVAN.Lotto.Data.ServerErrorVO err = _vo.Errors[i];
-					this.m_InvalidMessageKeys.Add(err.Name, err.Message);
+					this.m_InvalidMessageKeys[err.Name] = err.Message;
 					IsValidResponse = false;
-					return true;
 				}
 				this.DumpErrors(_vo.Errors);
+				// A reply that lists the server's errors returns true with IsValidResponse false, so
+				// callers read the errors with HasInvalidMessageKey; one that did not parse fails.
+				return isParsed && _vo.Errors.Count > 0;
 			}
 
 

@@ -117,6 +117,11 @@ namespace DRAVAVAN.Lotto.Net
 					return false;
 				}
 				
+				if(!IsValidResponse)
+				{
+					return false;
+				}
+				
 				WinningNumbers = serverResponseVO.WinningNumbers;
 				WinningBonuses = serverResponseVO.BlastBalls;
 				CollectionIndex = serverResponseVO.CollectionIndex;

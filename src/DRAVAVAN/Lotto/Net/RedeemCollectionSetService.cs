@@ -24,7 +24,7 @@ namespace DRAVAVAN.Lotto.Net
         protected override bool ValidateResponseData( Altetia.Net.RESTResponseData _data )
         {
             DRAVAVAN.Lotto.Data.BaseServerDataVO vo = new DRAVAVAN.Lotto.Data.BaseServerDataVO();
-            if ( this.DeserializeVO( vo, _data, false, true ) )
+            if ( this.DeserializeVO( vo, _data, false, true ) && IsValidResponse )
             {
                 return true;
             }

@@ -29,7 +29,7 @@ namespace DRAVAVAN.Lotto.Net
         protected override bool ValidateResponseData(RESTResponseData _data)
         {
             var vo = new BaseServerDataVO();
-            if (DeserializeVO(vo, _data, false, true))
+            if (DeserializeVO(vo, _data, false, true) && IsValidResponse)
             {
                 return true;
             }
