@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using DRAVAVAN.Lotto.Data;
 using Altetia.Core;
 using Altetia.Net;
@@ -15,9 +16,8 @@ namespace DRAVAVAN.Lotto.Net
 		public CheckPowerPrizeLottoResultsService(string _gmt, DateTime date) : base(_gmt)
 		{
 			URL = AppContent.Instance.Environment + "api/1.1/lotto/show-power-prize-lotto-results";
-			// ToShortDateString follows the current culture, so the date format sent depends on
-			// device locale.
-			AddParam("resultDate", date.ToShortDateString());
+			// Always sent as M/d/yyyy, whatever the device locale.
+			AddParam("resultDate", date.ToString("M/d/yyyy", CultureInfo.InvariantCulture));
 		}
 
 		protected override bool ValidateResponseData( RESTResponseData _data )
