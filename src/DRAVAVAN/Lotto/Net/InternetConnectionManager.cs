@@ -41,10 +41,9 @@ namespace DRAVAVAN.Lotto.Net
 		{
 			get 
 			{ 
-				// Each read polls Application.internetReachability again, so the getter also
-				// updates the cached state.
-				SetConnectionStatus();
-				return m_IsConnectedToInternet;
+				// Each read polls Application.internetReachability again; the cached state is
+				// updated only by the update handler.
+				return Application.internetReachability == NetworkReachability.ReachableViaCarrierDataNetwork || Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork;
 			}
 		}
 		
@@ -77,10 +76,10 @@ namespace DRAVAVAN.Lotto.Net
 		
 		private void HandleOnUpdate( object _sender, EventArgs _args )
 		{			
-			// The cached value must be read before IsConnectedToInternet, since that getter
-			// overwrites it.
+			// The cached value holds the state seen on the previous update.
 			bool wasConnected = m_IsConnectedToInternet;
 			bool isConnected = IsConnectedToInternet;
+			m_IsConnectedToInternet = isConnected;
 			
 			if( !wasConnected && isConnected )
 			{
