@@ -126,6 +126,7 @@ namespace Lotto.Tests
             StandInPlayer.RunFor(2f);
             Assert.Equal(2, shown);
             Assert.True(StandInPlayer.RunUntil(() => shown == 3, 6f), "timed placement again");
+            Assert.True(StandInPlayer.RunUntil(() => shown == 4, 6f), "timed placement a third time");
         }
 
         private void EnterArcadeAsGuest()

@@ -60,6 +60,10 @@ namespace DRAVAVAN.Lotto.SDK
 
 			if(elapsedTime >= AppContent.Instance.AppData.Config.UpsightTimedInterval)
 			{
+				if (m_InterstitialBeingRequested == "timed_interval")
+				{
+					m_InterstitialBeingRequested = null;
+				}
 				CallPlacement("timed_interval");
 				// The clock restarts only after a call attempt, even if no ad is shown.
 				m_StartIntervalTime = Time.realtimeSinceStartup;
