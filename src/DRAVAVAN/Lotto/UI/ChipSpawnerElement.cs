@@ -150,6 +150,8 @@ namespace DRAVAVAN.Lotto.UI
         // Spawn and move chip
         if (i == 0)
           spawn.OnAnimateCompleted += HandleOnAnimateCompleted;
+        ChipSpawnElement landedChip = spawn;
+        spawn.OnAnimateCompleted += (_sender, _args) => ReturnChip(landedChip);
 
         // Each chip starts 0.1 seconds after the one before: 6 chips start at 0 through 0.5
         // seconds.
