@@ -82,6 +82,8 @@ namespace DRAVAVAN.Lotto.UI
         }
       }
 
+      Particles.gameObject.SetActive(unseenCount > 0);
+
       ProgressLbl.text = ownCount + "/" + totalCount;
     }
 
