@@ -377,6 +377,13 @@ namespace DRAVAVAN.Lotto.UI
       m_Content.ShineTransform.DOKill();
       
       RemoveListeners();
+      if (m_LibraryHandle != null)
+      {
+        m_LibraryHandle.OnDownloadToDiskComplete -= HandleBundleDownloadOnComplete;
+        m_LibraryHandle.OnLoadIntoMemoryComplete -= HandleBundleMemLoadOnComplete;
+        m_LibraryHandle.Dispose();
+        m_LibraryHandle = null;
+      }
       m_DataVO = null;
       base.DisposeSelf();
     }
