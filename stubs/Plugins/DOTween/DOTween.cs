@@ -37,7 +37,7 @@ namespace DG.Tweening
 		}
 
 		/// <summary>
-		/// Kills the running top-level tweens whose target is _target; with _complete they first jump
+		/// Kills the running top-level tweens whose target or id is _target; with _complete they first jump
 		/// to their end and complete. Returns how many were killed; a null target kills none.
 		/// </summary>
 		public static int Kill(object _target, bool _complete = false)
@@ -49,7 +49,7 @@ namespace DG.Tweening
 			}
 			foreach (Tween tween in sz_Tweens.ToArray())
 			{
-				if (tween.m_IsActive && tween.m_Parent == null && ReferenceEquals(tween.m_Target, _target))
+				if (tween.m_IsActive && tween.m_Parent == null && (ReferenceEquals(tween.m_Target, _target) || Equals(tween.m_Id, _target)))
 				{
 					KillTween(tween, _complete);
 					count++;

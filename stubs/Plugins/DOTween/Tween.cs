@@ -16,6 +16,7 @@ namespace DG.Tweening
 		public float timeScale = 1f;
 
 		internal object m_Target;
+		internal object m_Id;
 		internal float m_Delay;
 		internal float m_Duration;
 		internal int m_Loops = 1;

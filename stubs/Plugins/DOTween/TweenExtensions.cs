@@ -9,6 +9,13 @@ namespace DG.Tweening
 			return _t;
 		}
 
+		/// <summary>Gives the tween an id that DOTween.Kill finds it by.</summary>
+		public static T SetId<T>(this T _t, object _id) where T : Tween
+		{
+			_t.m_Id = _id;
+			return _t;
+		}
+
 		/// <summary>Waits _delay seconds before starting; inside a sequence it shifts the tween's position.</summary>
 		public static T SetDelay<T>(this T _t, float _delay) where T : Tween
 		{

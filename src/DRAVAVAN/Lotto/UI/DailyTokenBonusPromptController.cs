@@ -95,7 +95,7 @@ namespace DRAVAVAN.Lotto.UI
 
             // The count-up lasts 0.5 s per streak day, matching the day stagger; day 3 rolls for
             // 1.5 s. The label is rewritten only in OnUpdate.
-            DOTween.To(() => { return totalAmount; }, (value) => { totalAmount = value; }, m_TokenReward, 0.5f * m_DataVO.UserConsecutiveDays).SetEase(Ease.OutQuad).OnUpdate(() =>
+            DOTween.To(() => { return totalAmount; }, (value) => { totalAmount = value; }, m_TokenReward, 0.5f * m_DataVO.UserConsecutiveDays).SetEase(Ease.OutQuad).SetId(this).OnUpdate(() =>
             {
                 m_Content.BankedTokenAmountLbl.text = totalAmount.ToString("N0") + " Tokens!" ;
             });
@@ -180,6 +180,7 @@ namespace DRAVAVAN.Lotto.UI
         {
             RemoveListeners();
             KApplication.OnAppPaused -= HandleOnAppPaused;
+            DOTween.Kill(this);
             m_Content = null;
             base.DisposeSelf();
         }

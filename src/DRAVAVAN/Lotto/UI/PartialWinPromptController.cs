@@ -319,6 +319,7 @@ namespace DRAVAVAN.Lotto.UI
 			DOTween.To(()=> totalAmount, x=> totalAmount = x, m_DepositTotal, 1.5f)
 				.SetDelay(delay)
 				.SetEase(Ease.OutQuad)
+				.SetId(this)
 				.OnUpdate(()=>
 				{
 					char[] n = totalAmount.ToString().ToCharArray();
@@ -412,6 +413,7 @@ namespace DRAVAVAN.Lotto.UI
 		protected override void DisposeSelf()
 		{
 			RemoveListeners();
+			DOTween.Kill(this);
 
 			m_Content = null;
 
