@@ -148,6 +148,9 @@ namespace Lotto.Tests
             Assert.Equal(3, card.GetComponentsInChildren<LottoCardPickedNumberElement>().Count(_n => _n.gameObject.activeSelf && _n.IsPicked));
 
             StandInPlayer.RunFor(2f);
+            StandInPlayer.Tap(results.VIPLottoCardsBtn.gameObject);
+            Assert.True(results.NoCardDataContainer.gameObject.activeSelf, "no cards played");
+            Assert.False(results.VIPLottoCardContainer.gameObject.activeSelf);
             StandInPlayer.Tap(results.PowerPrizeCardsBtn.gameObject);
             Assert.True(results.PowerPrizeCardContainer.gameObject.activeSelf);
             Assert.Single(results.PowerPrizeCardContainer.GetComponentsInChildren<LottoCardPowerPrizeElement>());

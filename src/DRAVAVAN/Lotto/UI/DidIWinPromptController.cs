@@ -323,8 +323,15 @@ namespace DRAVAVAN.Lotto.UI
 
 		private void CheckActiveCards(List<LottoCardDataVO> dataVO, GameObject cardElementParent)
 		{
-			Int32 arraySize = dataVO.Count;
-			// A list with any entries shows the card container; an empty list shows the no-data
+			Int32 arraySize = 0;
+			for(int i = 0; i < dataVO.Count; i++)
+			{
+				if(dataVO[i] != null)
+				{
+					arraySize += dataVO[i].Cards.Count;
+				}
+			}
+			// Lists holding any cards show the card container; no cards at all shows the no-data
 			// panel instead. ResetAllCardLayouts hides both panels first, so only one of them is
 			// visible.
 			GameObject container = arraySize != 0 ? cardElementParent : m_Content.NoCardDataContainer.gameObject;
