@@ -23,19 +23,19 @@ namespace Lotto.Tests
         [Fact]
         public void EmailLoginOfAnAccountTheServerHoldsReachesTheMainMenuWithItsNameAfterTheEmptyEmailError()
         {
-            m_Server.AddAccount("ann@example.com", "secret1", "Ann Lee");
+            m_Server.AddAccount("ann@example.travel", "secret1", "Ann Lee");
             EmailEntryPromptContent prompt = OpenEmailLogin();
 
             StandInPlayer.Tap(prompt.SignInBtn.gameObject);
             Assert.True(prompt.ErrorLbl.gameObject.activeSelf);
             Assert.Equal("Please enter a valid email address", prompt.ErrorLbl.text);
 
-            prompt.EmailInput.Input.text = "ann@example.com";
+            prompt.EmailInput.Input.text = "ann@example.travel";
             prompt.PasswordInput.Input.text = "secret1";
             StandInPlayer.Tap(prompt.SignInBtn.gameObject);
             Assert.True(StandInPlayer.RunUntil(() => Shown<ViewMainMenuContent>("UGUI VIEW") != null, 20f), "main menu");
             Assert.True(StandInPlayer.RunUntil(() => Shown<ViewMainMenuContent>("UGUI VIEW").WelcomeLbl.text.StartsWith("Welcome Ann!"), 5f));
-            Assert.Equal(m_Server.State.FindByEmail("ann@example.com").AuthTicket, m_App.PendingLocalLoadUserData.AuthTicket);
+            Assert.Equal(m_Server.State.FindByEmail("ann@example.travel").AuthTicket, m_App.PendingLocalLoadUserData.AuthTicket);
         }
 
         [Fact]

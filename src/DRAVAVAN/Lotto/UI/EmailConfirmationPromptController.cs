@@ -226,9 +226,9 @@ namespace DRAVAVAN.Lotto.UI
             m_EmailAddress = m_EmailAddress.Trim();
             m_Content.EmailInput.Input.text = m_EmailAddress;
 
-            // The domain ends in 2 to 4 letters, or is four dot-separated groups of 1 to 3 digits.
+            // The domain ends in 2 or more letters, or is four dot-separated groups of 1 to 3 digits.
             // The local part allows dots only between characters.
-            Regex EmailRegex = new Regex(@"^[\w!#$%&'*+\-/=?\^_`{|}~]+(\.[\w!#$%&'*+\-/=?\^_`{|}~]+)*@((([\-\w]+\.)+[a-zA-Z]{2,4})|(([0-9]{1,3}\.){3}[0-9]{1,3}))$");
+            Regex EmailRegex = new Regex(@"^[\w!#$%&'*+\-/=?\^_`{|}~]+(\.[\w!#$%&'*+\-/=?\^_`{|}~]+)*@((([\-\w]+\.)+[a-zA-Z]{2,})|(([0-9]{1,3}\.){3}[0-9]{1,3}))$");
 
             // Clearing first means a fixed address hides the old error before the checks below
             // run.

@@ -368,8 +368,8 @@ namespace DRAVAVAN.Lotto.UI
             m_Content.EmailInput.Input.text = m_EmailAddress;
 
             // Local part of word and symbol characters, dot-separated. Domain is either labels
-            // ending in a 2–4 letter TLD, or a dotted four-number IP address.
-            Regex matcher = new Regex(@"^[\w!#$%&'*+\-/=?\^_`{|}~]+(\.[\w!#$%&'*+\-/=?\^_`{|}~]+)*@((([\-\w]+\.)+[a-zA-Z]{2,4})|(([0-9]{1,3}\.){3}[0-9]{1,3}))$");
+            // ending in a TLD of 2 or more letters, or a dotted four-number IP address.
+            Regex matcher = new Regex(@"^[\w!#$%&'*+\-/=?\^_`{|}~]+(\.[\w!#$%&'*+\-/=?\^_`{|}~]+)*@((([\-\w]+\.)+[a-zA-Z]{2,})|(([0-9]{1,3}\.){3}[0-9]{1,3}))$");
 
             ClearErrorOutput();
 
