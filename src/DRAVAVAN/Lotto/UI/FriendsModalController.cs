@@ -119,8 +119,8 @@ namespace DRAVAVAN.Lotto.UI
             LottoBlastUserLoginUtil.OnLoginFlowSuccess -= HandleOnFacebookLoginFlowSuccess;
             LottoBlastUserLoginUtil.OnLoginFlowFailure -= HandleOnFacebookLoginFlowFailure;
 
-            // Fetches gift status before the inbox is shown; the inbox fills from readRequests,
-            // which the async reply populates.
+            // Asks for the gift status; the inbox shown now is built again from readRequests when
+            // the reply arrives.
             UpdateFacebookStatus();
 
             RemoveListeners();
@@ -193,6 +193,17 @@ namespace DRAVAVAN.Lotto.UI
             else
             {
                 m_Content.giftNotificationLabel.text = readRequests.Count.ToString();
+            }
+
+            if(inboxGiftCells != null && m_Content.indexTabGO.activeSelf)
+            {
+                firstPlay = true;
+                ShowInboxTab();
+            }
+            else if(sendGiftCells != null && m_Content.friendsTabGO.activeSelf)
+            {
+                firstPlay = true;
+                ShowFriendsTab();
             }
         }
 
@@ -460,14 +471,14 @@ namespace DRAVAVAN.Lotto.UI
                 Vector3 newCellPosition = new Vector3(0.2f, 0.2f, 0f);
                 
                 m_Content.emptyListLbl.gameObject.SetActive(false);
-                if(FacebookManager.Instance.PlayerUser.FacebookFriends.Friends != null)
+                if(FacebookManager.Instance.PlayerUser.FacebookFriends.Friends != null && recipients != null)
                 {
                     foreach(FacebookUserVO data in FacebookManager.Instance.PlayerUser.FacebookFriends.Friends)
                     {
                         // A friend with several unused matching entries gets one cell per entry.
                         foreach(GiftStatusVO recipient in recipients)
                         {
-                            // A null recipients list, meaning no status reply yet, throws here.
+                            // A null recipients list, meaning no status reply yet, skips this loop.
                             if(recipient.ID.CompareTo(data.ID) == 0 && !recipient.GiftUsed)
                             {
                                 newCell = AssetManager.Instance.CreateUnmanagedComponent<FriendsSendGiftCell>("FriendsSendGiftCell_KProc.prefab");
