@@ -218,21 +218,21 @@ namespace DRAVAVAN.Lotto.UI
             Debug.Log("LOADER _ SHOW COMPLETE");
 
             {
-                int index, total = this.m_OnShowLoaderCallbacks.Count;
+                List<Action> callbacks = new List<Action>(this.m_OnShowLoaderCallbacks);
+                this.m_OnShowLoaderCallbacks.Clear();
+                int index, total = callbacks.Count;
                 for (index = 0; index < total; ++index)
                 {
-                    Action action = this.m_OnShowLoaderCallbacks[index];
+                    Action action = callbacks[index];
                     if (action != null)
                     {
                         action();
-                        // Each callback is nulled before the list is cleared. A callback added
-                        // during this loop falls past total and is cleared without running.
-                        this.m_OnShowLoaderCallbacks[index] = null;
+                        // The list is emptied before the callbacks run, so a callback added
+                        // during this loop stays queued for the next completion.
+                        callbacks[index] = null;
                     }
                 }
             }
-
-            this.m_OnShowLoaderCallbacks.Clear();
         }
 
         private void HandleOnHideLoaderComplete()
