@@ -247,6 +247,14 @@ namespace DRAVAVAN.Lotto.UI
 
             m_Content.TransitionManager.Clear();
 
+            if (m_ParticleRenderTexture != null)
+            {
+                m_Content.ParticleCamera.targetTexture = null;
+                m_ParticleRenderTexture.Release();
+                UnityEngine.Object.Destroy(m_ParticleRenderTexture);
+                m_ParticleRenderTexture = null;
+            }
+
             m_DataVO = null;
             m_GreatJobDataVO = null;
             m_Content = null;
