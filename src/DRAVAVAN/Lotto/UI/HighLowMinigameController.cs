@@ -375,6 +375,7 @@ namespace DRAVAVAN.Lotto.UI
                     }
                     break;
                 }
+                incentivePack = null;
             }
 
             if (incentivePack != null)
