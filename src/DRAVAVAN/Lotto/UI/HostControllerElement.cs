@@ -235,9 +235,8 @@ namespace DRAVAVAN.Lotto.UI
       Vector3 newPosition = new Vector3(positionXY.x, positionXY.y, _depth - 7f);
 
       // Determine if we're going to use the stack
-      _shouldSaveOnStack = true;
       // Pushes the current position before moving so RestoreHostPosAndDepth can return to it; the
-      // pushed scale is the new one being applied.
+      // pushed scale is the one the host has at that position.
       if (_shouldSaveOnStack)
       {
         // If the base item, clear the stack
@@ -252,7 +251,7 @@ namespace DRAVAVAN.Lotto.UI
         m_PositionDepthStack.Push(transform.position);
         // Scale and position stacks are always pushed and popped together and must keep the same
         // count.
-        m_ScaleStack.Push(_scale);
+        m_ScaleStack.Push(transform.localScale.x / m_InitialScale.x);
       }
 
       // Set Local Scale
@@ -275,7 +274,7 @@ namespace DRAVAVAN.Lotto.UI
     }
 
     /// <summary>
-    /// Pops the last saved position and scale; on an empty stack it only resets the scale to the
+    /// Returns to the last saved position and scale, popping them unless told not to; on an empty stack it only resets the scale to the
     /// initial value.
     /// </summary>
     public void RestoreHostPosAndDepth(bool _shouldAnimate = false, bool _shouldRemoveFromStack = true)
@@ -296,8 +295,8 @@ namespace DRAVAVAN.Lotto.UI
       if (m_PositionDepthStack.Count <= 0)
         return;
 
-      Vector3 newPosition = m_PositionDepthStack.Pop();
-      float newScale = m_ScaleStack.Pop();
+      Vector3 newPosition = _shouldRemoveFromStack ? m_PositionDepthStack.Pop() : m_PositionDepthStack.Peek();
+      float newScale = _shouldRemoveFromStack ? m_ScaleStack.Pop() : m_ScaleStack.Peek();
       transform.localScale = m_InitialScale*newScale;
 
       if (!_shouldAnimate)
