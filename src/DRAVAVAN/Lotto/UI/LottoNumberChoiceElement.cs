@@ -373,6 +373,21 @@ namespace DRAVAVAN.Lotto.UI
                     m_PreviousActiveNormalIsBoost = false;
                 }
             }
+            else
+            {
+                if( m_IsBoosted )
+                {
+                    BoostedSP.SetActive( true );
+                    m_PreviousActiveState = BoostedSP;
+                    m_PreviousActiveNormalIsBoost = true;
+                }
+                else
+                {
+                    NormalSP.SetActive( true );
+                    m_PreviousActiveState = NormalSP;
+                    m_PreviousActiveNormalIsBoost = false;
+                }
+            }
 
             // The old look is hidden only after the new one is on, and not when the look did not
             // change.
