@@ -6,6 +6,7 @@ namespace DRAVAVAN.Lotto.UI
     {
         private LottoGameViewController m_GameView;
         private LottoGameViewContent m_GameViewContent;
+        private bool m_NextStepOpened;
 
         public MMTutorial10Controller (object _data) : base("MMTutorial10_KProc.prefab")
         {
@@ -33,6 +34,7 @@ namespace DRAVAVAN.Lotto.UI
             m_GameViewContent.BetBtn.OnPressed -= HandleBetBtnOnPressed;
 
             // Opens step 11 with the same game view.
+            m_NextStepOpened = true;
             AppContent.Instance.TutorialManager.ShowTutorial("MMTutorial11", "MMTutorial10", m_GameView);
         }
 
@@ -44,9 +46,10 @@ namespace DRAVAVAN.Lotto.UI
             
             m_GameView = null;
 
-            // Clears the tutorial-present flag as this step is disposed, even though step 11 still
-            // follows and clears it again.
-            AppContent.Instance.IsTutorialPresent = false;
+            // Clears the tutorial-present flag as this step is disposed, unless step 11
+            // follows and clears it itself.
+            if (!m_NextStepOpened)
+                AppContent.Instance.IsTutorialPresent = false;
 
             base.DisposeSelf();
         }
