@@ -39,6 +39,28 @@ namespace Lotto.Tests
         }
 
         [Fact]
+        public void GuestSignsUpFromTheTokensButtonAfterTheEmptyFormError()
+        {
+            EnterAsGuest();
+            StandInPlayer.Tap(Shown<LottoHUDContent>("UGUI HUD").TokensBtn.gameObject);
+            Assert.True(StandInPlayer.RunUntil(() => Shown<GuestUpgradeErrorContent>("UGUI USER LOGIN") != null, 10f), "guest upgrade prompt");
+            StandInPlayer.RunFor(2f);
+            StandInPlayer.Tap(Shown<GuestUpgradeErrorContent>("UGUI USER LOGIN").DRAVAVANLoginBtn.gameObject);
+            Assert.True(StandInPlayer.RunUntil(() => Shown<MiniRegEntryPromptContent>("UGUI USER LOGIN") != null, 10f), "sign-up prompt");
+            StandInPlayer.RunFor(2f);
+            MiniRegEntryPromptContent prompt = Shown<MiniRegEntryPromptContent>("UGUI USER LOGIN");
+
+            StandInPlayer.Tap(prompt.RegisterBtn.gameObject);
+            Assert.True(prompt.ErrorLbl.gameObject.activeSelf);
+
+            prompt.EmailInput.Input.text = prompt.ConfirmEmailInput.Input.text = "bo@example.travel";
+            prompt.PasswordInput.Input.text = prompt.ConfirmPasswordInput.Input.text = "secret1";
+            StandInPlayer.Tap(prompt.RegisterBtn.gameObject);
+            Assert.True(StandInPlayer.RunUntil(() => m_Server.State.FindByEmail("bo@example.travel") != null && !m_App.IsLoggingIn, 15f), "registered");
+            Assert.Equal(m_Server.State.FindByEmail("bo@example.travel").Gmt, m_App.UserData.UUID);
+        }
+
+        [Fact]
         public void ReturningEmailPlayerHasTheSavedAuthTicketCheckedAndGoesStraightToTheMainMenu()
         {
             m_Server.AddAccount("ann@example.com", "secret1", "Ann Lee");

@@ -436,6 +436,8 @@ namespace DRAVAVAN.Lotto.UI
 			m_Content.PasswordInput.Input.DeactivateInputField();
 			m_Content.ConfirmPasswordInput.Input.DeactivateInputField();
 
+			ClearAllErrors();
+
 			// Validation fields are checked in form order, and only the first failure is reported.
 			MoveToDefaultPosition();
 
@@ -461,7 +463,7 @@ namespace DRAVAVAN.Lotto.UI
 			m_EmailAddress = m_EmailAddress.Trim();
 			m_Content.EmailInput.Input.text = m_EmailAddress;
 
-			Regex reggie = new Regex(@"^[\w!#$%&'*+\-/=?\^_`{|}~]+(\.[\w!#$%&'*+\-/=?\^_`{|}~]+)*@((([\-\w]+\.)+[a-zA-Z]{2,4})|(([0-9]{1,3}\.){3}[0-9]{1,3}))$");
+			Regex reggie = new Regex(@"^[\w!#$%&'*+\-/=?\^_`{|}~]+(\.[\w!#$%&'*+\-/=?\^_`{|}~]+)*@((([\-\w]+\.)+[a-zA-Z]{2,})|(([0-9]{1,3}\.){3}[0-9]{1,3}))$");
 
 			//Is the field empty? Do not try to send.
 			if (m_EmailAddress == string.Empty)
