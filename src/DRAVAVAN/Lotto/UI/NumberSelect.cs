@@ -68,17 +68,21 @@ namespace DRAVAVAN.Lotto.UI {
 		}
 		
 		/// <summary>
-		/// Takes the given array as the selection itself; every number must be from 1 to the button
+		/// Copies the given numbers into the selection; every number must be from 1 to the button
 		/// count, and the array no longer than the displays.
 		/// </summary>
 		public void SetSelection(int[] numbers){
 			ClearSelection();
 			
-			this.selectedNumbers = numbers;
+			this.selectedNumbers = new int[Math.Max(5, numbers.Length)];
 			
 			for(int _outer = 0; _outer < selectedNumbers.Length; _outer++){
-				numberButtons[selectedNumbers[_outer] - 1].IsSelected = true;
-				numberDisplays[selectionCount].SetValue(selectedNumbers[_outer]);
+				selectedNumbers[_outer] = _outer < numbers.Length ? numbers[_outer] : -1;
+			}
+			
+			for(int _outer = 0; _outer < numbers.Length; _outer++){
+				numberButtons[numbers[_outer] - 1].IsSelected = true;
+				numberDisplays[selectionCount].SetValue(numbers[_outer]);
 				selectionCount++;
 			}
 		}
