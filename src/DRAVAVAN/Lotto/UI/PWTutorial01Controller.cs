@@ -31,8 +31,7 @@ namespace DRAVAVAN.Lotto.UI
 			// Blocker is hidden as well as made clear, so swipes reach the wheel.
 			m_Content.Blocker.gameObject.SetActive(false);
 			
-			// Subscribed only after loading; disposing before the spin leaves this handler
-			// attached.
+			// Subscribed only after loading; disposing detaches this handler.
 			m_PrizeWheelGame.OnWheelStartSpinning += HandleOnWheelStartSpinning;
 		}
 		
@@ -54,6 +53,9 @@ namespace DRAVAVAN.Lotto.UI
 		protected override void DisposeSelf()
 		{
 			AppContent.Instance.IsTutorialPresent = false;
+			
+			if (m_PrizeWheelGame != null)
+				m_PrizeWheelGame.OnWheelStartSpinning -= HandleOnWheelStartSpinning;
 			
 			// Dropped so this step no longer holds the game controller.
 			m_PrizeWheelGame = null;
