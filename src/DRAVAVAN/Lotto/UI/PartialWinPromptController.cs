@@ -240,7 +240,7 @@ namespace DRAVAVAN.Lotto.UI
 					m_Content.PartialWinCash.gameObject.SetActive(true);
 					tDelay += 0.50f;
 				}
-				else if(m_DataVO.PowerPrizeCards > 0)
+				if(m_DataVO.PowerPrizeCards > 0)
 				{
 					replaceStrings.Clear();
 					replaceStrings.Add("cv_number", m_DataVO.PowerPrizeCards.ToString("N0"));
