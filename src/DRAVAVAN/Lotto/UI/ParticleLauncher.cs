@@ -116,6 +116,15 @@ namespace DRAVAVAN.Lotto.UI
 		protected override void DisposeSelf()
 		{
 			m_DataVO = null;
+			if (m_ParticleRenderTexture != null)
+			{
+				if (ParticleCamera != null && ParticleCamera.targetTexture == m_ParticleRenderTexture)
+				{
+					ParticleCamera.targetTexture = null;
+				}
+				m_ParticleRenderTexture.Release();
+				Destroy(m_ParticleRenderTexture);
+			}
 			m_ParticleRenderTexture = null;
 			base.DisposeSelf();
 		}
