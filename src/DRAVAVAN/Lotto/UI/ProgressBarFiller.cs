@@ -148,6 +148,22 @@ namespace DRAVAVAN.Lotto.UI
 			ParticleCamera.Render();
 		}
 
+		protected override void DisposeSelf()
+		{
+			if (m_ParticleRenderTexture != null)
+			{
+				if (ParticleCamera != null && ParticleCamera.targetTexture == m_ParticleRenderTexture)
+				{
+					ParticleCamera.targetTexture = null;
+				}
+				m_ParticleRenderTexture.Release();
+				Destroy(m_ParticleRenderTexture);
+				m_ParticleRenderTexture = null;
+			}
+
+			base.DisposeSelf();
+		}
+
 		void HandleOnComplete()
 		{
 			if (m_OnComplete != null)
