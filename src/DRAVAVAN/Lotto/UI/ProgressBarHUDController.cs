@@ -26,6 +26,8 @@ namespace DRAVAVAN.Lotto.UI
         private List<AbstractProgressBarElement> m_RelevantElements;
         private List<AbstractProgressBarElement> m_CompletedElements;
         private List<DRAVAVAN.Lotto.Data.ProgressBarElementVO> m_DataVOs;
+        private List<int> m_RelevantDataIndices;
+        private int m_BuiltDataCount;
 
         private ProgressBarFiller m_ActiveFiller;
 
@@ -188,9 +190,9 @@ namespace DRAVAVAN.Lotto.UI
             this.m_IsDaytime = type == "Daytime";
             this.m_DataVOs = AppContent.Instance.LottoPathManager.ProgressBar.Items;
 
-            // Elements are rebuilt only when the bar type changes. The same type reuses the
-            // existing elements and their completed list.
-            if (this.m_ActiveProgressType != type)
+            // Elements are rebuilt when the bar type or the item count changes. Otherwise the
+            // existing elements and their completed list are reused.
+            if (this.m_ActiveProgressType != type || this.m_BuiltDataCount != this.m_DataVOs.Count)
             {
                 this.CleanProgressItems();
 
@@ -226,8 +228,8 @@ namespace DRAVAVAN.Lotto.UI
             this.m_Content.BlueFiller.gameObject.SetActive(this.m_IsDaytime);
             this.m_Content.PinkFiller.gameObject.SetActive(!this.m_IsDaytime);
 
-            // Relevant elements and data items are matched by index, so both lists need the same
-            // order and length. Every built type adds exactly one relevant element.
+            // Relevant elements are matched to data items through the data index recorded for each
+            // element when it was built.
             int index, total = this.m_RelevantElements.Count;
 
             for (index = 0; index < total; ++index)
@@ -239,7 +241,7 @@ namespace DRAVAVAN.Lotto.UI
                     continue;
                 }
 
-                Data.ProgressBarElementVO vo = this.m_DataVOs[index];
+                Data.ProgressBarElementVO vo = this.m_DataVOs[this.m_RelevantDataIndices[index]];
 
                 if (vo.IsCompleted)
                 {
@@ -302,6 +304,8 @@ namespace DRAVAVAN.Lotto.UI
             this.m_AllElements = new List<AbstractProgressBarElement>();
             this.m_RelevantElements = new List<AbstractProgressBarElement>();
             this.m_CompletedElements = new List<AbstractProgressBarElement>();
+            this.m_RelevantDataIndices = new List<int>();
+            this.m_BuiltDataCount = this.m_DataVOs.Count;
             
             for (int index = 0; index < this.m_DataVOs.Count; ++index)
             {
@@ -318,6 +322,7 @@ namespace DRAVAVAN.Lotto.UI
 
                     this.m_AllElements.Add(blankItem);
                     this.m_RelevantElements.Add(blankItem);
+                    this.m_RelevantDataIndices.Add(index);
 
                     if (blankItem.IsComplete)
                     {
@@ -341,6 +346,7 @@ namespace DRAVAVAN.Lotto.UI
 
                     this.m_AllElements.Add(bonusItem);
                     this.m_RelevantElements.Add(bonusItem);
+                    this.m_RelevantDataIndices.Add(index);
 
                     if (bonusItem.IsComplete)
                     {
@@ -355,6 +361,7 @@ namespace DRAVAVAN.Lotto.UI
 
                     this.m_AllElements.Add(vipItem);
                     this.m_RelevantElements.Add(vipItem);
+                    this.m_RelevantDataIndices.Add(index);
 
                     if(vipItem.IsComplete)
                     {
@@ -428,6 +435,9 @@ namespace DRAVAVAN.Lotto.UI
             }
 
             DOTween.Kill(this.m_Content.SubmissionVisuals);
+            DOTween.Kill(this.m_Content.Visuals);
+            // A fill still running reports its end through HandleComplete, which then has nothing to call.
+            this.m_OnShowComplete = null;
 
             this.m_Content = null;
 
