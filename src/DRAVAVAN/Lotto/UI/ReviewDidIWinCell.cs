@@ -182,6 +182,10 @@ namespace DRAVAVAN.Lotto.UI
 			{
 				m_goLuckyPick.SetActive(false);
 			}
+			else
+			{
+				m_goLuckyPick.SetActive(true);
+			}
 
 			m_NumberOfWinningNumbers = hasWinningNumbers ? winningNumbers.Count : 0;
 			// Nine or more winning numbers need the scrollable row with arrow buttons; fewer hide
