@@ -189,6 +189,12 @@ namespace DRAVAVAN.Lotto.UI
         m_ParticleLauncher.StopParticles();
       }
 
+      if( m_sfxChipsLoop != null )
+      {
+        m_sfxChipsLoop.Stop();
+        m_sfxChipsLoop = null;
+      }
+
       // Jumps the label to the final amount when a button is pressed part-way through the
       // count-up.
       CheckSetAmount( m_TargetTotal );
