@@ -224,6 +224,8 @@ namespace DRAVAVAN.Lotto.UI
 
 			if ( m_LibraryHandle != null )
 			{
+				m_LibraryHandle.OnDownloadToDiskProgress -= HandleBundleOnProgress;
+				m_LibraryHandle.OnDownloadToDiskComplete -= HandleBundleDownloadOnComplete;
 				m_LibraryHandle.OnLoadIntoMemoryProgress -= HandleBundleOnProgress;
 				m_LibraryHandle.OnLoadIntoMemoryComplete -= HandleBundleMemLoadOnComplete;
 
