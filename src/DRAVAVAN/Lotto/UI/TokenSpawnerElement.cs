@@ -79,6 +79,8 @@ namespace DRAVAVAN.Lotto.UI
 			m_ActiveTokens.Add (element);
 			element.transform.position = this.m_SpawnTargetPoint;
 			element.OnAnimateCompleted = null;
+			TokenSpawnElement token = element;
+			element.OnAnimateCompleted += (_s, _e) => ReturnToken(token);
 			return element;
 		}
 		
