@@ -766,8 +766,27 @@ namespace DRAVAVAN.Lotto.UI
             m_Content.LottoGameTransitionManager.KillAll();
             m_Content.ScratchCardTransitionManager.KillAll();
 
+            m_Content.BGParticleCamera.targetTexture = null;
+            m_Content.SparkleParticleCamera.targetTexture = null;
+            m_Content.CardParticleCamera.targetTexture = null;
+            ReleaseRenderTexture(m_BGParticleRenderTexture);
+            ReleaseRenderTexture(m_SparkleParticleRenderTexture);
+            ReleaseRenderTexture(m_CardsParticleRenderTexture);
+            m_BGParticleRenderTexture = null;
+            m_SparkleParticleRenderTexture = null;
+            m_CardsParticleRenderTexture = null;
+
             // Call Super
             base.DisposeSelf();
+        }
+
+        private void ReleaseRenderTexture(RenderTexture _texture)
+        {
+            if (_texture != null)
+            {
+                _texture.Release();
+                UnityEngine.Object.Destroy(_texture);
+            }
         }
     }
 }
