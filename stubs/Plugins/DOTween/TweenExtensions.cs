@@ -16,6 +16,12 @@ namespace DG.Tweening
 			return _t;
 		}
 
+		public static T SetTarget<T>(this T _t, object _target) where T : Tween
+		{
+			_t.m_Target = _target;
+			return _t;
+		}
+
 		/// <summary>Waits _delay seconds before starting; inside a sequence it shifts the tween's position.</summary>
 		public static T SetDelay<T>(this T _t, float _delay) where T : Tween
 		{

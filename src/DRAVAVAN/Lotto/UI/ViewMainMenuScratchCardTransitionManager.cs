@@ -169,7 +169,7 @@ namespace DRAVAVAN.Lotto.UI
 
         private Sequence DOPulse(float scale)
         {
-            Sequence seq = DOTween.Sequence();
+            Sequence seq = DOTween.Sequence().SetTarget(CardContainer);
 
             seq.Insert(0f, CardContainer.DOScale(scale, 0.1f).SetEase(Ease.Linear));
             seq.Insert(0f, EnabledContainer.DOScale(scale, 0.1f).SetEase(Ease.Linear));
