@@ -8,7 +8,7 @@ namespace Lotto.Tests
 {
     /// <summary>
     /// What a blast room's draw earns beyond chips, and the room's and the blast main menu's other
-    /// buttons, each from the program's start; the server forces the draw where a job needs it.
+    /// buttons, each from the program's start; the server forces the draw where a test needs it.
     /// </summary>
     [Collection("Engine")]
     public class ArcadeRoomTests : AppStartTests

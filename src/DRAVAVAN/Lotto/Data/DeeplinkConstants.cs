@@ -22,7 +22,7 @@ namespace DRAVAVAN.Lotto.Data
         public const string DEEPLINK_LOTTO_PATH = "lottopath";
         public const string DEEPLINK_CHECK_NUMBERS = "checknumbers";
         public const string DEEPLINK_MAIN_MENU = "mainmenu";
-        // To trigger the Blast Mode from DFP (MOBI-67702)
+        // To trigger the Blast Mode from DFP
         public const string DEEPLINK_BLAST_MODE = "blastmode";
     }
 };

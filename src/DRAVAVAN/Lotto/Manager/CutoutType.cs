@@ -1,7 +1,7 @@
 namespace DRAVAVAN.Lotto.Manager
 {
     /// <summary>
-    /// Cutout type of shape used on MOBI-54837
+    /// Cutout type of shape
     /// </summary>
     public enum CutoutType
     {
