@@ -15,7 +15,7 @@ namespace DRAVAVAN.Lotto.Command
 			FyberData.IsEnabled = AppContent.Instance.AppData.Api.IsFyberEnabled;
 			// User type 4 is identified to the ad network by Facebook ID; every other type uses
 			// the UUID.
-			FyberData.UserID = (AppContent.Instance.UserData.UserType == 4) ? AppContent.Instance.UserData.FacebookID : AppContent.Instance.UserData.UUID;
+			FyberData.UserID = (AppContent.Instance.UserData.UserType == DRAVAVAN.Lotto.Data.ServerConstants.USER_TYPE_FB_ONLY) ? AppContent.Instance.UserData.FacebookID : AppContent.Instance.UserData.UUID;
 			FyberData.AppID = AppContent.Instance.AppData.Api.FyberAppIdAndroid;
 			FyberData.SecurityToken = AppContent.Instance.AppData.Api.FyberSecurityTokenAndroid;
 			FyberData.CallbackPreOnSuccess = AppContent.Instance.HandleFyberCallbackPreOnSuccess;
@@ -24,7 +24,7 @@ namespace DRAVAVAN.Lotto.Command
 			
 			DRAVAVAN.Common.AdNetworks.TapjoyAdNetworkProviderVO TapjoyData = new DRAVAVAN.Common.AdNetworks.TapjoyAdNetworkProviderVO();
 			TapjoyData.IsEnabled = AppContent.Instance.AppData.Api.IsTapJoyEnabled;
-			TapjoyData.UserID = (AppContent.Instance.UserData.UserType == 4) ? AppContent.Instance.UserData.FacebookID : AppContent.Instance.UserData.UUID;
+			TapjoyData.UserID = (AppContent.Instance.UserData.UserType == DRAVAVAN.Lotto.Data.ServerConstants.USER_TYPE_FB_ONLY) ? AppContent.Instance.UserData.FacebookID : AppContent.Instance.UserData.UUID;
 			// Each placement name must match a placement set up on the Tapjoy side; a name missing
 			// here is not loaded for this provider.
 			TapjoyData.Placements = new System.Collections.Generic.List<string>();

@@ -34,7 +34,7 @@ namespace DRAVAVAN.Lotto.Data {
                 // Account suggestions take precedence. ErrorCode becomes -8192 and nothing else is
                 // read, so User stays null.
                 if (AccountSuggestions != null && AccountSuggestions.Count > 0) {
-                    ErrorCode = -8192;
+                    ErrorCode = ServerConstants.IL_20_ACCOUNT_SUGGESTION;
 
                     return;
                 }
@@ -43,7 +43,7 @@ namespace DRAVAVAN.Lotto.Data {
                 // Checked only when there are no suggestions. A non-empty merge list sets -8194
                 // and also leaves User null.
                 if (MergeData != null && MergeData.Count > 0) {
-                    ErrorCode = -8194;
+                    ErrorCode = ServerConstants.IL_20_ACCOUNT_MERGE;
 
                     return;
                 }
@@ -102,7 +102,7 @@ namespace DRAVAVAN.Lotto.Data {
 
                 PopulateUser();
             } else if (ErrorCode == 100 && ErrorDescription == "email") {
-                ErrorCode = -8193;
+                ErrorCode = ServerConstants.IL_20_EMAIL_ACCOUNT_EXISTS_20;
 
                 return;
             }

@@ -44,7 +44,7 @@ namespace DRAVAVAN.Lotto.Net
 			{
 				return true;
 			}
-			else if (ServerResponseVO.ErrorCode == -8194)
+			else if (ServerResponseVO.ErrorCode == ServerConstants.IL_20_ACCOUNT_MERGE)
 			{
 				IsValidResponse = false;
 				return true;

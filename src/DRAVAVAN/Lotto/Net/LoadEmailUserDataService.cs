@@ -47,12 +47,12 @@ namespace DRAVAVAN.Lotto.Net
 				AppContent.Instance.UserData = ServerResponseVO.User;
 				return true;
 			}
-			else if( ServerResponseVO.ErrorCode == 204 || ServerResponseVO.ErrorCode == -8193 || ServerResponseVO.ErrorCode == 205)
+			else if( ServerResponseVO.ErrorCode == ServerConstants.IL_20_EMAIL_ACCOUNT_EXISTS || ServerResponseVO.ErrorCode == ServerConstants.IL_20_EMAIL_ACCOUNT_EXISTS_20 || ServerResponseVO.ErrorCode == ServerConstants.IL_20_SILVER_EMAIL_ACCOUNT_EXISTS)
 			{
 				IsValidResponse = false;
 				return true;
 			}
-			else if (ServerResponseVO.ErrorCode == -8194)
+			else if (ServerResponseVO.ErrorCode == ServerConstants.IL_20_ACCOUNT_MERGE)
 			{
 				IsValidResponse = false;
 				return true;

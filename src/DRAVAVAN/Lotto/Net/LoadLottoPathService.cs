@@ -39,7 +39,7 @@ namespace DRAVAVAN.Lotto.Net
 				AppContent.Instance.PendingLocalLoadUserData.PartialWinData = LoadLottoPathData.PartialWinData != null ? LoadLottoPathData.PartialWinData : AppContent.Instance.PendingLocalLoadUserData.PartialWinData;
 				return true;
 			}
-			else if(LoadLottoPathData.ErrorCode == 310)
+			else if(LoadLottoPathData.ErrorCode == ServerConstants.IWE_ERROR)
 			{
 				LoadLottoPathData.HadIWEError = true;
 				return true;

@@ -130,7 +130,7 @@ namespace DRAVAVAN.Lotto.UI
         {
             // Only user type 1 can open the redemption page; any other type is sent to the login
             // flow instead, a guest through the upgrade prompt.
-            if (AppContent.Instance.UserData.UserType == 1)
+            if (AppContent.Instance.UserData.UserType == ServerConstants.USER_TYPE_GOLD)
             {
                 AppContent.Instance.TrackingManager.TrackEvent("CatchAll_Redeem", null, TrackingConstants.SDK_LOTTO_SET);
                 AppContent.Instance.ShowPrime31Webview(AppContent.Instance.Environment + "redeem?em=" + AppContent.Instance.PendingLocalLoadUserData.EmailAddress + "&gmt=" + AppContent.Instance.UserData.UUID, true);

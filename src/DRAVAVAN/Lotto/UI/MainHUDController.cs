@@ -224,7 +224,7 @@ namespace DRAVAVAN.Lotto.UI
 			AppContent.Instance.TrackingManager.TrackEvent("Global_UI_Nav_Redeem_Tokens", null, TrackingConstants.SDK_LOTTO_SET);
             // Redemption needs both user type 1 and full registration; anyone else goes to the
             // login flow.
-            if (AppContent.Instance.UserData.UserType == 1 && AppContent.Instance.UserData.IsFullRegistered)
+            if (AppContent.Instance.UserData.UserType == ServerConstants.USER_TYPE_GOLD && AppContent.Instance.UserData.IsFullRegistered)
             {
                 AppContent.Instance.TrackingManager.TrackEvent("CatchAll_Redeem", null, TrackingConstants.SDK_LOTTO_SET);
                 AppContent.Instance.ShowPrime31Webview(AppContent.Instance.Environment + "redeem?em=" + AppContent.Instance.PendingLocalLoadUserData.EmailAddress + "&gmt=" + AppContent.Instance.UserData.UUID, true);

@@ -78,9 +78,9 @@ namespace DRAVAVAN.Lotto.UI
 
       // RewardType 0, 1 and 2 mean chips, tokens and cash. Any other value leaves all three false,
       // so no container shows and no amount is written.
-      m_IsChips = ( m_DataVO.RewardType == 0 );
-      m_IsTokens = ( m_DataVO.RewardType == 1 );
-      m_IsCash = ( m_DataVO.RewardType == 2 );
+      m_IsChips = ( m_DataVO.RewardType == RewardTypeConstants.REWARD_TYPE_CHIPS );
+      m_IsTokens = ( m_DataVO.RewardType == RewardTypeConstants.REWARD_TYPE_TOKENS );
+      m_IsCash = ( m_DataVO.RewardType == RewardTypeConstants.REWARD_TYPE_CASH );
 
       m_Content.CongratsHeader.SetActive( false );
       m_Content.NiceJobHeader.SetActive( false );
@@ -240,7 +240,7 @@ namespace DRAVAVAN.Lotto.UI
     {
       string text = amount.ToString( "N0" );
 
-      if ( m_DataVO.RewardType == 2 )
+      if ( m_DataVO.RewardType == RewardTypeConstants.REWARD_TYPE_CASH )
       {
         // Cash is written with a leading dollar sign, such as "$1,500".
         text = string.Format( "${0}", text );

@@ -139,11 +139,11 @@ namespace DRAVAVAN.Lotto.UI
 			// Sign-in success is tracked by user type: 4 counts as Facebook, 1 as a DRAVAVAN
 			// account (plus Facebook if it is connected), and 0 as guest. Other values track
 			// nothing.
-			if(AppContent.Instance.UserData.UserType == 4)
+			if(AppContent.Instance.UserData.UserType == ServerConstants.USER_TYPE_FB_ONLY)
 			{
 				AppContent.Instance.TrackingManager.TrackEvent("Activate_FBConnect_Success", null, TrackingConstants.SDK_LOTTO_SET);
 			}
-			else if(AppContent.Instance.UserData.UserType == 1)
+			else if(AppContent.Instance.UserData.UserType == ServerConstants.USER_TYPE_GOLD)
 			{
 				if(AppContent.Instance.UserData.IsFacebookConnected)
 				{
@@ -152,7 +152,7 @@ namespace DRAVAVAN.Lotto.UI
 				
 				AppContent.Instance.TrackingManager.TrackEvent("Activate_DRAVAVANAccount_Success", null, TrackingConstants.SDK_LOTTO_SET);
 			}
-			else if(AppContent.Instance.UserData.UserType == 0)
+			else if(AppContent.Instance.UserData.UserType == ServerConstants.USER_TYPE_GUEST)
 			{
 				AppContent.Instance.TrackingManager.TrackEvent("Activate_Guest_Success", null, TrackingConstants.SDK_LOTTO_SET);
 			}

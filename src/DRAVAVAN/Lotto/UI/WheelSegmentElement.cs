@@ -44,7 +44,7 @@ namespace DRAVAVAN.Lotto.UI
 
 			Vector3 lp = transform.localPosition;
 
-			if (m_RewardVO.Type == 0)
+			if (m_RewardVO.Type == RewardTypeConstants.REWARD_TYPE_CHIPS)
 			{
 				IWEIcon.SetActive(false);
 				CashDisplay.gameObject.SetActive(false);
@@ -62,7 +62,7 @@ namespace DRAVAVAN.Lotto.UI
 				PrizeLbl.text = (m_RewardVO.Quantity * m_Mod).ToString("N0");
 
 			}
-			else if (m_RewardVO.Type == 2)
+			else if (m_RewardVO.Type == RewardTypeConstants.REWARD_TYPE_CASH)
 			{
 				IWEIcon.SetActive(true);
 				CashDisplay.gameObject.SetActive(true);
