@@ -104,7 +104,7 @@ public class BallBumperTrigger : KMonoBehaviour
             Vector3 tempTargetBumperPosition = collision.contacts[0].point;
             // This points from the ball's centre to the contact point, so the bumper is pushed
             // away from the ball.
-            Vector3 bumperDirection = tempTargetBumperPosition - (Vector3)collision.transform.position;
+            Vector3 bumperDirection = tempTargetBumperPosition - collision.transform.position;
             // The target is measured from the origin rather than the current position, so rapid
             // hits never drift the bumper.
             Vector3 targetPosition = m_OriginPosition + (bumperDirection * 10);

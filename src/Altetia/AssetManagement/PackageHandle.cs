@@ -633,7 +633,7 @@ namespace Altetia.AssetManagement {
 					asset = (T)(object)m_AssetCache[_vo.RelativePath];
 				} else {
 					asset = CreateUnmanagedAsset<T>(_vo);
-					m_AssetCache.Add(_vo.RelativePath, (UnityEngine.Object)asset);
+					m_AssetCache.Add(_vo.RelativePath, asset);
 				}
 				
 				return asset;

@@ -180,7 +180,7 @@ namespace DRAVAVAN.Lotto.UI
 			int count = this.TicketNumbers.Length;
 			for(ctr = 0; ctr < count; ctr++)
 			{
-				var element = this.TicketNumbers[ctr] as LottoNumberChoiceElement;
+				var element = this.TicketNumbers[ctr];
 				element.IsBoosted = this.m_IsTriplerBoostEnabled;
 			}
 		}

@@ -30,7 +30,7 @@ namespace DRAVAVAN.Lotto.UI
 
 			// The cast makes this use Unity's object equality, so a destroyed handle also counts
 			// as null.
-			if ( (UnityEngine.Object)m_UpdateHandle == null )
+			if ( m_UpdateHandle == null )
 				m_UpdateHandle = UpdateHandle.Create( "Prize Wheel Incentivized Cell " + name );
 		}
 		#endregion
@@ -109,7 +109,7 @@ namespace DRAVAVAN.Lotto.UI
 
 		protected override void DisposeSelf()
 		{
-			if ( (UnityEngine.Object)this.m_UpdateHandle != (UnityEngine.Object)null )
+			if ( this.m_UpdateHandle != null )
 			{
 				m_UpdateHandle.Dispose();
 				m_UpdateHandle = null;

@@ -165,7 +165,7 @@ namespace DRAVAVAN.Lotto.UI
       float delta = (float)m_nTargetTotal - (float)m_nCurrentTotal;
       // Speed is picked so the roll-up takes at most 2 seconds: a 300 offer takes 1s at 300/s,
       // while 3000 would take 10s at 300/s, so it runs at ceil(3000/2)=1500/s instead.
-      m_nRollupSpeedTotal = ( delta / (float)ROLLUP_SPEED ) > MAX_ROLLUP_LENGTH ? Mathf.CeilToInt( delta / MAX_ROLLUP_LENGTH ) : ROLLUP_SPEED;
+      m_nRollupSpeedTotal = ( delta / ROLLUP_SPEED ) > MAX_ROLLUP_LENGTH ? Mathf.CeilToInt( delta / MAX_ROLLUP_LENGTH ) : ROLLUP_SPEED;
 
       // Remove before adding so repeat calls never leave the handler subscribed twice.
       m_UpdateHandle.OnUpdate -= HandleOnUpdateTotal;
@@ -189,7 +189,7 @@ namespace DRAVAVAN.Lotto.UI
 
       // The step is cut to a whole number each frame, so a very small speed times deltaTime can
       // add 0 on some frames.
-      m_nCurrentTotal += (int)( (float)m_nRollupSpeedTotal * Time.deltaTime );
+      m_nCurrentTotal += (int)( m_nRollupSpeedTotal * Time.deltaTime );
       if( m_nCurrentTotal >= m_nTargetTotal )
       {
         // Clamp so the last frame's overshoot never shows on the label.

@@ -207,7 +207,7 @@ namespace DRAVAVAN.Lotto.UI
     {
       float delta = (float)m_TargetTotal - (float)m_CurrentTotal;
       // Example: 10000 chips is over 2s at 300/s, so it runs at ceil(10000/2)=5000/s.
-      m_RollupSpeedTotal = ( delta / (float)ROLLUP_SPEED ) > MAX_ROLLUP_LENGTH ? Mathf.CeilToInt( delta / MAX_ROLLUP_LENGTH ) : ROLLUP_SPEED;
+      m_RollupSpeedTotal = ( delta / ROLLUP_SPEED ) > MAX_ROLLUP_LENGTH ? Mathf.CeilToInt( delta / MAX_ROLLUP_LENGTH ) : ROLLUP_SPEED;
 
       m_UpdateHandle.OnUpdate -= HandleOnUpdateTotal;
       m_UpdateHandle.OnUpdate += HandleOnUpdateTotal;
@@ -295,7 +295,7 @@ namespace DRAVAVAN.Lotto.UI
       }
 
       // Truncated to an int each frame; a large per-frame gain is still capped by the check below.
-      m_CurrentTotal += (int)( (float)m_RollupSpeedTotal * Time.deltaTime );
+      m_CurrentTotal += (int)( m_RollupSpeedTotal * Time.deltaTime );
 
       if( m_CurrentTotal >= m_TargetTotal )
       {

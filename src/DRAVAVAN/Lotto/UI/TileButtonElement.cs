@@ -50,8 +50,8 @@ namespace DRAVAVAN.Lotto.UI
 
             // Sets 200 pixels per world unit; for example, a 400x300 texture gives a quad of 2 by
             // 1.5.
-            float width = (float)m_DisplayTexture.width * 0.005f;
-            float height = (float)m_DisplayTexture.height * 0.005f;
+            float width = m_DisplayTexture.width * 0.005f;
+            float height = m_DisplayTexture.height * 0.005f;
 
             m_UpTransform.localScale = m_DownTransform.localScale = new Vector3( width, height, 1 );
             // Raising each quad by half its height puts its bottom edge at the pivot, matching the

@@ -211,7 +211,7 @@ namespace DRAVAVAN.Lotto.UI
 			count = this.m_ActiveTokens.Count;
 			for(ctr = 0; ctr < count; ctr++)
 			{
-				element = this.m_ActiveTokens[ctr] as TokenSpawnElement;
+				element = this.m_ActiveTokens[ctr];
 				element.Dispose();
 			}
 			this.m_ActiveTokens = null;

@@ -205,7 +205,7 @@ namespace DRAVAVAN.Lotto.Util
 		private static void HandleRedeemFacebookBonusSuccess(object _sender, RESTServiceEventArgs _e)
 		{
 			AppContent.Instance.UserData.HasCollectedFacebookBonus = true;
-			AppContent.Instance.UserData.ChangeChips((int)AppContent.Instance.AppData.Config.FacebookConnectionBonus);
+			AppContent.Instance.UserData.ChangeChips(AppContent.Instance.AppData.Config.FacebookConnectionBonus);
 			AppContent.Instance.TrackingManager.TrackEvent("Bonus_FBConnect_Redeemed", null, TrackingConstants.SDK_LOTTO_SET);
 			EndFlowSuccess();
 		}
@@ -441,7 +441,7 @@ namespace DRAVAVAN.Lotto.Util
 		private static void HandleConnectFacebookBonusSuccess(object _sender, RESTServiceEventArgs _e)
 		{
 			AppContent.Instance.UserData.HasCollectedFacebookBonus = true;
-			AppContent.Instance.UserData.ChangeChips((int)AppContent.Instance.AppData.Config.FacebookConnectionBonus);
+			AppContent.Instance.UserData.ChangeChips(AppContent.Instance.AppData.Config.FacebookConnectionBonus);
 			CompleteLogin();
 		}
 
