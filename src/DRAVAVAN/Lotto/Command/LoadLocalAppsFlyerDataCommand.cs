@@ -44,12 +44,12 @@ namespace DRAVAVAN.Lotto.Command
 				
 				// The IV is the first 8 UTF-8 bytes of the file path, so moving the file changes
 				// the IV. A path shorter than 8 bytes throws here.
-				byte[] afu = Encoding.UTF8.GetBytes(m_FilePath);
+				byte[] pathBytes = Encoding.UTF8.GetBytes(m_FilePath);
 				int i, Length = 8;
 				byte[] ivBytes = new byte[8];
 				for (i = 0; i < Length; i++)
 				{
-					ivBytes[i] = afu[i];
+					ivBytes[i] = pathBytes[i];
 				}
 				b.IV = ivBytes;
 

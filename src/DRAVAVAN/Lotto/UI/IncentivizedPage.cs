@@ -47,41 +47,41 @@ namespace DRAVAVAN.Lotto.UI
 			m_Cells = new List<IncentivizedCell>();
 			List<IncentivePackVO> incentivePacks = AppContent.Instance.AppData.GamePlayBlastMode.IncentivePacks;
 			int length = incentivePacks.Count;
-			IncentivizedCell m_Cell;
+			IncentivizedCell cell;
 			Vector3 localPos = new Vector3(0.4f, 0, -0.1f);
 
-			IncentivePackVO opv;
+			IncentivePackVO packVO;
 			bool shouldOnlyShowVideoIncentive = AppContent.Instance.ShouldOnlyShowVideoIncentiveCell;
 			for ( int i = 0; i < length; i++ )
 			{
-				opv = incentivePacks[i];
+				packVO = incentivePacks[i];
 
 				// Hidden packs are always skipped. When only the video incentive should show,
 				// every type except group_store is dropped.
-				if ( opv.IsHidden || (shouldOnlyShowVideoIncentive && opv.Type != "group_store" ) )
+				if ( packVO.IsHidden || (shouldOnlyShowVideoIncentive && packVO.Type != "group_store" ) )
 					continue;
 
 				// Facebook and token exchange cells appear only until their bonus is collected.
 				// Collected or unknown types reach continue and take no slot.
-				if ( opv.Type == "facebook" && !AppContent.Instance.UserData.HasCollectedFacebookBonus )
-					m_Cell = AssetManager.Instance.CreateUnmanagedComponent<FBConnectIncentivizedCell>( "FBConnectIncentivizedCell_KProc.prefab" );
-				else if ( opv.Type == "token_exchange" && !AppContent.Instance.UserData.HasCollectedDRAVAVANBonus )
-					m_Cell = AssetManager.Instance.CreateUnmanagedComponent<TokenExchangeIncentivizedCell>( "TokenExchangeIncentivizedCell_KProc.prefab" );
-				else if ( opv.Type == "tapjoy" )
-					m_Cell = AssetManager.Instance.CreateUnmanagedComponent<TapjoyIncentivizedCell>( "TapjoyOfferIncentivizedCell_KProc.prefab" );
-				else if ( opv.Type == "group_store" )
-					m_Cell = AssetManager.Instance.CreateUnmanagedComponent<GroupStoreIncentivizedCell>( "GroupStoreIncentivizedCell_KProc.prefab" );
-				else if ( opv.Type == "prize_wheel" )
-					m_Cell = AssetManager.Instance.CreateUnmanagedComponent<PrizeWheelIncentivizedCell>( "PrizeWheelCell_KProc.prefab" );
+				if ( packVO.Type == "facebook" && !AppContent.Instance.UserData.HasCollectedFacebookBonus )
+					cell = AssetManager.Instance.CreateUnmanagedComponent<FBConnectIncentivizedCell>( "FBConnectIncentivizedCell_KProc.prefab" );
+				else if ( packVO.Type == "token_exchange" && !AppContent.Instance.UserData.HasCollectedDRAVAVANBonus )
+					cell = AssetManager.Instance.CreateUnmanagedComponent<TokenExchangeIncentivizedCell>( "TokenExchangeIncentivizedCell_KProc.prefab" );
+				else if ( packVO.Type == "tapjoy" )
+					cell = AssetManager.Instance.CreateUnmanagedComponent<TapjoyIncentivizedCell>( "TapjoyOfferIncentivizedCell_KProc.prefab" );
+				else if ( packVO.Type == "group_store" )
+					cell = AssetManager.Instance.CreateUnmanagedComponent<GroupStoreIncentivizedCell>( "GroupStoreIncentivizedCell_KProc.prefab" );
+				else if ( packVO.Type == "prize_wheel" )
+					cell = AssetManager.Instance.CreateUnmanagedComponent<PrizeWheelIncentivizedCell>( "PrizeWheelCell_KProc.prefab" );
 				else
 					continue;
 
 
-				m_Cell.transform.parent = m_ContentContainer.Content;
+				cell.transform.parent = m_ContentContainer.Content;
 
-				m_Cell.transform.localPosition = localPos;
-				m_Cell.SetData( opv );
-				m_Cells.Add( m_Cell );
+				cell.transform.localPosition = localPos;
+				cell.SetData( packVO );
+				m_Cells.Add( cell );
 				// Each cell advances 3.4 units from a start of 0.4, so three cells sit at 0.4, 3.8
 				// and 7.2.
 				localPos.x += 3.4f;

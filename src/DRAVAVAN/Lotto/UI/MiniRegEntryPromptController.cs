@@ -463,7 +463,7 @@ namespace DRAVAVAN.Lotto.UI
 			m_EmailAddress = m_EmailAddress.Trim();
 			m_Content.EmailInput.Input.text = m_EmailAddress;
 
-			Regex reggie = new Regex(@"^[\w!#$%&'*+\-/=?\^_`{|}~]+(\.[\w!#$%&'*+\-/=?\^_`{|}~]+)*@((([\-\w]+\.)+[a-zA-Z]{2,})|(([0-9]{1,3}\.){3}[0-9]{1,3}))$");
+			Regex emailRegex = new Regex(@"^[\w!#$%&'*+\-/=?\^_`{|}~]+(\.[\w!#$%&'*+\-/=?\^_`{|}~]+)*@((([\-\w]+\.)+[a-zA-Z]{2,})|(([0-9]{1,3}\.){3}[0-9]{1,3}))$");
 
 			//Is the field empty? Do not try to send.
 			if (m_EmailAddress == string.Empty)
@@ -474,7 +474,7 @@ namespace DRAVAVAN.Lotto.UI
 			}
 
 			//Is the text an email of the correct format
-			if (!reggie.IsMatch(m_EmailAddress))
+			if (!emailRegex.IsMatch(m_EmailAddress))
 			{
 				ClearAllErrors();
 				OutputError("Please enter a valid email address", m_Content.EmailInput);

@@ -83,18 +83,18 @@ namespace DRAVAVAN.Lotto.UI
 
             m_Sequence = DOTween.Sequence();
 
-            const float ani = 0.3f;
+            const float phaseTime = 0.3f;
             Vector3 angle = new Vector3( 0f, 0f, direction );
-            m_Sequence.Insert( 0, BallAnchor.DOLocalRotate( angle, ani ).SetEase( Ease.OutQuad ) );
-            m_Sequence.Insert( ani, BallAnchor.DOLocalRotate( Vector3.zero, ani ).SetEase( Ease.InQuad ) );
+            m_Sequence.Insert( 0, BallAnchor.DOLocalRotate( angle, phaseTime ).SetEase( Ease.OutQuad ) );
+            m_Sequence.Insert( phaseTime, BallAnchor.DOLocalRotate( Vector3.zero, phaseTime ).SetEase( Ease.InQuad ) );
 
-            m_Sequence.Insert( 0, Shadow.DOAnchorPosX( shadowDistance, ani, false ).SetEase( Ease.OutQuad ) );
-            m_Sequence.Insert( ani, Shadow.DOAnchorPosX( 0f, ani, false ).SetEase( Ease.InQuad ) );
+            m_Sequence.Insert( 0, Shadow.DOAnchorPosX( shadowDistance, phaseTime, false ).SetEase( Ease.OutQuad ) );
+            m_Sequence.Insert( phaseTime, Shadow.DOAnchorPosX( 0f, phaseTime, false ).SetEase( Ease.InQuad ) );
 
-            m_Sequence.Insert( 0, Shadow.DOScale( 0.5f, ani ).SetEase( Ease.OutQuad ) );
-            m_Sequence.Insert( ani, Shadow.DOScale( 1f, ani ).SetEase( Ease.InQuad ) );
+            m_Sequence.Insert( 0, Shadow.DOScale( 0.5f, phaseTime ).SetEase( Ease.OutQuad ) );
+            m_Sequence.Insert( phaseTime, Shadow.DOScale( 1f, phaseTime ).SetEase( Ease.InQuad ) );
             // Ends the swing on white unless SetEnabledFinal has been called.
-            m_Sequence.InsertCallback( ani * 2, () => EnableBall( false ) );
+            m_Sequence.InsertCallback( phaseTime * 2, () => EnableBall( false ) );
 
             return m_Sequence;
         }
