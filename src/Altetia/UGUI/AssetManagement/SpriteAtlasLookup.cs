@@ -55,29 +55,15 @@ namespace Altetia.UGUI.AssetManagement
 				foreach (KeyValuePair<string, Sprite> kvp in this)
 				{
 					m_Keys.Add (kvp.Key);
-					m_Values.Add (kvp.Value);
 				}
 
 				//Sort keys and keep values in matching order
 				m_Keys.Sort ();
-				m_Values.Clear ();
 				foreach (string key in m_Keys)
 				{
 					m_Values.Add (this [key]);
 				}
 			}
-		}
-
-		private int SortSprites (Sprite _left, Sprite _right)
-		{
-			// A null on either side counts as equal to anything, so the order of null sprites is
-			// not defined.
-			if (_left == null || _right == null)
-			{
-				return 0;
-			}
-
-			return string.Compare (_left.name, _right.name);
 		}
 	}
 }

@@ -52,11 +52,6 @@ namespace DRAVAVAN.Lotto.Net
 			get{ return m_UpdateHandle; }
 		}
 		
-		private void SetConnectionStatus()
-		{
-			m_IsConnectedToInternet =  (Application.internetReachability == NetworkReachability.ReachableViaCarrierDataNetwork || Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork)? true : false;
-		}
-		
 		public void StartMonitoringConnection()
 		{
 			// Starts from connected, so an offline device fires OnConnectionLost on the first
