@@ -125,6 +125,7 @@ namespace Lotto.Tests
             int chips = m_App.UserData.Chips;
             AssertChipsAgreeWithServer();
             Assert.Equal("YOU WON 100 CHIPS!", m_Room.Ticker.TickerLbl.text);
+            float disclaimerDepth = m_App.DisclaimerController.transform.position.z;
 
             StandInPlayer.Tap(m_Room.MinigameBtn.gameObject);
             HighLowMinigameContent game = WaitFor<HighLowMinigameContent>("TK2D MINIGAME", "double-up");
@@ -149,6 +150,7 @@ namespace Lotto.Tests
             StandInPlayer.Tap(rescue.VideoBtn.gameObject);
 
             Assert.True(StandInPlayer.RunUntil(() => Shown<HighLowMinigameContent>("TK2D MINIGAME") == null, 15f), "double-up over");
+            Assert.Equal(disclaimerDepth, m_App.DisclaimerController.transform.position.z);
             Assert.Equal(chips - 100 + total, m_App.UserData.Chips);
             AssertChipsAgreeWithServer();
         }

@@ -29,10 +29,9 @@ namespace DRAVAVAN.Lotto.UI
             Vector3 tempPos = new Vector3();
             tempPos = transform.position;
             // Moves 9 units toward the camera from the given z, so pos.z = 20 gives 11.
-            // m_PreviousDepth also takes this new value, so RestoreDepth returns to the most
-            // recent SetDepth depth.
-            tempPos.z = _pos.z - 9.0f;
+            // m_PreviousDepth keeps the depth it had, so RestoreDepth returns there.
             m_PreviousDepth  = tempPos.z;
+            tempPos.z = _pos.z - 9.0f;
             transform.position = tempPos;
         }
         public void RestoreDepth()
