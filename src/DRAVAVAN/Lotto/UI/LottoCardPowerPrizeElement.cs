@@ -190,14 +190,14 @@ namespace DRAVAVAN.Lotto.UI
 				if (m_DayTimeDataVO.CardEntries.Count > 0) {
 					// Entry 0 is the regular play and entry 1 is the bonus play. A missing entry
 					// shows its did-not-play label.
-					InitCardEntry(m_DayTimeDataVO.CardEntries[0], DayTimeDidNotPlay.gameObject, DayTimeNumbersParent, DayTimePowerNumber, ref m_DayTimeMatchingNumbers, ref m_IsDayTimePowerNumberMatch);
+					InitCardEntry(m_DayTimeDataVO.CardEntries[0], m_DayTimeDataVO.WinningNumbers, DayTimeDidNotPlay.gameObject, DayTimeNumbersParent, DayTimePowerNumber, ref m_DayTimeMatchingNumbers, ref m_IsDayTimePowerNumberMatch);
 				} else {
 					DayTimeDidNotPlay.gameObject.SetActive(true);
 				}
 
 				//for additional play
 				if (m_DayTimeDataVO.CardEntries.Count > 1) {
-					InitCardEntry(m_DayTimeDataVO.CardEntries[1], BonusDayTimeDidNotPlay.gameObject, BonusDayTimeNumbersParent, BonusDayTimePowerNumber, ref m_BonusDayTimeMatchingNumbers, ref m_IsBonusDayTimePowerNumberMatch);
+					InitCardEntry(m_DayTimeDataVO.CardEntries[1], m_DayTimeDataVO.WinningNumbers, BonusDayTimeDidNotPlay.gameObject, BonusDayTimeNumbersParent, BonusDayTimePowerNumber, ref m_BonusDayTimeMatchingNumbers, ref m_IsBonusDayTimePowerNumberMatch);
 				} else {
 					BonusDayTimeDidNotPlay.gameObject.SetActive(true);
 				}
@@ -207,14 +207,14 @@ namespace DRAVAVAN.Lotto.UI
 			if (m_NightTimeDataVO != null) {
 				//for regular play
 				if (m_NightTimeDataVO.CardEntries.Count > 0) {
-					InitCardEntry(m_NightTimeDataVO.CardEntries[0], NightTimeDidNotPlay.gameObject, NightTimeNumbersParent, NightTimePowerNumber, ref m_NightTimeMatchingNumbers, ref m_IsNightTimePowerNumberMatch);
+					InitCardEntry(m_NightTimeDataVO.CardEntries[0], m_NightTimeDataVO.WinningNumbers, NightTimeDidNotPlay.gameObject, NightTimeNumbersParent, NightTimePowerNumber, ref m_NightTimeMatchingNumbers, ref m_IsNightTimePowerNumberMatch);
 				} else {
 					NightTimeDidNotPlay.gameObject.SetActive(true);
 				}
 
 				//for additional play
 				if (m_NightTimeDataVO.CardEntries.Count > 1) {
-					InitCardEntry(m_NightTimeDataVO.CardEntries[1], BonusNightTimeDidNotPlay.gameObject, BonusNightTimeNumbersParent, BonusNightTimePowerNumber, ref m_BonusNightTimeMatchingNumbers, ref m_IsBonusNightTimePowerNumberMatch);
+					InitCardEntry(m_NightTimeDataVO.CardEntries[1], m_NightTimeDataVO.WinningNumbers, BonusNightTimeDidNotPlay.gameObject, BonusNightTimeNumbersParent, BonusNightTimePowerNumber, ref m_BonusNightTimeMatchingNumbers, ref m_IsBonusNightTimePowerNumberMatch);
 				} else {
 					BonusNightTimeDidNotPlay.gameObject.SetActive(true);
 				}
@@ -286,7 +286,7 @@ namespace DRAVAVAN.Lotto.UI
 			}
 		}
 		
-		private void InitCardEntry(CardEntryDataVO cardEntry, GameObject didNotPlay, Transform parent, LottoCardPickedNumberElement powerNumber, ref Int32 matchingNumber, ref Boolean isPowerNumberMatch)
+		private void InitCardEntry(CardEntryDataVO cardEntry, List<int> winningNumbers, GameObject didNotPlay, Transform parent, LottoCardPickedNumberElement powerNumber, ref Int32 matchingNumber, ref Boolean isPowerNumberMatch)
 		{
 			// An entry with no numbers shows did-not-play, but its power number is still shown if
 			// it has one.
@@ -299,7 +299,7 @@ namespace DRAVAVAN.Lotto.UI
 			for(int i = 0; i < cardEntry.YourNumbers.Count; i++) {
 				LottoCardPickedNumberElement element = GameObject.Instantiate(PickedNumbersElement) as LottoCardPickedNumberElement;
 				element.gameObject.SetActive(true);
-				Boolean isMatch = m_DayTimeDataVO.WinningNumbers.Contains(cardEntry.YourNumbers[i]);
+				Boolean isMatch = winningNumbers.Contains(cardEntry.YourNumbers[i]);
 				element.Init(cardEntry.YourNumbers[i].ToString(), parent, isMatch);
 				if (isMatch) {
 					matchingNumber += 1;
