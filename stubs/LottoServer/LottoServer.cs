@@ -2122,7 +2122,7 @@ namespace LottoServer
 					["jackpots"] = new JArray(JACKPOT_BETS.Select((_bet, _n) => new JObject { ["id"] = JackpotID(id, _n), ["amount"] = _bet * JACKPOT_MULTIPLIER, ["bet"] = _bet })),
 					["bundleId"] = "LibraryTheme" + theme,
 					["scdBackgroundId"] = "Theme" + theme + "Background",
-					["scdUuid"] = "Theme" + theme + "UI",
+					["scdUiId"] = "Theme" + theme + "UI",
 					["scdCollectionsId"] = "Theme" + theme + "Collections",
 					["hostModelId"] = "Theme" + theme + "Host",
 					["themeCardId"] = "Theme" + theme + "ThemeCard",

@@ -61,7 +61,7 @@ namespace DRAVAVAN.Lotto.Data {
 			// Extensions are appended even when the key is missing, so an absent id becomes just
 			// ".prefab" rather than null.
 			SCDBackgroundID = Serialization.DeserializeElement<string>("scdBackgroundId") + ".prefab";
-			SCDUIID = Serialization.DeserializeElement<string>("scdUuid") + ".prefab";
+			SCDUIID = Serialization.DeserializeElement<string>("scdUiId") + ".prefab";
 			SCDCollectionsID = Serialization.DeserializeElement<string>("scdCollectionsId") + ".prefab";
 
 			HostModelID = Serialization.DeserializeElement<string>("hostModelId") + ".prefab";
